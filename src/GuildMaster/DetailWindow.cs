@@ -1,0 +1,121 @@
+using System.Collections.Generic;
+using ArkPlugin;
+using CaltaDex;
+using CaltaDex.UI;
+using CaltaDex.Battle;
+using UnityEngine.UI;
+using GuildMaster;
+using UnityEngine;
+using TMPro;
+using DungeonSaveData;
+using UnityEngine.SceneManagement;
+
+namespace GuildMaster
+{
+    //構造の詳細を見る画面
+    public class DetailWindow : DetailWindowBase
+    {
+        private enum ButtonType
+        {
+            adv02_btn_reinforce
+        }
+        private enum UIImageType
+        {
+            adv02_infomation_bg,
+            adv02_area_info_icon,
+            adv02_info_level_tip,
+            adv02_area_infoicon1,
+            adv02_area_infoicon2,
+            adv02_area_infoicon3,
+            adv02_info_slash1,
+            adv02_info_slash2,
+            adv02_info_slash3,
+        }
+        private enum TextMeshType
+        {
+            adv02_area_info_name,
+            adv02_area_info_text1,
+            adv02_area_info_text2,
+            adv02_area_info_text3,
+            adv02_area_info_text4,
+            adv02_area_info_required1,
+            adv02_area_info_required2,
+            adv02_area_info_required3,
+            adv02_area_info_all1,
+            adv02_area_info_all2,
+            adv02_area_info_all3,
+        }
+
+        private string directory = "common/";
+
+        /// <summary>
+        /// Images and texts are collected in hierarchy order and paired with enum names by index,
+        /// so the child order must follow the enum order.
+        /// </summary>
+        protected override void Awake()
+        {
+            //強化
+            reinforceButton = FindChild(gameObject, "Button").GetComponentInChildren<ButtonController>();
+            reinforceButton.onUp.AddListener(WindowClose);
+            // The reinforce button starts hidden, and pressing it closes the window.
+            reinforceButton.SetActive(false);
+            FindChild(gameObject, "Image").GetComponentsInChildren<ImageController>(uiimageList);
+
+            for(int i= 0;i<uiimageList.Count;i++)
+                DBUtility_GuildMaster.Instance.UISetupFromDB(uiimageList[i], directory, System.Enum.GetName(typeof(UIImageType), i));
+            
+            FindChild(gameObject, "Text").GetComponentsInChildren<TextMeshProUGUI>(textmeshList);
+
+            for(int i= 0;i<textmeshList.Count;i++)
+            {
+                DBUtility_GuildMaster.Instance.UISetupFromDB(textmeshList[i], System.Enum.GetName(typeof(TextMeshType), i));
+                // The size is set after the database setup, so it overrides any size that setup
+                // applied.
+                textmeshList[i].fontSize = 16;
+            }
+        }
+        public override void Initialize(DetailWindowParam param)
+        {
+            windowType = WindowType.ParamShow; 
+            // Index 1 is area_info_icon. Indices 3, 4 and 5 are infoicon1 to infoicon3, and the
+            // third is always hidden here.
+            uiimageList[1].ChangeSprite(param.info_icon_image);//アイコン画像の変更
+            uiimageList[3].ChangeSprite(param.infoIcon1_image);//アイコン画像の変更
+            uiimageList[4].ChangeSprite(param.infoIcon2_image);//アイコン画像の変更
+            textmeshList[0].text = param.showName;//施設詳細だから、施設名称を出す
+            uiimageList[5].SetActive(false);
+            //施設詳細の力を持たせるやつでメンバーの時はこれつかえない
+            textmeshList[7].gameObject.SetActive(false);
+            textmeshList[10].gameObject.SetActive(false);
+
+            // The order matches TextMeshType: name, four detail texts, three required values, then
+            // three pay values. The count, 11, must stay equal to the text count.
+            var paramstr = new System.Collections.Generic.List<string>();
+            paramstr.Add(param.showName);
+            paramstr.Add(param.detailtext1);
+            paramstr.Add(param.detailtext2);
+            paramstr.Add(param.detailtext3);
+            paramstr.Add(param.detailtext4);
+            paramstr.Add(param.required1.ToString());
+            paramstr.Add(param.required2.ToString());
+            paramstr.Add(param.required3.ToString());
+            paramstr.Add(param.payvalue1.ToString());
+            paramstr.Add(param.payvalue2.ToString());
+            paramstr.Add(param.payvalue3.ToString());
+            for (int i = 0; i < paramstr.Count; i++)
+            {
+                // An empty string or "-1" hides that text. This lets numeric fields pass -1 to
+                // mean no value.
+                if (paramstr[i] == string.Empty || paramstr[i] == "-1")
+                {
+                    textmeshList[i].gameObject.SetActive(false);
+                }
+                else
+                {
+                    textmeshList[i].gameObject.SetActive(true);
+                    textmeshList[i].text = paramstr[i];
+                }
+            }
+        }
+    }
+}
