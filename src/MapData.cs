@@ -1,14 +1,10 @@
 using CaltaDex.AdvSystem;
 using TMPro;
 using UnityEngine;
-using UnityEngine.SceneManagement;
-using CaltaDex.DungeonAnimation;
 using System.Collections.Generic;
-using CaltaDex.DungeonMove;
 using CaltaDex;
 using UnityEngine.UI;
 using GuildMaster;
-using meldetia.gps.utility;
 
 /// <summary>
 /// マップデータ.

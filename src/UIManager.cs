@@ -1,8 +1,4 @@
-using UMA;
-using UMA.CharacterSystem;
 using UnityEngine;
-using DataStore;
-using Doozy.Engine.Extensions;
 using CaltaDex.UI;
 using DG.Tweening;
 using CaltaDex;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using TMPro;
 using CaltaDex;
 using CaltaDex.UI;
-using CaltaDex.CallbackExtension;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -253,7 +252,7 @@ namespace GuildMaster
                     var temp = UIManager.Create<ItemIcon>(scrollView.GetScrollView().GetContent().gameObject, "bg");
                     ItemList.S_HoldItem item = null;
                     // An ItemIcon set with a null hold item serves as an empty cell.
-                    temp.Set(item);
+                    temp.Set(item, string.Empty);
                     scrollView.GetScrollView().AddItem(temp, size, pivot);
 
                 }

@@ -2,7 +2,6 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.Events;
 using System.Collections.Generic;
-using AdvEngine;
 using CaltaDex.AdvSystem;
 using CaltaDex.UI;
 using CaltaDex;

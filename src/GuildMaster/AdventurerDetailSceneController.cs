@@ -1,5 +1,4 @@
 using UnityEngine;
-using AdvEngine;
 using CaltaDex;
 using CaltaDex.AdvSystem;
 using DG.Tweening;

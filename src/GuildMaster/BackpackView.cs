@@ -1,3 +1,4 @@
+using CaltaDex;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;

@@ -86,7 +86,7 @@ namespace GuildMaster
 
             int skillno = 0;
 
-            var list = CharaStatusManager.Instance.GetCombatSkillIcon(key);
+            var list = CharaStatusManager.Instance.GetCombatSkillIcon(key, false);
             // With no icon list, the freshly built slots stay unshown and skillcount is not
             // updated.
             if (list == null) return;

@@ -1,6 +1,5 @@
 using CaltaDex;
 using CaltaDex.AdvSystem;
-using CaltaDex.Debugger;
 using CaltaDex.UI;
 using DG.Tweening;
 using System;
@@ -10,7 +9,7 @@ using System.Linq;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
-using static BattleSetting;
+using static GuildMaster.BattleSetting;
 
 namespace GuildMaster
 {
@@ -574,7 +573,7 @@ namespace GuildMaster
             hiteffectIndex.Clear();
             hiteffect.Add(effHitEffect[0]);
 
-            BattleSetting.D_CommandSet _commandSet = new BattleSetting.D_CommandSet(edgar.memberid, edgar.charaid, 0, 0, -1, skill.combatSkillId, skill.combatSkillLevel, skill.showName);
+            BattleSetting.D_CommandSet _commandSet = new BattleSetting.D_CommandSet(edgar.memberid, edgar.charaid, 0, 0, -1, skill.combatSkillId, skill.combatSkillLevel, skill.showName, string.Empty, string.Empty);
 
             int index = 0;
             // Reassigned for each target, so after the loop it holds only the list built for the

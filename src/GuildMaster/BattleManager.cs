@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using GuildMaster;
-using UnityEngine.SceneManagement;
 using System;
 using UnityEngine.UI;
 using TMPro;

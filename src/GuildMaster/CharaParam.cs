@@ -1,5 +1,4 @@
-using CharaStatus;
-using DungeonSaveData;
+using static GuildMaster.DungeonSaveData;
 using System.Collections.Generic;
 
 namespace GuildMaster

@@ -15,6 +15,22 @@ namespace GuildMaster
         {
 
         }
+
+        /// <summary>
+        /// conditionStatus of a member: 0 is normal (1 fallen and 2 unable to act are set as plain ints).
+        /// </summary>
+        public enum E_CONDITION
+        {
+            NOMAL = 0,
+        }
+
+        /// <summary>
+        /// isDispatch of a member: 1 while the member is away on a dispatch.
+        /// </summary>
+        public enum E_DispatchState
+        {
+            Dispatch = 1,
+        }
         // 雇う際のキャラ情報Data保持クラス
         public class S_HireChara
         {

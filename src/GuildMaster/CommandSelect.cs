@@ -1,5 +1,3 @@
-using CaltaDex.Logic;
-using DataAccessEntity;
 using DG.Tweening;
 using System.Collections;
 using System.Collections.Generic;

@@ -42,7 +42,7 @@ namespace GuildMaster {
         }
 
         public void ShopItemClear(ShopMode mode) {
-            if (mode == ShopMode.BUY) {
+            if (mode == ShopMode.Buy) {
                 shopBuyItemContent.Clear();
             }
             else {
@@ -55,7 +55,7 @@ namespace GuildMaster {
         }
 
         public void AddShopItem(ShopItemImage item, ShopMode mode) {
-            if (mode == ShopMode.BUY) {
+            if (mode == ShopMode.Buy) {
                 shopBuyItemContent.Add(item);
             }
             else {
@@ -94,7 +94,7 @@ namespace GuildMaster {
         /// </summary>
         public List<ShopItemImage> SortShopItem(StatusSortType type, ShopMode mode) {
             List<ShopItemImage> result = new List<ShopItemImage>();
-            if (mode == ShopMode.BUY) {
+            if (mode == ShopMode.Buy) {
                 switch (type) {
                     case StatusSortType.Default:
                         shopBuyItemContent.Sort((a, b) => a.itemid - b.itemid);

@@ -1,14 +1,10 @@
 using System.Collections.Generic;
-using ArkPlugin;
 using CaltaDex;
 using CaltaDex.UI;
-using CaltaDex.Battle;
 using UnityEngine.UI;
 using GuildMaster;
 using UnityEngine;
 using TMPro;
-using DungeonSaveData;
-using UnityEngine.SceneManagement;
 
 namespace GuildMaster
 {

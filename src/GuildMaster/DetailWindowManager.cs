@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using UnityEngine;
 using TMPro;
 using UnityEngine.Events;
-using GuildStatus;
+using static GuildMaster.GuildStatus;
 
 namespace GuildMaster
 {

@@ -1,6 +1,5 @@
 using CaltaDex;
 using CaltaDex.UI;
-using Extensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;

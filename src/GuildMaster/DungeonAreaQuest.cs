@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
 using CaltaDex;
-using CaltaDex.Debug;
 using CaltaDex.UI;
-using CaltaDex.Asset;
-using CaltaDex.Voice;
-using CaltaDex.Sound;
 using UnityEngine.Events;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -1,13 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
 using CaltaDex;
-using CaltaDex.Debug;
 using CaltaDex.UI;
 using UnityEngine;
 using TMPro;
 using System;
 using UnityEngine.UI;
-using CaltaDex.SaveData;
 using UnityEngine.Events;
 
 

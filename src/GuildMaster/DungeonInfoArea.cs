@@ -1,10 +1,6 @@
 using System.Collections.Generic;
 using CaltaDex;
-using CaltaDex.Debug;
 using CaltaDex.UI;
-using CaltaDex.Asset;
-using CaltaDex.Network;
-using CaltaDex.SaveData;
 using UnityEngine;
 using UnityEngine.Events;
 using TMPro;

@@ -1,5 +1,4 @@
 using Ease = DG.Tweening.Ease;
-using ZoomType = CaltaDex.ObjectUpdater.Param.ZoomType;
 using Random = UnityEngine.Random;
 using TMPro;
 using System;

@@ -6,11 +6,9 @@ using UnityEngine.UI;
 using TMPro;
 using CaltaDex;
 using CaltaDex.UI;
-using CaltaDex.Adventure;
 using CaltaDex.AdvSystem;
-using CaltaDex.AdvCharacter;
 using CaltaDex.System;
-using CaltaDex.System.UserSaveData;
+using static CaltaDex.System.UserSaveData;
 
 namespace GuildMaster
 {

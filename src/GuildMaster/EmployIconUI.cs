@@ -7,9 +7,6 @@ using TMPro;
 using DG.Tweening;
 using CaltaDex;
 using CaltaDex.AdvSystem;
-using CaltaDex.Savedata;
-using CaltaDex.Database;
-using CaltaDex.Resource;
 using CaltaDex.UI;
 
 namespace GuildMaster

@@ -7,10 +7,7 @@ using TMPro;
 using DG.Tweening;
 using CaltaDex;
 using CaltaDex.UI;
-using CaltaDex.Savedata;
-using CaltaDex.Database;
 using CaltaDex.AdvSystem;
-using CaltaDex.Resource;
 
 namespace GuildMaster
 {

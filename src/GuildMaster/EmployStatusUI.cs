@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Ease = DG.Tweening.Ease;
-using ZoomType = CaltaDex.ObjectUpdater.Param.ZoomType;
 using Random = UnityEngine.Random;
 using TMPro;
 using System;

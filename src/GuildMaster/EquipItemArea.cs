@@ -216,7 +216,7 @@ namespace GuildMaster
         private void NormalButtonSelect(string buttonUigisStr)
         {
             string str = buttonUigisStr;
-            global::G_Uigis ui = DataBaseHolder_GuildMaster.Instance.GetGUigis(str);
+            G_Uigis ui = DataBaseHolder_GuildMaster.Instance.GetGUigis(str);
             // A missing G_Uigis entry means no sound; nothing else is affected.
             if (ui == null)
             {
@@ -230,7 +230,7 @@ namespace GuildMaster
         private void NormalButtonClick(string buttonUigisStr)
         {
             string str = buttonUigisStr;
-            global::G_Uigis ui = DataBaseHolder_GuildMaster.Instance.GetGUigis(str);
+            G_Uigis ui = DataBaseHolder_GuildMaster.Instance.GetGUigis(str);
             // A missing G_Uigis entry means no click sound.
             if (ui == null)
             {

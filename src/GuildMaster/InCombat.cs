@@ -218,16 +218,16 @@ namespace GuildMaster {
 
                             if (commandset.actCharaType == 0) {
                                 // 再度抽選
-                                var combat = BattleSettingManager.Instance.GetSkillSetList(a.actCharaId, commandset.skillId);
-                                efName = combat[0].effName;
+                                var combat2 = BattleSettingManager.Instance.GetSkillSetList(a.actCharaId, commandset.skillId);
+                                efName = combat2[0].effName;
 
                             } else if (commandset.actCharaType == 1) {
-                                var combatEnemy = BattleSettingManager.Instance.t_enemySkillSet
+                                var combatEnemy2 = BattleSettingManager.Instance.t_enemySkillSet
                                                         .Find(delegate (BattleSetting.T_EnemySkillSet p) {
                                                             return p.enemySetId == commandset.memberId && p.combatSkillId == commandset.skillId;
                                                         }
                                                 );
-                                efName = combatEnemy.effName;
+                                efName = combatEnemy2.effName;
                             }
 
                             // 対象キャラクターが戦闘不能の場合
@@ -1312,7 +1312,7 @@ namespace GuildMaster {
                         mergedSet.mergeConditionStatus = 2;
                         // The party panel is recoloured while the member cannot act, and
                         // EnchantRemove restores the default colour.
-                        partyPanel.DeadPanelColor();
+                        partyPanel.DeadPanelColor(1f);
 
                     } else if (target.charatype == 1) {
                         var unitset = BattleSettingManager.Instance.GetEnemyGroup(target.setid);
@@ -1565,7 +1565,7 @@ namespace GuildMaster {
                         var unitset = BattleSettingManager.Instance.GetPartyGroup(target.setid);
                         unitset.memberConditionStatus = 2;
                         mergedSet.mergeConditionStatus = 2;
-                        partyPanel.DeadPanelColor();
+                        partyPanel.DeadPanelColor(1f);
 
                     } else if (target.charatype == 1) {
                         var unitset = BattleSettingManager.Instance.GetEnemyGroup(target.setid);

@@ -7,6 +7,28 @@ namespace GuildMaster
     public class ItemData
     {
         /// <summary>
+        /// Equipment slot of a member: weapon, armor and the two accessory slots.
+        /// </summary>
+        public enum ItemType
+        {
+            Weapon = 1,
+            Armor = 2,
+            AccessoryFirst = 3,
+            AccessorySecond = 4,
+        }
+
+        /// <summary>
+        /// Item category: the group id of an item (gd_item.groupid), the same ids the item list
+        /// filters use.
+        /// </summary>
+        public enum ItemCategory
+        {
+            Weapon = 1,
+            Armor = 2,
+            Accessory = 3,
+        }
+
+        /// <summary>
         /// There are twenty-eight positional parameters, twenty-six of them ints. If the caller
         /// shifts a column, the code still compiles and values move silently into neighbouring
         /// stats, for example atk landing in def.

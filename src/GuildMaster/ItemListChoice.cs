@@ -1,3 +1,4 @@
+using CaltaDex;
 using CaltaDex.UI;
 using System;
 using System.Collections.Generic;

@@ -5,7 +5,6 @@ namespace GuildMaster
     using CaltaDex;
     using CaltaDex.UI;
     using TMPro;
-    using meldetia.gps.utility;
 
     /// <summary>
     /// 仕分け画面詳細ウィンドウ.

@@ -5,9 +5,7 @@ using UnityEngine.UI;
 using TMPro;
 using CaltaDex;
 using CaltaDex.AdvSystem;
-using CaltaDex.DataBase;
 using CaltaDex.UI;
-using CaltaDex.Sound;
 
 namespace GuildMaster
 {

@@ -1,13 +1,10 @@
 using UnityEngine;
 using CaltaDex;
-using CaltaDex.Debug;
 using CaltaDex.UI;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using System;
 using System.Linq;
-using UniRx;
-using UniRx.Operators;
 using GuildMaster;
 using System.Collections.Generic;
 using UnityEngine.Events;

@@ -1,14 +1,11 @@
 using UnityEngine;
 using CaltaDex;
-using CaltaDex.Debug;
 using CaltaDex.UI;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using System;
 using System.Linq;
 using System.IO;
-using UniRx;
-using UniRx.Operators;
 using GuildMaster;
 using System.Collections.Generic;
 using UnityEngine.Events;

@@ -1,6 +1,5 @@
 using CaltaDex;
 using CaltaDex.AdvSystem;
-using CaltaDex.Debug;
 using UnityEngine;
 using DG.Tweening;
 

@@ -1,11 +1,10 @@
 using CaltaDex.UI;
-using CaltaDex.System.UserSaveData;
+using static CaltaDex.System.UserSaveData;
 using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 namespace GuildMaster

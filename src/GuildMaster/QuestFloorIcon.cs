@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using CaltaDex;
-using CaltaDex.DataBase;
 using CaltaDex.UI;
 
 namespace GuildMaster

@@ -2,13 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using CaltaDex;
-using CaltaDex.Asset;
-using CaltaDex.Resource;
 using CaltaDex.AdvSystem;
-using CaltaDex.DataBase;
 using CaltaDex.UI;
-using CaltaDex.Sound;
-using ArkCoroutine;
 
 namespace GuildMaster{
     /// <summary>

@@ -1,6 +1,5 @@
 using System.Linq;
 using CaltaDex;
-using CaltaDex.Action;
 using CaltaDex.UI;
 using TMPro;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using CaltaDex;
 using CaltaDex.AdvSystem;
-using CaltaDex.Sound;
 using CaltaDex.UI;
 using DG.Tweening;
 using System.Collections.Generic;

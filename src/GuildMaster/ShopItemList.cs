@@ -6,7 +6,6 @@ using TMPro;
 using DG.Tweening;
 using CaltaDex;
 using CaltaDex.UI;
-using CaltaDex.Utility;
 
 namespace GuildMaster {
     /// <summary>

@@ -2,7 +2,6 @@ using System.Linq;
 using UnityEngine;
 using CaltaDex.UI;
 using CaltaDex.System;
-using CaltaDex.Utility;
 
 namespace GuildMaster {
     /// <summary>

@@ -3,7 +3,6 @@ using System.Linq;
 using TMPro;
 using CaltaDex;
 using CaltaDex.UI;
-using CaltaDex.CallbackExtension;
 using UnityEngine.Events;
 
 namespace GuildMaster

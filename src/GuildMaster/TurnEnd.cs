@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using ArkSystem;
 using UnityEngine;
-using MokuLib;
 using GuildMaster;
 
 namespace GuildMaster

@@ -1,4 +1,3 @@
-using CaltaDex.CallbackExtension;
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine.Events;

@@ -75,7 +75,7 @@ namespace GuildMaster
         private void NormalButtonSelect(string buttonUigisStr)
         {
             string str = buttonUigisStr;
-            global::G_Uigis ui = DataBaseHolder_GuildMaster.Instance.GetGUigis(str);
+            G_Uigis ui = DataBaseHolder_GuildMaster.Instance.GetGUigis(str);
             if (ui == null)
             {
                 return;
@@ -88,7 +88,7 @@ namespace GuildMaster
         private void NormalButtonClick(string buttonUigisStr)
         {
             string str = buttonUigisStr;
-            global::G_Uigis ui = DataBaseHolder_GuildMaster.Instance.GetGUigis(str);
+            G_Uigis ui = DataBaseHolder_GuildMaster.Instance.GetGUigis(str);
             if (ui == null)
             {
                 return;

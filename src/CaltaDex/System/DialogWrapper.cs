@@ -1,8 +1,6 @@
 using CaltaDex.UI;
 using UnityEngine;
-using Fungus;
 using CaltaDex;
-using BestHTTP.JSON;
 
 namespace CaltaDex.System
 {

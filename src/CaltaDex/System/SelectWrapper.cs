@@ -1,6 +1,5 @@
 using CaltaDex.UI;
 using UnityEngine;
-using Fungus;
 using UnityEngine.UI;
 using CaltaDex;
 
@@ -42,7 +41,7 @@ namespace CaltaDex.System
 
                 // Applied after the default SetupComponent, so the "select"/"adv_area_select"
                 // database entry is layered on top of it.
-                CaltaDex.DBUtility.GetInstance().UISetupFromDB(select, "select", "adv_area_select");
+                CaltaDex.System.DBUtility.GetInstance().UISetupFromDB(select, "select", "adv_area_select");
             }
 
             select.SetMenu(menuIndex, showText, selectLabel, selectPermit, helpText);

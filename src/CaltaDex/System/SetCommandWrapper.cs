@@ -1,10 +1,6 @@
 using CaltaDex.UI;
 using UnityEngine;
 using CaltaDex;
-using UnityEngine.SceneManagement;
-using DataStore;
-using MessagePack;
-using CaltaDex.Save;
 
 namespace CaltaDex.System
 {

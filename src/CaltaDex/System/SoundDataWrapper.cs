@@ -1,5 +1,4 @@
 using CaltaDex.UI;
-using DataStore;
 using UnityEngine;
 using CaltaDex;
 

@@ -1,4 +1,3 @@
-using Fungus;
 using UnityEngine;
 using CaltaDex.UI;
 using CaltaDex.System;

@@ -8,6 +8,16 @@ namespace CaltaDex.UI
 	/// </summary>
 	public class AudioManager : SingletonMonoBehaviour<AudioManager>
 	{
+		/// <summary>SE channel numbers (the channel passed to SeSetUp_ForGame / PlaySE / PlaySysSE)</summary>
+		public enum AUDIO_TYPE
+		{
+			AUDIO_SE1 = 0,
+		}
+		/// <summary>System SE channel numbers (the channel passed to SysSeSetUp_ForGame / PlaySysSE)</summary>
+		public enum SysSEType
+		{
+			Domestic = 0,
+		}
 		/// <summary>
 		/// コントロール
 		/// </summary>

@@ -3,8 +3,6 @@ using UnityEngine.UI;
 using UnityEngine.Events;
 using System.Collections.Generic;
 using CaltaDex.AdvSystem;
-using CaltaDex.WasabiSystem;
-using Wrapper.Object;
 using System.Linq;
 using System;
 

@@ -59,6 +59,7 @@ namespace CaltaDex.UI
             Open,
             /// <summary>非表示</summary>
             Close,
+            Show = Open,
         }
 
         private MessageWindowButton messageWindowButton;        // ボタンコンポーネント

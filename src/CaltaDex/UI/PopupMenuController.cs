@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using CaltaDex.AdvSystem;
 using CaltaDex.System;
-using AudioManager = CaltaDex.Utility.AudioManager;
 
 namespace CaltaDex.UI
 {

@@ -1,0 +1,163 @@
+using System.Collections;
+using CaltaDex.AdvSystem;
+using CaltaDex.System;
+using CaltaDex.UI;
+using GuildMaster;
+using UnityEngine;
+
+namespace CaltaDex
+{
+    /// <summary>
+    /// The program's start, on the TestMain scene. The first time it makes the managers, loads
+    /// the databases and shows the boot screen; it stays across engine scene loads. When TestMain
+    /// is loaded again (after a battle, a dungeon event, leaving the dungeon, going to the title
+    /// from the dungeon, loading a save) it shows the screen the flags set before the load ask for.
+    /// </summary>
+    public class GameManager : SingletonMonoBehaviour<GameManager>
+    {
+        private static GameManager current;
+
+        public AdvSystemCore AdvSystemCore { get; private set; }
+
+        public CanvasManager CanvasManager { get; private set; }
+
+        public DialogManager DialogManager { get; private set; }
+
+        public SoundResourceManager SoundResourceManager { get; private set; }
+
+        public SystemCore SystemCore { get; private set; }
+
+        public WrapperManager WrapperManager { get; private set; }
+
+        protected override void Awake()
+        {
+            if (current != null && current != this)
+            {
+                // TestMain loaded again: the first GameManager carries on.
+                current.StartCoroutine(current.ContinueAfterLoad());
+                Destroy(this);
+                return;
+            }
+            current = this;
+            base.Awake();
+            DontDestroyOnLoad(gameObject);
+        }
+
+        private void Start()
+        {
+            if (current != this)
+            {
+                return;
+            }
+            SetupSceneObjects();
+            SetupManagers();
+            SceneManager.Instance.SetScene(new BootSceneController(), SceneManager.FadeType.None);
+        }
+
+        /// <summary>The objects the code finds by name, made when the scene has none.</summary>
+        private void SetupSceneObjects()
+        {
+            if (GameObject.Find("ResourceManager") == null)
+            {
+                GameObject resourceManager = new GameObject("ResourceManager");
+                resourceManager.AddComponent<ResourceManager>();
+                DontDestroyOnLoad(resourceManager);
+            }
+            if (GameObject.Find("Canvas") == null)
+            {
+                new GameObject("Canvas");
+            }
+            GameObject testMain = GameObject.Find("TestMain");
+            if (testMain == null)
+            {
+                testMain = new GameObject("TestMain");
+            }
+            if (testMain.GetComponent<LoadDatabase>() == null)
+            {
+                testMain.AddComponent<LoadDatabase>();
+            }
+            if (testMain.GetComponent<LoadDataBase_GuildMaster>() == null)
+            {
+                testMain.AddComponent<LoadDataBase_GuildMaster>();
+            }
+        }
+
+        private void SetupManagers()
+        {
+            if (FindObjectOfType<SceneManager>() == null)
+            {
+                new GameObject("SceneManager").AddComponent<SceneManager>();
+            }
+            if (FindObjectOfType<GlobalManager>() == null)
+            {
+                GameObject globalManager = new GameObject("GlobalManager");
+                globalManager.AddComponent<GlobalManager>();
+                DontDestroyOnLoad(globalManager);
+            }
+
+            CanvasManager = new CanvasManager();
+            SystemCore = new SystemCore();
+            SoundResourceManager = new SoundResourceManager();
+            DialogManager = new DialogManager();
+
+            // Databases: the CaltaDex tables (uigis, sound, BGM, messages) and the game's tables.
+            AdvSystemCore = new AdvSystemCore();
+            AdvSystemCore.DatabaseHolder.Setup();
+            DataBaseHolder_GuildMaster.Instance.Setup();
+
+            if (FindObjectOfType<AudioManager>() == null)
+            {
+                new GameObject("AudioManager").AddComponent<AudioManager>();
+            }
+            AudioManager.Instance.Init();
+
+            WrapperManager = new WrapperManager();
+        }
+
+        /// <summary>Runs one frame after TestMain is loaded again, when its objects are there.</summary>
+        private IEnumerator ContinueAfterLoad()
+        {
+            yield return null;
+            StatusManager.isFirstStart = false;
+            SetupSceneObjects();
+            LoadSceneParam param = LoadSceneParam.Instance;
+
+            if (param.isDungeonGotoTitle)
+            {
+                param.isDungeonGotoTitle = false;
+                SceneManager.Instance.SetScene(new TitleSceneController(), SceneManager.FadeType.None);
+            }
+            else if (param.isBattleAfter)
+            {
+                // Battle over: the battle report (BattleEnd set the flag before the load).
+                param.isBattleAfter = false;
+                SceneManager.Instance.SetScene(new BattleReportSceneController(), SceneManager.FadeType.None);
+            }
+            else if (StatusManager.isSceneFromLoad && param.loadFilePanelType != string.Empty)
+            {
+                // A save made in the story, loaded while in the dungeon.
+                string panelType = param.loadFilePanelType;
+                int panelId = param.loadFilePanelId;
+                param.loadFilePanelType = string.Empty;
+                param.loadFilePanelId = -1;
+                StatusManager.isShowMessageWindow = true;
+                SceneManager.Instance.SetScene(new AdventureSceneController(), SceneManager.FadeType.None);
+                AdvSystemCore.LoadScenarioFile(string.Empty, string.Empty, panelType, panelId, false);
+            }
+            else if (DungeonManager.Instance.t_nowActiveEvent != null
+                && !string.IsNullOrEmpty(DungeonManager.Instance.t_nowActiveEvent.scriptName))
+            {
+                // A dungeon event: its script runs in the story screen.
+                SceneManager.Instance.SetScene(new AdventureSceneController(), SceneManager.FadeType.None);
+                AdvSystemCore.LoadScenarioFile(DungeonManager.Instance.t_nowActiveEvent.scriptName,
+                    DungeonManager.Instance.t_nowActiveEvent.scriptLabel);
+            }
+            else
+            {
+                // Left the dungeon (or loaded a guild save): the guild.
+                StatusManager.isSceneFromLoad = false;
+                SceneManager.Instance.SetScene(new GuildSceneController(), SceneManager.FadeType.None);
+            }
+        }
+    }
+}

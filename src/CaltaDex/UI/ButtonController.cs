@@ -1,0 +1,199 @@
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using TMPro;
+
+namespace CaltaDex.UI
+{
+    /// <summary>
+    /// Button of the UI. It forwards the pointer events of its object to UnityEvents (enter, exit,
+    /// down, up, click) while the Button component is interactable and enabled. SetupComponent
+    /// takes the image name without suffix and sets the sprites of the four states:
+    /// name_off (normal), name_over (highlighted), name_on (pressed), name_na (disabled).
+    /// </summary>
+    public class ButtonController : UIBaseObjectController, IPointerEnterHandler, IPointerExitHandler, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler
+    {
+        public UnityEvent onEnter = new UnityEvent();
+        public UnityEvent onExit = new UnityEvent();
+        public UnityEvent onDown = new UnityEvent();
+        public UnityEvent onUp = new UnityEvent();
+        public UnityEvent onClick = new UnityEvent();
+
+        private Button buttonComponent;
+        private TextMeshProUGUI buttonText;
+
+        /// <summary>True while the pointer is over the button.</summary>
+        protected bool isPointerOver = false;
+        /// <summary>True between a down and the next up.</summary>
+        protected bool isPointerDown = false;
+
+        /// <summary>Button component on this object.</summary>
+        public Button ButtonComponent
+        {
+            get
+            {
+                if (buttonComponent == null)
+                {
+                    buttonComponent = GetComponent<Button>();
+                }
+                return buttonComponent;
+            }
+        }
+
+        /// <summary>Label of the button: the first text under it, inactive ones included.</summary>
+        public TextMeshProUGUI ButtonText
+        {
+            get
+            {
+                if (buttonText == null)
+                {
+                    buttonText = GetComponentInChildren<TextMeshProUGUI>(true);
+                }
+                return buttonText;
+            }
+            set
+            {
+                buttonText = value;
+            }
+        }
+
+        protected override void OnDisable()
+        {
+            // A hidden button forgets the pointer, as the event system does.
+            isPointerOver = false;
+            isPointerDown = false;
+        }
+
+        /// <summary>
+        /// Sets the state sprites from imageUIName (directory + module name). When no "_off"
+        /// sprite exists the name itself is used as the normal sprite. An empty name keeps the
+        /// sprites of the view.
+        /// </summary>
+        public override void SetupComponent(string imageUIName)
+        {
+            base.SetupComponent(imageUIName);
+
+            if (string.IsNullOrEmpty(imageUIName))
+            {
+                return;
+            }
+
+            Sprite normal = ImageController.LoadSprite(imageUIName + "_off");
+            if (normal == null)
+            {
+                normal = ImageController.LoadSprite(imageUIName);
+            }
+            Sprite over = ImageController.LoadSprite(imageUIName + "_over");
+            Sprite pressed = ImageController.LoadSprite(imageUIName + "_on");
+            Sprite disabled = ImageController.LoadSprite(imageUIName + "_na");
+
+            Image image = GetTargetImage();
+            if (image != null)
+            {
+                image.sprite = normal;
+            }
+
+            if (ButtonComponent != null)
+            {
+                SpriteState state = ButtonComponent.spriteState;
+                state.highlightedSprite = over != null ? over : normal;
+                state.pressedSprite = pressed != null ? pressed : normal;
+                state.disabledSprite = disabled != null ? disabled : normal;
+                ButtonComponent.spriteState = state;
+            }
+        }
+
+        /// <summary>Sets the label text.</summary>
+        public void SetText(string text)
+        {
+            if (ButtonText != null)
+            {
+                ButtonText.text = text;
+            }
+        }
+
+        /// <summary>Whether the button reacts: interactable and enabled, or no Button at all.</summary>
+        public virtual bool IsInteractable()
+        {
+            if (ButtonComponent == null)
+            {
+                return true;
+            }
+            return ButtonComponent.IsInteractable() && ButtonComponent.enabled;
+        }
+
+        public virtual void OnPointerEnter(PointerEventData eventData)
+        {
+            isPointerOver = true;
+            if (IsInteractable())
+            {
+                onEnter.Invoke();
+            }
+        }
+
+        public virtual void OnPointerExit(PointerEventData eventData)
+        {
+            isPointerOver = false;
+            if (IsInteractable())
+            {
+                onExit.Invoke();
+            }
+        }
+
+        public virtual void OnPointerDown(PointerEventData eventData)
+        {
+            if (eventData.button != PointerEventData.InputButton.Left)
+            {
+                return;
+            }
+            isPointerDown = true;
+            if (IsInteractable())
+            {
+                onDown.Invoke();
+            }
+        }
+
+        public virtual void OnPointerUp(PointerEventData eventData)
+        {
+            if (eventData.button != PointerEventData.InputButton.Left)
+            {
+                return;
+            }
+            bool wasDown = isPointerDown;
+            isPointerDown = false;
+            // Like a click: the release counts only over the button that was pressed.
+            if (wasDown && isPointerOver && IsInteractable())
+            {
+                onUp.Invoke();
+            }
+        }
+
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            if (eventData.button != PointerEventData.InputButton.Left)
+            {
+                return;
+            }
+            if (IsInteractable())
+            {
+                onClick.Invoke();
+            }
+        }
+
+        /// <summary>Image the state sprites go to: the Button's target image, else this object's.</summary>
+        protected Image GetTargetImage()
+        {
+            Image image = null;
+            if (ButtonComponent != null)
+            {
+                image = ButtonComponent.image;
+            }
+            if (image == null)
+            {
+                image = GetComponent<Image>();
+            }
+            return image;
+        }
+    }
+}

@@ -1,0 +1,85 @@
+using System.Collections.Generic;
+using UnityEngine;
+using CaltaDex;
+using CaltaDex.UI;
+
+namespace GuildMaster
+{
+    /// <summary>
+    /// System menu of the guild and dungeon screens: save, load, quick save, quick load, help and
+    /// title. View: "popup_menu_bg" (ImageController) and one ButtonController per entry, named
+    /// after its layout row (popup_menu_save, popup_menu_load, popup_menu_qsave,
+    /// popup_menu_qload, popup_menu_help, popup_menu_title).
+    /// </summary>
+    public class GuildPopupMenu : UIBaseObjectController
+    {
+        private const string Directory = "common/";
+        private const string BackGroundTaskName = "popup_menu_bg";
+
+        private Dictionary<string, ButtonController> buttonDic = new Dictionary<string, ButtonController>();
+
+        /// <summary>Sets the menu up from its layout rows and wires its entries.</summary>
+        public void Initialize()
+        {
+            Transform bg = FindChild(gameObject, BackGroundTaskName);
+            if (bg != null)
+            {
+                DBUtility_GuildMaster.Instance.UISetupFromDB(bg.GetComponent<ImageController>(), Directory, BackGroundTaskName);
+            }
+
+            AddEntry("popup_menu_save", AdvSystemUtility.GetInstance().SaveButton_Click);
+            AddEntry("popup_menu_load", AdvSystemUtility.GetInstance().LoadButton_Click);
+            AddEntry("popup_menu_qsave", AdvSystemUtility.GetInstance().QuickSaveButton_Click);
+            AddEntry("popup_menu_qload", AdvSystemUtility.GetInstance().QuickLoadButton_Click);
+            AddEntry("popup_menu_help", AdvSystemUtility.GetInstance().HelpButton_Click);
+            AddEntry("popup_menu_title", AdvSystemUtility.GetInstance().TitleButton_Click);
+        }
+
+        public void Open()
+        {
+            SetActive(true);
+            StatusManager.isShowPopupmenu = true;
+        }
+
+        public void Close()
+        {
+            SetActive(false);
+            StatusManager.isShowPopupmenu = false;
+        }
+
+        private void AddEntry(string taskName, UnityEngine.Events.UnityAction action)
+        {
+            Transform child = FindChild(gameObject, taskName);
+            if (child == null)
+            {
+                return;
+            }
+            ButtonController button = child.GetComponent<ButtonController>();
+            if (button == null)
+            {
+                return;
+            }
+            DBUtility_GuildMaster.Instance.UISetupFromDB(button, Directory, taskName);
+            buttonDic[taskName] = button;
+
+            button.onEnter.AddListener(() => PlaySe(taskName, false));
+            button.onUp.AddListener(() =>
+            {
+                PlaySe(taskName, true);
+                Close();
+                action();
+            });
+        }
+
+        private void PlaySe(string taskName, bool isClick)
+        {
+            G_Uigis uigis = DataBaseHolder_GuildMaster.Instance.GetGUigis(taskName);
+            if (uigis == null)
+            {
+                return;
+            }
+            AudioManager.Instance.SysSeSetUp_ForGame(isClick ? uigis.snd_click : uigis.snd_cursor);
+            AudioManager.Instance.PlaySysSE();
+        }
+    }
+}

@@ -1,0 +1,69 @@
+// Stand-in for UnityEngine.Audio.AudioMixer/AudioMixerGroup (engine audio): a mixer asset whose groups are found by name and whose exposed values are kept; nothing is mixed.
+using System.Collections.Generic;
+
+namespace UnityEngine.Audio
+{
+    public enum AudioMixerUpdateMode
+    {
+        Normal = 0,
+        UnscaledTime = 1
+    }
+
+    public class AudioMixer : Object
+    {
+        private readonly Dictionary<string, AudioMixerGroup> groups = new Dictionary<string, AudioMixerGroup>();
+        private readonly Dictionary<string, float> values = new Dictionary<string, float>();
+
+        protected AudioMixer()
+        {
+        }
+
+        public AudioMixerUpdateMode updateMode { get; set; }
+
+        public AudioMixerGroup outputAudioMixerGroup { get; set; }
+
+        /// <summary>The mixer has no data here, so every path names one group, made on first request.</summary>
+        public AudioMixerGroup[] FindMatchingGroups(string subPath)
+        {
+            string key = subPath ?? string.Empty;
+            AudioMixerGroup g;
+            if (!groups.TryGetValue(key, out g))
+            {
+                g = new AudioMixerGroup(this);
+                g.name = key;
+                groups[key] = g;
+            }
+            return new[] { g };
+        }
+
+        public bool SetFloat(string name, float value)
+        {
+            values[name] = value;
+            return true;
+        }
+
+        public bool GetFloat(string name, out float value)
+        {
+            return values.TryGetValue(name, out value);
+        }
+
+        public bool ClearFloat(string name)
+        {
+            return values.Remove(name);
+        }
+    }
+
+    public class AudioMixerGroup : Object
+    {
+        protected AudioMixerGroup()
+        {
+        }
+
+        internal AudioMixerGroup(AudioMixer mixer)
+        {
+            audioMixer = mixer;
+        }
+
+        public AudioMixer audioMixer { get; private set; }
+    }
+}

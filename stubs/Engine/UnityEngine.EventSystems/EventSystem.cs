@@ -1,0 +1,56 @@
+// Stand-in for UnityEngine.EventSystems.EventSystem (engine UI): the current event system and whether the pointer is over a UI object.
+namespace UnityEngine.EventSystems
+{
+    public class EventSystem : UIBehaviour
+    {
+        private static EventSystem s_Current;
+
+        private GameObject m_CurrentSelected;
+
+        public EventSystem()
+        {
+            s_Current = this;
+        }
+
+        public static EventSystem current
+        {
+            get
+            {
+                if (s_Current == null)
+                {
+                    return null;
+                }
+                return s_Current;
+            }
+            set { s_Current = value; }
+        }
+
+        /// <summary>Stand-in only: the UI object the simulated pointer is over (set by the host).</summary>
+        public GameObject hoveredObject { get; set; }
+
+        public GameObject currentSelectedGameObject
+        {
+            get { return m_CurrentSelected; }
+        }
+
+        public void SetSelectedGameObject(GameObject selected)
+        {
+            m_CurrentSelected = selected;
+        }
+
+        public bool IsPointerOverGameObject()
+        {
+            return hoveredObject != null && hoveredObject.activeInHierarchy;
+        }
+
+        public bool IsPointerOverGameObject(int pointerId)
+        {
+            return IsPointerOverGameObject();
+        }
+
+        protected virtual void OnEnable()
+        {
+            s_Current = this;
+        }
+    }
+}

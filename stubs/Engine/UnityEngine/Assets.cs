@@ -1,0 +1,298 @@
+// Stand-in for the engine's asset types (UnityEngine.Sprite, Texture, Texture2D, TextAsset, Material, Font, Shader).
+// Art has no pixels here: a texture knows its size only.
+using System;
+using System.IO;
+using System.IO.Compression;
+
+namespace UnityEngine
+{
+    public enum TextureFormat
+    {
+        Alpha8 = 1,
+        ARGB32 = 5,
+        RGB24 = 3,
+        RGBA32 = 4,
+    }
+
+    public enum FilterMode
+    {
+        Point = 0,
+        Bilinear = 1,
+        Trilinear = 2,
+    }
+
+    public class Texture : Object
+    {
+        internal int m_Width;
+        internal int m_Height;
+
+        protected Texture()
+        {
+        }
+
+        public virtual int width
+        {
+            get { return m_Width; }
+            set { m_Width = value; }
+        }
+
+        public virtual int height
+        {
+            get { return m_Height; }
+            set { m_Height = value; }
+        }
+
+        public FilterMode filterMode { get; set; }
+    }
+
+    public sealed class Texture2D : Texture
+    {
+        private Texture2D()
+        {
+        }
+
+        public Texture2D(int width, int height)
+        {
+            m_Width = width;
+            m_Height = height;
+        }
+
+        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
+            : this(width, height)
+        {
+        }
+
+        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain, bool linear)
+            : this(width, height)
+        {
+        }
+
+        public void ReadPixels(Rect source, int destX, int destY)
+        {
+        }
+
+        public void Apply()
+        {
+        }
+
+        public void Apply(bool updateMipmaps)
+        {
+        }
+
+        // A PNG of the texture's size (black): there is no screen to read.
+        public byte[] EncodeToPNG()
+        {
+            return Png.Encode(Math.Max(1, m_Width), Math.Max(1, m_Height));
+        }
+
+        // Reads the size from a PNG header.
+        public bool LoadImage(byte[] data)
+        {
+            if (data == null || data.Length < 24 || data[1] != (byte)'P' || data[2] != (byte)'N' || data[3] != (byte)'G')
+            {
+                return false;
+            }
+            m_Width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
+            m_Height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
+            return true;
+        }
+    }
+
+    public static class ImageConversion
+    {
+        public static bool LoadImage(this Texture2D tex, byte[] data)
+        {
+            return tex.LoadImage(data);
+        }
+
+        public static byte[] EncodeToPNG(this Texture2D tex)
+        {
+            return tex.EncodeToPNG();
+        }
+    }
+
+    internal static class Png
+    {
+        internal static byte[] Encode(int width, int height)
+        {
+            MemoryStream ms = new MemoryStream();
+            ms.Write(new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A }, 0, 8);
+            byte[] ihdr = new byte[13];
+            PutInt(ihdr, 0, width);
+            PutInt(ihdr, 4, height);
+            ihdr[8] = 8;
+            ihdr[9] = 2;
+            Chunk(ms, "IHDR", ihdr);
+            MemoryStream raw = new MemoryStream();
+            using (ZLibStream z = new ZLibStream(raw, CompressionLevel.Fastest, true))
+            {
+                byte[] row = new byte[1 + width * 3];
+                for (int y = 0; y < height; y++)
+                {
+                    z.Write(row, 0, row.Length);
+                }
+            }
+            Chunk(ms, "IDAT", raw.ToArray());
+            Chunk(ms, "IEND", new byte[0]);
+            return ms.ToArray();
+        }
+
+        private static void PutInt(byte[] b, int at, int v)
+        {
+            b[at] = (byte)(v >> 24);
+            b[at + 1] = (byte)(v >> 16);
+            b[at + 2] = (byte)(v >> 8);
+            b[at + 3] = (byte)v;
+        }
+
+        private static void Chunk(Stream s, string type, byte[] data)
+        {
+            byte[] head = new byte[8];
+            PutInt(head, 0, data.Length);
+            for (int i = 0; i < 4; i++)
+            {
+                head[4 + i] = (byte)type[i];
+            }
+            s.Write(head, 0, 8);
+            s.Write(data, 0, data.Length);
+            uint crc = 0xFFFFFFFF;
+            for (int i = 4; i < 8; i++) crc = Crc(crc, head[i]);
+            foreach (byte d in data) crc = Crc(crc, d);
+            crc ^= 0xFFFFFFFF;
+            byte[] tail = new byte[4];
+            PutInt(tail, 0, (int)crc);
+            s.Write(tail, 0, 4);
+        }
+
+        private static uint Crc(uint crc, byte b)
+        {
+            crc ^= b;
+            for (int k = 0; k < 8; k++)
+            {
+                crc = (crc & 1) != 0 ? 0xEDB88320 ^ (crc >> 1) : crc >> 1;
+            }
+            return crc;
+        }
+    }
+
+    public sealed class Sprite : Object
+    {
+        private Texture2D m_Texture;
+        private Rect m_Rect;
+        private Vector2 m_Pivot;
+        private float m_PixelsPerUnit = 100f;
+
+        private Sprite()
+        {
+        }
+
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
+        {
+            return Create(texture, rect, pivot, 100f);
+        }
+
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
+        {
+            Sprite s = new Sprite();
+            s.m_Texture = texture;
+            s.m_Rect = rect;
+            s.m_Pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height);
+            s.m_PixelsPerUnit = pixelsPerUnit;
+            s.m_Name = (object)texture != null ? texture.name : null;
+            return s;
+        }
+
+        public Texture2D texture { get { return m_Texture; } }
+        public Rect rect { get { return m_Rect; } }
+        public Rect textureRect { get { return m_Rect; } }
+        public Vector2 pivot { get { return m_Pivot; } }
+        public float pixelsPerUnit { get { return m_PixelsPerUnit; } }
+    }
+
+    public class TextAsset : Object
+    {
+        private byte[] m_Bytes = new byte[0];
+
+        public TextAsset()
+        {
+        }
+
+        public TextAsset(string text)
+        {
+            m_Bytes = System.Text.Encoding.UTF8.GetBytes(text ?? "");
+        }
+
+        internal TextAsset(byte[] bytes)
+        {
+            m_Bytes = bytes;
+        }
+
+        public string text
+        {
+            get
+            {
+                // Leading UTF-8 byte order mark is dropped.
+                int start = m_Bytes.Length >= 3 && m_Bytes[0] == 0xEF && m_Bytes[1] == 0xBB && m_Bytes[2] == 0xBF ? 3 : 0;
+                return System.Text.Encoding.UTF8.GetString(m_Bytes, start, m_Bytes.Length - start);
+            }
+        }
+
+        public byte[] bytes
+        {
+            get { return m_Bytes; }
+        }
+
+        public override string ToString()
+        {
+            return text;
+        }
+    }
+
+    public class Shader : Object
+    {
+        private Shader()
+        {
+        }
+
+        public static Shader Find(string name)
+        {
+            Shader s = new Shader();
+            s.m_Name = name;
+            return s;
+        }
+    }
+
+    public class Material : Object
+    {
+        private Material()
+        {
+        }
+
+        public Material(Shader shader)
+        {
+            this.shader = shader;
+        }
+
+        public Material(Material source)
+        {
+            shader = source.shader;
+            color = source.color;
+            m_Name = source.m_Name;
+        }
+
+        public Shader shader { get; set; }
+        public Color color { get; set; }
+    }
+
+    public class Font : Object
+    {
+        public Font()
+        {
+        }
+
+        public Font(string name)
+        {
+            m_Name = name;
+        }
+    }
+}

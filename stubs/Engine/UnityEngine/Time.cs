@@ -1,0 +1,20 @@
+// Stand-in for UnityEngine.Time (engine clock): advanced only by EngineLoop, a fixed 1/60 s per frame.
+namespace UnityEngine
+{
+    public static class Time
+    {
+        internal static double s_Time;
+        internal static double s_UnscaledTime;
+        internal static int s_FrameCount;
+
+        public static float timeScale = 1f;
+
+        public static float time { get { return (float)s_Time; } }
+        public static float unscaledTime { get { return (float)s_UnscaledTime; } }
+        public static float realtimeSinceStartup { get { return (float)s_UnscaledTime; } }
+        public static float deltaTime { get { return EngineLoop.FrameTime * timeScale; } }
+        public static float unscaledDeltaTime { get { return EngineLoop.FrameTime; } }
+        public static float fixedDeltaTime { get { return EngineLoop.FrameTime; } }
+        public static int frameCount { get { return s_FrameCount; } }
+    }
+}
