@@ -9,10 +9,4 @@ public static class Calculator
     {
         return millisecond / 1000.0f;
     }
-
-    /// <summary>Milliseconds to seconds for values already held as float.</summary>
-    public static float GetCalcMillisecond(float millisecond)
-    {
-        return millisecond / 1000.0f;
-    }
 }

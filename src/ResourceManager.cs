@@ -30,9 +30,8 @@ public class ResourceManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Registers the image at path (full path of a StreamingAssets file) under its key. Nothing
-    /// is drawn here, so the sprite is a blank one named after the key; a missing file gives the
-    /// same blank sprite.
+    /// Registers the image at path (full path of a StreamingAssets file) under its key. A missing
+    /// file gives a blank sprite named after the key.
     /// </summary>
     public void Load(string path, int priority)
     {
@@ -40,7 +39,15 @@ public class ResourceManager : MonoBehaviour
         {
             return;
         }
-        AddSprite(SpriteKey(path), priority);
+        string key = SpriteKey(path);
+        if (File.Exists(path))
+        {
+            AddSprite(key, CreateSprite(key, File.ReadAllBytes(path)), priority);
+        }
+        else
+        {
+            AddSprite(key, Resources.Load<Sprite>(key), priority);
+        }
     }
 
     /// <summary>Registers every image of fileNames. xmlNames are the skin files beside them.</summary>
@@ -52,13 +59,20 @@ public class ResourceManager : MonoBehaviour
         }
     }
 
-    private void AddSprite(string key, int priority)
+    private void AddSprite(string key, Sprite sprite, int priority)
     {
-        if (!spriteDic.ContainsKey(key))
-        {
-            spriteDic[key] = Resources.Load<Sprite>(key);
-        }
+        spriteDic[key] = sprite;
         priorityDic[key] = priority;
+    }
+
+    /// <summary>A sprite of the whole image in data (PNG bytes), named after its key.</summary>
+    private static Sprite CreateSprite(string key, byte[] data)
+    {
+        Texture2D texture = new Texture2D(1, 1);
+        texture.LoadImage(data);
+        Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+        sprite.name = key;
+        return sprite;
     }
 
     public Sprite GetSprite(string name)
@@ -141,7 +155,8 @@ public class ResourceManager : MonoBehaviour
     /// <summary>Registers one image taken out of a packed archive.</summary>
     public void LoadBinSprite(string fileName, byte[] fileData, int priority)
     {
-        AddSprite(SpriteKey(fileName), priority);
+        string key = SpriteKey(fileName);
+        AddSprite(key, CreateSprite(key, fileData), priority);
     }
 
     /// <summary>Registers the images (and skins) taken out of a packed archive.</summary>

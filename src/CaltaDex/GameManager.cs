@@ -120,6 +120,8 @@ namespace CaltaDex
             yield return null;
             StatusManager.isFirstStart = false;
             SetupSceneObjects();
+            // The camera of the old TestMain went with it.
+            AdvSystemCore.mainCamera = Camera.main;
             LoadSceneParam param = LoadSceneParam.Instance;
 
             if (param.isDungeonGotoTitle)

@@ -22,7 +22,7 @@ namespace CaltaDex
             return currentValue;
         }
 
-        public void SetTextCurrentValue(string charaName, string sendMessage)
+        public void SetCurrentValue(string charaName, string sendMessage)
         {
             currentValue.CharaName = charaName;
             currentValue.SendMessage = sendMessage;

@@ -154,7 +154,7 @@ namespace CaltaDex
         public void SetMixerVolume(AudioSource audioSource, float volume, AudioMixerGroup mixerGroup, string exposedName)
         {
             audioSource.outputAudioMixerGroup = mixerGroup;
-            float decibel = volume <= 0.0f ? -80.0f : 20.0f * Mathf.Log10(volume);
+            float decibel = volume <= 0.0f ? -80.0f : 20.0f * global::System.MathF.Log10(volume);
             audioMixer.SetFloat(exposedName, decibel);
         }
 

@@ -23,7 +23,7 @@ namespace GuildMaster
             G_Uigis myuigis = DataBaseHolder_GuildMaster.Instance.GetGUigis("party_area_charaskill01");
             var x_ = myuigis.disp_x;
             var y_ = myuigis.disp_y;
-            gameObject.transform.GetComponent<RectTransform>().anchoredPosition3D = new UnityEngine.Vector3(x_, y_);
+            gameObject.transform.GetComponent<RectTransform>().anchoredPosition3D = new UnityEngine.Vector3((float)x_, (float)y_);
             gameObject.GetComponent<HorizontalLayoutGroup>().spacing = myuigis.initial_value;
             for (int i = 0; i < list.Count; i++)
             {

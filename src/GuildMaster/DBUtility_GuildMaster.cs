@@ -94,13 +94,13 @@ namespace GuildMaster
                         // Position and colour are applied together, and only when fontcolor parses
                         // as an HTML colour such as "#FF8800". Otherwise both keep the values
                         // already on the object.
-                        obj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(magic.disp_x, magic.disp_y);
+                        obj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((float)magic.disp_x, (float)magic.disp_y);
                         obj.color = _color;
                     }
                     //文字間隔
-                    obj.characterSpacing = magic2.space_char;
+                    obj.characterSpacing = (float)magic2.space_char;
                     //段落間隔
-                    obj.paragraphSpacing = magic2.space_par;
+                    obj.paragraphSpacing = (float)magic2.space_par;
                     //縦方向揃え(上下左右中央・開始・終了揃え)
                     int side = System.Convert.ToInt32(magic2.alignment_side, 16);
                     // 横方向揃え
@@ -116,7 +116,7 @@ namespace GuildMaster
                 else
                 {
                     //表示位置設定
-                    obj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(magic.disp_x, magic.disp_y);
+                    obj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((float)magic.disp_x, (float)magic.disp_y);
                     // Without a font-setting row, max_value from the layout row is used as the
                     // font size.
                     obj.fontSize = magic.max_value;

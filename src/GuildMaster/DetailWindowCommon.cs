@@ -80,7 +80,7 @@ namespace GuildMaster
         public int id = -1;
 
         /// <summary>What the window shows now.</summary>
-        public WindowType windowType { get; private set; } = WindowType.Guild_Struct;
+        private WindowType windowType = WindowType.Guild_Struct;
 
         private Dictionary<TextType, TextMeshProUGUI> textDic = new Dictionary<TextType, TextMeshProUGUI>();
         private Dictionary<ImageType, ImageController> imageDic = new Dictionary<ImageType, ImageController>();

@@ -615,7 +615,7 @@ namespace GuildMaster
                     // GameObjectに対して座標を変更する
                     G_Uigis ug = DataBaseHolder_GuildMaster.Instance.GetGUigis(partySkillUigisKey);
                     // The two-argument Vector3 leaves z at 0.
-                    s.transform.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(ug.disp_x, ug.disp_y);
+                    s.transform.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((float)ug.disp_x, (float)ug.disp_y);
 
                     //SetSpacingAll
                     G_Uigis s_spacing = DataBaseHolder_GuildMaster.Instance.GetGUigis(partySkillSetUigisKey);
@@ -1008,7 +1008,7 @@ namespace GuildMaster
 
                     // GameObjectに対して座標を変更する
                     G_Uigis ug = DataBaseHolder_GuildMaster.Instance.GetGUigis(partySkillUigisKey);
-                    s.transform.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(ug.disp_x, ug.disp_y);
+                    s.transform.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((float)ug.disp_x, (float)ug.disp_y);
 
                     //SetSpacingAll
                     G_Uigis s_spacing = DataBaseHolder_GuildMaster.Instance.GetGUigis(partySkillSetUigisKey);

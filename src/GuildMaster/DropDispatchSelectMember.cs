@@ -217,7 +217,7 @@ namespace GuildMaster
             // The skill row's position and spacing come from the GUigis row for this slot, so each
             // slot can lay out its icons differently.
             var effectUi = DataBaseHolder_GuildMaster.Instance.GetGUigis(noteObjName);
-            memberSkillParent.transform.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(effectUi.disp_x, effectUi.disp_y);
+            memberSkillParent.transform.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((float)effectUi.disp_x, (float)effectUi.disp_y);
             memberSkillParent.GetComponent<HorizontalLayoutGroup>().spacing = effectUi.initial_value;
 
             // Skill id 0 means an empty skill slot. It is never counted and gets no icon. An

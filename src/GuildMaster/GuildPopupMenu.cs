@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using CaltaDex;
 using CaltaDex.UI;
@@ -15,8 +14,6 @@ namespace GuildMaster
     {
         private const string Directory = "common/";
         private const string BackGroundTaskName = "popup_menu_bg";
-
-        private Dictionary<string, ButtonController> buttonDic = new Dictionary<string, ButtonController>();
 
         /// <summary>Sets the menu up from its layout rows and wires its entries.</summary>
         public void Initialize()
@@ -38,13 +35,11 @@ namespace GuildMaster
         public void Open()
         {
             SetActive(true);
-            StatusManager.isShowPopupmenu = true;
         }
 
         public void Close()
         {
             SetActive(false);
-            StatusManager.isShowPopupmenu = false;
         }
 
         private void AddEntry(string taskName, UnityEngine.Events.UnityAction action)
@@ -60,7 +55,6 @@ namespace GuildMaster
                 return;
             }
             DBUtility_GuildMaster.Instance.UISetupFromDB(button, Directory, taskName);
-            buttonDic[taskName] = button;
 
             button.onEnter.AddListener(() => PlaySe(taskName, false));
             button.onUp.AddListener(() =>

@@ -96,7 +96,7 @@ namespace GuildMaster
             levelUpIcon = FindChild(canvasObject, "LevelUpIcon/gild_area_levelup").GetComponent<ImageController>();
             DBUtility_GuildMaster.Instance.UISetupFromDB(levelUpIcon, string.Empty, "gild_area_levelup");
             G_Uigis gUigis = DataBaseHolder_GuildMaster.Instance.GetGUigis("gild_area_levelup");
-            levelUpIcon.SetPosition(new Vector3(gUigis.disp_x, gUigis.disp_y));
+            levelUpIcon.SetPosition(new Vector3((float)gUigis.disp_x, (float)gUigis.disp_y));
             levelUpIcon.GetComponent<RectTransform>().sizeDelta = new Vector2(gUigis.areawidth, gUigis.areaheight);
             levelUpIcon.SetActive(false);
 

@@ -94,7 +94,7 @@ namespace GuildMaster
 
             this.detailWindow = FindChild(gameObject, "Canvas/DetailWindowCommon").GetComponent<DetailWindowCommon>();
             this.detailWindow.Initialize();
-            this.detailWindow.SetPosition(new UnityEngine.Vector3(DataBaseHolder_GuildMaster.Instance.GetGUigis("moredetail_area_item3").disp_x, DataBaseHolder_GuildMaster.Instance.GetGUigis("moredetail_area_item3").disp_y));
+            this.detailWindow.SetPosition(new UnityEngine.Vector3((float)DataBaseHolder_GuildMaster.Instance.GetGUigis("moredetail_area_item3").disp_x, (float)DataBaseHolder_GuildMaster.Instance.GetGUigis("moredetail_area_item3").disp_y));
 
             this.buttonList[0].onUp.AddListener(this.Judge_Action);
             this.buttonList[1].onUp.AddListener(this.Judge_AfterAction);

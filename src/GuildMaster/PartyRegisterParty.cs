@@ -619,7 +619,7 @@ namespace GuildMaster
                     // entry. Icon spacing comes from initial_value of party_area_skillsetN.
                     G_Uigis skillSmall = DataBaseHolder_GuildMaster.Instance.GetGUigis(supportobjectStr);
                     //位置をずらす
-                    partyCharactorSkillIconGameObject.transform.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(skillSmall.disp_x, skillSmall.disp_y);
+                    partyCharactorSkillIconGameObject.transform.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((float)skillSmall.disp_x, (float)skillSmall.disp_y);
                     //スキルアイコンの横感覚を指定
                     G_Uigis uiSett = DataBaseHolder_GuildMaster.Instance.GetGUigis(setObjectStr);
                     partyCharactorSkillIconGameObject.GetComponent<HorizontalLayoutGroup>().spacing = uiSett.initial_value;
@@ -996,7 +996,7 @@ namespace GuildMaster
 
                     G_Uigis skillSmall = DataBaseHolder_GuildMaster.Instance.GetGUigis(supportobjectStr);
                     //位置をずらす
-                    partyCharactorSkillIconGameObject.transform.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(skillSmall.disp_x, skillSmall.disp_y);
+                    partyCharactorSkillIconGameObject.transform.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((float)skillSmall.disp_x, (float)skillSmall.disp_y);
                     //スキルアイコンの横感覚を指定
                     G_Uigis uiSett = DataBaseHolder_GuildMaster.Instance.GetGUigis(setObjectStr);
                     partyCharactorSkillIconGameObject.GetComponent<HorizontalLayoutGroup>().spacing = uiSett.initial_value;

@@ -315,7 +315,7 @@ namespace Host
                 Say(line, "no key code " + name);
                 return;
             }
-            if (key >= KeyCode.Mouse0 && key <= KeyCode.Mouse6)
+            if (key >= KeyCode.Mouse0 && key <= KeyCode.Mouse2)
             {
                 // A mouse button pressed with the pointer over nothing.
                 int button = key - KeyCode.Mouse0;
@@ -747,6 +747,12 @@ namespace Host
                 Say(line, "refused: " + why);
                 return false;
             }
+            var dragged = ExecuteEvents.GetEventHandler<IDragHandler>(go);
+            if (dragged == null)
+            {
+                Say(line, "refused: nothing on " + PathOf(go) + " or above it takes a drag");
+                return false;
+            }
             var data = NewPointer(go);
             Input.PressMouseButton(0);
             HoverTo(go, data);
@@ -760,12 +766,8 @@ namespace Host
             }
             data.pointerPress = press;
             data.rawPointerPress = go;
-            var dragged = ExecuteEvents.GetEventHandler<IDragHandler>(go);
             data.pointerDrag = dragged;
-            if (dragged != null)
-            {
-                ExecuteEvents.Execute(dragged, data, ExecuteEvents.initializePotentialDrag);
-            }
+            ExecuteEvents.Execute(dragged, data, ExecuteEvents.initializePotentialDrag);
 
             // The pointer moves over to the target.
             Vector2 start = data.position;
@@ -773,28 +775,18 @@ namespace Host
             data.position = end;
             data.delta = new Vector2(end.x - start.x, end.y - start.y);
             HoverTo(target, data);
-            if (dragged != null)
-            {
-                data.eligibleForClick = false;
-                ExecuteEvents.Execute(dragged, data, ExecuteEvents.beginDragHandler);
-                data.dragging = true;
-                ExecuteEvents.Execute(dragged, data, ExecuteEvents.dragHandler);
-            }
+            data.eligibleForClick = false;
+            ExecuteEvents.Execute(dragged, data, ExecuteEvents.beginDragHandler);
+            data.dragging = true;
+            ExecuteEvents.Execute(dragged, data, ExecuteEvents.dragHandler);
 
             // Release over the target.
             if (press != null)
             {
                 ExecuteEvents.Execute(press, data, ExecuteEvents.pointerUpHandler);
             }
-            if (dragged == null)
-            {
-                Say(line, "note: nothing on " + PathOf(go) + " takes a drag; only the drop is sent");
-            }
             ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.dropHandler);
-            if (dragged != null && data.dragging)
-            {
-                ExecuteEvents.Execute(dragged, data, ExecuteEvents.endDragHandler);
-            }
+            ExecuteEvents.Execute(dragged, data, ExecuteEvents.endDragHandler);
             data.dragging = false;
             data.pointerDrag = null;
             data.pointerPress = null;

@@ -172,7 +172,11 @@ namespace CaltaDex.AdvSystem
             Push(new SceneEntry(scene, true, hidePrevious), isFade);
         }
 
-        /// <summary>Takes the top scene off and shows the one below again.</summary>
+        /// <summary>
+        /// Takes the top scene off; the one below is shown again if the top one had hidden it.
+        /// Cross: the top fades out over the screen below. Black: the top fades out, then the
+        /// screen below fades in.
+        /// </summary>
         public void BackScene(FadeType fadeType)
         {
             if (sceneList.Count == 0)
@@ -181,36 +185,18 @@ namespace CaltaDex.AdvSystem
             }
             SceneEntry top = sceneList[sceneList.Count - 1];
             sceneList.RemoveAt(sceneList.Count - 1);
-            SceneBase below = sceneList.Count > 0 ? sceneList[sceneList.Count - 1].scene : null;
-
-            if (below != null)
-            {
-                below.SetActive(true);
-            }
+            SceneBase below = (sceneList.Count > 0 && top.hidePrevious) ? sceneList[sceneList.Count - 1].scene : null;
 
             if (fadeType == FadeType.None)
             {
                 top.scene.Destroy();
+                if (below != null)
+                {
+                    below.SetActive(true);
+                }
                 return;
             }
             StartCoroutine(BackChange(top, below, fadeType));
-        }
-
-        /// <summary>Takes every overlay off and shows the first scene again.</summary>
-        public void BackToBaseScene(FadeType fadeType)
-        {
-            // The overlays between the first scene and the top go at once; the top one leaves
-            // with the fade.
-            while (sceneList.Count > 1 && sceneList[sceneList.Count - 2].isSub)
-            {
-                SceneEntry entry = sceneList[sceneList.Count - 2];
-                sceneList.RemoveAt(sceneList.Count - 2);
-                entry.scene.Destroy();
-            }
-            if (sceneList.Count > 0 && sceneList[sceneList.Count - 1].isSub)
-            {
-                BackScene(fadeType);
-            }
         }
 
         /// <summary>Loads an engine scene behind the fade panel; every scene on the stack goes.</summary>
@@ -309,17 +295,16 @@ namespace CaltaDex.AdvSystem
         private IEnumerator BackChange(SceneEntry top, SceneBase below, FadeType fadeType)
         {
             IsFading = true;
+            if (fadeType == FadeType.Cross && below != null)
+            {
+                below.SetActive(true);
+            }
+            yield return WaitTween(top.scene.Fade(0, FadeTime));
+            top.scene.Destroy();
             if (fadeType == FadeType.Black && below != null)
             {
-                // Through black: the top goes first, then the screen below comes back.
-                yield return WaitTween(top.scene.Fade(0, FadeTime));
-                top.scene.Destroy();
+                below.SetActive(true);
                 yield return WaitTween(below.Fade(1, FadeTime));
-            }
-            else
-            {
-                yield return WaitTween(top.scene.Fade(0, FadeTime));
-                top.scene.Destroy();
             }
             IsFading = false;
         }

@@ -84,6 +84,12 @@ namespace CaltaDex.UI
             {
                 normal = ImageController.LoadSprite(imageUIName);
             }
+            if (normal == null)
+            {
+                // No sprite by that name (for example the object name UIManager passes): the
+                // view's sprites stay.
+                return;
+            }
             Sprite over = ImageController.LoadSprite(imageUIName + "_over");
             Sprite pressed = ImageController.LoadSprite(imageUIName + "_on");
             Sprite disabled = ImageController.LoadSprite(imageUIName + "_na");

@@ -59,6 +59,12 @@ namespace CaltaDex.UI
             {
                 normal = ImageController.LoadSprite(imageUIName);
             }
+            if (normal == null)
+            {
+                // No sprite by that name (for example the object name UIManager passes): the
+                // view's sprites stay.
+                return;
+            }
             Sprite on = ImageController.LoadSprite(imageUIName + "_on");
             Sprite over = ImageController.LoadSprite(imageUIName + "_over");
             Sprite disabled = ImageController.LoadSprite(imageUIName + "_na");

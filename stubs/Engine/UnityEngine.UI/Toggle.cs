@@ -44,18 +44,40 @@ namespace UnityEngine.UI
 
         private void SetToggleGroup(ToggleGroup newGroup)
         {
+            SetToggleGroup(newGroup, true);
+        }
+
+        private void SetToggleGroup(ToggleGroup newGroup, bool setMemberValue)
+        {
             if (m_Group != null)
             {
                 m_Group.UnregisterToggle(this);
             }
-            m_Group = newGroup;
-            if (newGroup != null)
+            if (setMemberValue)
+            {
+                m_Group = newGroup;
+            }
+            if (newGroup != null && IsActive())
             {
                 newGroup.RegisterToggle(this);
                 if (m_IsOn)
                 {
                     newGroup.NotifyToggleOn(this);
                 }
+            }
+        }
+
+        // A toggle belongs to its group while it is enabled.
+        protected virtual void OnEnable()
+        {
+            SetToggleGroup(m_Group, false);
+        }
+
+        protected virtual void OnDisable()
+        {
+            if (m_Group != null)
+            {
+                m_Group.UnregisterToggle(this);
             }
         }
 

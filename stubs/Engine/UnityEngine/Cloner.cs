@@ -1,4 +1,5 @@
 // Stand-in part of the engine: Instantiate's deep copy of a hierarchy, with references inside it remapped.
+#pragma warning disable SYSLIB0050 // the flags are read only to mirror which fields the engine serializes
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -167,7 +168,7 @@ namespace UnityEngine
 
         private static bool Serialized(FieldInfo f, bool engine)
         {
-            if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized)
+            if (f.IsInitOnly || f.IsLiteral || (f.Attributes & FieldAttributes.NotSerialized) != 0)
             {
                 return false;
             }
@@ -215,14 +216,14 @@ namespace UnityEngine
                 }
                 return copy;
             }
-            if (type.IsSerializable && type.Assembly != typeof(Object).Assembly && depth < 8)
+            if ((type.Attributes & TypeAttributes.Serializable) != 0 && type.Assembly != typeof(Object).Assembly && depth < 8)
             {
                 object copy = RuntimeHelpers.GetUninitializedObject(type);
                 for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
                 {
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
-                        if (f.IsLiteral || f.IsNotSerialized)
+                        if (f.IsLiteral || (f.Attributes & FieldAttributes.NotSerialized) != 0)
                         {
                             continue;
                         }

@@ -138,6 +138,7 @@ namespace UnityEngine
             c.m_Routine = routine;
             c.m_Stack.Push(routine);
             s_Running.Add(c);
+            owner.m_CoroutineCount++;
             Step(c);
             return c;
         }
@@ -174,7 +175,8 @@ namespace UnityEngine
                     continue;
                 }
                 object y = top.Current;
-                c.m_YieldFrame = Time.s_FrameCount;
+                // Between frames (host calls) counts as the end of the previous frame.
+                c.m_YieldFrame = EngineLoop.s_InFrame ? Time.s_FrameCount : Time.s_FrameCount - 1;
                 if (y == null)
                 {
                     c.m_Wait = Wait.Frame;
@@ -216,8 +218,7 @@ namespace UnityEngine
 
         private static void Finish(Coroutine c)
         {
-            c.m_Done = true;
-            s_Running.Remove(c);
+            End(c);
             foreach (Coroutine w in c.m_Waiters.ToArray())
             {
                 if (!w.m_Done && w.m_Wait == Wait.Coroutine)
@@ -231,7 +232,16 @@ namespace UnityEngine
 
         internal static void Stop(Coroutine c)
         {
-            c.m_Done = true;
+            End(c);
+        }
+
+        private static void End(Coroutine c)
+        {
+            if (!c.m_Done)
+            {
+                c.m_Done = true;
+                c.m_Owner.m_CoroutineCount--;
+            }
             s_Running.Remove(c);
         }
 
@@ -248,6 +258,10 @@ namespace UnityEngine
 
         internal static void StopAll(MonoBehaviour owner)
         {
+            if (owner.m_CoroutineCount == 0)
+            {
+                return;
+            }
             foreach (Coroutine c in s_Running.ToArray())
             {
                 if (ReferenceEquals(c.m_Owner, owner))

@@ -20,6 +20,7 @@ namespace UnityEngine
 
         private static readonly List<PendingDestroy> s_PendingDestroy = new List<PendingDestroy>();
         internal static bool s_SceneBuilding;
+        internal static bool s_InFrame;
         internal static readonly List<GameObject> s_BuiltObjects = new List<GameObject>();
 
         internal static void ScheduleDestroy(Object obj, float t)
@@ -34,6 +35,7 @@ namespace UnityEngine
         // deferred Destroy, pending scene load; then the clock moves on by FrameTime.
         public static void RunFrame()
         {
+            s_InFrame = true;
             Input.BeginFrame();
             Lifecycle.RunStarts();
             Lifecycle.RunMessage("Update");
@@ -57,6 +59,7 @@ namespace UnityEngine
             Time.s_Time += Time.deltaTime;
             Time.s_UnscaledTime += FrameTime;
             Time.s_FrameCount++;
+            s_InFrame = false;
         }
 
         public static void RunSeconds(float s)
@@ -109,13 +112,7 @@ namespace UnityEngine
                     GameObject.s_Roots.Add(go);
                 }
             }
-            foreach (GameObject go in built)
-            {
-                if ((object)go.transform.m_Parent == null && !go.m_Destroyed)
-                {
-                    Lifecycle.Refresh(go);
-                }
-            }
+            Lifecycle.RefreshMany(built.FindAll(go => (object)go.transform.m_Parent == null && !go.m_Destroyed));
         }
     }
 }

@@ -83,12 +83,20 @@ namespace UnityEngine
         // Brings every behaviour under go to the state its activation asks for.
         internal static void Refresh(GameObject go)
         {
-            if (go.m_Destroyed)
-            {
-                return;
-            }
+            RefreshMany(new List<GameObject> { go });
+        }
+
+        // Several hierarchies at once (a scene load): Awake/OnEnable follow [DefaultExecutionOrder] across all.
+        internal static void RefreshMany(List<GameObject> roots)
+        {
             List<MonoBehaviour> list = new List<MonoBehaviour>();
-            Collect(go.transform, list);
+            foreach (GameObject go in roots)
+            {
+                if (!go.m_Destroyed)
+                {
+                    Collect(go.transform, list);
+                }
+            }
             // Awake and OnEnable run in [DefaultExecutionOrder] order within one activation.
             foreach (MonoBehaviour mb in System.Linq.Enumerable.OrderBy(list, b => OrderOf(b.GetType())))
             {
@@ -144,7 +152,10 @@ namespace UnityEngine
             else
             {
                 Disable(mb);
-                Coroutines.StopAll(mb);
+                if (mb.m_CoroutineCount > 0)
+                {
+                    Coroutines.StopAll(mb);
+                }
             }
         }
 

@@ -12,6 +12,7 @@ namespace UnityEngine
         internal bool m_DestroyCalled;
         internal int m_Order;
         internal long m_Seq;
+        internal int m_CoroutineCount;
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {

@@ -7,7 +7,13 @@ namespace UnityEngine
         internal static double s_UnscaledTime;
         internal static int s_FrameCount;
 
-        public static float timeScale = 1f;
+        private static float s_TimeScale = 1f;
+
+        public static float timeScale
+        {
+            get { return s_TimeScale; }
+            set { s_TimeScale = value; }
+        }
 
         public static float time { get { return (float)s_Time; } }
         public static float unscaledTime { get { return (float)s_UnscaledTime; } }

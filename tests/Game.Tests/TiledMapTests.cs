@@ -1,0 +1,54 @@
+using System.Collections.Generic;
+using Resource.TiledMap;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class TiledMapTests
+    {
+        [Fact]
+        public void RouteSearchStepsAroundAWall()
+        {
+            // 30 columns, 3 rows; index 32 (row 1, column 2) is a wall.
+            List<FieldData> tiles = new List<FieldData>();
+            for (int i = 0; i < 90; i++)
+            {
+                tiles.Add(new FieldData(i, i == 32 ? 0 : 1, new Vector3(i % 30, -(i / 30), 0f)));
+            }
+            RouteSearch search = RouteSearch.Instance;
+            search.Destroy();
+            search.Initialize(tiles);
+
+            Vector3 start = tiles[31].pos;
+            Assert.Null(search.Search_Key(start, KeyCode.RightArrow));
+
+            int[] route = { 31, 1, 2, 3, 33 };
+            for (int i = 0; i + 1 < route.Length; i++)
+            {
+                FieldData next = search.Search(tiles[route[i]].pos, tiles[route[i + 1]].pos);
+                Assert.NotNull(next);
+                Assert.Equal(route[i + 1], next.index);
+            }
+            Assert.Null(search.Search(tiles[31].pos, tiles[32].pos));
+            search.Destroy();
+        }
+
+        [Fact]
+        public void TilesetXmlIsParsed()
+        {
+            TextAsset xml = new TextAsset(
+                "<?xml version=\"1.0\" encoding=\"UTF-8\"?>\n" +
+                "<tileset name=\"dungeon\" tilewidth=\"32\" tileheight=\"32\" tilecount=\"64\" columns=\"8\">\n" +
+                " <image source=\"dungeon_tiles.png\" width=\"256\" height=\"256\"/>\n" +
+                "</tileset>\n");
+            TileSetXml set = XMLParser.LoadFromXml<TileSetXml>(xml);
+            Assert.Equal("dungeon", set.Name);
+            Assert.Equal(32, set.TileWidth);
+            Assert.Equal(64, set.TileCount);
+            Assert.Equal(8, set.Columns);
+            Assert.Equal(256, set.SourceImage.Width);
+            Assert.Equal("dungeon_tiles", set.SourceImage.SourceName);
+        }
+    }
+}
