@@ -1,11 +1,12 @@
-using System;
+using CaltaDex.System;
 using UnityEngine;
 
 namespace CaltaDex
 {
     /// <summary>
     /// The ADV system: the CaltaDex database, the camera of the ADV screen and the script
-    /// interpreter (ScriptParser), which it loads scenario files into and moves along.
+    /// interpreter (ScriptParser), which it loads scenario files into and moves along. The ADV
+    /// screen (AdventureController) calls ScriptProgress whenever StatusManager.isNextOrder is set.
     /// </summary>
     public class AdvSystemCore
     {
@@ -20,15 +21,36 @@ namespace CaltaDex
             DatabaseHolder = new DataBaseHolder();
             ScriptParser = new ScriptParser();
             mainCamera = Camera.main;
+            if (mainCamera == null)
+            {
+                // The ADV screen's camera, kept across engine scene loads.
+                GameObject cameraObject = new GameObject("Main Camera");
+                cameraObject.tag = "MainCamera";
+                mainCamera = cameraObject.AddComponent<Camera>();
+                UnityEngine.Object.DontDestroyOnLoad(cameraObject);
+            }
         }
 
         /// <summary>
-        /// Loads a scenario file (StreamingAssets/scripts/fileName) and sets the interpreter at
-        /// label; with no file name, the position kept in save saveType/saveId is loaded.
+        /// Loads a scenario file (StreamingAssets/scripts/fileName) and sets the interpreter after
+        /// label. With no file name the page kept in the loaded save (the command state that
+        /// ResetCommndClassList took) is shown again. The script starts running on the next frame
+        /// of the ADV screen.
         /// </summary>
         public void LoadScenarioFile(string fileName, string label, string saveType, int saveId, bool flag)
         {
-            throw new NotImplementedException();
+            ScriptGameOrder.Instance.SceneChangeFlag = false;
+            if (string.IsNullOrEmpty(fileName))
+            {
+                SetCommandManager commandManager = GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager;
+                ScriptParser.LoadAtLine(commandManager.scriptFileName, commandManager.scriptLineNumber);
+            }
+            else
+            {
+                ScriptParser.Load(fileName, label);
+            }
+            StatusManager.isNextOrder = true;
+            StatusManager.isScriptWait = false;
         }
 
         public void LoadScenarioFile(string fileName, string label)
@@ -36,22 +58,29 @@ namespace CaltaDex
             LoadScenarioFile(fileName, label, string.Empty, -1, false);
         }
 
-        /// <summary>Moves the interpreter to label in fileName.</summary>
+        /// <summary>Moves the interpreter to label (in fileName, or a global label).</summary>
         public void ScriptJump(string fileName, string label)
         {
-            throw new NotImplementedException();
+            ScriptParser.Jump(fileName, label);
         }
 
-        /// <summary>Runs the script on from the current line.</summary>
+        /// <summary>Runs the script on until a line waits.</summary>
         public void ScriptProgress()
         {
-            throw new NotImplementedException();
+            ScriptParser.Progress();
         }
 
-        /// <summary>Drops the current commands' state and takes the saved one.</summary>
+        /// <summary>
+        /// Before a save is loaded: the menu and waits of the running script go, and the command
+        /// state of the save (text, thumbnail, script position) is taken.
+        /// </summary>
         public void ResetCommndClassList(PackSaveData packSaveData)
         {
-            throw new NotImplementedException();
+            WrapperManager wrapperManager = GameManager.Instance.WrapperManager;
+            wrapperManager.SelectWrapper.DeleteMenuObject();
+            wrapperManager.WaitWrapper.WaitCancel();
+            wrapperManager.SetCommandWrapper.CommandManager.ResetSaveData(packSaveData);
+            StatusManager.UserActionWait = CaltaDex.UI.WaitScriptController.UserActionWaitType.None;
         }
     }
 }

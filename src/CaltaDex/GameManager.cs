@@ -104,6 +104,10 @@ namespace CaltaDex
             AdvSystemCore = new AdvSystemCore();
             AdvSystemCore.DatabaseHolder.Setup();
             DataBaseHolder_GuildMaster.Instance.Setup();
+            // The guild's state is made once here: its first making reads the hire data (the
+            // shopkeeper's image group), which a new game's ClearGameList empties first.
+            CharaStatusManager.Instance.SetHireCharaData();
+            GuildStatusManager guildStatus = GuildStatusManager.Instance;
 
             if (FindObjectOfType<AudioManager>() == null)
             {
@@ -131,9 +135,20 @@ namespace CaltaDex
             }
             else if (param.isBattleAfter)
             {
-                // Battle over: the battle report (BattleEnd set the flag before the load).
+                // Battle over (BattleEnd set the flag before the load): a win shows the battle
+                // report; a loss carries the party back to the guild as leaving the dungeon does,
+                // and the judge routes to the bad end (battleResultFlag stays 1 for it).
                 param.isBattleAfter = false;
-                SceneManager.Instance.SetScene(new BattleReportSceneController(), SceneManager.FadeType.None);
+                if (param.battleResultFlag == (int)BattleResultFlag.Lose)
+                {
+                    BattleSettingManager.Instance.s_edgarSkill = null;
+                    DungeonManager.Instance.ResetDataList();
+                    SceneManager.Instance.SetScene(new JudgeSceneController(), SceneManager.FadeType.None);
+                }
+                else
+                {
+                    SceneManager.Instance.SetScene(new BattleReportSceneController(), SceneManager.FadeType.None);
+                }
             }
             else if (StatusManager.isSceneFromLoad && param.loadFilePanelType != string.Empty)
             {

@@ -1,9 +1,11 @@
-using System;
+using CaltaDex.AdvSystem;
+using CaltaDex.UI;
 
 namespace CaltaDex
 {
     /// <summary>
-    /// \JUMPTOTITLE: leaves the scenario for the title screen.
+    /// \JUMPTOTITLE: leaves the scenario for the title screen; the pictures, waits and menu of
+    /// the scenario go with it.
     /// </summary>
     public class JumpToTitle
     {
@@ -13,7 +15,16 @@ namespace CaltaDex
 
         public void JumpTitle()
         {
-            throw new NotImplementedException();
+            var wrapperManager = GameManager.Instance.WrapperManager;
+            wrapperManager.SelectWrapper.DeleteMenuObject();
+            wrapperManager.WaitWrapper.WaitCancel();
+            wrapperManager.GraphicWrapper.Destroy();
+            AudioManager.Instance.AllStopSound(false);
+
+            StatusManager.isSceneFromTitle = false;
+            StatusManager.isSceneFromGame = false;
+            StatusManager.isGameDisplay = false;
+            SceneManager.Instance.SetScene(new TitleSceneController(), SceneManager.FadeType.Black);
         }
     }
 }

@@ -1,5 +1,3 @@
-using System;
-
 namespace CaltaDex
 {
     /// <summary>
@@ -9,7 +7,6 @@ namespace CaltaDex
     public class ReplayMode
     {
         private static bool isReplay;
-        private static string replayLabel = string.Empty;
 
         public ReplayMode()
         {
@@ -25,16 +22,27 @@ namespace CaltaDex
             isReplay = isValue;
         }
 
-        /// <summary>\RPSET: the replayed scene starts at labelName.</summary>
+        /// <summary>
+        /// \RPSET: a replayable scene starts at labelName; having seen it unlocks it in the event
+        /// gallery.
+        /// </summary>
         public void ReplaySet(string labelName)
         {
-            throw new NotImplementedException();
+            GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager.GalleryEventReading.SetReadingId(labelName);
         }
 
-        /// <summary>\RPEND: the replay ends and the gallery comes back.</summary>
+        /// <summary>
+        /// \RPEND: the end of a replayable scene. In a replay it goes back to the title, which
+        /// reopens the event gallery; in the story it does nothing.
+        /// </summary>
         public void ReplayEnd()
         {
-            throw new NotImplementedException();
+            if (!isReplay)
+            {
+                return;
+            }
+            isReplay = false;
+            new JumpToTitle().JumpTitle();
         }
     }
 }

@@ -1,7 +1,8 @@
 namespace GuildMaster
 {
     /// <summary>
-    /// Battle state at the start of every turn, before the commands are chosen.
+    /// Battle state at the start of every turn, before the commands are chosen: the turn's
+    /// outcome is open again, and the members choose their commands.
     /// </summary>
     public class BattleStart : BattleState
     {
@@ -11,8 +12,8 @@ namespace GuildMaster
 
         public override void Exec()
         {
-            // The turn opening is filled in by the battle issue.
-            throw new global::System.NotImplementedException();
+            BattleManager.Instance.IsBattleFinish = BattleFinishState.None;
+            BattleManager.Instance.BattleStateChange(BattleStateOrder.CommandSelect);
         }
     }
 }

@@ -10,17 +10,19 @@ namespace GuildMaster
         /// <summary>
         /// Damage of one skill effect on the target, or 0 when it misses.
         /// The hit roll is Random.Range(1, 100) against the effect's accuracy less the target's
-        /// avoidance. The base is the actor's attack × effPower / 100 less half the target's
-        /// defence (physical) or resistance (any other attribute), at least 1. The target's
-        /// tolerance to the element takes its percentage off, and a critical roll (the actor's
-        /// critical value, in percent) makes it 1.5 times. Attack, defence and the others are the
-        /// current values with the buffs added and the debuffs taken off.
+        /// avoidance. The base is the actor's ATK × effPower / 100; a physical attack takes half
+        /// the target's DEF off it and a magic one does not. The target's physical (PRS) or
+        /// magic (MRS) resistance and its tolerance to the element each take their percentage
+        /// off, and a critical roll (the actor's CRI, in percent) makes it 1.5 times. A hit deals
+        /// at least 1 unless a resistance is 100 or more. The values are the current ones
+        /// (lowXxxValue), which already hold the buffs and debuffs.
         /// </summary>
         public static int DamageCalculation(BattleSetting.D_CommandSet commandset, int effAccrate, int effPower, string effAttribute, string effElement, Actor target)
         {
-            // The actor's status key is the battle party member id for party members and the
-            // enemy set id for enemies, as in the heal roll.
-            int id = -1;
+            // The actor's status key is the battle party member id for party members (the
+            // support character, who is not in the party, keeps the member id of its command)
+            // and the enemy set id for enemies.
+            int id = commandset.memberId;
             if (commandset.actCharaType == 0)
             {
                 PartySetting.S_BattleParty party = PartySettingManager.Instance.s_battleParty.Find(p => p.partyCharaId == commandset.memberCharaId);
@@ -28,10 +30,6 @@ namespace GuildMaster
                 {
                     id = party.memberId;
                 }
-            }
-            else if (commandset.actCharaType == 1)
-            {
-                id = commandset.memberId;
             }
 
             BattleSetting.D_NowCharaStatus actor = BattleSettingManager.Instance.GetNowCharaStatus(id, commandset.memberCharaId, commandset.actCharaType);
@@ -42,37 +40,36 @@ namespace GuildMaster
             }
 
             // 命中判定
-            int hitRate = effAccrate - Value(defender.lowAvoideValue, defender.buffAvoideValue, defender.debuffAvoideValue);
+            int hitRate = effAccrate - defender.lowAvoideValue;
             int r = Random.Range(1, 100);
             if (r > hitRate)
             {
                 return 0;
             }
 
-            int atk = Value(actor.lowAtkValue, actor.buffAtkValue, actor.debuffAtkValue);
-            int guard;
-            if (effAttribute == "物理")
+            float damage = (float)actor.lowAtkValue * effPower / 100f;
+            int resist;
+            if (effAttribute == "magic")
             {
-                guard = Value(defender.lowDefValue, defender.buffDefValue, defender.debuffDefValue);
+                resist = defender.lowMrsValue;
             }
             else
             {
-                guard = Value(defender.lowResValue, defender.buffResValue, defender.debuffResValue);
+                damage -= defender.lowDefValue / 2f;
+                resist = defender.lowPreValue;
             }
-
-            float damage = (float)atk * effPower / 100f - guard / 2f;
             if (damage < 1f)
             {
                 damage = 1f;
             }
 
-            // 属性耐性
+            // 耐性
             int tolerance = Tolerance(defender, effElement);
-            damage = damage * (100 - tolerance) / 100f;
+            damage = damage * (100 - Mathf.Clamp(resist, 0, 100)) / 100f;
+            damage = damage * (100 - Mathf.Clamp(tolerance, 0, 100)) / 100f;
 
             // 会心
-            int critical = Value(actor.lowCriticalValue, actor.buffCriticalValue, actor.debuffCriticalValue);
-            if (Random.Range(1, 101) <= critical)
+            if (Random.Range(1, 101) <= actor.lowCriticalValue)
             {
                 damage = damage * 1.5f;
             }
@@ -80,36 +77,29 @@ namespace GuildMaster
             int result = (int)Mathf.Round(damage);
             if (result < 1)
             {
-                // A hit always takes at least 1 unless the tolerance is 100 or more.
-                result = tolerance >= 100 ? 0 : 1;
+                result = (resist >= 100 || tolerance >= 100) ? 0 : 1;
             }
             return result;
         }
 
-        private static int Value(int low, int buff, int debuff)
-        {
-            return low + buff - debuff;
-        }
-
         /// <summary>
-        /// Tolerance of the target to the element, in percent. No element (or an unknown one)
-        /// has no tolerance.
+        /// Tolerance of the target to the element (the names the skill data and the status
+        /// parameters use), in percent. No element has no tolerance.
         /// </summary>
         private static int Tolerance(BattleSetting.D_NowCharaStatus s, string element)
         {
             switch (element)
             {
-                case "火":
-                    return Value(s.lowFireValue, s.buffFireValue, s.debuffFireValue);
-                case "水":
-                    return Value(s.lowWaterValue, s.buffWaterValue, s.debuffWaterValue);
-                case "雷":
-                    return Value(s.lowThunderValue, s.buffThunderValue, s.debuffThunderValue);
-                case "天":
-                case "光":
-                    return Value(s.lowLightValue, s.buffLightValue, s.debuffLightValue);
-                case "闇":
-                    return Value(s.lowDarkValue, s.buffDarkValue, s.debuffDarkValue);
+                case "FIRE":
+                    return s.lowFireValue;
+                case "WATER":
+                    return s.lowWaterValue;
+                case "THUNDER":
+                    return s.lowThunderValue;
+                case "LIGHT":
+                    return s.lowLightValue;
+                case "DARK":
+                    return s.lowDarkValue;
             }
             return 0;
         }

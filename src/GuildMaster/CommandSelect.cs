@@ -341,7 +341,7 @@ namespace GuildMaster
 						{
 							// Switches off the other side's areas so that only the side the skill
 							// targets can be clicked.
-							v.GetCollideArea().SetActive(false);
+							v.GetCollideArea()?.SetActive(false);
 						}
 					}
 					//味方をターゲットに取る場合
@@ -352,7 +352,7 @@ namespace GuildMaster
 						//敵の当たり判定を無効化する
 						foreach (var v in BattleManager.Instance.battle_area_enemy_List)
 						{
-							v.GetCollideArea().SetActive(false);
+							v.GetCollideArea()?.SetActive(false);
 						}
 					}
 				}

@@ -21,11 +21,19 @@ namespace GuildMaster
 
         /// <summary>
         /// Leaves the current guild screen for the one it was opened from, through the scene
-        /// stack, with a black fade.
+        /// stack, with a black fade. From the guild hub itself (nothing opened over it, e.g. the
+        /// week advanced with nothing to report) the hub is shown anew.
         /// </summary>
         public static void SceneBack()
         {
-            SystemUtility.GetInstance().BackButton_Click(SceneManager.FadeType.Black);
+            if (SceneManager.Instance.isSubScene)
+            {
+                SystemUtility.GetInstance().BackButton_Click(SceneManager.FadeType.Black);
+            }
+            else
+            {
+                SceneManager.Instance.SetScene(new GuildSceneController(), SceneManager.FadeType.Black);
+            }
         }
 
         /// <summary>

@@ -51,7 +51,12 @@ namespace Host
         // TestMain: the game's start class CaltaDex.GameManager sits on "TestMain" together with
         // LoadDataBase_GuildMaster (DataBaseHolder_GuildMaster.Setup finds it there);
         // "ResourceManager" and "Canvas" are found by name everywhere.
-        // DungeonSearch / Battle: to be completed when their controllers land.
+        // DungeonSearch: the map screen is one object holding the map, the party marker with its
+        // camera and the screen's canvas, so it comes from the view "Prefabs/UI/MapResearchController"
+        // (an entry whose second element is "@" + a Resources path is that view, named as the entry).
+        // Battle: the battle screen is one object (BattleController with its canvas, field and
+        // effect parents), from the view "Prefabs/UI/BattleController"; BattleManager (the battle
+        // state machine, a SingletonMonoBehaviour) is found by type.
         // ---------------------------------------------------------------------------------------
         public static readonly Dictionary<string, string[][]> Roots = new Dictionary<string, string[][]>
         {
@@ -68,11 +73,9 @@ namespace Host
             {
                 "DungeonSearch", new[]
                 {
-                    new[] { "Main Camera", "UnityEngine.Camera" },
                     new[] { "EventSystem", "UnityEngine.EventSystems.EventSystem" },
                     new[] { "ResourceManager", "ResourceManager" },
-                    new[] { "Canvas", "UnityEngine.Canvas", "UnityEngine.UI.CanvasScaler", "UnityEngine.UI.GraphicRaycaster" },
-                    new[] { "MapResearchController", "GuildMaster.MapResearchController" },
+                    new[] { "MapResearchController", "@Prefabs/UI/MapResearchController" },
                 }
             },
             {
@@ -82,7 +85,8 @@ namespace Host
                     new[] { "EventSystem", "UnityEngine.EventSystems.EventSystem" },
                     new[] { "ResourceManager", "ResourceManager" },
                     new[] { "Canvas", "UnityEngine.Canvas", "UnityEngine.UI.CanvasScaler", "UnityEngine.UI.GraphicRaycaster" },
-                    new[] { "BattleController", "GuildMaster.BattleController" },
+                    new[] { "BattleManager", "GuildMaster.BattleManager" },
+                    new[] { "BattleController", "@Prefabs/UI/BattleController" },
                 }
             },
         };
@@ -100,6 +104,17 @@ namespace Host
             }
             foreach (var entry in roots)
             {
+                if (entry.Length == 2 && entry[1].StartsWith("@"))
+                {
+                    var view = Resources.Load<GameObject>(entry[1].Substring(1));
+                    if (view == null)
+                    {
+                        Console.Error.WriteLine("host: no view " + entry[1].Substring(1) + "; " + entry[0] + " is not made");
+                        continue;
+                    }
+                    UnityEngine.Object.Instantiate(view).name = entry[0];
+                    continue;
+                }
                 var go = new GameObject(entry[0]);
                 if (entry[0] == "Main Camera")
                 {

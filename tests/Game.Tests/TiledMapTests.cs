@@ -16,8 +16,7 @@ namespace Game.Tests
             {
                 tiles.Add(new FieldData(i, i == 32 ? 0 : 1, new Vector3(i % 30, -(i / 30), 0f)));
             }
-            RouteSearch search = RouteSearch.Instance;
-            search.Destroy();
+            RouteSearch search = new RouteSearch();
             search.Initialize(tiles);
 
             Vector3 start = tiles[31].pos;
@@ -31,7 +30,6 @@ namespace Game.Tests
                 Assert.Equal(route[i + 1], next.index);
             }
             Assert.Null(search.Search(tiles[31].pos, tiles[32].pos));
-            search.Destroy();
         }
 
         [Fact]
@@ -49,6 +47,30 @@ namespace Game.Tests
             Assert.Equal(8, set.Columns);
             Assert.Equal(256, set.SourceImage.Width);
             Assert.Equal("dungeon_tiles", set.SourceImage.SourceName);
+        }
+
+        [Fact]
+        public void TsxFileIsParsedByTheLoader()
+        {
+            string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "tsx-" + System.Guid.NewGuid().ToString("N") + ".tsx");
+            System.IO.File.WriteAllText(path,
+                "<?xml version=\"1.0\" encoding=\"UTF-8\"?>\n" +
+                "<tileset name=\"dungeon\" tilewidth=\"32\" tileheight=\"16\" tilecount=\"64\" columns=\"8\">\n" +
+                " <image source=\"dungeon_tiles.png\" width=\"256\" height=\"128\"/>\n" +
+                "</tileset>\n");
+            try
+            {
+                TileSetXml set = TSXLoader.Load(path);
+                Assert.Equal("dungeon", set.Name);
+                Assert.Equal(16, set.TileHeight);
+                Assert.Equal(8, set.Columns);
+                Assert.Equal("dungeon_tiles.png", set.SourceImage.Source);
+                Assert.Equal(128, set.SourceImage.Height);
+            }
+            finally
+            {
+                System.IO.File.Delete(path);
+            }
         }
     }
 }

@@ -3,8 +3,8 @@ namespace CaltaDex.System
     /// <summary>
     /// The user data shared by every save slot, kept in SaveUtility.UserSaveDataFileName: the
     /// settings (UserConfig), the slot locks (one bit mask per save page), the read lines and
-    /// gallery flags, and the save page last shown. It is read when first used; on a first start
-    /// the defaults are written, which also makes the save folder.
+    /// gallery flags, and the save page last shown. Load reads it at the start; until then (and
+    /// on a first start) the settings are the defaults.
     /// </summary>
     public static class UserSaveData
     {
@@ -19,7 +19,11 @@ namespace CaltaDex.System
         /// <summary>Save/load page shown last.</summary>
         public static int SavePageNum;
 
-        static UserSaveData()
+        /// <summary>
+        /// Reads the user data file at the start. On a first start (no file) the defaults are
+        /// written, which also makes the save folder.
+        /// </summary>
+        public static void Load()
         {
             DataEncrypt dataEncrypt = new DataEncrypt();
             PackUserSaveData data;
@@ -32,7 +36,6 @@ namespace CaltaDex.System
             }
             else
             {
-                // First start: the defaults go to the file, so the save folder exists from now on.
                 dataEncrypt.Pack(SaveUtility.UserSaveDataFileName,
                     new PackUserSaveData(IsSaveDataLock, UserConfig, null, null, null, null, 0));
             }

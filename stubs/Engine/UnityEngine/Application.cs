@@ -7,7 +7,7 @@ namespace UnityEngine
     public static class Application
     {
         // Non-engine: set by Quit(), read by the host.
-        public static bool isQuitRequested { get; private set; }
+        public static bool isQuitRequested { get; internal set; }
 
         public static bool isPlaying { get { return true; } }
 

@@ -78,36 +78,45 @@ namespace UnityEngine
         public void Apply(bool updateMipmaps)
         {
         }
-
-        // A PNG of the texture's size (black): there is no screen to read.
-        public byte[] EncodeToPNG()
-        {
-            return Png.Encode(Math.Max(1, m_Width), Math.Max(1, m_Height));
-        }
-
-        // Reads the size from a PNG header.
-        public bool LoadImage(byte[] data)
-        {
-            if (data == null || data.Length < 24 || data[1] != (byte)'P' || data[2] != (byte)'N' || data[3] != (byte)'G')
-            {
-                return false;
-            }
-            m_Width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
-            m_Height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
-            return true;
-        }
     }
 
     public static class ImageConversion
     {
-        public static bool LoadImage(this Texture2D tex, byte[] data)
-        {
-            return tex.LoadImage(data);
-        }
-
+        // A PNG of the texture's size (black): there is no screen to read.
         public static byte[] EncodeToPNG(this Texture2D tex)
         {
-            return tex.EncodeToPNG();
+            return Png.Encode(Math.Max(1, tex.m_Width), Math.Max(1, tex.m_Height));
+        }
+
+        // Reads the size from a PNG or JPEG header.
+        public static bool LoadImage(this Texture2D tex, byte[] data)
+        {
+            if (data == null || data.Length < 24)
+            {
+                return false;
+            }
+            if (data[1] == (byte)'P' && data[2] == (byte)'N' && data[3] == (byte)'G')
+            {
+                tex.m_Width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
+                tex.m_Height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
+                return true;
+            }
+            if (data[0] == 0xFF && data[1] == 0xD8)
+            {
+                int i = 2;
+                while (i + 9 < data.Length && data[i] == 0xFF)
+                {
+                    int marker = data[i + 1];
+                    if (marker >= 0xC0 && marker <= 0xCF && marker != 0xC4 && marker != 0xC8 && marker != 0xCC)
+                    {
+                        tex.m_Height = (data[i + 5] << 8) | data[i + 6];
+                        tex.m_Width = (data[i + 7] << 8) | data[i + 8];
+                        return true;
+                    }
+                    i += 2 + ((data[i + 2] << 8) | data[i + 3]);
+                }
+            }
+            return false;
         }
     }
 

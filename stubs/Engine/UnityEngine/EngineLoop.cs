@@ -71,6 +71,30 @@ namespace UnityEngine
             }
         }
 
+        // Non-engine (tests): ends the running program: destroys every object (kept ones too),
+        // drops pending destroys, tweens, input, the scene load and the quit request.
+        public static void Reset()
+        {
+            DG.Tweening.DOTween.KillAll();
+            for (int pass = 0; pass < 5 && GameObject.s_Roots.Count > 0; pass++)
+            {
+                foreach (GameObject root in GameObject.s_Roots.ToArray())
+                {
+                    Object.DestroyNow(root);
+                }
+            }
+            GameObject.s_Roots.Clear();
+            s_PendingDestroy.Clear();
+            s_BuiltObjects.Clear();
+            s_SceneBuilding = false;
+            s_InFrame = false;
+            Input.BeginFrame();
+            Input.BeginFrame();
+            SceneManager.ResetLoad();
+            Time.timeScale = 1f;
+            Application.isQuitRequested = false;
+        }
+
         private static void ProcessDestroys()
         {
             while (true)
@@ -112,7 +136,10 @@ namespace UnityEngine
                     GameObject.s_Roots.Add(go);
                 }
             }
-            Lifecycle.RefreshMany(built.FindAll(go => (object)go.transform.m_Parent == null && !go.m_Destroyed));
+            // Wake each built hierarchy once: its top object has no parent or a parent made earlier.
+            HashSet<GameObject> set = new HashSet<GameObject>(built);
+            Lifecycle.RefreshMany(built.FindAll(go => !go.m_Destroyed
+                && ((object)go.transform.m_Parent == null || !set.Contains(go.transform.m_Parent.m_GameObject))));
         }
     }
 }

@@ -56,6 +56,12 @@ namespace UnityEngine.SceneManagement
             s_Pending = sceneName;
         }
 
+        internal static void ResetLoad()
+        {
+            s_Pending = null;
+            s_Active = null;
+        }
+
         internal static void ProcessPendingLoad()
         {
             if (s_Pending == null)
