@@ -18,6 +18,30 @@ namespace CaltaDex
             return instance;
         }
 
+        /// <summary>
+        /// Opens the pop-up menu over the story screen (a right click on the story screen or the
+        /// menu button of the message window).
+        /// </summary>
+        public void MenuButton_Click()
+        {
+            if (StatusManager.isShowPopupmenu || StatusManager.isShowDialog || SceneManager.Instance.IsFading)
+            {
+                return;
+            }
+            SceneManager.Instance.AddScene(new PopupMenuSceneController(), false, false);
+        }
+
+        /// <summary>Opens the backlog of the lines read so far (the log button of the message window).</summary>
+        public void BacklogButton_Click()
+        {
+            if (StatusManager.isShowPopupmenu || StatusManager.isShowDialog || StatusManager.isShowBacklog
+                || SceneManager.Instance.IsFading)
+            {
+                return;
+            }
+            SceneManager.Instance.AddScene(new BacklogSceneController(), true, false);
+        }
+
         public void SaveButton_Click()
         {
             SceneManager.Instance.SceneType = SceneManager.TabType.Save;

@@ -109,6 +109,10 @@ namespace CaltaDex
             CharaStatusManager.Instance.SetHireCharaData();
             GuildStatusManager guildStatus = GuildStatusManager.Instance;
 
+            // The user data (settings, slot locks, read lines): read, or written with the
+            // defaults on a first start, which makes the save folder.
+            UserSaveData.Load();
+
             if (FindObjectOfType<AudioManager>() == null)
             {
                 new GameObject("AudioManager").AddComponent<AudioManager>();
@@ -164,16 +168,75 @@ namespace CaltaDex
             else if (DungeonManager.Instance.t_nowActiveEvent != null
                 && !string.IsNullOrEmpty(DungeonManager.Instance.t_nowActiveEvent.scriptName))
             {
-                // A dungeon event: its script runs in the story screen.
+                // A dungeon event: its script runs in the story screen (the table names the file
+                // without ".snr", as the guild events do) and ends with \RETURNTODUNGEON. Taken
+                // once, so the next load of TestMain does not play it again.
+                string scriptName = DungeonManager.Instance.t_nowActiveEvent.scriptName;
+                string scriptLabel = DungeonManager.Instance.t_nowActiveEvent.scriptLabel;
+                DungeonManager.Instance.Set_NowActiveEvent(string.Empty, string.Empty);
                 SceneManager.Instance.SetScene(new AdventureSceneController(), SceneManager.FadeType.None);
-                AdvSystemCore.LoadScenarioFile(DungeonManager.Instance.t_nowActiveEvent.scriptName,
-                    DungeonManager.Instance.t_nowActiveEvent.scriptLabel);
+                AdvSystemCore.LoadScenarioFile(scriptName + ".snr", scriptLabel);
+            }
+            else if (StatusManager.isSceneFromLoad)
+            {
+                // A guild save loaded while in the dungeon: the guild.
+                StatusManager.isSceneFromLoad = false;
+                SceneManager.Instance.SetScene(new GuildSceneController(), SceneManager.FadeType.None);
             }
             else
             {
-                // Left the dungeon (or loaded a guild save): the guild.
-                StatusManager.isSceneFromLoad = false;
-                SceneManager.Instance.SetScene(new GuildSceneController(), SceneManager.FadeType.None);
+                // Left the dungeon (exit, stairs up, no steps left).
+                BackFromDungeon();
+            }
+        }
+
+        /// <summary>
+        /// Back from the dungeon the week ends, as \RETURNTODUNGEON(1) ends it: the loot is judged
+        /// when the backpack holds any, otherwise the quest and side-quest reports, the week's
+        /// story, the forced shop or the guild follow.
+        /// </summary>
+        private void BackFromDungeon()
+        {
+            LoadSceneParam.Instance.isAddWeek = true;
+            LoadSceneParam.Instance.isGuildUpdate = true;
+            AudioManager.Instance.AllStopSound(false);
+            CharaStatusManager.Instance.ReturnGuildSetDamageStatus();
+            GuildStatusManager.Instance.AdvanceGuildNowDate();
+            QuestManager.Instance.SetQuestSet();
+            GuildStatusManager.Instance.SetGuildEventChara();
+            CharaStatusManager.Instance.SetHireChara();
+            CharaStatusManager.Instance.ResetHireNewFlag();
+            ItemListManager.Instance.ResetItemNewFlag();
+            DungeonManager.Instance.ResetDataList(true);
+            if (BattleSettingManager.Instance.s_backpackList.Count != 0)
+            {
+                SceneManager.Instance.SetScene(new JudgeSceneController(), SceneManager.FadeType.Black);
+                return;
+            }
+            QuestManager.Instance.SetQuestClear();
+            foreach (global::System.Collections.Generic.KeyValuePair<int, QuestSaveData.S_QuestClear> clear in QuestManager.Instance.s_questClear)
+            {
+                if (clear.Value.isClearFlag == 1 && QuestManager.Instance.s_questOrder.ContainsKey(clear.Value.questId))
+                {
+                    SceneManager.Instance.SetScene(new QuestReportSceneController(), SceneManager.FadeType.Black);
+                    return;
+                }
+            }
+            if (QuestManager.Instance.d_sideQuestReport.Count > 0)
+            {
+                SceneManager.Instance.SetScene(new SidequestReportSceneController(), SceneManager.FadeType.Black);
+                return;
+            }
+            if (GuildStatusManager.Instance.s_guildNowDate.gildGoLabel != string.Empty
+                && new ScriptCheckParser().CheckScriptParser(GuildStatusManager.Instance.s_guildNowDate.gildGoLabel))
+            {
+                GuildStatusManager.Instance.ChangeSceneAdventure(string.Empty, string.Empty, false);
+                return;
+            }
+            SceneManager.Instance.SetScene(new GuildSceneController(), SceneManager.FadeType.Black);
+            if (GuildStatusManager.Instance.s_guildNowStatus.gildSetItemFlag)
+            {
+                SceneManager.Instance.AddScene(new ShopSceneController(), true, true);
             }
         }
     }

@@ -20,8 +20,28 @@ namespace CaltaDex
         public string scriptFileName = string.Empty;
         public int scriptLineNumber;
 
+        /// <summary>
+        /// The lines read and the gallery entries seen are the player's: they come from the user
+        /// data (UserSaveData.Load at the start) when it holds them.
+        /// </summary>
         public SetCommandManager()
         {
+            if (CaltaDex.System.UserSaveData.ReadingLines != null)
+            {
+                ReadingLines = CaltaDex.System.UserSaveData.ReadingLines;
+            }
+            if (CaltaDex.System.UserSaveData.GalleryVisualReading != null)
+            {
+                GalleryVisualReading = CaltaDex.System.UserSaveData.GalleryVisualReading;
+            }
+            if (CaltaDex.System.UserSaveData.GalleryEventReading != null)
+            {
+                GalleryEventReading = CaltaDex.System.UserSaveData.GalleryEventReading;
+            }
+            if (CaltaDex.System.UserSaveData.GalleryMusicReading != null)
+            {
+                GalleryMusicReading = CaltaDex.System.UserSaveData.GalleryMusicReading;
+            }
         }
 
         /// <summary>

@@ -1,4 +1,6 @@
 using CaltaDex.AdvSystem;
+using CaltaDex.System;
+using CaltaDex.UI;
 using UnityEngine;
 
 namespace CaltaDex
@@ -30,12 +32,36 @@ namespace CaltaDex
             SceneManager.Instance.BackScene(fadeType);
         }
 
-        /// <summary>To the title screen; every scene on the stack goes.</summary>
+        /// <summary>
+        /// To the title screen; the game shown is dropped: every scene on the stack goes, and with
+        /// it the story's choice menu, waits, pictures, sounds and backlog. From the dungeon the
+        /// main engine scene is loaded again and shows the title (GameManager).
+        /// </summary>
         public void TitleButton_Click()
         {
+            WrapperManager wrapperManager = GameManager.Instance.WrapperManager;
+            wrapperManager.SelectWrapper.DeleteMenuObject();
+            wrapperManager.WaitWrapper.WaitCancel();
+            wrapperManager.GraphicWrapper.Destroy();
+            AudioManager.Instance.AllStopSound(false);
+            AudioManager.Instance.StopAmbSE();
+            GameManager.Instance.AdvSystemCore.ScriptParser.BackLogList.Clear();
+
             StatusManager.isSceneFromTitle = false;
             StatusManager.isSceneFromGame = false;
             StatusManager.isGameDisplay = false;
+            StatusManager.isShowPopupmenu = false;
+            StatusManager.isShowBacklog = false;
+            StatusManager.isCanNotClick = false;
+            StatusManager.isNotUserAction = false;
+            StatusManager.messageTextMode = StatusManager.MessageTextMode.Normal;
+
+            if (Object.FindObjectOfType<GuildMaster.MapResearchController>() != null)
+            {
+                LoadSceneParam.Instance.isDungeonGotoTitle = true;
+                SceneManager.Instance.LoadScene("TestMain");
+                return;
+            }
             SceneManager.Instance.SetScene(new TitleSceneController(), SceneManager.FadeType.Black);
         }
 

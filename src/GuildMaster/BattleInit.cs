@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using CaltaDex.UI;
 
 namespace GuildMaster
@@ -69,6 +70,22 @@ namespace GuildMaster
             foreach (BattleSetting.D_EnemyGroupSet enemy in bsm.d_enemyGroupSet)
             {
                 bsm.Set_MergeGroupSet(enemy.enemySetId, enemy.enemyCharaId, enemy.enemySpdValue, enemy.enemyConditionStatus, enemy.actCharaType, enemy.enemyAnimeFile);
+            }
+
+            // 戦闘開始時の配置: action numbers by speed, the fallen at -1 (each turn's command
+            // selection numbers them again).
+            int actNumber = 1;
+            foreach (BattleSetting.D_MergedGroupSet m in bsm.d_mergedGroupSet.OrderByDescending(p => p.mergeSpdValue))
+            {
+                if (m.mergeConditionStatus == (int)BattleEabled.Disabled)
+                {
+                    bsm.Set_BattleAction(-1, m.mergeSetid, m.mergeCharaId, m.mergeCharaType, m.mergeConditionStatus);
+                }
+                else
+                {
+                    bsm.Set_BattleAction(actNumber, m.mergeSetid, m.mergeCharaId, m.mergeCharaType, m.mergeConditionStatus);
+                    actNumber++;
+                }
             }
 
             SetSupport();

@@ -425,11 +425,7 @@ namespace Host
             var candidates = new List<GameObject>();
             foreach (var r in roots.Where(r => r.name == first))
             {
-                var t = rest == null ? r.transform : r.transform.Find(rest);
-                if (t != null)
-                {
-                    candidates.Add(t.gameObject);
-                }
+                candidates.AddRange(FindAll(r.transform, rest));
             }
             if (candidates.Count == 0)
             {
@@ -437,11 +433,7 @@ namespace Host
                 {
                     foreach (var t in Descendants(r.transform).Where(d => d.gameObject.name == first))
                     {
-                        var hit = rest == null ? t : t.Find(rest);
-                        if (hit != null)
-                        {
-                            candidates.Add(hit.gameObject);
-                        }
+                        candidates.AddRange(FindAll(t, rest));
                     }
                 }
             }
@@ -475,6 +467,29 @@ namespace Host
                 done += "/" + part;
             }
             return string.Empty;
+        }
+
+        // Every object at the path below t (siblings may share a name), so an active one can be chosen.
+        private static List<GameObject> FindAll(Transform t, string rest)
+        {
+            var found = new List<GameObject>();
+            if (rest == null)
+            {
+                found.Add(t.gameObject);
+                return found;
+            }
+            int slash = rest.IndexOf('/');
+            string name = slash < 0 ? rest : rest.Substring(0, slash);
+            string more = slash < 0 ? null : rest.Substring(slash + 1);
+            for (int i = 0; i < t.childCount; i++)
+            {
+                var c = t.GetChild(i);
+                if (c.gameObject.name == name)
+                {
+                    found.AddRange(FindAll(c, more));
+                }
+            }
+            return found;
         }
 
         private static IEnumerable<Transform> Descendants(Transform t)
@@ -705,6 +720,12 @@ namespace Host
                 return false;
             }
             var data = NewPointer(go);
+            if (go.GetComponent<Collider2D>() != null && go.GetComponent<Graphic>() == null && Camera.main != null)
+            {
+                // A world object (no UI graphic): the pointer stands over it on the screen, so
+                // code that reads Input.mousePosition through the camera finds it.
+                Input.mousePosition = Camera.main.WorldToScreenPoint(go.transform.position);
+            }
             Input.PressMouseButton(0);
             HoverTo(go, data);
 

@@ -81,6 +81,16 @@ namespace Game.Tests
                 log.WriteLine("traps " + string.Join(",", DungeonManager.Instance.d_trapList.Select(d => d.tipIdValue + ":" + d.clearFlag + ":" + d.viewMessage)));
                 log.WriteLine("pos " + Object.FindObjectOfType<DungeonMapCharaController>().currentFieldData.index);
                 log.WriteLine("hide " + string.Join(",", DungeonManager.Instance.s_hideArea.Select(d => d.tipIdValue + ":" + d.passFlag)));
+                run.Wait(3f);
+                run.Do("key RightArrow");
+                run.Wait(1f);
+                run.Do("key RightArrow");
+                run.Wait(3f);
+                log.WriteLine("EVENT " + run.Tree());
+                for (int i = 0; i < 5; i++) { run.Do("key Return"); run.Do("click Canvas/AdventureController"); run.Wait(1f); }
+                run.Wait(3f);
+                log.WriteLine("AFTER " + run.Tree());
+                log.WriteLine("pos " + Object.FindObjectOfType<DungeonMapCharaController>()?.currentFieldData.index);
                 log.WriteLine(run.Output.ToString());
             }
         }

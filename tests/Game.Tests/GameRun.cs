@@ -208,38 +208,16 @@ namespace Game.Tests
 
         /// <summary>
         /// Destroys every engine object and puts the game's static fields back to their first
-        /// values: immutable values (numbers, strings, enums) as first seen, other fields to
+        /// values: immutable values (numbers, strings, enums) as before any test ran, other fields to
         /// default, then the static constructor again (for classes with no readonly statics; a
         /// readonly static object of the game has its fields renewed in place).
         /// </summary>
         public static void Reset()
         {
             EngineLoop.Reset();
+            TakeFirstValues();
             var gameAsm = typeof(CaltaDex.GameManager).Assembly;
-            var types = GameTypes(gameAsm);
-            if (firstValues == null)
-            {
-                firstValues = new Dictionary<FieldInfo, object>();
-                foreach (var t in types)
-                {
-                    foreach (var f in StaticFields(t))
-                    {
-                        if (!f.IsInitOnly && IsImmutable(f.FieldType))
-                        {
-                            try
-                            {
-                                firstValues[f] = f.GetValue(null);
-                            }
-                            catch (Exception)
-                            {
-                                // A type whose static constructor fails keeps its state.
-                            }
-                        }
-                    }
-                }
-                return;
-            }
-            foreach (var t in types)
+            foreach (var t in GameTypes(gameAsm))
             {
                 try
                 {
@@ -267,6 +245,34 @@ namespace Game.Tests
                 catch (Exception e)
                 {
                     Console.Error.WriteLine("GameRun.Reset: " + t.FullName + ": " + e.Message);
+                }
+            }
+        }
+
+        /// <summary>The game's immutable static values as they are before any test runs.</summary>
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void TakeFirstValues()
+        {
+            if (firstValues != null)
+            {
+                return;
+            }
+            firstValues = new Dictionary<FieldInfo, object>();
+            foreach (var t in GameTypes(typeof(CaltaDex.GameManager).Assembly))
+            {
+                foreach (var f in StaticFields(t))
+                {
+                    if (!f.IsInitOnly && IsImmutable(f.FieldType))
+                    {
+                        try
+                        {
+                            firstValues[f] = f.GetValue(null);
+                        }
+                        catch (Exception)
+                        {
+                            // A type whose static constructor fails keeps its state.
+                        }
+                    }
                 }
             }
         }

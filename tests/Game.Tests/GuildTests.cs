@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using CaltaDex.AdvSystem;
 using GuildMaster;
 using UnityEngine;
@@ -16,19 +17,27 @@ namespace Game.Tests
             this.log = log;
         }
 
-        /// <summary>
-        /// Title up, new-game state as the title's New game sets it, then the guild as
-        /// \JUMPGUILD (no argument) enters it.
-        /// </summary>
-        private static GameRun ToGuild()
+        private const string Hub = "Canvas/GuildSceneController/Canvas/";
+
+        /// <summary>From the start: title, New game, the prologue clicked through, the guild hub.</summary>
+        private static GameRun ToHub()
         {
             var run = GameRun.ToTitle();
-            run.Title.ClearGameList();
-            SceneManager.Instance.SetScene(new GuildSceneController(), SceneManager.FadeType.Black);
-            GuildStatusManager.Instance.ChangeVariableValue();
-            ItemListManager.Instance.SetAddShopList();
+            run.Do("click Canvas/TitleController/ButtonObject/NewGame");
+            for (int i = 0; i < 40 && Guild() == null; i++)
+            {
+                run.Wait(1f);
+                if (Guild() != null)
+                {
+                    break;
+                }
+                var choice = run.Find("Canvas/SelectObject/selection");
+                run.Do(choice != null && choice.activeInHierarchy
+                    ? "click Canvas/SelectObject/selection"
+                    : "click Canvas/AdventureSceneController/ClickArea");
+            }
             run.WaitFor(() => Guild() != null && !SceneManager.Instance.IsFading, 10f);
-            run.Frames(2);
+            run.Wait(1f);
             return run;
         }
 
@@ -41,11 +50,21 @@ namespace Game.Tests
         [Fact]
         public void Probe()
         {
-            using (var run = ToGuild())
+            using (var run = ToHub())
             {
-                log.WriteLine(run.Tree());
+                var ge = GuildStatusManager.Instance.s_guildEventChara;
+                foreach (var kv in ge)
+                {
+                    log.WriteLine(kv.Key + " file=" + kv.Value.eventScriptFile + " label=" + kv.Value.eventScriptLabel + " disp=" + kv.Value.eventDispFlag);
+                }
+                var b = run.Find(Hub + "EventButton/Button/gild_area_eventblowoff1").GetComponent<CaltaDex.UI.ButtonController>();
+                log.WriteLine("visible " + DataBaseHolder_GuildMaster.Instance.GetGUigis("gild_area_eventblowoff1").visible + " active " + b.gameObject.activeSelf);
+                var list = GuildStatusManager.Instance.s_guildEventList;
+                foreach (var kv in list) log.WriteLine("slot " + kv.Key + " chara " + kv.Value.sortCharaId);
+                run.Do("click " + Hub + "EventButton/Button/gild_area_eventblowoff1");
+                run.Wait(2f);
+                log.WriteLine(run.Tree("Canvas"));
                 log.WriteLine(run.Output.ToString());
-                Assert.NotNull(Guild());
             }
         }
     }

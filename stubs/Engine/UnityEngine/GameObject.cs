@@ -392,7 +392,8 @@ namespace UnityEngine
             }
         }
 
-        // Active objects only; "a/b/c" is a path ("/a/b" starts at a root).
+        // Active objects only; "a/b/c" is a path ("/a/b" starts at a root): its first object must be
+        // active, the rest is looked up as Transform.Find does (inactive children too).
         public static GameObject Find(string name)
         {
             if (name == null)
@@ -417,7 +418,7 @@ namespace UnityEngine
                     Transform next = null;
                     foreach (Transform ch in cur.m_Children)
                     {
-                        if (ch.m_GameObject.m_ActiveSelf && !ch.m_GameObject.m_Destroyed && ch.m_GameObject.m_Name == parts[i])
+                        if (!ch.m_GameObject.m_Destroyed && ch.m_GameObject.m_Name == parts[i])
                         {
                             next = ch;
                             break;
