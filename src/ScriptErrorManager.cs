@@ -100,6 +100,7 @@ public class ScriptErrorManager : MonoBehaviour
         LocalLabels = SingletonMonoBehaviour<GlobalManager>.Instance.GetAllLocalLabel();
         MacroDictionary = SingletonMonoBehaviour<GlobalManager>.Instance.GetAllMacro();
 
+        ReadFile();
         setErrorLists();
     }
 

@@ -111,11 +111,39 @@ namespace CaltaDex
         }
 
         /// <summary>
-        /// Gallery totals; the music part counts the gallery tracks and those heard.
+        /// The gallery entries of one kind (GalleryData.Visual or GalleryData.Event) in table order.
+        /// </summary>
+        public GalleryData[] GetGalleryArray(string kind)
+        {
+            return LoadDataBase.LoadGallery.Where(g => g.kind == kind).ToArray();
+        }
+
+        /// <summary>
+        /// Marks a gallery entry (CG file or event label) as seen (or not). Unknown names are ignored.
+        /// </summary>
+        public void SetGalleryReadingFlag(string kind, string name, bool flag)
+        {
+            foreach (GalleryData data in LoadDataBase.LoadGallery)
+            {
+                if (data.kind == kind && data.name == name)
+                {
+                    data.galleryReadingFlag = flag;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gallery totals: per kind, the entries there are and those seen (heard for music).
         /// </summary>
         public UiGalleryCount GetGalleryCount()
         {
             UiGalleryCount count = new UiGalleryCount();
+            GalleryData[] visual = GetGalleryArray(GalleryData.Visual);
+            GalleryData[] events = GetGalleryArray(GalleryData.Event);
+            count.countAllValue[(int)UiGalleryCount.Resource.Visual] = visual.Length;
+            count.countReadingValue[(int)UiGalleryCount.Resource.Visual] = LoadDataBase.GetVisualCount();
+            count.countAllValue[(int)UiGalleryCount.Resource.Event] = events.Length;
+            count.countReadingValue[(int)UiGalleryCount.Resource.Event] = events.Count(g => g.galleryReadingFlag);
             count.countAllValue[(int)UiGalleryCount.Resource.Bgm] = musicList.Count;
             count.countReadingValue[(int)UiGalleryCount.Resource.Bgm] = musicList.Count(m => m.galleryReadingFlag);
             return count;

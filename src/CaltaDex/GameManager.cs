@@ -54,6 +54,28 @@ namespace CaltaDex
             SceneManager.Instance.SetScene(new BootSceneController(), SceneManager.FadeType.None);
         }
 
+        /// <summary>
+        /// Debug keys, on the TestMain scene (its DebugMenu object): F2 shows the scene-jump menu
+        /// again (DebugSceneLoad hides itself once wired), F3 opens the debug screen.
+        /// </summary>
+        private void Update()
+        {
+            GameObject debugMenu;
+            if (current != this || !(Input.GetKeyDown(KeyCode.F2) || Input.GetKeyDown(KeyCode.F3))
+                || (debugMenu = GameObject.Find("DebugMenu")) == null)
+            {
+                return;
+            }
+            if (Input.GetKeyDown(KeyCode.F2))
+            {
+                debugMenu.transform.Find("DebugSceneLoad").gameObject.SetActive(true);
+            }
+            else
+            {
+                SceneManager.Instance.AddScene(new DebugScreenSceneController());
+            }
+        }
+
         /// <summary>The objects the code finds by name, made when the scene has none.</summary>
         private void SetupSceneObjects()
         {

@@ -25,6 +25,9 @@ namespace CaltaDex
         /// <summary>Every BGM row in table order.</summary>
         public BgmMode[] LoadBgmMode;
 
+        /// <summary>Every gallery row (visual CGs and event scenes) in table order.</summary>
+        public GalleryData[] LoadGallery;
+
         /// <summary>
         /// Reads every table. Keyed getters are usable afterwards.
         /// </summary>
@@ -35,6 +38,7 @@ namespace CaltaDex
             dialogMsg = GetDialogMsgDB(foldername, "dialog_msg");
             LoadBgmMode = GetBgmModeDB(foldername, "bgm").ToArray();
             systemSe = GetSystemSeDB(foldername, "system_se");
+            LoadGallery = GetGalleryDB(foldername, "gallery").ToArray();
 
             fontSettingDic = fontSetting.ToDictionary(param => param.taskname);
             dialogMsgDic = dialogMsg.ToDictionary(param => param.name);
@@ -79,11 +83,12 @@ namespace CaltaDex
         }
 
         /// <summary>
-        /// Counts the visual gallery entries (the galleries fill this in).
+        /// The number of visual gallery entries (CGs) the player has seen, after
+        /// SetGalleryVisualReading.SetReadingFlag.
         /// </summary>
         public int GetVisualCount()
         {
-            throw new NotImplementedException();
+            return LoadGallery.Count(g => g.kind == GalleryData.Visual && g.galleryReadingFlag);
         }
 
         public List<UiDataSourse> GetUigisDB(string foldername, string tablename)
@@ -172,6 +177,25 @@ namespace CaltaDex
                     (int)_dr["title_call"],
                     ConversionBool((int)_dr["gallery"]));
                 _db.Add(_wk);
+            }
+            return _db;
+        }
+
+        public List<GalleryData> GetGalleryDB(string foldername, string tablename)
+        {
+            CreateDBFolder(foldername, tablename);
+
+            List<GalleryData> _db = new List<GalleryData>();
+            foreach (DataRow _dr in dataTable.Rows)
+            {
+                _db.Add(new GalleryData(
+                    (int)_dr["id"],
+                    (string)_dr["kind"],
+                    (int)_dr["page"],
+                    (string)_dr["name"],
+                    (string)_dr["script"],
+                    (string)_dr["thumbnail"],
+                    (string)_dr["title"]));
             }
             return _db;
         }

@@ -65,6 +65,8 @@ namespace CaltaDex
         private const string ScriptFolder = "scripts";
 
         private string[] lines = new string[0];
+        // Counts the loads, so a game command that loads the next scenario is noticed.
+        private int loadCount;
         private int nowLine;
         private Dictionary<string, int> labels = new Dictionary<string, int>();
         private Dictionary<string, int> macroLines = new Dictionary<string, int>();
@@ -96,6 +98,7 @@ namespace CaltaDex
         /// </summary>
         public void Load(string fileName, string label)
         {
+            loadCount++;
             ReadFile(fileName);
             returnStack.Clear();
             ifEnds.Clear();
@@ -433,7 +436,13 @@ namespace CaltaDex
         {
             ScriptGameOrder order = ScriptGameOrder.Instance;
             order.SceneChangeFlag = false;
+            int loadsBefore = loadCount;
             order.ScriptSetGameList(line);
+            if (loadCount != loadsBefore)
+            {
+                // The command loaded the next scenario (a week's story event): it runs next.
+                return false;
+            }
             if (order.JumpLabelFlag)
             {
                 Jump(order.JumpScriptName, order.JumpLabelName);

@@ -20,10 +20,14 @@ namespace CaltaDex
             }
         }
 
-        /// <summary>Unlocks the recorded entries in the gallery (the galleries fill this in).</summary>
+        /// <summary>Marks every recorded entry as seen in the database (unlocked in the gallery).</summary>
         public void SetReadingFlag()
         {
-            throw new NotImplementedException();
+            DataBaseHolder holder = GameManager.Instance.AdvSystemCore.DatabaseHolder;
+            foreach (string id in readingIds)
+            {
+                holder.SetGalleryReadingFlag(GalleryData.Event, id, true);
+            }
         }
     }
 }

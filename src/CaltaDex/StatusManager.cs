@@ -7,10 +7,11 @@ namespace CaltaDex
     /// </summary>
     public static class StatusManager
     {
-        /// <summary>Page shown in the CG gallery.</summary>
+        /// <summary>Page shown in the CG gallery: the thumbnails, or one CG full screen.</summary>
         public enum CGGalleryState
         {
             Main,
+            View,
         }
 
         /// <summary>How the message text advances.</summary>

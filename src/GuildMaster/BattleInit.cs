@@ -11,8 +11,11 @@ namespace GuildMaster
     /// </summary>
     public class BattleInit : BattleState
     {
-        /// <summary>Character (definename) who makes the once-per-expedition support attack.</summary>
-        private const string SupportCharaDefine = "ch_master";
+        /// <summary>
+        /// Character who makes the once-per-expedition support attack: BattleManager.Damage_Hp_Sub
+        /// takes chara id 2 as the party-side attacker outside the party (status at member id 0).
+        /// </summary>
+        private const int SupportCharaId = 2;
 
         /// <summary>Combat skill of the support attack (BattleController looks it up by this id).</summary>
         private const int SupportSkillId = 75;
@@ -245,7 +248,7 @@ namespace GuildMaster
         private void SetSupport()
         {
             BattleSettingManager bsm = BattleSettingManager.Instance;
-            Charactor chara = DataBaseHolder_GuildMaster.Instance.GetCharactorData(SupportCharaDefine);
+            Charactor chara = DataBaseHolder_GuildMaster.Instance.GetCharactor(SupportCharaId);
             if (chara == null)
             {
                 return;

@@ -545,19 +545,8 @@ namespace GuildMaster
 
             // 装備スロットを決める
             // 所持数取得
-            if (weapon != 0)
-            {
-                CheckPossessionItems(hireChara);
-            }
-            if (armor != 0)
-            {
-                CheckPossessionItems(hireChara);
-            }
-            if (accessory1 != 0)
-            {
-                CheckPossessionItems(hireChara);
-            }
-            if (accessory2 != 0)
+            // CheckPossessionItems gives every starting item at once, so it runs once.
+            if (weapon != 0 || armor != 0 || accessory1 != 0 || accessory2 != 0)
             {
                 CheckPossessionItems(hireChara);
             }

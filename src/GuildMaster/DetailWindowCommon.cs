@@ -200,11 +200,15 @@ namespace GuildMaster
             reinforceButton.onUp.AddListener(call);
         }
 
-        /// <summary>Shows or hides the back panel; the window is pinned while it shows.</summary>
+        /// <summary>
+        /// Shows or hides the back panel; the window is pinned while it shows, and counts as the
+        /// open detail window (StatusManager.isShowDetailWindow).
+        /// </summary>
         public void SetActiveBackPanel(bool flag)
         {
             FindParts();
             isPinned = flag;
+            StatusManager.isShowDetailWindow = flag;
             if (backPanel != null)
             {
                 backPanel.SetActive(flag);

@@ -32,14 +32,25 @@ namespace GuildMaster
             AddEntry("popup_menu_title", AdvSystemUtility.GetInstance().TitleButton_Click);
         }
 
+        /// <summary>Shows the menu; the screen under it (the dungeon party too) waits meanwhile.</summary>
         public void Open()
         {
+            StatusManager.isShowPopupmenu = true;
             SetActive(true);
         }
 
+        /// <summary>Hides the menu; in the dungeon the party moves again once no screen is over it.</summary>
         public void Close()
         {
+            StatusManager.isShowPopupmenu = false;
+            LoadSceneParam.Instance.isDungeonPopUpMenuClose = true;
             SetActive(false);
+        }
+
+        /// <summary>The screen goes while the menu is open: the menu is no longer shown.</summary>
+        protected override void OnDestroy()
+        {
+            StatusManager.isShowPopupmenu = false;
         }
 
         private void AddEntry(string taskName, UnityEngine.Events.UnityAction action)

@@ -50,7 +50,8 @@ namespace Host
         // here (DESIGN.md "Views and scenes"); the rest comes from views.
         // TestMain: the game's start class CaltaDex.GameManager sits on "TestMain" together with
         // LoadDataBase_GuildMaster (DataBaseHolder_GuildMaster.Setup finds it there);
-        // "ResourceManager" and "Canvas" are found by name everywhere.
+        // "ResourceManager" and "Canvas" are found by name everywhere. "DebugMenu" holds the debug
+        // objects of that scene (script checker, scene-jump menu), from the view "Prefabs/UI/DebugMenu".
         // DungeonSearch: the map screen is one object holding the map, the party marker with its
         // camera and the screen's canvas, so it comes from the view "Prefabs/UI/MapResearchController"
         // (an entry whose second element is "@" + a Resources path is that view, named as the entry).
@@ -68,6 +69,7 @@ namespace Host
                     new[] { "ResourceManager", "ResourceManager" },
                     new[] { "Canvas", "UnityEngine.Canvas", "UnityEngine.UI.CanvasScaler", "UnityEngine.UI.GraphicRaycaster" },
                     new[] { "TestMain", "LoadDataBase_GuildMaster", "CaltaDex.GameManager" },
+                    new[] { "DebugMenu", "@Prefabs/UI/DebugMenu" },
                 }
             },
             {
@@ -406,7 +408,8 @@ namespace Host
         /// <summary>
         /// "a/b/c" from a root named a (a leading "/" is allowed); when no root has that name, the
         /// first object anywhere named a. Inactive objects are found too, so the caller can say so.
-        /// Of several objects on the same path, an active one is taken first.
+        /// Of several objects on the same path, an active one is taken first; a segment "name[n]"
+        /// takes the n-th child of that name (from 0).
         /// </summary>
         public static GameObject Resolve(string path, out string why)
         {
@@ -481,10 +484,18 @@ namespace Host
             int slash = rest.IndexOf('/');
             string name = slash < 0 ? rest : rest.Substring(0, slash);
             string more = slash < 0 ? null : rest.Substring(slash + 1);
+            // "name[n]": the n-th child (from 0) of that name, for lists of same-named objects.
+            int nth = -1;
+            int bracket = name.LastIndexOf('[');
+            if (bracket > 0 && name.EndsWith("]") && int.TryParse(name.Substring(bracket + 1, name.Length - bracket - 2), out nth))
+            {
+                name = name.Substring(0, bracket);
+            }
+            int seen = 0;
             for (int i = 0; i < t.childCount; i++)
             {
                 var c = t.GetChild(i);
-                if (c.gameObject.name == name)
+                if (c.gameObject.name == name && (nth < 0 || seen++ == nth))
                 {
                     found.AddRange(FindAll(c, more));
                 }
@@ -805,16 +816,17 @@ namespace Host
             data.pointerDrag = dragged;
             ExecuteEvents.Execute(dragged, data, ExecuteEvents.initializePotentialDrag);
 
-            // The pointer moves over to the target.
+            // The pointer moves over to the target: the drag begins on the way, so the target
+            // is entered while dragging.
             Vector2 start = data.position;
             Vector2 end = (Vector2)target.transform.position;
             data.position = end;
             data.delta = new Vector2(end.x - start.x, end.y - start.y);
-            HoverTo(target, data);
             data.eligibleForClick = false;
             ExecuteEvents.Execute(dragged, data, ExecuteEvents.beginDragHandler);
             data.dragging = true;
             ExecuteEvents.Execute(dragged, data, ExecuteEvents.dragHandler);
+            HoverTo(target, data);
 
             // Release over the target.
             if (press != null)

@@ -6,6 +6,7 @@ using CaltaDex.UI;
 using GuildMaster;
 using TMPro;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -30,14 +31,47 @@ namespace Game.Tests
             run.WaitFor(() => run.Find(TextPath) == null || Shown(run) != before || run.Find("Canvas/SelectObject") != null, 5f);
         }
 
+        /// <summary>Writes a scenario file for one test; Dispose deletes it.</summary>
+        private sealed class Script : System.IDisposable
+        {
+            private readonly string path;
+
+            public Script(string name, params string[] lines)
+            {
+                path = Path.Combine(Application.streamingAssetsPath, "scripts", name + ".snr");
+                File.WriteAllText(path, string.Join("\n", lines));
+            }
+
+            public void Dispose()
+            {
+                File.Delete(path);
+            }
+        }
+
+        private static GuildController Guild()
+        {
+            var guild = Object.FindObjectOfType<GuildController>();
+            return guild != null && guild.gameObject.activeInHierarchy ? guild : null;
+        }
+
         [Fact]
         public void NewGamePlaysThePrologueClickByClickThroughTheChoiceIntoTheGuild()
         {
             using (var run = GameRun.ToTitle())
             {
+                // State left over from an earlier game: New game clears it.
+                GuildStatusManager.Instance.s_guildResourceItem["R_金"].resouceValue = 12345;
+                GlobalManager.Instance.UpdateIngame("$VAR_01_第１章", "3");
+
                 Assert.True(run.Do("click Canvas/TitleController/ButtonObject/NewGame"));
                 Assert.True(run.WaitFor(() => run.Find(TextPath) != null && Shown(run).Length > 0, 10f));
-                int gold = GuildStatusManager.Instance.s_guildResourceItem["R_金"].resouceValue;
+                Assert.Equal(0, GuildStatusManager.Instance.s_guildResourceItem["R_金"].resouceValue);
+                Assert.Equal("0", GlobalManager.Instance.GetIngameVal("$VAR_01_第１章"));
+
+                // \BGM_PLAY and \CG + \DISP were carried out.
+                Assert.Contains(run.Find("AudioManager/AudioController").GetComponents<AudioSource>(),
+                    s => s.clip != null && s.clip.name == "bgm_adv" && s.isPlaying);
+                Assert.Equal("cg/bg_guild_hall", run.Find("Canvas/GraphicController/Back_Background").GetComponent<Image>().sprite.name);
 
                 Assert.StartsWith("A guild hall at the edge of the old cave.", Shown(run));
                 run.Frames(3);
@@ -67,31 +101,113 @@ namespace Game.Tests
                 Next(run);
                 Assert.StartsWith("Here is what is left in the coffers", Shown(run));
 
-                // \ADDRESOURCE, \SETITEM, a wait, then the branch taken for the question.
-                Next(run);
+                // \ADDRESOURCE, \SETITEM, \WAIT(500): the page waits, then the branch taken for the question.
+                Assert.True(run.Do("click " + ClickPath));
+                Assert.True(run.Find("Canvas/AdventureSceneController/GameViewController/WaitScript").GetComponent<WaitScriptController>().IsWaiting);
+                run.WaitFor(() => Shown(run).StartsWith("You ask"), 5f);
                 Assert.Equal("You ask before you act. That will keep your adventurers alive.", Shown(run));
-                Assert.Equal(gold + 500, GuildStatusManager.Instance.s_guildResourceItem["R_金"].resouceValue);
+                Assert.Equal(500, GuildStatusManager.Instance.s_guildResourceItem["R_金"].resouceValue);
 
                 Next(run);
                 Assert.Equal("The hall is yours. Good luck, master.", Shown(run));
 
                 // \JUMPGUILD: the guild hub replaces the ADV screen.
                 Assert.True(run.Do("click " + ClickPath));
-                Assert.True(run.WaitFor(() => Object.FindObjectOfType<GuildController>() != null, 10f));
+                Assert.True(run.WaitFor(() => Guild() != null, 10f));
+                Assert.Null(run.Find("Canvas/AdventureSceneController"));
                 Assert.True(GameManager.Instance.AdvSystemCore.ScriptParser.IsEnd);
-                Assert.Equal("0", GlobalManager.Instance.GetIngameVal("$VAR_00_プロローグ"));
             }
         }
 
         [Fact]
-        public void InterpreterRunsVariablesConditionsSubroutinesMacrosAndGameCommands()
+        public void ScriptGameCommandsChangeTheGameStateAndJumpGuildEventReturnsToTheGuild()
+        {
+            using (var run = GameRun.ToTitle())
+            using (new Script("zz_adv_cmds",
+                ":@top",
+                "\\SETPARTY(\"ch_alan\",1)",
+                "\\ADDRESOURCE(\"R_金\",1500)",
+                "\\ADDRESOURCE(\"R_鉱石\",5000)",
+                "\\SETITEM(\"it_sword\",1)",
+                "\\ADDSTATUS(\"ATK\",\"+\",10,50)",
+                "\\EXPENDSTATUS(\"HP\",\"all\",-20)",
+                "\\SETDUNGEON(\"dg_b02\")",
+                "\\ADDWEEK(2)",
+                "if GetMoneyValue() >= 1400 && GetMonthValue() == 1 {",
+                "$flg_side301_open = GetWeekValue()",
+                "}",
+                "if( GetQuestOrder(201) == 0) {",
+                "$flg_side302_open = 1",
+                "}",
+                "\\text",
+                "Commands done.",
+                "\\endtext",
+                "\\RESETPARTY()",
+                "\\JUMPGUILDEVENT(1)"))
+            {
+                run.Title.ClearGameList();
+                var chara = CharaStatusManager.Instance;
+                chara.ClickCharaHireButton(chara.s_hireCharaDic.Values.First(h => h.hireCharaId == 2));
+                int gold = GuildStatusManager.Instance.s_guildResourceItem["R_金"].resouceValue;
+                GuildStatusManager.Instance.ChangeSceneAdventure("zz_adv_cmds", "@top");
+                Assert.True(run.WaitFor(() => run.Find(TextPath) != null && Shown(run) == "Commands done.", 10f));
+
+                var party = PartySettingManager.Instance.s_battleParty;
+                Assert.Contains(party, p => p.partyCharaId == 2);
+                Assert.Equal(gold + 1500, GuildStatusManager.Instance.s_guildResourceItem["R_金"].resouceValue);
+                Assert.Equal(999, GuildStatusManager.Instance.s_guildResourceItem["R_鉱石"].resouceValue);
+                Assert.Contains(ItemListManager.Instance.s_holdItem.Values, i => i.holdItemId == 1);
+                Assert.Contains(DungeonManager.Instance.d_addStatusValue, a => a.statusTarget == "ATK" && a.statusChangeValue == 10);
+                Assert.Contains(chara.s_damageStatus.Values, d => d.damageHpValue > 0);
+                Assert.Contains(DungeonManager.Instance.s_setDungeon, d => d.dungeonFloorId == 2);
+                Assert.Equal(1, GuildStatusManager.Instance.s_guildNowDate.gildNowWeek);   // \ADDWEEK does nothing
+                Assert.Equal("1", GlobalManager.Instance.GetIngameVal("$flg_side301_open"));
+                Assert.Equal("1", GlobalManager.Instance.GetIngameVal("$flg_side302_open"));
+
+                // \RESETPARTY puts back the party from before \SETPARTY; \JUMPGUILDEVENT marks the event read.
+                Assert.True(run.Do("click " + ClickPath));
+                Assert.True(run.WaitFor(() => Guild() != null, 10f));
+                Assert.DoesNotContain(party, p => p.partyCharaId == 2);
+                Assert.Equal(1, GuildStatusManager.Instance.d_EventList[1].eventReadFlag);
+                Assert.Contains(GuildStatusManager.Instance.s_EventReading, e => e.eventListNo == 1);
+            }
+        }
+
+        [Fact]
+        public void JumpGuildWithTimeStartsTheWeeksStoryEvent()
+        {
+            using (var run = GameRun.ToTitle())
+            using (new Script("zz_adv_week",
+                ":@top",
+                "\\text",
+                "The month ends.",
+                "\\endtext",
+                "\\JUMPGUILD(1)"))
+            {
+                run.Title.ClearGameList();
+                GuildStatusManager.Instance.s_guildNowDate.gildNowWeek = 4;
+                GuildStatusManager.Instance.ChangeSceneAdventure("zz_adv_week", "@top");
+                Assert.True(run.WaitFor(() => run.Find(TextPath) != null && Shown(run) == "The month ends.", 10f));
+
+                // Month 2 week 1 has the calendar label ev_month02_week1 (week.snr): its script starts.
+                Assert.True(run.Do("click " + ClickPath));
+                Assert.True(run.WaitFor(() => run.Find(TextPath) != null && Shown(run).StartsWith("Spring is here."), 10f));
+                Assert.Equal(2, GuildStatusManager.Instance.s_guildNowDate.gildNowMonth);
+                Assert.Equal("week.snr", GameManager.Instance.AdvSystemCore.ScriptParser.nowReadFileName);
+
+                Assert.True(run.Do("click " + ClickPath));
+                Assert.True(run.WaitFor(() => Guild() != null, 10f));
+                Assert.Equal(2, GuildStatusManager.Instance.s_guildNowDate.gildNowWeek);
+            }
+        }
+
+        [Fact]
+        public void InterpreterRunsVariablesConditionsSubroutinesAndMacros()
         {
             using (var run = GameRun.ToTitle())
             {
                 run.Title.ClearGameList();
-                string file = Path.Combine(Application.streamingAssetsPath, "scripts", "zz_adv_test.snr");
-                File.WriteAllText(file, string.Join("\n", new[]
-                {
+                using (new Script("zz_adv_test",
                     "// interpreter test",
                     ":@top",
                     "LOCAL $i",
@@ -117,10 +233,6 @@ namespace Game.Tests
                     "}",
                     "\\GOSUB(@sub)",
                     "\\ADDWORK()",
-                    "\\ADDRESOURCE(\"R_石材\",4)",
-                    "if GetMoneyValue() >= 0 {",
-                    "    $flg_side301_open = 1",
-                    "}",
                     "\\GO(@end)",
                     "$flg_side302_open = 99",
                     ":@sub",
@@ -130,11 +242,8 @@ namespace Game.Tests
                     "$flg_gildevent02 + 10",
                     "\\MACROEND",
                     ":@end",
-                    "$flg_shop_open = $i",
-                }));
-                try
+                    "$flg_shop_open = $i"))
                 {
-                    int stone = GuildStatusManager.Instance.s_guildResourceItem["R_石材"].resouceValue;
                     var parser = GameManager.Instance.AdvSystemCore.ScriptParser;
                     parser.Load("zz_adv_test.snr", "@top");
                     parser.Progress();
@@ -148,19 +257,13 @@ namespace Game.Tests
                     Assert.Equal("2", global.GetIngameVal("$flg_quest202_open"));
                     Assert.Equal("1", global.GetIngameVal("$flg_gildevent01"));
                     Assert.Equal("10", global.GetIngameVal("$flg_gildevent02"));
-                    Assert.Equal("1", global.GetIngameVal("$flg_side301_open"));
                     Assert.Equal("0", global.GetIngameVal("$flg_side302_open"));
                     Assert.Equal("5", global.GetIngameVal("$flg_shop_open"));
-                    Assert.Equal(stone + 4, GuildStatusManager.Instance.s_guildResourceItem["R_石材"].resouceValue);
 
                     // A new game puts the declared start values back.
                     global.ClearAllVariable();
                     Assert.Equal("0", global.GetIngameVal("$flg_quest201_open"));
                     Assert.Empty(global.GetAllLocalVariable());
-                }
-                finally
-                {
-                    File.Delete(file);
                 }
             }
         }
@@ -177,8 +280,6 @@ namespace Game.Tests
                 Assert.Contains("scripts/start.snr", global.GetAllScriptFile());
                 Assert.Equal("0", global.GetAllPermans()["$perm_clear_count"]);
                 Assert.True(global.GetAllIngames().ContainsKey("flg_advskill_15"));
-                // The calendar walk of the guild finds the week event's \SCENE_START.
-                Assert.True(new ScriptCheckParser().CheckScriptParser("ev_month02_week1"));
             }
         }
     }

@@ -1,29 +1,27 @@
 using System.Linq;
 using CaltaDex;
 using CaltaDex.AdvSystem;
+using CaltaDex.UI;
 using GuildMaster;
+using TMPro;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace Game.Tests
 {
-    /// <summary>Issue 14: choose a floor, explore it, the backpack, leave the dungeon.</summary>
+    /// <summary>
+    /// Issue 14: choose a floor and depart, explore (steps, chest, trap, event), the backpack,
+    /// leave. Floor 1 (map_dungeon_b01) starts on the exit (1,1); east of it lie the chest (2,1),
+    /// the trap (4,1) and the event (6,1); row 2 holds gathering, mining and fishing.
+    /// </summary>
     public class DungeonTests
     {
-        private readonly ITestOutputHelper log;
-
-        public DungeonTests(ITestOutputHelper log)
-        {
-            this.log = log;
-        }
-
         /// <summary>
         /// New game in the guild, the first candidate hired and put in party slot 1 with the
-        /// adventure skills party formation adds, floor 1 open (as \SETDUNGEON does), then the
-        /// floor choice as the party screen's Go opens it.
+        /// adventure skills party formation counts, floor 1 open (as \SETDUNGEON opens it), then
+        /// the floor choice as the party screen's Go opens it.
         /// </summary>
-        private static GameRun ToDungeonChoice()
+        private static GameRun ToDungeonChoice(params string[] floors)
         {
             var run = GameRun.ToTitle();
             run.Title.ClearGameList();
@@ -47,6 +45,10 @@ namespace Game.Tests
                 PartySettingManager.Instance.s_battleSkill[id] = new PartySetting.S_BattleSkill(id, member.memberId, count + 1);
             }
             DungeonManager.Instance.SetDungeon("dg_b01");
+            foreach (string floor in floors)
+            {
+                DungeonManager.Instance.SetDungeon(floor);
+            }
 
             LoadSceneParam.Instance.PartySetChangeSceneFlag = true;
             SceneManager.Instance.AddScene(new DungeonSearchSceneController(), true, true);
@@ -55,43 +57,354 @@ namespace Game.Tests
             return run;
         }
 
+        /// <summary>Floor 1's entrance, yes in the dialog, then the map scene up and shown.</summary>
+        private static GameRun ToDungeon(params string[] floors)
+        {
+            var run = ToDungeonChoice(floors);
+            Assert.True(run.Do("click DungeonSearchController/Canvas/DungeonSearchSceneMap/dungeon_area_quest1/Button/dungeon_area_entrance1"));
+            run.Frames(2);
+            Assert.True(run.Do("click Canvas/DialogObject/YesButton"));
+            Assert.True(run.WaitFor(() => Chara() != null && Map().gameObject.activeInHierarchy && !SceneManager.Instance.IsFading, 10f));
+            run.Frames(2);
+            return run;
+        }
+
+        private static DungeonMapCharaController Chara()
+        {
+            return Object.FindObjectOfType<DungeonMapCharaController>();
+        }
+
+        private static Resource.TiledMap.TiledMapCreator Map()
+        {
+            return GameObject.Find("MapCreater").GetComponent<Resource.TiledMap.TiledMapCreator>();
+        }
+
+        /// <summary>Runs frames until the party can move again: no step under way, no notice, no fade.</summary>
+        private static void Settle(GameRun run)
+        {
+            bool settled = run.WaitFor(() => Chara() == null || (!Chara().isMoving && !Chara().isStop && !SceneManager.Instance.IsFading
+                && Object.FindObjectOfType<NoticeWindowController>() == null), 6f);
+            Assert.True(settled, Chara() == null ? "no party" : "moving " + Chara().isMoving + " stop " + Chara().isStop + " fading " + SceneManager.Instance.IsFading
+                + " sub " + SceneManager.Instance.isSubScene + " backpack " + LoadSceneParam.Instance.isBackpackDisplay);
+            run.Frames(2);
+        }
+
+        /// <summary>One arrow key once the party can move; the step and any notice it raised end.</summary>
+        private static void Step(GameRun run, string key)
+        {
+            Settle(run);
+            Assert.True(run.Do("key " + key));
+            Settle(run);
+        }
+
+        private static string Text(string path)
+        {
+            return GameObject.Find(path).GetComponent<TextMeshProUGUI>().text;
+        }
+
+        private static int Turns()
+        {
+            return DungeonManager.Instance.s_turnCount.turnCountValue;
+        }
+
         [Fact]
-        public void Probe()
+        public void DepartingLoadsFloorOneWithThePartyOnItsStart()
+        {
+            using (var run = ToDungeon())
+            {
+                Assert.Equal(1, DungeonManager.Instance.d_selectDungeon.dungeonFloorId);
+                Assert.Equal(31, Chara().currentFieldData.index);
+                Assert.Equal(Turns().ToString(), Text("MapResearchController/Canvas/Text/research_area_turncount"));
+                string name = CharaStatusManager.Instance.d_hireCharaData[PartySettingManager.Instance.s_battleParty[0].partyCharaId].hireCharaName;
+                Assert.Equal(name, Text("MapResearchController/Canvas/research_partyset1_panel/Text/research_area_partyset1_name"));
+                Assert.Equal(5 * 30, RouteSearch.Instance.fieldDataList.Count);
+            }
+        }
+
+        [Fact]
+        public void AStepCostsATurnAndTheChestPutsItsLootInTheBackpack()
+        {
+            using (var run = ToDungeon())
+            {
+                int turns = Turns();
+                Assert.True(run.Do("key RightArrow"));
+                Assert.True(run.WaitFor(() => Object.FindObjectOfType<NoticeWindowController>() != null, 2f));
+                run.Frames(2);
+
+                Assert.Equal(32, Chara().currentFieldData.index);
+                Assert.Equal(turns - 1, Turns());
+                Assert.Equal((turns - 1).ToString(), Text("MapResearchController/Canvas/Text/research_area_turncount"));
+                var loot = Assert.Single(BattleSettingManager.Instance.s_backpackList);
+                Assert.Contains(loot.packitemid, new[] { 31, 33 });
+                Assert.Contains("opened the chest", run.Tree("MapResearchController/Canvas"));
+
+                // The chest is spent: stepping off and back on costs turns and gives nothing.
+                Step(run, "DownArrow");
+                Step(run, "UpArrow");
+                Assert.Equal(32, Chara().currentFieldData.index);
+                Assert.Equal(turns - 3, Turns());
+                Assert.Single(BattleSettingManager.Instance.s_backpackList);
+            }
+        }
+
+        [Fact]
+        public void ClickingTheNextFloorTileStepsThere()
+        {
+            using (var run = ToDungeon())
+            {
+                Assert.True(run.Do("click MapResearchController/MapCreater/floor/61"));
+                Assert.True(run.WaitFor(() => !Chara().isMoving, 2f));
+                Assert.Equal(61, Chara().currentFieldData.index);
+
+                // A wall: no step, no turn spent.
+                int turns = Turns();
+                Step(run, "LeftArrow");
+                Assert.Equal(61, Chara().currentFieldData.index);
+                Assert.Equal(turns, Turns());
+            }
+        }
+
+        [Fact]
+        public void TheTrapHurtsTheParty()
+        {
+            using (var run = ToDungeon())
+            {
+                Step(run, "RightArrow");
+                Step(run, "RightArrow");
+                Assert.True(run.Do("key RightArrow"));
+                Assert.True(run.WaitFor(() => Object.FindObjectOfType<NoticeWindowController>() != null, 2f));
+
+                Assert.Equal(34, Chara().currentFieldData.index);
+                var party = PartySettingManager.Instance.s_battleParty[0];
+                Assert.Equal(10, DungeonManager.Instance.s_battleDamage[party.memberId.ToString() + party.partyCharaId].damageHpValue);
+                Assert.Contains("A spike trap hits the party!", run.Tree("MapResearchController/Canvas"));
+                run.Frames(2);
+                string max = Text("MapResearchController/Canvas/research_partyset1_panel/Text/research_area_partyset1_hpmax");
+                Assert.Equal((int.Parse(max) - 10).ToString(), Text("MapResearchController/Canvas/research_partyset1_panel/Text/research_area_partyset1_hpnow"));
+            }
+        }
+
+        [Fact]
+        public void TheEventCellPlaysItsScriptAndReturnsToTheSameCell()
+        {
+            using (var run = ToDungeon())
+            {
+                for (int i = 0; i < 4; i++)
+                {
+                    Step(run, "RightArrow");
+                }
+                Assert.Equal(35, Chara().currentFieldData.index);
+
+                Assert.True(run.Do("key RightArrow"));
+                Assert.True(run.WaitFor(() => Object.FindObjectOfType<AdventureController>() != null && !SceneManager.Instance.IsFading, 6f));
+                Assert.True(run.WaitFor(() => GameObject.Find("MessageWindowObject/UIObject/MessageText") != null
+                    && GameObject.Find("MessageWindowObject/UIObject/MessageText").GetComponent<TextMeshProUGUI>().text.Contains("A small shrine"), 5f));
+
+                Assert.True(run.WaitFor(() =>
+                {
+                    if (Chara() != null)
+                    {
+                        return true;
+                    }
+                    run.Do("key Return");
+                    return false;
+                }, 10f));
+                Assert.True(run.WaitFor(() => Map().gameObject.activeInHierarchy, 5f));
+                Assert.Equal(36, Chara().currentFieldData.index);
+                Assert.Contains(DungeonManager.Instance.s_setDungeon, d => d.dungeonFloorId == 2);
+
+                // Passed: stepping off and on again plays nothing.
+                Step(run, "LeftArrow");
+                Step(run, "RightArrow");
+                Assert.NotNull(Chara());
+                Assert.Equal(36, Chara().currentFieldData.index);
+            }
+        }
+
+        [Fact]
+        public void DiscardingFromTheBackpackEmptiesIt()
+        {
+            using (var run = ToDungeon())
+            {
+                Step(run, "RightArrow");
+                Assert.Single(BattleSettingManager.Instance.s_backpackList);
+
+                Assert.True(run.Do("click MapResearchController/Canvas/Button/research_btn_backpack"));
+                Assert.True(run.WaitFor(() => Object.FindObjectOfType<BackpackController>() != null, 2f));
+                string backpack = "MapResearchController/Canvas/BackpackController/Canvas/";
+                Assert.Equal("1", Text(backpack + "Text/backpack_area_nowvalue"));
+
+                Assert.True(run.Do("click " + backpack + "Button/backpack_btn_defaultdispose"));
+                Assert.True(run.Do("click " + backpack + "BackpackView/Viewport/Content/BackpackItem/onmouse"));
+                Assert.True(run.Do("click " + backpack + "Button/backpack_btn_dispose"));
+                Assert.Empty(BattleSettingManager.Instance.s_backpackList);
+                Assert.Equal("0", Text(backpack + "Text/backpack_area_nowvalue"));
+
+                Assert.True(run.Do("click " + backpack + "CommonUI/Button/cmd_btn_back"));
+                Assert.True(run.WaitFor(() => Object.FindObjectOfType<BackpackController>() == null, 3f));
+                Step(run, "DownArrow");
+                Assert.Equal(62, Chara().currentFieldData.index);
+            }
+        }
+
+        [Fact]
+        public void OverCapacityTheBackpackOpensByItselfAndCannotBeLeft()
+        {
+            using (var run = ToDungeon())
+            {
+                GuildStatusManager.Instance.s_structureStatus[6].structActualValue = 0;
+                Assert.True(run.Do("key RightArrow"));
+                Assert.True(run.WaitFor(() => Object.FindObjectOfType<BackpackController>() != null, 5f));
+
+                var back = GameObject.Find("MapResearchController/Canvas/BackpackController/Canvas/CommonUI/Button/cmd_btn_back").GetComponent<ButtonController>();
+                Assert.False(back.ButtonComponent.interactable);
+                Assert.True(Chara().isStop);
+            }
+        }
+
+        [Fact]
+        public void LeavingByTheExitButtonWithLootLandsInTheJudge()
+        {
+            using (var run = ToDungeon())
+            {
+                int week = GuildStatusManager.Instance.s_guildNowDate.gildNowWeek;
+                Step(run, "RightArrow");
+
+                Assert.True(run.Do("click MapResearchController/Canvas/Button/research_btn_exit"));
+                Assert.True(run.Do("click Canvas/GameObject/DialogObject/YesButton"));
+                Assert.True(run.WaitFor(() => Object.FindObjectOfType<JudgeController>() != null, 10f));
+
+                Assert.Null(Chara());
+                Assert.NotEqual(week, GuildStatusManager.Instance.s_guildNowDate.gildNowWeek);
+                Assert.Single(BattleSettingManager.Instance.s_backpackList);
+                Assert.Equal(-1, DungeonManager.Instance.s_unitPosition.dungeonPositionValue);
+            }
+        }
+
+        [Fact]
+        public void TakingTheStairsUpWithNothingFoundLandsInTheGuild()
+        {
+            using (var run = ToDungeon())
+            {
+                Step(run, "DownArrow");
+                Assert.True(run.Do("key UpArrow"));
+                Assert.True(run.WaitFor(() => GameObject.Find("Canvas/DialogObject") != null, 3f));
+                Assert.Contains("Leave the dungeon?", run.Tree("Canvas/DialogObject"));
+                Assert.True(run.Do("click Canvas/DialogObject/YesButton"));
+
+                Assert.True(run.WaitFor(() => Object.FindObjectOfType<GuildController>() != null, 10f));
+                Assert.Null(Chara());
+                Assert.Empty(BattleSettingManager.Instance.s_backpackList);
+            }
+        }
+
+        [Fact]
+        public void WithNoStepsLeftTheNextStepSendsThePartyHome()
+        {
+            using (var run = ToDungeon())
+            {
+                DungeonManager.Instance.s_turnCount.turnCountValue = 0;
+                Assert.True(run.Do("key DownArrow"));
+                Assert.True(run.WaitFor(() => GameObject.Find("Canvas/DialogObject") != null, 3f));
+                Assert.Contains("return to the guild", run.Tree("Canvas/DialogObject"));
+                Assert.True(run.Do("click Canvas/DialogObject/YesButton"));
+
+                Assert.True(run.WaitFor(() => Object.FindObjectOfType<GuildController>() != null, 10f));
+                Assert.Null(Chara());
+            }
+        }
+
+        [Fact]
+        public void TheLockedDoorKeepsThePartyOutAndTheStairsChangeTheFloor()
+        {
+            using (var run = ToDungeon("dg_b02"))
+            {
+                Step(run, "DownArrow");
+                for (int i = 0; i < 7; i++)
+                {
+                    Step(run, "RightArrow");
+                }
+                Assert.Equal(68, Chara().currentFieldData.index);
+
+                // The door at (8,3) needs the unlock skill, which the party lacks.
+                Assert.True(run.Do("key DownArrow"));
+                Assert.True(run.WaitFor(() => Object.FindObjectOfType<NoticeWindowController>() != null, 2f));
+                Assert.Contains("The door is locked.", run.Tree("MapResearchController/Canvas"));
+                Settle(run);
+                Assert.Equal(68, Chara().currentFieldData.index);
+
+                Step(run, "UpArrow");
+                Assert.True(run.Do("key RightArrow"));
+                Assert.True(run.WaitFor(() => GameObject.Find("Canvas/DialogObject") != null, 3f));
+                Assert.Contains("Go down the stairs?", run.Tree("Canvas/DialogObject"));
+                Assert.True(run.Do("click Canvas/DialogObject/YesButton"));
+                Settle(run);
+                Assert.Equal(2, DungeonManager.Instance.d_selectDungeon.dungeonFloorId);
+                Assert.Equal(31, Chara().currentFieldData.index);
+                Assert.Equal(24, Map().event02List.Find(x => x.index == 31).floorId);
+
+                Step(run, "RightArrow");
+                Assert.True(run.Do("key LeftArrow"));
+                Assert.True(run.WaitFor(() => GameObject.Find("Canvas/DialogObject") != null, 3f));
+                Assert.Contains("Go up the stairs?", run.Tree("Canvas/DialogObject"));
+                Assert.True(run.Do("click Canvas/DialogObject/YesButton"));
+                Settle(run);
+                Assert.Equal(1, DungeonManager.Instance.d_selectDungeon.dungeonFloorId);
+                Assert.Equal(39, Chara().currentFieldData.index);
+            }
+        }
+
+        [Fact]
+        public void WithTheUnlockSkillTheDoorOpensAndTheMonsterBehindItStartsABattle()
         {
             using (var run = ToDungeonChoice())
             {
-                log.WriteLine(run.Tree());
-                run.Do("click DungeonSearchController/Canvas/DungeonSearchSceneMap/dungeon_area_quest1/Button/dungeon_area_entrance1");
-                run.Frames(3);
-                run.Do("click Canvas/DialogObject/YesButton");
-                run.Wait(3f);
-                log.WriteLine("backpack " + BattleSettingManager.Instance.s_backpackList.Count + " turns " + DungeonManager.Instance.s_turnCount.turnCountValue);
-                run.Do("key RightArrow");
-                run.Wait(1f);
-                log.WriteLine("backpack " + BattleSettingManager.Instance.s_backpackList.Count + " turns " + DungeonManager.Instance.s_turnCount.turnCountValue);
-                log.WriteLine(run.Tree("Canvas"));
-                run.Wait(3f);
-                run.Do("key RightArrow");
-                run.Wait(1f);
-                run.Do("key RightArrow");
-                run.Wait(1f);
-                log.WriteLine("backpack " + BattleSettingManager.Instance.s_backpackList.Count + " turns " + DungeonManager.Instance.s_turnCount.turnCountValue);
-                log.WriteLine(run.Tree("Canvas"));
-                log.WriteLine("dmg " + string.Join(",", DungeonManager.Instance.s_battleDamage.Values.Select(d => d.damageHpValue)));
-                log.WriteLine("traps " + string.Join(",", DungeonManager.Instance.d_trapList.Select(d => d.tipIdValue + ":" + d.clearFlag + ":" + d.viewMessage)));
-                log.WriteLine("pos " + Object.FindObjectOfType<DungeonMapCharaController>().currentFieldData.index);
-                log.WriteLine("hide " + string.Join(",", DungeonManager.Instance.s_hideArea.Select(d => d.tipIdValue + ":" + d.passFlag)));
-                run.Wait(3f);
-                run.Do("key RightArrow");
-                run.Wait(1f);
-                run.Do("key RightArrow");
-                run.Wait(3f);
-                log.WriteLine("EVENT " + run.Tree());
-                for (int i = 0; i < 5; i++) { run.Do("key Return"); run.Do("click Canvas/AdventureController"); run.Wait(1f); }
-                run.Wait(3f);
-                log.WriteLine("AFTER " + run.Tree());
-                log.WriteLine("pos " + Object.FindObjectOfType<DungeonMapCharaController>()?.currentFieldData.index);
-                log.WriteLine(run.Output.ToString());
+                // A member with the unlock skill in the party, as party formation counts it.
+                PartySettingManager.Instance.s_battleSkill[6] = new PartySetting.S_BattleSkill(6, PartySettingManager.Instance.s_battleParty[0].memberId, 1);
+                Assert.True(run.Do("click DungeonSearchController/Canvas/DungeonSearchSceneMap/dungeon_area_quest1/Button/dungeon_area_entrance1"));
+                run.Frames(2);
+                Assert.True(run.Do("click Canvas/DialogObject/YesButton"));
+                Assert.True(run.WaitFor(() => Chara() != null && Map().gameObject.activeInHierarchy && !SceneManager.Instance.IsFading, 10f));
+
+                Step(run, "DownArrow");
+                for (int i = 0; i < 7; i++)
+                {
+                    Step(run, "RightArrow");
+                }
+                Assert.True(run.Do("key DownArrow"));
+                Assert.True(run.WaitFor(() => Object.FindObjectOfType<NoticeWindowController>() != null, 2f));
+                Assert.Contains("The door was unlocked.", run.Tree("MapResearchController/Canvas"));
+                Step(run, "DownArrow");
+                Assert.Equal(98, Chara().currentFieldData.index);
+
+                Assert.True(run.Do("key RightArrow"));
+                Assert.True(run.WaitFor(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Battle", 10f));
+                Assert.Equal(17, LoadSceneParam.Instance.encountMonsterTipid);
+            }
+        }
+
+        [Fact]
+        public void EveryCellOfTheTablesStandsOnAWalkableTileOfItsFloorsMap()
+        {
+            using (var run = GameRun.ToTitle())
+            {
+                var cells = DataBaseHolder_GuildMaster.Instance.GetDungeonCell();
+                foreach (int floor in cells.Select(c => c.floorid).Distinct())
+                {
+                    SelectMap.Set(floor);
+                    Assert.Equal(DataBaseHolder_GuildMaster.Instance.GetDungeon(floor).mapfilename, SelectMapData.mapname);
+                    var map = new GameObject("map" + floor).AddComponent<Resource.TiledMap.TiledMapCreator>();
+                    map.Create();
+                    Assert.NotEqual(0, RouteSearch.Instance.fieldDataList[map.initPos.index].floorId);
+                    Assert.NotEqual(0, RouteSearch.Instance.fieldDataList[map.endPos.index].floorId);
+                    foreach (var cell in cells.Where(c => c.floorid == floor))
+                    {
+                        // Events are met on event01, everything else on event02.
+                        var layer = cell.defineeventid != 0 ? map.event01List : map.event02List;
+                        var tile = Assert.Single(layer, t => t.floorId == cell.tiledid);
+                        Assert.NotEqual(0, RouteSearch.Instance.fieldDataList[tile.index].floorId);
+                    }
+                }
             }
         }
     }

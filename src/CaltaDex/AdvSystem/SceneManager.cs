@@ -50,6 +50,10 @@ namespace CaltaDex.AdvSystem
 
         private readonly List<SceneEntry> sceneList = new List<SceneEntry>();
 
+        // The SetScene change under way and the scenes it has still to remove.
+        private Coroutine changing;
+        private readonly List<SceneEntry> changingOld = new List<SceneEntry>();
+
         /// <summary>Tab the next shared screen opens on.</summary>
         public TabType SceneType;
 
@@ -120,17 +124,29 @@ namespace CaltaDex.AdvSystem
         /// <summary>Removes every scene and shows the given one.</summary>
         public void SetScene(SceneBase scene, FadeType fadeType)
         {
-            List<SceneEntry> oldList = new List<SceneEntry>(sceneList);
+            // A change still under way is replaced by this one (the last SetScene wins); the
+            // scenes it was to remove go with this one.
+            if (changing != null)
+            {
+                StopCoroutine(changing);
+                changing = null;
+                IsFading = false;
+            }
+            List<SceneEntry> oldList = new List<SceneEntry>(changingOld);
+            oldList.AddRange(sceneList);
+            changingOld.Clear();
             sceneList.Clear();
             SceneEntry entry = new SceneEntry(scene, false, false);
 
             switch (fadeType)
             {
                 case FadeType.Black:
-                    StartCoroutine(BlackChange(oldList, entry));
+                    changingOld.AddRange(oldList);
+                    changing = StartCoroutine(BlackChange(oldList, entry));
                     break;
                 case FadeType.Cross:
-                    StartCoroutine(CrossChange(oldList, entry));
+                    changingOld.AddRange(oldList);
+                    changing = StartCoroutine(CrossChange(oldList, entry));
                     break;
                 default:
                     DestroyScenes(oldList);
@@ -273,10 +289,12 @@ namespace CaltaDex.AdvSystem
             {
                 yield return WaitTween(oldList[oldList.Count - 1].scene.Fade(0, FadeTime));
             }
+            changingOld.Clear();
             DestroyScenes(oldList);
             Open(entry);
             yield return WaitTween(entry.scene.Fade(1, FadeTime));
             IsFading = false;
+            changing = null;
         }
 
         private IEnumerator CrossChange(List<SceneEntry> oldList, SceneEntry entry)
@@ -288,8 +306,10 @@ namespace CaltaDex.AdvSystem
                 oldList[oldList.Count - 1].scene.Fade(0, FadeTime);
             }
             yield return WaitTween(entry.scene.Fade(1, FadeTime));
+            changingOld.Clear();
             DestroyScenes(oldList);
             IsFading = false;
+            changing = null;
         }
 
         private IEnumerator BackChange(SceneEntry top, SceneBase below, FadeType fadeType)

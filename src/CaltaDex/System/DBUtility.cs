@@ -57,7 +57,7 @@ namespace CaltaDex.System
                 var magic = Database.GetUigis(taskname);
                 var magic2 = Database.LoadDataBase.GetFontSetting(taskname);
 
-                obj.text = string.Empty;
+                // The text itself stays: a part set up with its label (a music title) keeps it.
                 obj.overflowMode = TextOverflowModes.Overflow;
                 obj.GetComponent<RectTransform>().sizeDelta = new Vector2(magic.uigisareawidth, magic.uigisareaheight);
                 if (magic2 != null)

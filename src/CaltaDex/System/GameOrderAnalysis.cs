@@ -929,7 +929,7 @@ if(splitLine[2].Contains("\""))
 splitLine[2] = splitLine[2].Replace("\"", string.Empty);
 }
 int changevalue = int.Parse(splitLine[2]);
-GuildMaster.DungeonSaveData.D_ExpendStatusValue resultData = new GuildMaster.DungeonSaveData.D_ExpendStatusValue(changeStatus, targetValue,
+GuildMaster.DungeonSaveData.D_ExpendStatusValue resultData = new GuildMaster.DungeonSaveData.D_ExpendStatusValue(targetValue, changeStatus,
 changevalue);
 GuildMaster.DungeonManager.Instance.Set_ExpendStatusValue(resultData);
 //メンバー

@@ -78,6 +78,13 @@ namespace CaltaDex.UI
 
         public void UpdateScene()
         {
+            // A right click opens the pop-up menu (the menu's own right click closes it).
+            if (Input.GetMouseButtonDown(1) && !StatusManager.isCanNotClick)
+            {
+                AdvSystemUtility.GetInstance().MenuButton_Click();
+                return;
+            }
+
             if (Input.GetKeyDown(KeyCode.Return) || Input.GetKeyDown(KeyCode.Space))
             {
                 Click();

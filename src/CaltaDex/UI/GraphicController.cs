@@ -11,7 +11,9 @@ namespace CaltaDex.UI
     /// </summary>
     public class GraphicController : UIBaseObjectController
     {
-        private const string GraphicDirectory = "adv/cg/";
+        // Pictures are StreamingAssets/gis/cg/<file>.png, registered under the key "cg/<file>".
+        private const string GraphicRoot = "gis/cg";
+        private const string GraphicDirectory = "cg/";
 
         private readonly Dictionary<string, ImageController> images = new Dictionary<string, ImageController>();
         private readonly List<ImageController> pending = new List<ImageController>();
@@ -47,7 +49,13 @@ namespace CaltaDex.UI
                 image = UIManager.Create<ImageController>(gameObject, key, string.Empty, true);
                 images[key] = image;
             }
+            new LoadSprites().StandCharFace(GraphicRoot, fileName);
             image.SetupComponent(GraphicDirectory + fileName);
+            // An event CG put up counts as seen for the visual gallery.
+            if (spType == DrawPriority.SpType.EventCG)
+            {
+                GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager.GalleryVisualReading.SetReadingId(fileName);
+            }
             image.SetPosition(x, y);
             image.SetActive(false);
             if (!pending.Contains(image))

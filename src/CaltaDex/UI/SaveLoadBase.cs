@@ -210,6 +210,40 @@ namespace CaltaDex.UI
             {
                 File.Move(tempPath, toPath);
             }
+
+            // A panel reads its file once: what the two panels show changes places with the files.
+            SwapShown<TMPro.TextMeshProUGUI>(from, to, "ForePanel/MessageText", (a, b) =>
+            {
+                string text = a.text;
+                a.text = b.text;
+                b.text = text;
+            });
+            SwapShown<TMPro.TextMeshProUGUI>(from, to, "ForePanel/DateText", (a, b) =>
+            {
+                string text = a.text;
+                a.text = b.text;
+                b.text = text;
+            });
+            SwapShown<UnityEngine.UI.Image>(from, to, "ForePanel/ScreenShot", (a, b) =>
+            {
+                Sprite sprite = a.sprite;
+                a.sprite = b.sprite;
+                b.sprite = sprite;
+                bool active = a.gameObject.activeSelf;
+                a.gameObject.SetActive(b.gameObject.activeSelf);
+                b.gameObject.SetActive(active);
+            });
+        }
+
+        private static void SwapShown<T>(FilePanelController from, FilePanelController to, string path,
+            global::System.Action<T, T> swap) where T : Component
+        {
+            Transform a = from.transform.Find(path);
+            Transform b = to.transform.Find(path);
+            if (a != null && b != null)
+            {
+                swap(a.GetComponent<T>(), b.GetComponent<T>());
+            }
         }
 
         /// <summary>Delete button: deletes the slot's save (after the dialog when it is on).</summary>

@@ -133,40 +133,21 @@ namespace CaltaDex.UI
         }
 
         /// <summary>
-        /// Shows only the items of showItems among allItems: the others are hidden and taken out
-        /// of the item list, the shown ones come first in the order given, the items that are
-        /// in neither list (empty cells) follow. boxNum is the number of cells the view needs.
+        /// Filters the view: of allItems, the items in removeItems are hidden and the others
+        /// shown; every item keeps its place in the item list (hidden ones are skipped by the
+        /// layout), and the items that are in neither list (empty cells) stay as they are.
+        /// boxNum is the number of cells the view needs.
         /// </summary>
-        public void ItemRefine(int boxNum, List<UIBaseObjectController> allItems, List<UIBaseObjectController> showItems)
+        public void ItemRefine(int boxNum, List<UIBaseObjectController> allItems, List<UIBaseObjectController> removeItems)
         {
             itemList.RemoveAll(x => x == null);
-            List<UIBaseObjectController> others = new List<UIBaseObjectController>();
-            foreach (UIBaseObjectController item in itemList)
-            {
-                if (!allItems.Contains(item))
-                {
-                    others.Add(item);
-                }
-            }
             foreach (UIBaseObjectController item in allItems)
             {
-                if (item != null && !showItems.Contains(item))
+                if (item != null)
                 {
-                    item.SetActive(false);
+                    item.SetActive(!removeItems.Contains(item));
                 }
             }
-
-            itemList.Clear();
-            foreach (UIBaseObjectController item in showItems)
-            {
-                if (item == null)
-                {
-                    continue;
-                }
-                item.SetActive(true);
-                itemList.Add(item);
-            }
-            itemList.AddRange(others);
 
             Layout();
             if (ScrollbarController != null && ScrollbarController.ScrollbarComponent != null)

@@ -8,8 +8,8 @@ namespace CaltaDex.UI
     /// <summary>
     /// Toggle shown as a line of text. SetupComponent takes the text itself. The text colour
     /// follows the state: on, hovered, off, and the base colour while not interactable.
-    /// onSelect is raised when the toggle becomes the selected object (for example by
-    /// Toggle.Select()).
+    /// When the toggle becomes the selected object (for example by Toggle.Select()) it is switched
+    /// on and onSelect is raised.
     /// </summary>
     public class TextToggleButtonController : ToggleButtonController, ISelectHandler
     {
@@ -74,6 +74,11 @@ namespace CaltaDex.UI
         {
             if (IsInteractable())
             {
+                // The selected entry of a list becomes the one that is on.
+                if (ToggleComponent != null)
+                {
+                    ToggleComponent.isOn = true;
+                }
                 onSelect.Invoke();
             }
         }

@@ -35,7 +35,15 @@ namespace UnityEngine.EventSystems
 
         public void SetSelectedGameObject(GameObject selected)
         {
+            // As the engine: the old object is told it is deselected, the new one selected.
+            if (selected == m_CurrentSelected)
+            {
+                return;
+            }
+            BaseEventData data = new BaseEventData(this);
+            ExecuteEvents.Execute(m_CurrentSelected, data, ExecuteEvents.deselectHandler);
             m_CurrentSelected = selected;
+            ExecuteEvents.Execute(selected, data, ExecuteEvents.selectHandler);
         }
 
         public bool IsPointerOverGameObject()

@@ -1,12 +1,29 @@
-// Stand-in for UnityEngine.UI.Dropdown (engine UI): a list of options with the chosen index, reported on change.
+// Stand-in for UnityEngine.UI.Dropdown (engine UI): a list of options with the chosen index, reported on change;
+// a click shows the options as child objects (DropdownList/Item0, Item1 ...), a click on one chooses it.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class Dropdown : Selectable
+    public class Dropdown : Selectable, IPointerClickHandler
     {
+        /// <summary>One shown option: a click on it chooses it and closes the list.</summary>
+        public class DropdownItem : MonoBehaviour, IPointerClickHandler
+        {
+            public Dropdown dropdown;
+            public int index;
+
+            public virtual void OnPointerClick(PointerEventData eventData)
+            {
+                dropdown.value = index;
+                dropdown.Hide();
+            }
+        }
+
+        private GameObject m_List;
+
         public class OptionData
         {
             public OptionData()
@@ -93,6 +110,44 @@ namespace UnityEngine.UI
 
         public void RefreshShownValue()
         {
+        }
+
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            if (!IsActive() || !IsInteractable())
+            {
+                return;
+            }
+            Show();
+        }
+
+        /// <summary>Shows the options under this object, one child per option with its image.</summary>
+        public void Show()
+        {
+            if (m_List != null)
+            {
+                return;
+            }
+            m_List = new GameObject("DropdownList");
+            m_List.transform.SetParent(transform, false);
+            for (int i = 0; i < m_Options.Count; i++)
+            {
+                var item = new GameObject("Item" + i);
+                item.transform.SetParent(m_List.transform, false);
+                item.AddComponent<Image>().sprite = m_Options[i].image;
+                var entry = item.AddComponent<DropdownItem>();
+                entry.dropdown = this;
+                entry.index = i;
+            }
+        }
+
+        public void Hide()
+        {
+            if (m_List != null)
+            {
+                Destroy(m_List);
+                m_List = null;
+            }
         }
     }
 }

@@ -216,7 +216,8 @@ namespace UnityEngine
                 }
                 return copy;
             }
-            if ((type.Attributes & TypeAttributes.Serializable) != 0 && type.Assembly != typeof(Object).Assembly && depth < 8)
+            // The engine serializes the game's own [Serializable] classes, not the runtime's (Dictionary...).
+            if ((type.Attributes & TypeAttributes.Serializable) != 0 && type.Assembly != typeof(Object).Assembly && type.Assembly != typeof(object).Assembly && depth < 8)
             {
                 object copy = RuntimeHelpers.GetUninitializedObject(type);
                 for (Type t = type; t != null && t != typeof(object); t = t.BaseType)

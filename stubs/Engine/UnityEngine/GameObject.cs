@@ -392,8 +392,9 @@ namespace UnityEngine
             }
         }
 
-        // Active objects only; "a/b/c" is a path ("/a/b" starts at a root): its first object must be
-        // active, the rest is looked up as Transform.Find does (inactive children too).
+        // Active objects only; "a/b/c" is a path ("/a/b" starts at a root). A path whose first
+        // object is active but a later one is not is still found, as Transform.Find would, when no
+        // wholly active path matches.
         public static GameObject Find(string name)
         {
             if (name == null)
@@ -402,6 +403,7 @@ namespace UnityEngine
             }
             bool fromRoot = name.StartsWith("/");
             string[] parts = name.Trim('/').Split('/');
+            GameObject inactive = null;
             foreach (GameObject go in LiveObjects())
             {
                 if (go.m_Name != parts[0])
@@ -413,12 +415,13 @@ namespace UnityEngine
                     continue;
                 }
                 Transform cur = go.transform;
+                Transform any = go.transform;
                 for (int i = 1; i < parts.Length && (object)cur != null; i++)
                 {
                     Transform next = null;
                     foreach (Transform ch in cur.m_Children)
                     {
-                        if (!ch.m_GameObject.m_Destroyed && ch.m_GameObject.m_Name == parts[i])
+                        if (ch.m_GameObject.m_ActiveSelf && !ch.m_GameObject.m_Destroyed && ch.m_GameObject.m_Name == parts[i])
                         {
                             next = ch;
                             break;
@@ -430,8 +433,25 @@ namespace UnityEngine
                 {
                     return cur.m_GameObject;
                 }
+                for (int i = 1; i < parts.Length && (object)any != null; i++)
+                {
+                    Transform next = null;
+                    foreach (Transform ch in any.m_Children)
+                    {
+                        if (!ch.m_GameObject.m_Destroyed && ch.m_GameObject.m_Name == parts[i])
+                        {
+                            next = ch;
+                            break;
+                        }
+                    }
+                    any = next;
+                }
+                if ((object)any != null && (object)inactive == null)
+                {
+                    inactive = any.m_GameObject;
+                }
             }
-            return null;
+            return inactive;
         }
 
         public static GameObject FindWithTag(string tag)

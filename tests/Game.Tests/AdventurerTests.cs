@@ -1,0 +1,357 @@
+using System;
+using System.Linq;
+using CaltaDex.AdvSystem;
+using GuildMaster;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Issue 11: adventurers (hire, dismiss, list and detail, equip, enhance).</summary>
+    public class AdventurerTests
+    {
+        private const string Hub = "Canvas/GuildSceneController/Canvas/";
+        private const string Employ = "Canvas/EmploySceneController/Canvas/";
+        private const string EmployDetail = "Canvas/EmployDetailSceneController/Canvas/IconUI/";
+
+        /// <summary>From the start: title, New game, the prologue clicked through, the guild hub.</summary>
+        private static GameRun ToHub()
+        {
+            var run = GameRun.ToTitle();
+            run.Do("click Canvas/TitleController/ButtonObject/NewGame");
+            for (int i = 0; i < 40 && Shown<GuildController>() == null; i++)
+            {
+                run.Wait(1f);
+                if (Shown<GuildController>() != null)
+                {
+                    break;
+                }
+                var choice = run.Find("Canvas/SelectObject/selection");
+                run.Do(choice != null && choice.activeInHierarchy
+                    ? "click Canvas/SelectObject/selection"
+                    : "click Canvas/AdventureSceneController/ClickArea");
+            }
+            Settle(run, () => Shown<GuildController>() != null);
+            return run;
+        }
+
+        private static T Shown<T>() where T : Component
+        {
+            var c = UnityEngine.Object.FindObjectOfType<T>();
+            return c != null && c.gameObject.activeInHierarchy ? c : null;
+        }
+
+        // Waits for the condition and the end of the scene fade.
+        private static void Settle(GameRun run, Func<bool> condition)
+        {
+            Assert.True(run.WaitFor(() => condition() && !SceneManager.Instance.IsFading, 10f));
+            run.Wait(0.5f);
+        }
+
+        private static void OpenHire(GameRun run)
+        {
+            Assert.True(run.Do("click " + Hub + "HireIcon/gild_btn_hire"));
+            Settle(run, () => Shown<EmployController>() != null);
+        }
+
+        private static string Thumb(string list, int slot)
+        {
+            return Employ + "EmployScroll/" + list + "/ScrollView/Viewport/Content/CharaItemImage" + slot + "/ViewItemParts/item_image_onmouse";
+        }
+
+        // Candidate slot -> detail -> hire -> yes, back on the list.
+        private static void Hire(GameRun run, int slot)
+        {
+            run.Do("click " + Thumb("employ_scroll2", slot));
+            Settle(run, () => Shown<EmployDetailIconUI>() != null);
+            run.Do("click " + EmployDetail + "Button/employ02_btn_koyou");
+            run.Frames(2);
+            run.Do("click Canvas/DialogObject/YesButton");
+            run.Wait(2f);
+        }
+
+        private static int Gold()
+        {
+            return GuildStatusManager.Instance.s_guildResourceItem["R_金"].resouceValue;
+        }
+
+        private static void BackToHubAndReopenHire(GameRun run)
+        {
+            run.Do("click " + Employ + "CommonUI/Button/cmd_btn_back");
+            Settle(run, () => Shown<EmployController>() == null && Shown<GuildController>() != null);
+            OpenHire(run);
+        }
+
+        [Fact]
+        public void HirePaysGoldAddsMemberWithEquipmentAndSkills_RefusedWithoutGold()
+        {
+            using (var run = ToHub())
+            {
+                Assert.Equal(500, Gold());
+                OpenHire(run);
+                // Candidates in id order: Alan (100), Lina (150), Borg, Kira, Sera (3000).
+                Hire(run, 0);
+                Assert.Equal(400, Gold());
+                Assert.Equal(1, GuildStatusManager.Instance.s_guildNowStatus.gildNowMemberValue);
+                // Member 1, character 2: flagged as newly hired until the list announces him.
+                Assert.Equal(2, CharaStatusManager.Instance.s_memberCharaDic["12"].dismissFlag);
+                var equip = CharaStatusManager.Instance.s_equipItem["12"];
+                Assert.Equal(1, equip.equipWeaponItem);
+                Assert.Equal(11, equip.equipArmorItem);
+                Assert.True(ItemListManager.Instance.s_holdItem.ContainsKey(equip.equipWeapon + "_1"));
+                Assert.Equal(1, CharaStatusManager.Instance.s_equipCombatSkill["12"].combatSkillId1);
+                Assert.Equal(1, CharaStatusManager.Instance.s_equipAdvSkill["12"].adventureSkillId1);
+                // His sword and armour are given once (the prologue's sword is hold 1), and their
+                // bonuses counted once.
+                Assert.Equal(3, ItemListManager.Instance.s_holdItem.Count);
+                Assert.Equal(10, CharaStatusManager.Instance.s_statusChangeValueDic["12"].extAtkValue);
+
+                Hire(run, 4);
+                Assert.Equal(400, Gold());
+                Assert.Equal(1, GuildStatusManager.Instance.s_guildNowStatus.gildNowMemberValue);
+                Assert.Contains("Not enough money.", run.Tree("Canvas"));
+
+                // Refused, the page stays; its back button opens the list anew, which leaves the hired
+                // one out of the candidates and holds him among the members.
+                run.Do("click " + EmployDetail + "Button/employ02_btn_back");
+                Settle(run, () => Shown<EmployDetailIconUI>() == null && Shown<EmployController>() != null);
+                Assert.Contains("Alan joined the guild.", run.Tree("Canvas"));
+                Assert.Equal(0, CharaStatusManager.Instance.s_memberCharaDic["12"].dismissFlag);
+                string tree = run.Tree(Employ + "EmployScroll");
+                Assert.Contains("chara/icon_chara_select_alan", tree.Substring(0, tree.IndexOf("employ_scroll2")));
+                Assert.DoesNotContain("chara/icon_chara_select_alan", tree.Substring(tree.IndexOf("employ_scroll2")));
+                Assert.Contains("\"400\"", run.Tree(Employ + "IconUI/Text"));
+            }
+        }
+
+        [Fact]
+        public void DismissFlagsMemberAndFreesEquipment()
+        {
+            using (var run = ToHub())
+            {
+                OpenHire(run);
+                Hire(run, 0);
+                Hire(run, 1);
+                Assert.Equal(2, GuildStatusManager.Instance.s_guildNowStatus.gildNowMemberValue);
+                string hold = CharaStatusManager.Instance.s_equipItem["12"].equipWeapon + "_1";
+                BackToHubAndReopenHire(run);
+
+                // Member list slot 0 is Alan (member 1, announced on opening).
+                run.Do("click " + Thumb("employ_scroll", 0));
+                Settle(run, () => Shown<EmployDetailIconUI>() != null);
+                Assert.Contains("\"Alan\"", run.Tree(EmployDetail + "Text"));
+                run.Do("click " + EmployDetail + "Button/employ02_btn_kaiko");
+                run.Frames(2);
+                Assert.Contains("Dismiss Alan?", run.Tree("Canvas/DialogObject"));
+                run.Do("click Canvas/DialogObject/YesButton");
+                run.Wait(2f);
+
+                Assert.Equal(3, CharaStatusManager.Instance.s_memberCharaDic["12"].dismissFlag);
+                Assert.Equal(1, GuildStatusManager.Instance.s_guildNowStatus.gildNowMemberValue);
+                Assert.False(CharaStatusManager.Instance.s_equipItem.ContainsKey("12"));
+                Assert.Equal(0, ItemListManager.Instance.s_holdItem[hold].itemEquipFlag);
+
+                // Opened again: the notice names him and he is off the member list.
+                BackToHubAndReopenHire(run);
+                Assert.Contains("Alan left the guild.", run.Tree("Canvas"));
+                Assert.Equal(1, CharaStatusManager.Instance.s_memberCharaDic["12"].dismissFlag);
+                string members = run.Tree(Employ + "EmployScroll/employ_scroll");
+                Assert.DoesNotContain("icon_chara_select_alan", members);
+                Assert.Contains("icon_chara_select_lina", members);
+            }
+        }
+
+        private const string List = "Canvas/AdventurerListSceneController/Canvas/";
+        private const string Detail = "Canvas/AdventureDetailController/Canvas/";
+
+        // Hub -> character list -> the member in list slot `slot` -> detail.
+        private static void OpenDetail(GameRun run, int slot)
+        {
+            if (Shown<EmployController>() != null)
+            {
+                run.Do("click " + Employ + "CommonUI/Button/cmd_btn_back");
+                Settle(run, () => Shown<EmployController>() == null && Shown<GuildController>() != null);
+            }
+            run.Do("click " + Hub + "SideMenuPanel/gild_btn_character");
+            Settle(run, () => Shown<AdventurerListController>() != null);
+            run.Do("click " + List + "CharaList/ItemScrollView/ScrollView/Viewport/Content/CharaItemImage" + slot + "/ViewItemParts/item_image_onmouse");
+            Settle(run, () => Shown<AdventurerDetailController>() != null);
+        }
+
+        private static string Shows(GameRun run, string text)
+        {
+            string line = run.Tree(Detail + "StatusUI/Text/" + text).Trim();
+            return line.Substring(line.IndexOf('"')).Trim('"');
+        }
+
+        // The grid cell of the held item (hold number), as the host names it.
+        private static string Cell(int holdNumber)
+        {
+            var icon = ContentItemManager.Instance.ItemListContent.First(i => i != null && i.id == holdNumber);
+            return Detail + "EquipItemArea/ItemScrollView/ScrollView/Viewport/Content/" + icon.name + "/ViewItemParts/item_image_onmouse";
+        }
+
+        [Fact]
+        public void ListAndDetailShowStatsSkillsEquipment_PageAndSort()
+        {
+            using (var run = ToHub())
+            {
+                OpenHire(run);
+                Hire(run, 0);
+                Hire(run, 1);
+                OpenDetail(run, 0);
+
+                // Alan: 18 attack + 10 of his sword, 14 defence + 5 of his leather armour.
+                Assert.Equal("Alan", Shows(run, "adv02_area_charaname"));
+                Assert.Equal("28", Shows(run, "adv02_area_atk"));
+                Assert.Equal("19", Shows(run, "adv02_area_def"));
+                Assert.Equal("Human", Shows(run, "adv02_area_race"));
+                string buttons = run.Tree(Detail + "StatusUI/Button");
+                Assert.Contains("icon_cs_slash  [image: icon/icon_cs_slash]", buttons);
+                Assert.Contains("icon_as_scout", buttons);
+                Assert.Contains("weapon  [image: icon/icon_it_sword]", buttons);
+                Assert.Contains("armor  [image: icon/icon_it_leather]", buttons);
+
+                // The grid holds what Alan may wear: the prologue's sword (hold 1), his sword and
+                // armour (2, 3). Sorted by defence, the armour comes first.
+                var grid = Shown<EquipItemArea>().scrollView.GetScrollView();
+                Assert.Equal(1, ((ItemIcon)grid.GetItemList()[0]).id);
+                run.Do("click " + Detail + "EquipItemArea/adv02_area_sort");
+                Assert.Contains("Item4  [image: common/", run.Tree(Detail + "EquipItemArea/adv02_area_sort"));
+                run.Do("click " + Detail + "EquipItemArea/adv02_area_sort/DropdownList/Item4");
+                Assert.Equal(3, ((ItemIcon)grid.GetItemList()[0]).id);
+                Assert.Equal(4, GuildStatusManager.Instance.s_sortItem[1].sortIdValue);
+
+                // The weapon filter leaves the two swords.
+                run.Do("click " + Detail + "DetailChoice/Button/adv02_btn_sort_weapon");
+                var shown = ContentItemManager.Instance.ItemListContent.Where(i => i.gameObject.activeSelf).Select(i => i.id).OrderBy(i => i);
+                Assert.Equal(new[] { 1, 2 }, shown);
+
+                // The next page is Lina.
+                run.Do("click " + Detail + "StatusUI/Button/adv02_btn_right");
+                Assert.Equal("Lina", Shows(run, "adv02_area_charaname"));
+                Assert.Equal("Elf", Shows(run, "adv02_area_race"));
+            }
+        }
+
+        [Fact]
+        public void EquipAndUnequipByDragRecomputeStats()
+        {
+            using (var run = ToHub())
+            {
+                OpenHire(run);
+                Hire(run, 0);
+                OpenDetail(run, 0);
+                Assert.Equal("28", Shows(run, "adv02_area_atk"));
+
+                // Unequip the sword: attack back to Alan's own 18, the slot empty.
+                run.Do("click " + Detail + "StatusUI/Button/adv02_btn_equip_weapon_onmouse");
+                Assert.Equal("18", Shows(run, "adv02_area_atk"));
+                Assert.Equal(0, CharaStatusManager.Instance.s_equipItem["12"].equipWeapon);
+                Assert.Equal(0, CharaStatusManager.Instance.s_statusChangeValueDic["12"].extAtkValue);
+                Assert.DoesNotContain("icon_it_sword", run.Tree(Detail + "StatusUI/Button/adv02_area_equip_weapon"));
+
+                // Drag the prologue's sword (hold 1) onto the weapon slot.
+                run.Do("drag " + Cell(1) + " " + Detail + "StatusUI/Button/adv02_area_equip_weapon");
+                Assert.Equal("28", Shows(run, "adv02_area_atk"));
+                var equip = CharaStatusManager.Instance.s_equipItem["12"];
+                Assert.Equal(1, equip.equipWeapon);
+                Assert.Equal(10, CharaStatusManager.Instance.s_statusChangeValueDic["12"].extAtkValue);
+                Assert.Equal(1, ItemListManager.Instance.s_holdItem["1_1"].itemEquipFlag);
+                Assert.Equal(0, ItemListManager.Instance.s_holdItem["2_1"].itemEquipFlag);
+                Assert.Contains("weapon  [image: icon/icon_it_sword]", run.Tree(Detail + "StatusUI/Button/adv02_area_equip_weapon"));
+            }
+        }
+
+        // Resources the dungeon would bring, and the training ground raised to level 2 (the cap of
+        // physical combat skills).
+        private static void GiveResources()
+        {
+            GuildStatusManager.Instance.s_structureStatus[2].structLevel = 2;
+            GuildStatusManager.Instance.s_guildResourceItem["R_鉱石"].resouceValue = 30;
+            GuildStatusManager.Instance.s_guildResourceItem["R_マナ"].resouceValue = 20;
+        }
+
+        private static int Resource(string name)
+        {
+            return GuildStatusManager.Instance.s_guildResourceItem[name].resouceValue;
+        }
+
+        [Fact]
+        public void EnhanceSkillSpendsResources()
+        {
+            using (var run = ToHub())
+            {
+                OpenHire(run);
+                Hire(run, 0);
+                OpenDetail(run, 0);
+
+                // Without resources the reinforce button is shown but cannot be pressed.
+                run.Do("click " + Detail + "StatusUI/Button/adv02_area_combskill/icon_cs_slash");
+                Assert.False(run.Do("click " + Detail + "DetailWindowCommon/ReinforceButton") && Shown<CaltaDex.UI.DialogObjectController>() != null);
+                run.Do("click " + Detail + "DetailWindowCommon/BackPanel");
+
+                GiveResources();
+                run.Do("click " + Detail + "StatusUI/Button/adv02_area_combskill/icon_cs_slash");
+                run.Do("click " + Detail + "DetailWindowCommon/ReinforceButton");
+                Assert.Contains("Enhance Slash?", run.Tree("Canvas/DialogObject"));
+                run.Do("click Canvas/DialogObject/YesButton");
+                run.Frames(2);
+
+                Assert.Equal(2, CharaStatusManager.Instance.s_equipCombatSkill["12"].combatSkillLevel1);
+                Assert.Equal(20, Resource("R_鉱石"));
+                Assert.Equal(15, Resource("R_マナ"));
+                Assert.Contains("Level  \"2\"", run.Tree(Detail + "StatusUI/Button/adv02_area_combskill"));
+                Assert.Contains("Slash was enhanced.", run.Tree("Canvas"));
+            }
+        }
+
+        [Fact]
+        public void EnhanceItemSpendsResources()
+        {
+            using (var run = ToHub())
+            {
+                OpenHire(run);
+                Hire(run, 0);
+                OpenDetail(run, 0);
+                GiveResources();
+                // Alan's sword (hold 2) in the grid, then the reinforce button.
+                run.Do("click " + Cell(2));
+                run.Do("click " + Detail + "DetailWindowCommon/ReinforceButton");
+                Assert.Contains("Enhance Sword?", run.Tree("Canvas/DialogObject"));
+                run.Do("click Canvas/DialogObject/YesButton");
+                run.Frames(2);
+
+                Assert.Equal(2, ItemListManager.Instance.s_holdItem["2_1"].itemLevelValue);
+                Assert.Equal(25, Resource("R_鉱石"));
+                Assert.Equal(17, Resource("R_マナ"));
+                // The worn sword's new attack (13) counts at once.
+                Assert.Equal(13, CharaStatusManager.Instance.s_statusChangeValueDic["12"].extAtkValue);
+                Assert.Contains("Sword was enhanced.", run.Tree("Canvas"));
+            }
+        }
+
+        [Fact]
+        public void DismissRefusedForTheLastMember()
+        {
+            using (var run = ToHub())
+            {
+                OpenHire(run);
+                Hire(run, 0);
+                BackToHubAndReopenHire(run);
+                run.Do("click " + Thumb("employ_scroll", 0));
+                Settle(run, () => Shown<EmployDetailIconUI>() != null);
+
+                int at = run.Output.ToString().Length;
+                run.Do("click " + EmployDetail + "Button/employ02_btn_kaiko");
+                Assert.Contains("refused", run.Output.ToString().Substring(at));
+                Assert.Null(Shown<CaltaDex.UI.DialogObjectController>());
+
+                // The rule itself refuses too.
+                CharaStatusManager.Instance.ClickCharaDismissalButton(CharaStatusManager.Instance.s_memberCharaDic["12"]);
+                Assert.Equal(0, CharaStatusManager.Instance.s_memberCharaDic["12"].dismissFlag);
+                Assert.Equal(1, GuildStatusManager.Instance.s_guildNowStatus.gildNowMemberValue);
+            }
+        }
+    }
+}
