@@ -38,6 +38,8 @@ namespace Game.Tests
                     : "click Canvas/AdventureSceneController/ClickArea");
             }
             Settle(run, () => Shown<GuildController>() != null);
+            // The hub's arrival notices go first.
+            Assert.True(run.WaitFor(() => Notice(run) == null, 15f));
             return run;
         }
 
@@ -110,6 +112,8 @@ namespace Game.Tests
                 Assert.Equal(-1, party[3].partyCharaId);
                 Assert.True(run.Find(Party + "SelectMember/party_area_pset1/party_btn_pset1_close").activeInHierarchy);
                 // The members' adventurer skills are tallied for the party and copied to the flags.
+                Assert.NotEmpty(PartySettingManager.Instance.s_battleSkill);
+                Assert.NotEmpty(run.Find(Party + "PartySkill/PartySkillIcon1").GetComponentsInChildren<IconSkill>());
                 foreach (var skill in PartySettingManager.Instance.s_battleSkill.Values.Where(s => s.battleSkillId <= 15))
                 {
                     Assert.Equal(skill.battleSkillCount.ToString(), GlobalManager.Instance.GetIngameVal("flg_advskill_" + skill.battleSkillId.ToString("00")));
@@ -137,6 +141,162 @@ namespace Game.Tests
                 Assert.True(run.WaitFor(() => Notice(run) == "Loaded.", 5f));
                 Assert.Equal(second, PartySettingManager.Instance.s_battleParty[1].partyCharaId);
                 Assert.True(run.Find(Party + "SelectMember/party_area_pset2/party_btn_pset2_close").activeInHierarchy);
+            }
+        }
+
+        [Fact]
+        public void GoLeadsToTheDungeonChoiceOnlyOnceTheTutorialQuestIsOrdered()
+        {
+            using (var run = ToHub())
+            {
+                HireThree();
+                run.Do("click " + Hub + "SideMenuPanel/gild_btn_party");
+                Settle(run, () => Shown<PartySetController>() != null);
+                const string go = Party + "SelectMember/party_btn_go";
+                // No member in the party: go is locked.
+                Assert.False(run.Find(go).GetComponent<ButtonController>().IsInteractable());
+                run.Do("drag " + Cell(Party + "ItemScrollView/", 0) + " " + Party + "SelectMember/party_area_pset1");
+                run.Frames(1);
+                Assert.True(run.Find(go).GetComponent<ButtonController>().IsInteractable());
+
+                // Quest 201 neither ordered nor cleared: the tutorial notice instead of the dungeon.
+                run.Do("click " + go);
+                Assert.True(run.WaitFor(() => Notice(run) == "Accept a quest at the quest board.", 5f));
+                Assert.NotNull(Shown<PartySetController>());
+                Assert.Null(Shown<DungeonSearchController>());
+                run.Wait(3f);
+
+                QuestManager.Instance.SetQuestSet();
+                QuestManager.Instance.SetQuestOrder(201);
+                Assert.Equal("1", GlobalManager.Instance.GetIngameVal("$flg_quest_order201"));
+                run.Do("click " + go);
+                Settle(run, () => Shown<DungeonSearchController>() != null);
+                Assert.True(LoadSceneParam.Instance.PartySetChangeSceneFlag);
+            }
+        }
+
+        [Fact]
+        public void ItemListFiltersByCategorySortsAndShowsTheDetail()
+        {
+            using (var run = ToHub())
+            {
+                // The prologue gave a sword; a staff, leather armor, a ring and a herb join it.
+                foreach (int id in new[] { 2, 11, 21, 31 })
+                {
+                    ItemListManager.Instance.AddItem(id);
+                }
+                run.Do("click " + Hub + "SideMenuPanel/gild_btn_item");
+                Settle(run, () => Shown<ItemListController>() != null);
+                Assert.Equal("Items held by the guild.", Text(run, Items + "CommonUI/Text/cmd_area_helptext"));
+
+                var grid = run.Find(Items + "ItemListScrollView/itemlistScroll").GetComponent<ScrollViewController>();
+                Func<int[]> shown = () => grid.GetItemList().Select(i => i.GetComponent<ItemIcon>())
+                    .Where(i => i.gameObject.activeSelf && i.itemid != 0).Select(i => i.itemid).ToArray();
+                Assert.Equal(new[] { 1, 2, 11, 21, 31 }, shown());
+
+                // Weapons only, then armor; the chosen filter is kept.
+                run.Do("click " + Items + "itemlist_area_choice/Button/itemlist_btn_sort_weapon");
+                Assert.Equal(new[] { 1, 2 }, shown());
+                Assert.True(run.Find(Items + "itemlist_area_choice/Image/weapon_on").activeSelf);
+                run.Do("click " + Items + "itemlist_area_choice/Button/itemlist_btn_sort_armor");
+                Assert.Equal(new[] { 11 }, shown());
+                Assert.Equal(2, GuildStatusManager.Instance.s_sortItem[0].selectIdValue);
+                run.Do("click " + Items + "itemlist_area_choice/Button/itemlist_btn_sort_all");
+                Assert.Equal(5, shown().Length);
+
+                // Sort by price (sell price, low first) through the dropdown.
+                run.Do("click " + Items + "itemlist_area_sort");
+                run.Do("click " + Items + "itemlist_area_sort/DropdownList/Item2");
+                Assert.Equal(new[] { 31, 11, 2, 1, 21 }, shown());
+                Assert.Equal(2, GuildStatusManager.Instance.s_sortItem[0].sortIdValue);
+
+                // Pointing at the sword shows its detail.
+                var sword = grid.GetItemList().Select(i => i.GetComponent<ItemIcon>()).First(i => i.itemid == 1);
+                run.Click(sword.GetItem(ViewItemParts.PartsType.item_image_onmouse));
+                Assert.True(run.Find(Items + "DetailWindowCommon").activeInHierarchy);
+                Assert.Equal("A plain iron sword.", Text(run, Items + "DetailWindowCommon/Text/info_text2"));
+                Assert.Equal("1", Text(run, Items + "DetailWindowCommon/Text/area_level"));
+                Assert.Equal("200", Text(run, Items + "DetailWindowCommon/Text/money_value"));
+            }
+        }
+
+        [Fact]
+        public void ShopBuysWithinTheGoldInTheChosenQuantityAndSells()
+        {
+            using (var run = ToHub())
+            {
+                run.Do("click " + Hub + "SideMenuPanel/gild_btn_shop");
+                Settle(run, () => Shown<ShopController>() != null);
+                const string buy = ShopList + "ShopScrollBar/BuyScrollView/Viewport/Content/";
+                const string deal = ShopList + "ShopItemList/Button/shop_area_btnchange20";
+                Assert.Equal("500", Text(run, ShopList + "ShopItemList/Text/shop_area_money"));
+                Assert.False(run.Find(deal).GetComponent<ButtonController>().IsInteractable());
+
+                // Two swords at 200: pick one, open the quantity and raise it to 2.
+                run.Do("click " + buy + "it_sword/ViewItemParts/item_image_onmouse");
+                run.Do("click " + buy + "it_sword/ShopPurchaseQuantity/shop_value_bg");
+                run.Do("click " + buy + "it_sword/ShopPurchaseQuantity/shop_btn_value_plus");
+                Assert.Equal("2", Text(run, buy + "it_sword/ShopPurchaseQuantity/shop_area_valuecount"));
+                Assert.Equal("400", Text(run, ShopList + "ShopItemList/Text/shop_area_price_count"));
+
+                // A staff (180) on top would cost more than the guild has: refused.
+                run.Do("click " + buy + "it_staff/ViewItemParts/item_image_onmouse");
+                Assert.Equal("Not enough money.", Notice(run));
+                Assert.False(ItemListManager.Instance.t_planToBuy.ContainsKey("21"));
+                run.Wait(3f);
+
+                int held = ItemListManager.Instance.s_holdItem.Count;
+                run.Do("click " + deal);
+                Assert.Equal(100, Money());
+                Assert.Equal(held + 2, ItemListManager.Instance.s_holdItem.Count);
+                Assert.Equal("100", Text(run, ShopList + "ShopItemList/Text/shop_area_money"));
+
+                // Sell: switch the list, pick the first held item (a sword, sold for 100).
+                run.Do("click " + ShopList + "ShopItemList/Button/shop_area_btnchange10");
+                Assert.Equal(ShopMode.Sell, ShopManager.Instance.shopMode);
+                run.Do("click " + ShopList + "ShopScrollBar/SellScrollView/Viewport/Content/ShopItemImage/ViewItemParts/item_image_onmouse");
+                Assert.Equal("100", Text(run, ShopList + "ShopItemList/Text/shop_area_price_count"));
+                run.Do("click " + deal);
+                Assert.Equal(200, Money());
+                Assert.Equal(held + 1, ItemListManager.Instance.s_holdItem.Count);
+            }
+        }
+
+        [Fact]
+        public void ItemsOverCapacityAfterAScriptForceTheShopUntilEnoughAreSold()
+        {
+            using (var run = ToHub())
+            {
+                // A script gives 30 herbs (with the prologue's sword 31, the limit is 30).
+                string path = Path.Combine(Application.streamingAssetsPath, "scripts", "zz_partyshop_overflow.snr");
+                File.WriteAllText(path, string.Join("\n", Enumerable.Repeat("\\SETITEM(\"it_herb\",1)", 30)) + "\n\\JUMPGUILD()\n");
+                try
+                {
+                    SceneManager.Instance.SetScene(new AdventureSceneController(), SceneManager.FadeType.Black);
+                    GameManager.Instance.AdvSystemCore.LoadScenarioFile("zz_partyshop_overflow.snr", string.Empty, string.Empty, -1, false);
+                    Settle(run, () => Shown<ShopController>() != null);
+                }
+                finally
+                {
+                    File.Delete(path);
+                }
+                Assert.Equal(31, ItemListManager.Instance.s_holdItem.Count);
+                Assert.True(GuildStatusManager.Instance.s_guildNowStatus.gildSetItemFlag);
+                Assert.Equal(ShopMode.Sell, ShopManager.Instance.shopMode);
+                Assert.Equal("Too many items. Sell 1 to go back.", Notice(run));
+                var back = run.Find(Shop + "CommonUI/Button/cmd_btn_back").GetComponent<ButtonController>();
+                Assert.False(back.IsInteractable());
+                run.Wait(3f);
+
+                // Selling one herb brings the count to the limit: back opens and leads to the guild.
+                run.Do("click " + ShopList + "ShopScrollBar/SellScrollView/Viewport/Content/ShopItemImage/ViewItemParts/item_image_onmouse");
+                run.Do("click " + ShopList + "ShopItemList/Button/shop_area_btnchange20");
+                run.Frames(1);
+                Assert.Equal(30, ItemListManager.Instance.s_holdItem.Count);
+                Assert.True(back.IsInteractable());
+                run.Do("click " + Shop + "CommonUI/Button/cmd_btn_back");
+                Settle(run, () => Shown<GuildController>() != null);
+                Assert.Null(Shown<ShopController>());
             }
         }
     }

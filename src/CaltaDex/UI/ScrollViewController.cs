@@ -121,6 +121,30 @@ namespace CaltaDex.UI
             return itemList;
         }
 
+        /// <summary>
+        /// Shows or hides the view. A hidden view stays active (its CanvasGroup makes it invisible
+        /// and lets the pointer through), so it can still be filled while hidden: the shop
+        /// rebuilds its hidden sell list after a purchase.
+        /// </summary>
+        public override void SetActive(bool flag)
+        {
+            CanvasGroup group = GetComponent<CanvasGroup>();
+            if (group == null)
+            {
+                group = gameObject.AddComponent<CanvasGroup>();
+            }
+            group.alpha = flag ? 1f : 0f;
+            group.interactable = flag;
+            group.blocksRaycasts = flag;
+        }
+
+        /// <summary>Whether the view is shown (see SetActive).</summary>
+        public override bool IsActive()
+        {
+            CanvasGroup group = GetComponent<CanvasGroup>();
+            return gameObject.activeSelf && (group == null || group.blocksRaycasts);
+        }
+
         /// <summary>Whether the content is taller than the visible area, so that it can scroll.</summary>
         public bool GetIntaractive()
         {

@@ -1,0 +1,371 @@
+using System;
+using System.Linq;
+using CaltaDex.AdvSystem;
+using GuildMaster;
+using TMPro;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Issue 13: quests, side quests and dispatch, judge, quest and side-quest reports, bad end.</summary>
+    public class QuestTests
+    {
+        private const string Hub = "Canvas/GuildSceneController/Canvas/";
+        private const string Board = "Canvas/QuestSceneController/Canvas/";
+        private const string SideBoard = "Canvas/SideQuestController/Canvas/";
+        private const string Dispatch = "Canvas/DispatchSceneController/Canvas/";
+        private const string SideReport = "Canvas/SidequestReportSceneController/Canvas/";
+        private const string QuestReport = "Canvas/QuestReportSceneController/Canvas/";
+        private const string Judge = "Canvas/ItemListSceneController/Canvas/";
+
+        /// <summary>From the start: title, New game, the prologue clicked through, the guild hub.</summary>
+        private static GameRun ToHub()
+        {
+            var run = GameRun.ToTitle();
+            run.Do("click Canvas/TitleController/ButtonObject/NewGame");
+            for (int i = 0; i < 40 && Shown<GuildController>() == null; i++)
+            {
+                run.Wait(1f);
+                if (Shown<GuildController>() != null)
+                {
+                    break;
+                }
+                var choice = run.Find("Canvas/SelectObject/selection");
+                run.Do(choice != null && choice.activeInHierarchy
+                    ? "click Canvas/SelectObject/selection"
+                    : "click Canvas/AdventureSceneController/ClickArea");
+            }
+            Settle(run, () => Shown<GuildController>() != null);
+            return run;
+        }
+
+        private static T Shown<T>() where T : Component
+        {
+            var c = UnityEngine.Object.FindObjectOfType<T>();
+            return c != null && c.gameObject.activeInHierarchy ? c : null;
+        }
+
+        // Waits for the condition and the end of the scene fade.
+        private static void Settle(GameRun run, Func<bool> condition)
+        {
+            Assert.True(run.WaitFor(() => condition() && !SceneManager.Instance.IsFading, 10f));
+            run.Wait(0.5f);
+        }
+
+        private static string Text(GameRun run, string path)
+        {
+            return run.Find(path).GetComponent<TextMeshProUGUI>().text;
+        }
+
+        private static int Resource(string key)
+        {
+            return GuildStatusManager.Instance.s_guildResourceItem[key].resouceValue;
+        }
+
+        private static string Ingame(string name)
+        {
+            return GlobalManager.Instance.GetIngameVal(name);
+        }
+
+        /// <summary>Next week through the button and its confirm dialog.</summary>
+        private static void NextWeek(GameRun run)
+        {
+            run.Do("click " + Hub + "GuildDataPanel/Button/gild_btn_nextweek");
+            run.Do("click Canvas/DialogObject/YesButton");
+            run.Wait(0.5f);
+            run.WaitFor(() => !SceneManager.Instance.IsFading, 5f);
+            run.Wait(1f);
+        }
+
+        // Hires the candidates with these character ids (state put in place as the hire screen does).
+        private static void Hire(params int[] charaIds)
+        {
+            var chara = CharaStatusManager.Instance;
+            foreach (int id in charaIds)
+            {
+                chara.ClickCharaHireButton(chara.s_hireCharaDic.Values.First(h => h.hireCharaId == id));
+            }
+        }
+
+        private static CharaStatus.S_MemberChara Member(int charaId)
+        {
+            return CharaStatusManager.Instance.s_memberCharaDic.Values.First(m => m.memberCharaId == charaId);
+        }
+
+        private static int HeldCount(int itemId)
+        {
+            return ItemListManager.Instance.s_holdItem.Values.Count(h => h.holdItemId == itemId);
+        }
+
+        private static void PickQuest(GameRun run, int cell)
+        {
+            run.Do("click " + Board + "quest_area_order_list/Viewport/Content/parts[" + cell + "]/Button/quest_btn_order_onmouse");
+            run.Frames(2);
+        }
+
+        [Fact]
+        public void OrderQuestsUpToThreeAndCancelOne()
+        {
+            using (var run = ToHub())
+            {
+                run.Do("click " + Hub + "SideMenuPanel/gild_btn_quest");
+                Settle(run, () => Shown<QuestController>() != null);
+                Assert.Equal("First Descent", Text(run, Board + "quest_area_order_list/Viewport/Content/parts[0]/Text/quest_area_order_name"));
+
+                for (int cell = 0; cell < 3; cell++)
+                {
+                    PickQuest(run, cell);
+                    run.Do("click " + Board + "Button/quest_btn_order");
+                    if (cell == 0)
+                    {
+                        Assert.Equal("Accept the quest \"First Descent\"?", Text(run, "Canvas/DialogObject/MessageText"));
+                    }
+                    run.Do("click Canvas/DialogObject/YesButton");
+                    run.Wait(1f);
+                    if (cell == 0)
+                    {
+                        Assert.Equal("The quest \"First Descent\" was accepted.", Text(run, "Canvas/NoticeWindow/MessageText"));
+                    }
+                }
+                Assert.Equal(new[] { 201, 202, 203 }, QuestManager.Instance.s_questOrder.Keys.OrderBy(k => k).ToArray());
+                Assert.Equal("1", Ingame("$flg_quest_order201"));
+
+                // A fourth quest cannot be ordered while three are.
+                run.Wait(3f);
+                PickQuest(run, 3);
+                Assert.False(run.Find(Board + "Button/quest_btn_order").GetComponent<UnityEngine.UI.Button>().interactable);
+
+                PickQuest(run, 1);
+                run.Do("click " + Board + "Button/quest_btn_cancel");
+                Assert.Equal("Cancel the quest \"Deeper Still\"?", Text(run, "Canvas/DialogObject/MessageText"));
+                run.Do("click Canvas/DialogObject/YesButton");
+                run.Wait(1f);
+                Assert.Equal(new[] { 201, 203 }, QuestManager.Instance.s_questOrder.Keys.OrderBy(k => k).ToArray());
+                Assert.Equal(0, QuestManager.Instance.s_questSet[202].questStateFlag);
+                Assert.Equal("0", Ingame("$flg_quest_order202"));
+                Assert.False(run.Find(Board + "quest_area_order_list/Viewport/Content/parts[1]/quest_order_set").activeSelf);
+                Assert.True(run.Find(Board + "quest_area_order_list/Viewport/Content/parts[2]/quest_order_set").activeSelf);
+            }
+        }
+
+        [Fact]
+        public void DispatchedSideQuestReportsAfterItsWeeksPaysAndFreesTheMembers()
+        {
+            using (var run = ToHub())
+            {
+                Hire(2, 3);
+                run.Do("click " + Hub + "SideMenuPanel/gild_btn_sidequest");
+                Settle(run, () => Shown<SideQuestController>() != null);
+                // Escort the Merchant: two weeks, needs a scout; a lock-picker too makes it great.
+                run.Do("click " + SideBoard + "sidequest_area_order_list/Viewport/Content/parts[1]/Button/sidequest_btn_order_onmouse");
+                run.Frames(2);
+                run.Do("click " + SideBoard + "Button/sidequest_btn_order");
+                Settle(run, () => Shown<DispatchController>() != null);
+                Assert.Equal("Escort the Merchant", Text(run, Dispatch + "Text/dispatch_area_order_name"));
+                // Alone in the party the go button stays off: two members at least.
+                string list = Dispatch + "ItemScrollView/ScrollView/Viewport/Content/";
+                run.Do("drag " + list + "CharaItemImage0/ViewItemParts " + Dispatch + "SelectMember/dispatch_area_pset1");
+                run.Frames(1);
+                Assert.False(run.Find(Dispatch + "Button/dispatch_btn_go").GetComponent<UnityEngine.UI.Button>().interactable);
+                run.Do("drag " + list + "CharaItemImage1/ViewItemParts " + Dispatch + "SelectMember/dispatch_area_pset2");
+                run.Frames(1);
+                run.Do("click " + Dispatch + "Button/dispatch_btn_go");
+                Assert.Equal("Dispatch this party on \"Escort the Merchant\"?", Text(run, "Canvas/DialogObject/MessageText"));
+                run.Do("click Canvas/DialogObject/YesButton");
+                Settle(run, () => Shown<DispatchController>() == null);
+
+                Assert.Equal(1, Member(2).isDispatch);
+                Assert.Equal(1, Member(3).isDispatch);
+                Assert.Equal(1, QuestManager.Instance.s_sideQuestOrder[302].sideQuestAddSkillFlag);
+
+                run.Do("click " + SideBoard + "CommonUI/Button/cmd_btn_back");
+                Settle(run, () => Shown<SideQuestController>() == null);
+                // Opened again, the board tells of the dispatch and marks the side quest.
+                run.Do("click " + Hub + "SideMenuPanel/gild_btn_sidequest");
+                Settle(run, () => Shown<SideQuestController>() != null);
+                Assert.Equal("The party left on \"Escort the Merchant\".", Text(run, "Canvas/NoticeWindow/MessageText"));
+                Assert.True(run.Find(SideBoard + "sidequest_area_order_list/Viewport/Content/parts[1]/sidequest_order_set").activeSelf);
+                run.Do("click " + SideBoard + "CommonUI/Button/cmd_btn_back");
+                Settle(run, () => Shown<SideQuestController>() == null);
+                NextWeek(run);
+                Assert.NotNull(Shown<GuildController>());
+                Assert.Equal("1", Text(run, Hub + "gild_area_sidequestpanel/SideQuestPanel/Text/gild_area_sidequest_day2"));
+
+                int ore = Resource("R_鉱石");
+                int gems = HeldCount(33);
+                NextWeek(run);
+                Settle(run, () => Shown<SidequestReportController>() != null);
+                Assert.Equal("Escort the Merchant", Text(run, SideReport + "Text/sidequestreport_area_order_name"));
+                Assert.Equal("+50exp", Text(run, SideReport + "Text/sidequestreport_area_exp1"));
+                Assert.Equal("400", Text(run, SideReport + "Text/sidequestreport_area_money"));
+                // Paid as the report shows: resources, experience, the reward and the bonus item.
+                Assert.Equal(ore + 3, Resource("R_鉱石"));
+                Assert.Equal(50, Member(2).nowExpValue);
+                Assert.Equal(gems + 1, HeldCount(33));
+                Assert.Equal(0, Member(2).isDispatch);
+                Assert.Equal(0, Member(3).isDispatch);
+                Assert.Equal(1, QuestManager.Instance.s_sideQuestSet[302].sideQuestClearFlag);
+
+                run.Do("click " + SideReport + "Button/sidequestreport_btn_ok");
+                Settle(run, () => Shown<GuildController>() != null);
+                Assert.Empty(QuestManager.Instance.s_sideQuestOrder);
+                Assert.Empty(QuestManager.Instance.t_partyMemberList);
+                Assert.Null(run.Find(Hub + "gild_area_sidequestpanel/SideQuestPanel"));
+            }
+        }
+
+        [Fact]
+        public void ClearedQuestIsReportedAndPaid()
+        {
+            using (var run = ToHub())
+            {
+                QuestManager.Instance.SetQuestOrder(201);
+                // What finding the shrine on B1 does.
+                GlobalManager.Instance.UpdateIngame("$flg_quest201_clear", "1");
+                int gold = Resource("R_金");
+                int fame = GuildStatusManager.Instance.s_guildNowStatus.gildNowFameValue;
+
+                NextWeek(run);
+                Settle(run, () => Shown<QuestReportController>() != null);
+                Assert.Equal("First Descent", Text(run, QuestReport + "QuestReportParts1/Text/goalquest_area_info_name"));
+                Assert.Equal("300", Text(run, QuestReport + "Text/goalquest_area_money_count"));
+                Assert.False(run.Find(QuestReport + "QuestReportParts2").activeSelf);
+
+                run.Do("click " + QuestReport + "Button/goalquest_btn_ok");
+                Settle(run, () => Shown<GuildController>() != null);
+                Assert.Empty(QuestManager.Instance.s_questOrder);
+                Assert.Equal(1, QuestManager.Instance.s_questSet[201].questClearFlag);
+                // The reward and the week's income (500 at guild level 1).
+                Assert.Equal(gold + 300 + 500, Resource("R_金"));
+                Assert.Equal(5, Resource("R_鉱石"));
+                Assert.Equal(fame + 50, GuildStatusManager.Instance.s_guildNowStatus.gildNowFameValue);
+                Assert.Equal(1, HeldCount(31));
+            }
+        }
+
+        [Fact]
+        public void BackFromTheDungeonTheJudgeTakesTheLootIntoTheItems()
+        {
+            using (var run = ToHub())
+            {
+                int items = ItemListManager.Instance.s_holdItem.Count;
+                AddLoot(33, 35);
+                DungeonManager.Instance.GoBackGuildScene();
+                Settle(run, () => Shown<JudgeController>() != null);
+                Assert.False(run.Find(Judge + "Button/judge_btn_ok").activeSelf);
+
+                run.Do("click " + Judge + "Button/judge_btn_go");
+                Assert.True(run.Find(Judge + "Button/judge_btn_ok").activeSelf);
+                run.Do("click " + Judge + "Button/judge_btn_ok");
+                Settle(run, () => Shown<GuildController>() != null);
+                Assert.Equal(items + 2, ItemListManager.Instance.s_holdItem.Count);
+                Assert.Equal(1, HeldCount(33));
+                Assert.Equal(1, HeldCount(35));
+                Assert.Empty(BattleSettingManager.Instance.s_backpackList);
+                Assert.Null(Shown<ShopController>());
+            }
+        }
+
+        [Fact]
+        public void LootOverTheItemCapacityOpensTheForcedShop()
+        {
+            using (var run = ToHub())
+            {
+                GuildStatusManager.Instance.s_guildNowStatus.gildMaxItemValue = ItemListManager.Instance.s_holdItem.Count + 1;
+                AddLoot(33, 35);
+                DungeonManager.Instance.GoBackGuildScene();
+                Settle(run, () => Shown<JudgeController>() != null);
+                run.Do("click " + Judge + "Button/judge_btn_go");
+                run.Do("click " + Judge + "Button/judge_btn_ok");
+                Settle(run, () => Shown<ShopController>() != null);
+                Assert.True(GuildStatusManager.Instance.s_guildNowStatus.gildSetItemFlag);
+            }
+        }
+
+        [Fact]
+        public void LostBattleEndsInTheBadEndScript()
+        {
+            using (var run = ToHub())
+            {
+                Hire(2);
+                DispatchSceneManager.Instance.AddDispatchChara(0, 2, DispatchSceneManager.PartyType.Battle);
+                // Entering a floor picks the bad end of a party member; the battle is lost.
+                DungeonManager.Instance.SetBadEndList();
+                Assert.Equal("badend_01", DungeonManager.Instance.d_batendlist.scriptLabel);
+                LoadSceneParam.Instance.battleResultFlag = 1;
+                LoadSceneParam.Instance.isBattleAfter = true;
+                SceneManager.Instance.LoadScene("TestMain");
+
+                Settle(run, () => Shown<JudgeController>() != null);
+                run.Do("click " + Judge + "Button/judge_btn_ok");
+                Assert.True(run.WaitFor(() => run.Tree("Canvas").Contains("The party did not come back."), 10f));
+                Assert.Equal(string.Empty, DungeonManager.Instance.d_batendlist.scriptName);
+            }
+        }
+
+        [Fact]
+        public void SideQuestWithoutEveryBonusSkillIsAPlainSuccessOnItsLastWeek()
+        {
+            using (var run = ToHub())
+            {
+                Hire(2, 3);
+                var party = PartySettingManager.Instance;
+                DispatchSceneManager.Instance.AddDispatchChara(0, 2, DispatchSceneManager.PartyType.Dispatch);
+                DispatchSceneManager.Instance.AddDispatchChara(1, 3, DispatchSceneManager.PartyType.Dispatch);
+                // A scout and a lock-picker: Herb Delivery wants a gatherer as well for its bonus.
+                party.s_dispatchSkill[1] = new PartySetting.S_DispatchSkill(1, Member(2).memberId, 1);
+                party.s_dispatchSkill[6] = new PartySetting.S_DispatchSkill(6, Member(3).memberId, 1);
+                QuestManager.Instance.SetSideQuestOrder(301);
+                Assert.Equal(0, QuestManager.Instance.s_sideQuestOrder[301].sideQuestAddSkillFlag);
+
+                QuestManager.Instance.Advance_SideQuestReport();
+                var report = QuestManager.Instance.d_sideQuestReport[301];
+                Assert.Equal(0, report.reportSideQuestAddSkillFlag);
+                Assert.Equal(0, report.reportSideQuestAddItemId);
+                Assert.Equal(31, report.reportSideQuestItem1Id);
+                Assert.Equal(0, Member(2).isDispatch);
+                Assert.Equal(2, QuestManager.Instance.t_partyMemberList.Count(m => m.clearMemberId != -1));
+            }
+        }
+
+        [Fact]
+        public void QuestRewardsAddUpOverClearedQuestsAndStopAtTheCaps()
+        {
+            using (var run = ToHub())
+            {
+                var quests = QuestManager.Instance;
+                quests.SetQuestOrder(201);
+                quests.SetQuestOrder(202);
+                GlobalManager.Instance.UpdateIngame("$flg_quest201_clear", "1");
+                GlobalManager.Instance.UpdateIngame("$flg_quest202_clear", "1");
+                quests.SetQuestClear();
+                quests.ClearQuestTemporarilySaved(201);
+                quests.ClearQuestTemporarilySaved(202);
+                Assert.Equal(800, quests.t_questReportResource.reportQuestMoneyValue);
+
+                GuildStatusManager.Instance.s_guildResourceItem["R_金"].resouceValue = 999500;
+                GuildStatusManager.Instance.s_guildResourceItem["R_鉱石"].resouceValue = 995;
+                quests.SetQuestReportResourceItem();
+                Assert.Equal(999999, Resource("R_金"));
+                Assert.Equal(999, Resource("R_鉱石"));
+                Assert.Equal(20, Resource("R_石材"));
+                Assert.Equal(1, HeldCount(31));
+                Assert.Equal(1, HeldCount(33));
+                Assert.Equal(0, quests.t_questReportResource.reportQuestMoneyValue);
+            }
+        }
+
+        // Puts the items in the backpack as the dungeon's chests do.
+        private static void AddLoot(params int[] itemIds)
+        {
+            var pack = BattleSettingManager.Instance.s_backpackList;
+            foreach (int id in itemIds)
+            {
+                var loot = new BattleSetting.S_BackPackList();
+                loot.Set(pack.Count, id, DataBaseHolder_GuildMaster.Instance.GetItem(id).backpack_iconimage);
+                pack.Add(loot);
+            }
+        }
+    }
+}
