@@ -299,5 +299,59 @@ namespace Game.Tests
                 Assert.Null(Shown<ShopController>());
             }
         }
+
+        [Fact]
+        public void DropOnAFilledSlotReplacesTheMemberAndRecountsThePartySkills()
+        {
+            using (var run = ToHub())
+            {
+                HireThree();
+                run.Do("click " + Hub + "SideMenuPanel/gild_btn_party");
+                Settle(run, () => Shown<PartySetController>() != null);
+                run.Do("drag " + Cell(Party + "ItemScrollView/", 0) + " " + Party + "SelectMember/party_area_pset1");
+                run.Do("drag " + Cell(Party + "ItemScrollView/", 1) + " " + Party + "SelectMember/party_area_pset1");
+
+                var second = CharaStatusManager.Instance.s_memberCharaDic.Values.Where(m => m.dismissFlag == 0).ElementAt(1);
+                Assert.Equal(second.memberCharaId, PartySettingManager.Instance.s_battleParty[0].partyCharaId);
+                // Only the new member's skills count now.
+                var equip = CharaStatusManager.Instance.s_equipAdvSkill[second.memberId.ToString() + second.memberCharaId.ToString()];
+                var own = new[] { equip.adventureSkillId1, equip.adventureSkillId2, equip.adventureSkillId3, equip.adventureSkillId4 }.Where(id => id != 0).ToList();
+                foreach (var skill in PartySettingManager.Instance.s_battleSkill.Values)
+                {
+                    Assert.Equal(own.Count(id => id == skill.battleSkillId), skill.battleSkillCount);
+                }
+                run.Frames(2);
+                Assert.Single(run.Find(Party + "SelectMember/party_area_pset1").GetComponentsInChildren<ImageController>());
+
+                // Closing the slot empties it and takes its skills off the tally.
+                run.Do("click " + Party + "SelectMember/party_area_pset1/party_btn_pset1_close");
+                Assert.Equal(-1, PartySettingManager.Instance.s_battleParty[0].partyCharaId);
+                Assert.All(PartySettingManager.Instance.s_battleSkill.Values, s => Assert.Equal(0, s.battleSkillCount));
+                Assert.False(run.Find(Party + "SelectMember/party_area_pset1/party_btn_pset1_close").activeSelf);
+            }
+        }
+
+        [Fact]
+        public void ShopRefusesMoreThanTheGuildCanHold()
+        {
+            using (var run = ToHub())
+            {
+                // Room for one more item only.
+                GuildStatusManager.Instance.s_guildNowStatus.gildMaxItemValue = ItemListManager.Instance.s_holdItem.Count + 1;
+                run.Do("click " + Hub + "SideMenuPanel/gild_btn_shop");
+                Settle(run, () => Shown<ShopController>() != null);
+                const string buy = ShopList + "ShopScrollBar/BuyScrollView/Viewport/Content/";
+                run.Do("click " + buy + "it_herb/ViewItemParts/item_image_onmouse");
+                run.Do("click " + buy + "it_herb/ShopPurchaseQuantity/shop_value_bg");
+                run.Do("click " + buy + "it_herb/ShopPurchaseQuantity/shop_btn_value_plus");
+                Assert.Equal("The guild cannot hold any more items.", Notice(run));
+                Assert.Equal("1", Text(run, buy + "it_herb/ShopPurchaseQuantity/shop_area_valuecount"));
+                run.Do("click " + ShopList + "ShopItemList/Button/shop_area_btnchange20");
+                Assert.Equal(470, Money());
+                // Full now: the buy button stays locked.
+                run.Frames(1);
+                Assert.False(run.Find(ShopList + "ShopItemList/Button/shop_area_btnchange20").GetComponent<ButtonController>().IsInteractable());
+            }
+        }
     }
 }
