@@ -20,6 +20,8 @@ public class GlobalManager : SingletonMonoBehaviour<GlobalManager>
     private Dictionary<string, string> globalLabels = new Dictionary<string, string>();
     private Dictionary<string, string> localLabels = new Dictionary<string, string>();
     private Dictionary<string, int> macros = new Dictionary<string, int>();
+    // File of each macro defined with \MACRO (game commands have none).
+    private Dictionary<string, string> macroFiles = new Dictionary<string, string>();
     private string[] scriptFiles = new string[0];
 
     /// <summary>INGAME start values from the declarations; a new game starts from these.</summary>
@@ -82,6 +84,16 @@ public class GlobalManager : SingletonMonoBehaviour<GlobalManager>
                 {
                     string name = line.Substring(7).Replace(")", string.Empty).Replace("\"", string.Empty).Trim();
                     macros[name] = i;
+                    macroFiles[name] = scriptPath;
+                }
+                else if (line.StartsWith("\\") && CaltaDex.System.ScriptGameOrder.Instance.CheckGameOrder(line.Split('(')[0]))
+                {
+                    // A game command (a super macro of ScriptGameOrder) is a registered command too.
+                    string name = line.Split('(')[0].Substring(1);
+                    if (!macros.ContainsKey(name))
+                    {
+                        macros[name] = i;
+                    }
                 }
                 else if (line.StartsWith("EXTERN INGAME ") || line.StartsWith("EXTERN PERMAN "))
                 {
@@ -131,6 +143,14 @@ public class GlobalManager : SingletonMonoBehaviour<GlobalManager>
     public Dictionary<string, int> GetAllMacro()
     {
         return macros;
+    }
+
+    /// <summary>File that defines the script macro name; null when there is none.</summary>
+    public string GetMacroFile(string name)
+    {
+        string file = null;
+        macroFiles.TryGetValue(name, out file);
+        return file;
     }
 
     public string[] GetAllScriptFile()

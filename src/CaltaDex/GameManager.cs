@@ -72,7 +72,7 @@ namespace CaltaDex
             }
             else
             {
-                SceneManager.Instance.AddScene(new DebugScreenSceneController());
+                SceneManager.Instance.AddScene(new DebugScreenSceneController(), false, false);
             }
         }
 

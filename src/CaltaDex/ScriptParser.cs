@@ -28,8 +28,9 @@ namespace CaltaDex
     ///   \VO_VOLUME(channel,volume[,fade]), \VO_WAIT(channel)
     ///   \CG(screen,sp,"file"[,x,y]), \POS(screen,sp,x,y), \DISP(["effect",time,"ease"]),
     ///   \CLEAR(screen,sp[,fade]), \QUAKE(screen,sp,roll,pitch,time), \FILTER(screen,sp,"name","color",alpha)
-    ///   \RPSET(label), \RPEND(), \JUMPTOTITLE(), \SCENE_START (a marker for ScriptCheckParser)
-    ///   the game commands of ScriptGameOrder (\SETPARTY(...), \JUMPGUILD(1) ...)
+    ///   \RPSET(label), \RPEND(), \JUMPTOTITLE()
+    ///   the game commands of ScriptGameOrder (\SETPARTY(...), \JUMPGUILD(1) ...); a macro of any file
+    ///   (\SCENE_START() of global.snr, the mark where ScriptCheckParser stops)
     /// Conditions compare a variable or a game function (GetQuestOrder(id) ...) with a number.
     /// </summary>
     public class ScriptParser
@@ -82,12 +83,6 @@ namespace CaltaDex
 
         // Closing lines of the if blocks being run (innermost last).
         private List<int> ifEnds = new List<int>();
-
-        private static readonly string[] GameOrders =
-        {
-            "\\SETPARTY", "\\RESETPARTY", "\\SETITEM", "\\BATTLE", "\\JUMPGUILD", "\\ADDRESOURCE",
-            "\\ADDSTATUS", "\\SETDUNGEON", "\\ADDWEEK", "\\JUMPGUILDEVENT", "\\EXPENDSTATUS", "\\RETURNTODUNGEON",
-        };
 
         //--------------------------------------------------
         // Loading and jumping
@@ -276,12 +271,9 @@ namespace CaltaDex
             List<string> args = Args(line);
             WrapperManager wrapper = GameManager.Instance.WrapperManager;
 
-            foreach (string order in GameOrders)
+            if (ScriptGameOrder.Instance.CheckGameOrder("\\" + name))
             {
-                if (name == order.Substring(1))
-                {
-                    return GameOrder(line);
-                }
+                return GameOrder(line);
             }
 
             switch (name)
@@ -290,7 +282,6 @@ namespace CaltaDex
                     ShowText(args, index);
                     return false;
                 case "endtext":
-                case "SCENE_START":
                 case "FUNC":
                 case "MOVIE":
                 case "BGV":
@@ -422,6 +413,15 @@ namespace CaltaDex
             if (macroLines.ContainsKey(name))
             {
                 PushReturn();
+                nowLine = macroLines[name] + 1;
+                return true;
+            }
+            string macroFile = GlobalManager.Instance.GetMacroFile(name);
+            if (macroFile != null)
+            {
+                // A macro of another file (global.snr holds the shared ones).
+                PushReturn();
+                ReadFile(macroFile);
                 nowLine = macroLines[name] + 1;
                 return true;
             }

@@ -29,10 +29,16 @@ namespace CaltaDex
         {
         }
 
-        /// <summary>Sets the object up. The base keeps the image name only.</summary>
+        /// <summary>Sets the object up. The base keeps the image name and shows it (SetupImage).</summary>
         public virtual void SetupComponent(string imageUIName)
         {
             this.imageUIName = imageUIName;
+            SetupImage(imageUIName);
+        }
+
+        /// <summary>Shows the named image; only an image (ImageController) has one to show.</summary>
+        protected virtual void SetupImage(string imageUIName)
+        {
         }
 
         /// <summary>Child of obj at the given path (inactive children included), or null.</summary>

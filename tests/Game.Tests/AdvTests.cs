@@ -1,10 +1,8 @@
 using System.IO;
-using System.Linq;
 using CaltaDex;
 using CaltaDex.AdvSystem;
 using CaltaDex.UI;
 using GuildMaster;
-using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -14,21 +12,15 @@ namespace Game.Tests
     /// <summary>Issue 6: the script interpreter, the ADV screen and the prologue into the guild.</summary>
     public class AdvTests
     {
-        private const string TextPath = "Canvas/AdventureSceneController/MessageWindowObject/UIObject/MessageText";
         private const string NamePath = "Canvas/AdventureSceneController/MessageWindowObject/UIObject/NamePlate";
         private const string ClickPath = "Canvas/AdventureSceneController/ClickArea";
-
-        private static string Shown(GameRun run)
-        {
-            return run.Find(TextPath).GetComponent<TextMeshProUGUI>().text;
-        }
 
         /// <summary>Clicks the ADV screen and runs frames until the next page (or the guild) is up.</summary>
         private static void Next(GameRun run)
         {
-            string before = Shown(run);
+            string before = run.Message();
             Assert.True(run.Do("click " + ClickPath));
-            run.WaitFor(() => run.Find(TextPath) == null || Shown(run) != before || run.Find("Canvas/SelectObject") != null, 5f);
+            run.WaitFor(() => run.Find(GameRun.MessagePath) == null || run.Message() != before || run.Find("Canvas/SelectObject") != null, 5f);
         }
 
         /// <summary>Writes a scenario file for one test; Dispose deletes it.</summary>
@@ -48,24 +40,18 @@ namespace Game.Tests
             }
         }
 
-        private static GuildController Guild()
-        {
-            var guild = Object.FindObjectOfType<GuildController>();
-            return guild != null && guild.gameObject.activeInHierarchy ? guild : null;
-        }
-
         [Fact]
         public void NewGamePlaysThePrologueClickByClickThroughTheChoiceIntoTheGuild()
         {
             using (var run = GameRun.ToTitle())
             {
                 // State left over from an earlier game: New game clears it.
-                GuildStatusManager.Instance.s_guildResourceItem["R_金"].resouceValue = 12345;
+                GameRun.Gold = 12345;
                 GlobalManager.Instance.UpdateIngame("$VAR_01_第１章", "3");
 
                 Assert.True(run.Do("click Canvas/TitleController/ButtonObject/NewGame"));
-                Assert.True(run.WaitFor(() => run.Find(TextPath) != null && Shown(run).Length > 0, 10f));
-                Assert.Equal(0, GuildStatusManager.Instance.s_guildResourceItem["R_金"].resouceValue);
+                Assert.True(run.WaitFor(() => run.Find(GameRun.MessagePath) != null && run.Message().Length > 0, 10f));
+                Assert.Equal(0, GameRun.Gold);
                 Assert.Equal("0", GlobalManager.Instance.GetIngameVal("$VAR_01_第１章"));
 
                 // \BGM_PLAY and \CG + \DISP were carried out.
@@ -73,15 +59,15 @@ namespace Game.Tests
                     s => s.clip != null && s.clip.name == "bgm_adv" && s.isPlaying);
                 Assert.Equal("cg/bg_guild_hall", run.Find("Canvas/GraphicController/Back_Background").GetComponent<Image>().sprite.name);
 
-                Assert.StartsWith("A guild hall at the edge of the old cave.", Shown(run));
+                Assert.StartsWith("A guild hall at the edge of the old cave.", run.Message());
                 run.Frames(3);
-                Assert.StartsWith("A guild hall", Shown(run));
+                Assert.StartsWith("A guild hall", run.Message());
 
                 Next(run);
-                Assert.Equal("So you are the one the council sent. From today this guild is yours.", Shown(run));
-                Assert.Equal("Master", run.Find(NamePath).GetComponent<TextMeshProUGUI>().text);
+                Assert.Equal("So you are the one the council sent. From today this guild is yours.", run.Message());
+                Assert.Equal("Master", run.Text(NamePath));
                 Next(run);
-                Assert.StartsWith("Before anything else", Shown(run));
+                Assert.StartsWith("Before anything else", run.Message());
                 Next(run);
 
                 // The choice: two buttons, the first one asks about the guild.
@@ -92,28 +78,28 @@ namespace Game.Tests
                 Assert.Equal("Tell me about the guild.", choices[0].ButtonText.text);
                 Assert.Equal("I know enough. Let us begin.", choices[1].ButtonText.text);
                 Assert.True(run.Click(choices[0]));
-                run.WaitFor(() => Shown(run).StartsWith("Adventurers"), 5f);
-                Assert.StartsWith("Adventurers come to us for work.", Shown(run));
+                run.WaitFor(() => run.Message().StartsWith("Adventurers"), 5f);
+                Assert.StartsWith("Adventurers come to us for work.", run.Message());
                 Assert.Equal("1", GlobalManager.Instance.GetIngameVal("$flg_prologue_asked"));
 
                 Next(run);
-                Assert.StartsWith("Quests bring money", Shown(run));
+                Assert.StartsWith("Quests bring money", run.Message());
                 Next(run);
-                Assert.StartsWith("Here is what is left in the coffers", Shown(run));
+                Assert.StartsWith("Here is what is left in the coffers", run.Message());
 
                 // \ADDRESOURCE, \SETITEM, \WAIT(500): the page waits, then the branch taken for the question.
                 Assert.True(run.Do("click " + ClickPath));
                 Assert.True(run.Find("Canvas/AdventureSceneController/GameViewController/WaitScript").GetComponent<WaitScriptController>().IsWaiting);
-                run.WaitFor(() => Shown(run).StartsWith("You ask"), 5f);
-                Assert.Equal("You ask before you act. That will keep your adventurers alive.", Shown(run));
-                Assert.Equal(500, GuildStatusManager.Instance.s_guildResourceItem["R_金"].resouceValue);
+                run.WaitFor(() => run.Message().StartsWith("You ask"), 5f);
+                Assert.Equal("You ask before you act. That will keep your adventurers alive.", run.Message());
+                Assert.Equal(500, GameRun.Gold);
 
                 Next(run);
-                Assert.Equal("The hall is yours. Good luck, master.", Shown(run));
+                Assert.Equal("The hall is yours. Good luck, master.", run.Message());
 
                 // \JUMPGUILD: the guild hub replaces the ADV screen.
                 Assert.True(run.Do("click " + ClickPath));
-                Assert.True(run.WaitFor(() => Guild() != null, 10f));
+                Assert.True(run.WaitFor(() => run.Shown<GuildController>() != null, 10f));
                 Assert.Null(run.Find("Canvas/AdventureSceneController"));
                 Assert.True(GameManager.Instance.AdvSystemCore.ScriptParser.IsEnd);
             }
@@ -147,14 +133,14 @@ namespace Game.Tests
             {
                 run.Title.ClearGameList();
                 var chara = CharaStatusManager.Instance;
-                chara.ClickCharaHireButton(chara.s_hireCharaDic.Values.First(h => h.hireCharaId == 2));
-                int gold = GuildStatusManager.Instance.s_guildResourceItem["R_金"].resouceValue;
+                GameRun.Hire(1);   // character 2
+                int gold = GameRun.Gold;
                 GuildStatusManager.Instance.ChangeSceneAdventure("zz_adv_cmds", "@top");
-                Assert.True(run.WaitFor(() => run.Find(TextPath) != null && Shown(run) == "Commands done.", 10f));
+                Assert.True(run.WaitFor(() => run.Find(GameRun.MessagePath) != null && run.Message() == "Commands done.", 10f));
 
                 var party = PartySettingManager.Instance.s_battleParty;
                 Assert.Contains(party, p => p.partyCharaId == 2);
-                Assert.Equal(gold + 1500, GuildStatusManager.Instance.s_guildResourceItem["R_金"].resouceValue);
+                Assert.Equal(gold + 1500, GameRun.Gold);
                 Assert.Equal(999, GuildStatusManager.Instance.s_guildResourceItem["R_鉱石"].resouceValue);
                 Assert.Contains(ItemListManager.Instance.s_holdItem.Values, i => i.holdItemId == 1);
                 Assert.Contains(DungeonManager.Instance.d_addStatusValue, a => a.statusTarget == "ATK" && a.statusChangeValue == 10);
@@ -166,7 +152,7 @@ namespace Game.Tests
 
                 // \RESETPARTY puts back the party from before \SETPARTY; \JUMPGUILDEVENT marks the event read.
                 Assert.True(run.Do("click " + ClickPath));
-                Assert.True(run.WaitFor(() => Guild() != null, 10f));
+                Assert.True(run.WaitFor(() => run.Shown<GuildController>() != null, 10f));
                 Assert.DoesNotContain(party, p => p.partyCharaId == 2);
                 Assert.Equal(1, GuildStatusManager.Instance.d_EventList[1].eventReadFlag);
                 Assert.Contains(GuildStatusManager.Instance.s_EventReading, e => e.eventListNo == 1);
@@ -187,16 +173,16 @@ namespace Game.Tests
                 run.Title.ClearGameList();
                 GuildStatusManager.Instance.s_guildNowDate.gildNowWeek = 4;
                 GuildStatusManager.Instance.ChangeSceneAdventure("zz_adv_week", "@top");
-                Assert.True(run.WaitFor(() => run.Find(TextPath) != null && Shown(run) == "The month ends.", 10f));
+                Assert.True(run.WaitFor(() => run.Find(GameRun.MessagePath) != null && run.Message() == "The month ends.", 10f));
 
                 // Month 2 week 1 has the calendar label ev_month02_week1 (week.snr): its script starts.
                 Assert.True(run.Do("click " + ClickPath));
-                Assert.True(run.WaitFor(() => run.Find(TextPath) != null && Shown(run).StartsWith("Spring is here."), 10f));
+                Assert.True(run.WaitFor(() => run.Find(GameRun.MessagePath) != null && run.Message().StartsWith("Spring is here."), 10f));
                 Assert.Equal(2, GuildStatusManager.Instance.s_guildNowDate.gildNowMonth);
                 Assert.Equal("week.snr", GameManager.Instance.AdvSystemCore.ScriptParser.nowReadFileName);
 
                 Assert.True(run.Do("click " + ClickPath));
-                Assert.True(run.WaitFor(() => Guild() != null, 10f));
+                Assert.True(run.WaitFor(() => run.Shown<GuildController>() != null, 10f));
                 Assert.Equal(2, GuildStatusManager.Instance.s_guildNowDate.gildNowWeek);
             }
         }

@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using CaltaDex.AdvSystem;
 using GuildMaster;
@@ -14,44 +13,10 @@ namespace Game.Tests
         private const string Employ = "Canvas/EmploySceneController/Canvas/";
         private const string EmployDetail = "Canvas/EmployDetailSceneController/Canvas/IconUI/";
 
-        /// <summary>From the start: title, New game, the prologue clicked through, the guild hub.</summary>
-        private static GameRun ToHub()
-        {
-            var run = GameRun.ToTitle();
-            run.Do("click Canvas/TitleController/ButtonObject/NewGame");
-            for (int i = 0; i < 40 && Shown<GuildController>() == null; i++)
-            {
-                run.Wait(1f);
-                if (Shown<GuildController>() != null)
-                {
-                    break;
-                }
-                var choice = run.Find("Canvas/SelectObject/selection");
-                run.Do(choice != null && choice.activeInHierarchy
-                    ? "click Canvas/SelectObject/selection"
-                    : "click Canvas/AdventureSceneController/ClickArea");
-            }
-            Settle(run, () => Shown<GuildController>() != null);
-            return run;
-        }
-
-        private static T Shown<T>() where T : Component
-        {
-            var c = UnityEngine.Object.FindObjectOfType<T>();
-            return c != null && c.gameObject.activeInHierarchy ? c : null;
-        }
-
-        // Waits for the condition and the end of the scene fade.
-        private static void Settle(GameRun run, Func<bool> condition)
-        {
-            Assert.True(run.WaitFor(() => condition() && !SceneManager.Instance.IsFading, 10f));
-            run.Wait(0.5f);
-        }
-
         private static void OpenHire(GameRun run)
         {
             Assert.True(run.Do("click " + Hub + "HireIcon/gild_btn_hire"));
-            Settle(run, () => Shown<EmployController>() != null);
+            run.Settle(() => run.Shown<EmployController>() != null);
         }
 
         private static string Thumb(string list, int slot)
@@ -63,38 +28,34 @@ namespace Game.Tests
         private static void Hire(GameRun run, int slot)
         {
             run.Do("click " + Thumb("employ_scroll2", slot));
-            Settle(run, () => Shown<EmployDetailIconUI>() != null);
+            run.Settle(() => run.Shown<EmployDetailIconUI>() != null);
             run.Do("click " + EmployDetail + "Button/employ02_btn_koyou");
             run.Frames(2);
             run.Do("click Canvas/DialogObject/YesButton");
             run.Wait(2f);
         }
 
-        private static int Gold()
-        {
-            return GuildStatusManager.Instance.s_guildResourceItem["R_金"].resouceValue;
-        }
-
         private static void BackToHubAndReopenHire(GameRun run)
         {
             run.Do("click " + Employ + "CommonUI/Button/cmd_btn_back");
-            Settle(run, () => Shown<EmployController>() == null && Shown<GuildController>() != null);
+            run.Settle(() => run.Shown<EmployController>() == null && run.Shown<GuildController>() != null);
             OpenHire(run);
         }
 
         [Fact]
         public void HirePaysGoldAddsMemberWithEquipmentAndSkills_RefusedWithoutGold()
         {
-            using (var run = ToHub())
+            using (var run = GameRun.ToHub())
             {
-                Assert.Equal(500, Gold());
+                Assert.Equal(500, GameRun.Gold);
                 OpenHire(run);
                 // Candidates in id order: Alan (100), Lina (150), Borg, Kira, Sera (3000).
                 Hire(run, 0);
-                Assert.Equal(400, Gold());
+                Assert.Equal(400, GameRun.Gold);
                 Assert.Equal(1, GuildStatusManager.Instance.s_guildNowStatus.gildNowMemberValue);
-                // Member 1, character 2: flagged as newly hired until the list announces him.
-                Assert.Equal(2, CharaStatusManager.Instance.s_memberCharaDic["12"].dismissFlag);
+                // Member 1, character 2: the list, made anew on the way back, announces and keeps him.
+                Assert.Contains("Alan joined the guild.", run.Tree("Canvas"));
+                Assert.Equal(0, CharaStatusManager.Instance.s_memberCharaDic["12"].dismissFlag);
                 var equip = CharaStatusManager.Instance.s_equipItem["12"];
                 Assert.Equal(1, equip.equipWeaponItem);
                 Assert.Equal(11, equip.equipArmorItem);
@@ -107,16 +68,14 @@ namespace Game.Tests
                 Assert.Equal(10, CharaStatusManager.Instance.s_statusChangeValueDic["12"].extAtkValue);
 
                 Hire(run, 4);
-                Assert.Equal(400, Gold());
+                Assert.Equal(400, GameRun.Gold);
                 Assert.Equal(1, GuildStatusManager.Instance.s_guildNowStatus.gildNowMemberValue);
                 Assert.Contains("Not enough money.", run.Tree("Canvas"));
 
                 // Refused, the page stays; its back button opens the list anew, which leaves the hired
                 // one out of the candidates and holds him among the members.
                 run.Do("click " + EmployDetail + "Button/employ02_btn_back");
-                Settle(run, () => Shown<EmployDetailIconUI>() == null && Shown<EmployController>() != null);
-                Assert.Contains("Alan joined the guild.", run.Tree("Canvas"));
-                Assert.Equal(0, CharaStatusManager.Instance.s_memberCharaDic["12"].dismissFlag);
+                run.Settle(() => run.Shown<EmployDetailIconUI>() == null && run.Shown<EmployController>() != null);
                 string tree = run.Tree(Employ + "EmployScroll");
                 Assert.Contains("chara/icon_chara_select_alan", tree.Substring(0, tree.IndexOf("employ_scroll2")));
                 Assert.DoesNotContain("chara/icon_chara_select_alan", tree.Substring(tree.IndexOf("employ_scroll2")));
@@ -127,7 +86,7 @@ namespace Game.Tests
         [Fact]
         public void DismissFlagsMemberAndFreesEquipment()
         {
-            using (var run = ToHub())
+            using (var run = GameRun.ToHub())
             {
                 OpenHire(run);
                 Hire(run, 0);
@@ -138,7 +97,7 @@ namespace Game.Tests
 
                 // Member list slot 0 is Alan (member 1, announced on opening).
                 run.Do("click " + Thumb("employ_scroll", 0));
-                Settle(run, () => Shown<EmployDetailIconUI>() != null);
+                run.Settle(() => run.Shown<EmployDetailIconUI>() != null);
                 Assert.Contains("\"Alan\"", run.Tree(EmployDetail + "Text"));
                 run.Do("click " + EmployDetail + "Button/employ02_btn_kaiko");
                 run.Frames(2);
@@ -146,15 +105,15 @@ namespace Game.Tests
                 run.Do("click Canvas/DialogObject/YesButton");
                 run.Wait(2f);
 
-                Assert.Equal(3, CharaStatusManager.Instance.s_memberCharaDic["12"].dismissFlag);
+                // The list, made anew on the way back, names him and lets him go.
+                Assert.Contains("Alan left the guild.", run.Tree("Canvas"));
+                Assert.Equal(1, CharaStatusManager.Instance.s_memberCharaDic["12"].dismissFlag);
                 Assert.Equal(1, GuildStatusManager.Instance.s_guildNowStatus.gildNowMemberValue);
                 Assert.False(CharaStatusManager.Instance.s_equipItem.ContainsKey("12"));
                 Assert.Equal(0, ItemListManager.Instance.s_holdItem[hold].itemEquipFlag);
 
-                // Opened again: the notice names him and he is off the member list.
+                // Opened again: he is off the member list.
                 BackToHubAndReopenHire(run);
-                Assert.Contains("Alan left the guild.", run.Tree("Canvas"));
-                Assert.Equal(1, CharaStatusManager.Instance.s_memberCharaDic["12"].dismissFlag);
                 string members = run.Tree(Employ + "EmployScroll/employ_scroll");
                 Assert.DoesNotContain("icon_chara_select_alan", members);
                 Assert.Contains("icon_chara_select_lina", members);
@@ -167,15 +126,15 @@ namespace Game.Tests
         // Hub -> character list -> the member in list slot `slot` -> detail.
         private static void OpenDetail(GameRun run, int slot)
         {
-            if (Shown<EmployController>() != null)
+            if (run.Shown<EmployController>() != null)
             {
                 run.Do("click " + Employ + "CommonUI/Button/cmd_btn_back");
-                Settle(run, () => Shown<EmployController>() == null && Shown<GuildController>() != null);
+                run.Settle(() => run.Shown<EmployController>() == null && run.Shown<GuildController>() != null);
             }
             run.Do("click " + Hub + "SideMenuPanel/gild_btn_character");
-            Settle(run, () => Shown<AdventurerListController>() != null);
+            run.Settle(() => run.Shown<AdventurerListController>() != null);
             run.Do("click " + List + "CharaList/ItemScrollView/ScrollView/Viewport/Content/CharaItemImage" + slot + "/ViewItemParts/item_image_onmouse");
-            Settle(run, () => Shown<AdventurerDetailController>() != null);
+            run.Settle(() => run.Shown<AdventurerDetailController>() != null);
         }
 
         private static string Shows(GameRun run, string text)
@@ -194,7 +153,7 @@ namespace Game.Tests
         [Fact]
         public void ListAndDetailShowStatsSkillsEquipment_PageAndSort()
         {
-            using (var run = ToHub())
+            using (var run = GameRun.ToHub())
             {
                 OpenHire(run);
                 Hire(run, 0);
@@ -214,7 +173,7 @@ namespace Game.Tests
 
                 // The grid holds what Alan may wear: the prologue's sword (hold 1), his sword and
                 // armour (2, 3). Sorted by defence, the armour comes first.
-                var grid = Shown<EquipItemArea>().scrollView.GetScrollView();
+                var grid = run.Shown<EquipItemArea>().scrollView.GetScrollView();
                 Assert.Equal(1, ((ItemIcon)grid.GetItemList()[0]).id);
                 run.Do("click " + Detail + "EquipItemArea/adv02_area_sort");
                 Assert.Contains("Item4  [image: common/", run.Tree(Detail + "EquipItemArea/adv02_area_sort"));
@@ -237,7 +196,7 @@ namespace Game.Tests
         [Fact]
         public void EquipAndUnequipByDragRecomputeStats()
         {
-            using (var run = ToHub())
+            using (var run = GameRun.ToHub())
             {
                 OpenHire(run);
                 Hire(run, 0);
@@ -272,15 +231,10 @@ namespace Game.Tests
             GuildStatusManager.Instance.s_guildResourceItem["R_マナ"].resouceValue = 20;
         }
 
-        private static int Resource(string name)
-        {
-            return GuildStatusManager.Instance.s_guildResourceItem[name].resouceValue;
-        }
-
         [Fact]
         public void EnhanceSkillSpendsResources()
         {
-            using (var run = ToHub())
+            using (var run = GameRun.ToHub())
             {
                 OpenHire(run);
                 Hire(run, 0);
@@ -288,7 +242,7 @@ namespace Game.Tests
 
                 // Without resources the reinforce button is shown but cannot be pressed.
                 run.Do("click " + Detail + "StatusUI/Button/adv02_area_combskill/icon_cs_slash");
-                Assert.False(run.Do("click " + Detail + "DetailWindowCommon/ReinforceButton") && Shown<CaltaDex.UI.DialogObjectController>() != null);
+                Assert.False(run.Do("click " + Detail + "DetailWindowCommon/ReinforceButton") && run.Shown<CaltaDex.UI.DialogObjectController>() != null);
                 run.Do("click " + Detail + "DetailWindowCommon/BackPanel");
 
                 GiveResources();
@@ -299,8 +253,8 @@ namespace Game.Tests
                 run.Frames(2);
 
                 Assert.Equal(2, CharaStatusManager.Instance.s_equipCombatSkill["12"].combatSkillLevel1);
-                Assert.Equal(20, Resource("R_鉱石"));
-                Assert.Equal(15, Resource("R_マナ"));
+                Assert.Equal(20, GameRun.Resource("R_鉱石"));
+                Assert.Equal(15, GameRun.Resource("R_マナ"));
                 Assert.Contains("Level  \"2\"", run.Tree(Detail + "StatusUI/Button/adv02_area_combskill"));
                 Assert.Contains("Slash was enhanced.", run.Tree("Canvas"));
             }
@@ -309,7 +263,7 @@ namespace Game.Tests
         [Fact]
         public void EnhanceItemSpendsResources()
         {
-            using (var run = ToHub())
+            using (var run = GameRun.ToHub())
             {
                 OpenHire(run);
                 Hire(run, 0);
@@ -323,8 +277,8 @@ namespace Game.Tests
                 run.Frames(2);
 
                 Assert.Equal(2, ItemListManager.Instance.s_holdItem["2_1"].itemLevelValue);
-                Assert.Equal(25, Resource("R_鉱石"));
-                Assert.Equal(17, Resource("R_マナ"));
+                Assert.Equal(25, GameRun.Resource("R_鉱石"));
+                Assert.Equal(17, GameRun.Resource("R_マナ"));
                 // The worn sword's new attack (13) counts at once.
                 Assert.Equal(13, CharaStatusManager.Instance.s_statusChangeValueDic["12"].extAtkValue);
                 Assert.Contains("Sword was enhanced.", run.Tree("Canvas"));
@@ -334,18 +288,18 @@ namespace Game.Tests
         [Fact]
         public void DismissRefusedForTheLastMember()
         {
-            using (var run = ToHub())
+            using (var run = GameRun.ToHub())
             {
                 OpenHire(run);
                 Hire(run, 0);
                 BackToHubAndReopenHire(run);
                 run.Do("click " + Thumb("employ_scroll", 0));
-                Settle(run, () => Shown<EmployDetailIconUI>() != null);
+                run.Settle(() => run.Shown<EmployDetailIconUI>() != null);
 
                 int at = run.Output.ToString().Length;
                 run.Do("click " + EmployDetail + "Button/employ02_btn_kaiko");
                 Assert.Contains("refused", run.Output.ToString().Substring(at));
-                Assert.Null(Shown<CaltaDex.UI.DialogObjectController>());
+                Assert.Null(run.Shown<CaltaDex.UI.DialogObjectController>());
 
                 // The rule itself refuses too.
                 CharaStatusManager.Instance.ClickCharaDismissalButton(CharaStatusManager.Instance.s_memberCharaDic["12"]);

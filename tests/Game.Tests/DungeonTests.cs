@@ -407,5 +407,60 @@ namespace Game.Tests
                 }
             }
         }
+
+        private const string PartyScreen = "Canvas/PartySetSceneController/Canvas/";
+
+        /// <summary>The floor choice's party button, then the party screen shown.</summary>
+        private static void OpenPartyFromTheFloorChoice(GameRun run)
+        {
+            Assert.True(run.Do("click Canvas/DungeonSearchController/Canvas/Button/dungeon_btn_party"));
+            run.Settle(() => run.Shown<PartySetController>() != null);
+        }
+
+        [Fact]
+        public void BackFromThePartyScreenTheFloorChoiceShowsTheNewParty()
+        {
+            using (var run = GameRun.ToDungeonChoice())
+            {
+                // A second adventurer hired (the first is in slot 1); the hire list keeps both.
+                var hire = CharaStatusManager.Instance.s_hireCharaDic.Values.ElementAt(1);
+                CharaStatusManager.Instance.ClickCharaHireButton(hire);
+                foreach (var member in CharaStatusManager.Instance.s_memberCharaDic.Values)
+                {
+                    member.dismissFlag = 0;
+                }
+                OpenPartyFromTheFloorChoice(run);
+                Assert.True(run.Do("drag " + PartyScreen + "ItemScrollView/ScrollView/Viewport/Content/CharaItemImage1/ViewItemParts "
+                    + PartyScreen + "SelectMember/party_area_pset2"));
+                Assert.True(run.Do("click " + PartyScreen + "CommonUI/Button/cmd_btn_back"));
+                run.Settle(() => run.Shown<PartySetController>() == null && run.Shown<DungeonSearchController>() != null);
+
+                // The floor choice below is made anew: the member just added stands in slot 2.
+                string icon = DataBaseHolder_GuildMaster.Instance.GetCharactorImageDataRelation(hire.hireCharaId).icon_party_big;
+                Assert.Contains("[image: chara/" + icon + "]", run.Tree("Canvas/DungeonSearchController/Canvas/DungeonDispatchMemberArea/Image/dungeon_area_pset2"));
+            }
+        }
+
+        [Fact]
+        public void LoadingAPresetOnTheFloorChoicesPartyScreenReplacesTheFace()
+        {
+            using (var run = GameRun.ToDungeonChoice())
+            {
+                OpenPartyFromTheFloorChoice(run);
+                run.Do("click " + PartyScreen + "RegisterParty/party_area_p1/party_btn_p1_save");
+                run.Do("click Canvas/DialogObject/YesButton");
+                Assert.True(run.WaitFor(() => run.Notice() == "Saved.", 5f));
+                run.Wait(3f);
+                run.Do("click " + PartyScreen + "RegisterParty/party_area_p1/party_btn_p1_load");
+                run.Do("click Canvas/DialogObject/YesButton");
+                Assert.True(run.WaitFor(() => run.Notice() == "Loaded.", 5f));
+                run.Frames(2);
+
+                // The old face (named after its image) went; one face is left in slot 1.
+                var faces = run.Find(PartyScreen + "SelectMember/party_area_pset1").GetComponentsInChildren<ImageController>()
+                    .Where(i => i.name.StartsWith("chara/")).ToList();
+                Assert.Single(faces);
+            }
+        }
     }
 }

@@ -29,47 +29,20 @@ namespace Game.Tests
             return run.Find(path).GetComponentInChildren<TextMeshProUGUI>(true).text;
         }
 
-        private static bool Shown(GameRun run, string path)
-        {
-            var go = run.Find(path);
-            return go != null && go.activeInHierarchy;
-        }
-
-        private static GuildController Guild()
-        {
-            var guild = Object.FindObjectOfType<GuildController>();
-            return guild != null && guild.gameObject.activeInHierarchy ? guild : null;
-        }
-
         /// <summary>Title, New game, the prologue clicked through into the guild, then back to the title.</summary>
         private static GameRun PrologueThenTitle()
         {
-            var run = GameRun.ToTitle();
-            run.Do("click Canvas/TitleController/ButtonObject/NewGame");
-            for (int i = 0; i < 40 && Guild() == null; i++)
-            {
-                run.Wait(1f);
-                if (Guild() != null)
-                {
-                    break;
-                }
-                var choice = run.Find("Canvas/SelectObject/selection");
-                run.Do(choice != null && choice.activeInHierarchy
-                    ? "click Canvas/SelectObject/selection"
-                    : "click Canvas/AdventureSceneController/ClickArea");
-            }
-            Assert.True(run.WaitFor(() => Guild() != null && !SceneManager.Instance.IsFading, 10f));
-            run.Wait(1f);
+            var run = GameRun.ToHub();
             run.Do("click Canvas/GuildSceneController/Canvas/MainMenu/Button/bottom_menu_sub");
             run.Do("click Canvas/GuildSceneController/Canvas/GuildPopupMenu/popup_menu_title");
-            Assert.True(run.WaitFor(() => run.Title != null && Guild() == null && !SceneManager.Instance.IsFading, 5f));
+            Assert.True(run.WaitFor(() => run.Title != null && run.Shown<GuildController>() == null && !SceneManager.Instance.IsFading, 5f));
             return run;
         }
 
         private static void Open(GameRun run, string tab, string gallery)
         {
             Assert.True(run.Do("click Canvas/TitleController/ButtonObject/" + tab));
-            Assert.True(run.WaitFor(() => Shown(run, gallery) && !SceneManager.Instance.IsFading, 5f));
+            Assert.True(run.WaitFor(() => run.Shows(gallery) && !SceneManager.Instance.IsFading, 5f));
         }
 
         private static bool Playing(GameRun run, string clip)
@@ -130,7 +103,7 @@ namespace Game.Tests
             {
                 // What the prologue's \RPSET("start") leaves in the user data.
                 Commands.GalleryEventReading.SetReadingId("start");
-                int gold = GuildStatusManager.Instance.s_guildResourceItem["R_金"].resouceValue;
+                int gold = GameRun.Gold;
                 Open(run, "Event", Event);
                 Assert.Equal("???", Text(run, Event + "GalleryView1/Thumbnail2"));
 
@@ -146,14 +119,14 @@ namespace Game.Tests
                     run.Do("click Canvas/AdventureSceneController/ClickArea");
                     run.Wait(1f);
                 }
-                Assert.True(run.WaitFor(() => Shown(run, Event) && !SceneManager.Instance.IsFading, 5f));
+                Assert.True(run.WaitFor(() => run.Shows(Event) && !SceneManager.Instance.IsFading, 5f));
                 Assert.NotNull(run.Title);
                 Assert.Null(run.Find("Canvas/SelectObject"));
                 Assert.False(GameManager.Instance.WrapperManager.ReplayModeWrapper.GetReplayMode());
                 Assert.Equal(-1, StatusManager.isSceneEventPanelNumber);
                 Assert.Equal("Prologue", Text(run, Event + "GalleryView1/Thumbnail1"));
                 // Only the replayable part ran: the prologue's gold was not given again.
-                Assert.Equal(gold, GuildStatusManager.Instance.s_guildResourceItem["R_金"].resouceValue);
+                Assert.Equal(gold, GameRun.Gold);
             }
         }
 
@@ -196,6 +169,25 @@ namespace Game.Tests
                 Assert.Equal(order.OrderBy(n => n), view.ToggleButtonList.Select(t => t.name).OrderBy(n => n));
                 Assert.True(run.Do("click " + Player + "ShuffleButton"));
                 Assert.Equal(order, view.ToggleButtonList.Select(t => t.name).ToArray());
+            }
+        }
+
+        [Fact]
+        public void TheTabsSwitchBetweenTheGalleriesInsideTheScreen()
+        {
+            using (var run = GameRun.ToTitle())
+            {
+                Open(run, "Visual", Visual);
+                // Visual -> Music -> Event: each tab shows its own gallery and hides the one before.
+                foreach (var tab in new[] { "Music", "Event" })
+                {
+                    Assert.True(run.Do("click " + Gallery + "CommonSystemPanel/GalleryMode/" + tab));
+                    var shown = new[] { Visual, Event, Music }.Where(g => run.Shows(g)).ToArray();
+                    Assert.Equal(new[] { tab == "Music" ? Music : Event }, shown);
+                }
+                Assert.True(run.Shows(Gallery + "CommonSystemPanel/CGSystem"));
+                Assert.True(run.Do("click " + Event + "SystemCommonUI/SystemButtonGrid/BackButton"));
+                Assert.True(run.WaitFor(() => run.Find("Canvas/CGSceneGalleryController") == null && !SceneManager.Instance.IsFading, 5f));
             }
         }
 

@@ -3,7 +3,10 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using GuildMaster;
+using TMPro;
 using UnityEngine;
+using Xunit;
 using Object = UnityEngine.Object;
 
 namespace Game.Tests
@@ -13,7 +16,9 @@ namespace Game.Tests
     /// Start() ends any earlier run (every engine object destroyed, the game's static state back to
     /// its first values), points HOME and GAME_HOME at a fresh temporary folder holding Documents/,
     /// and loads TestMain through Host.HostRunner. Commands go through Do("click ...") as typed
-    /// at the host; Output holds what the host printed.
+    /// at the host; Output holds what the host printed. The ways in (ToTitle, ToStory, ToHub,
+    /// NewGuild, ToDungeon) and the look-ups (Shown, Shows, Text, Message, Notice, Settle,
+    /// NextWeek, Hire, Resource, Gold) are shared by every issue's tests.
     ///
     ///     using (var run = GameRun.ToTitle())
     ///     {
@@ -196,6 +201,188 @@ namespace Game.Tests
             int at = Output.GetStringBuilder().Length;
             Do(path == null ? "tree" : "tree " + path);
             return Output.ToString().Substring(at);
+        }
+
+        /// <summary>
+        /// Starts the program, clicks New game and the prologue through (its first choice) into the
+        /// guild hub. noticesClosed: also waits until the hub's arrival notices have closed.
+        /// </summary>
+        public static GameRun ToHub(bool noticesClosed = false)
+        {
+            var run = ToTitle();
+            run.Do("click Canvas/TitleController/ButtonObject/NewGame");
+            for (int i = 0; i < 40 && run.Shown<GuildController>() == null; i++)
+            {
+                run.Wait(1f);
+                if (run.Shown<GuildController>() != null)
+                {
+                    break;
+                }
+                run.Do(run.Shows("Canvas/SelectObject/selection")
+                    ? "click Canvas/SelectObject/selection"
+                    : "click Canvas/AdventureSceneController/ClickArea");
+            }
+            Assert.True(run.WaitFor(() => run.Shown<GuildController>() != null && !CaltaDex.AdvSystem.SceneManager.Instance.IsFading, 10f));
+            run.Wait(1f);
+            if (noticesClosed)
+            {
+                Assert.True(run.WaitFor(() => run.Notice() == null, 15f));
+            }
+            return run;
+        }
+
+        /// <summary>
+        /// On the title: a new game straight into the guild hub, the prologue left out (the
+        /// game's state cleared, the hub shown, the week's values and the shop list set).
+        /// </summary>
+        public void NewGuild()
+        {
+            Title.ClearGameList();
+            CaltaDex.AdvSystem.SceneManager.Instance.SetScene(new GuildSceneController(), CaltaDex.AdvSystem.SceneManager.FadeType.Black);
+            GuildStatusManager.Instance.ChangeVariableValue();
+            ItemListManager.Instance.SetAddShopList();
+            Assert.True(WaitFor(() => Object.FindObjectOfType<GuildController>() != null && !CaltaDex.AdvSystem.SceneManager.Instance.IsFading, 10f));
+        }
+
+        /// <summary>
+        /// A new guild (NewGuild), the first candidate hired and put in party slot 1 with the
+        /// adventure skills party formation counts, floor 1 open (as \SETDUNGEON opens it) and
+        /// the given floors too, then the floor choice as the party screen's Go opens it.
+        /// </summary>
+        public static GameRun ToDungeonChoice(params string[] floors)
+        {
+            var run = ToTitle();
+            run.NewGuild();
+            var member = Hire(1)[0];
+            PartySettingManager.Instance.s_battleParty[0] = new PartySetting.S_BattleParty(1, member.memberId, member.memberCharaId, -1, -1);
+            var skills = CharaStatusManager.Instance.s_equipAdvSkill[member.memberId.ToString() + member.memberCharaId];
+            foreach (int id in new[] { skills.adventureSkillId1, skills.adventureSkillId2, skills.adventureSkillId3, skills.adventureSkillId4 })
+            {
+                if (id == 0)
+                {
+                    continue;
+                }
+                int count = PartySettingManager.Instance.s_battleSkill.ContainsKey(id) ? PartySettingManager.Instance.s_battleSkill[id].battleSkillCount : 0;
+                PartySettingManager.Instance.s_battleSkill[id] = new PartySetting.S_BattleSkill(id, member.memberId, count + 1);
+            }
+            DungeonManager.Instance.SetDungeon("dg_b01");
+            foreach (string floor in floors)
+            {
+                DungeonManager.Instance.SetDungeon(floor);
+            }
+
+            LoadSceneParam.Instance.PartySetChangeSceneFlag = true;
+            CaltaDex.AdvSystem.SceneManager.Instance.AddScene(new DungeonSearchSceneController(), true, true);
+            run.WaitFor(() => Object.FindObjectOfType<DungeonSearchController>() != null && !CaltaDex.AdvSystem.SceneManager.Instance.IsFading, 10f);
+            run.Frames(2);
+            return run;
+        }
+
+        /// <summary>ToDungeonChoice, then floor 1's entrance, yes in the dialog, and the map scene up and shown.</summary>
+        public static GameRun ToDungeon(params string[] floors)
+        {
+            var run = ToDungeonChoice(floors);
+            Assert.True(run.Do("click DungeonSearchController/Canvas/DungeonSearchSceneMap/dungeon_area_quest1/Button/dungeon_area_entrance1"));
+            run.Frames(2);
+            Assert.True(run.Do("click Canvas/DialogObject/YesButton"));
+            Assert.True(run.WaitFor(() => Object.FindObjectOfType<DungeonMapCharaController>() != null && GameObject.Find("MapCreater") != null
+                && !CaltaDex.AdvSystem.SceneManager.Instance.IsFading, 10f));
+            run.Frames(2);
+            return run;
+        }
+
+        /// <summary>Starts the program, clicks New game, waits for the prologue's first line, then clicks on `clicks` lines.</summary>
+        public static GameRun ToStory(int clicks = 0, string home = null)
+        {
+            var run = ToTitle(home);
+            Assert.True(run.Do("click Canvas/TitleController/ButtonObject/NewGame"));
+            Assert.True(run.WaitFor(() => run.Shows(MessagePath) && run.Message().Length > 0 && !CaltaDex.AdvSystem.SceneManager.Instance.IsFading, 10f));
+            for (int i = 0; i < clicks; i++)
+            {
+                string before = run.Message();
+                Assert.True(run.Do("click Canvas/AdventureSceneController/ClickArea"));
+                Assert.True(run.WaitFor(() => run.Message() != before && run.Message().Length > 0, 5f));
+            }
+            run.Wait(1f);
+            return run;
+        }
+
+        /// <summary>The story screen's message text.</summary>
+        public const string MessagePath = "Canvas/AdventureSceneController/MessageWindowObject/UIObject/MessageText";
+
+        /// <summary>The line the story screen shows.</summary>
+        public string Message()
+        {
+            return Text(MessagePath);
+        }
+
+        /// <summary>The first active object of that type, or null.</summary>
+        public T Shown<T>() where T : Component
+        {
+            var c = Object.FindObjectOfType<T>();
+            return c != null && c.gameObject.activeInHierarchy ? c : null;
+        }
+
+        /// <summary>True when the object at the path exists and is active.</summary>
+        public bool Shows(string path)
+        {
+            var go = Find(path);
+            return go != null && go.activeInHierarchy;
+        }
+
+        /// <summary>The text of the object at the path.</summary>
+        public string Text(string path)
+        {
+            return Find(path).GetComponent<TextMeshProUGUI>().text;
+        }
+
+        /// <summary>The message of the notice window, or null when none is up.</summary>
+        public string Notice()
+        {
+            return Shows("Canvas/NoticeWindow") ? Text("Canvas/NoticeWindow/MessageText") : null;
+        }
+
+        /// <summary>Waits for the condition and the end of the scene fade, then half a second.</summary>
+        public void Settle(Func<bool> condition)
+        {
+            Assert.True(WaitFor(() => condition() && !CaltaDex.AdvSystem.SceneManager.Instance.IsFading, 10f));
+            Wait(0.5f);
+        }
+
+        /// <summary>Next week through the hub's button and its confirm dialog, until the hub is back.</summary>
+        public void NextWeek()
+        {
+            Do("click Canvas/GuildSceneController/Canvas/GuildDataPanel/Button/gild_btn_nextweek");
+            Do("click Canvas/DialogObject/YesButton");
+            Wait(0.5f);
+            WaitFor(() => !CaltaDex.AdvSystem.SceneManager.Instance.IsFading, 5f);
+            Wait(1f);
+        }
+
+        /// <summary>Hires the first `count` candidates as the hire screen does; returns the new members.</summary>
+        public static List<CharaStatus.S_MemberChara> Hire(int count)
+        {
+            var chara = CharaStatusManager.Instance;
+            var members = new List<CharaStatus.S_MemberChara>();
+            foreach (var hire in chara.s_hireCharaDic.Values.Take(count).ToList())
+            {
+                chara.ClickCharaHireButton(hire);
+                members.Add(chara.s_memberCharaDic.Values.First(m => m.memberCharaId == hire.hireCharaId));
+            }
+            return members;
+        }
+
+        /// <summary>The guild's amount of a resource ("R_金", "R_鉱石" ...).</summary>
+        public static int Resource(string key)
+        {
+            return GuildStatusManager.Instance.s_guildResourceItem[key].resouceValue;
+        }
+
+        /// <summary>The guild's gold.</summary>
+        public static int Gold
+        {
+            get { return Resource("R_金"); }
+            set { GuildStatusManager.Instance.s_guildResourceItem["R_金"].resouceValue = value; }
         }
 
         /// <summary>Ends the run: engine and game state reset, HOME and GAME_HOME as before.</summary>

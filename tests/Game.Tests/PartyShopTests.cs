@@ -5,7 +5,6 @@ using CaltaDex;
 using CaltaDex.AdvSystem;
 using CaltaDex.UI;
 using GuildMaster;
-using TMPro;
 using UnityEngine;
 using Xunit;
 
@@ -20,68 +19,11 @@ namespace Game.Tests
         private const string Shop = "Canvas/ShopSceneController/Canvas/";
         private const string ShopList = Shop + "shop_area_shoplist/";
 
-        /// <summary>From the start: title, New game, the prologue clicked through, the guild hub.</summary>
-        private static GameRun ToHub()
-        {
-            var run = GameRun.ToTitle();
-            run.Do("click Canvas/TitleController/ButtonObject/NewGame");
-            for (int i = 0; i < 40 && Shown<GuildController>() == null; i++)
-            {
-                run.Wait(1f);
-                if (Shown<GuildController>() != null)
-                {
-                    break;
-                }
-                var choice = run.Find("Canvas/SelectObject/selection");
-                run.Do(choice != null && choice.activeInHierarchy
-                    ? "click Canvas/SelectObject/selection"
-                    : "click Canvas/AdventureSceneController/ClickArea");
-            }
-            Settle(run, () => Shown<GuildController>() != null);
-            // The hub's arrival notices go first.
-            Assert.True(run.WaitFor(() => Notice(run) == null, 15f));
-            return run;
-        }
-
-        private static T Shown<T>() where T : Component
-        {
-            var c = UnityEngine.Object.FindObjectOfType<T>();
-            return c != null && c.gameObject.activeInHierarchy ? c : null;
-        }
-
-        // Waits for the condition and the end of the scene fade.
-        private static void Settle(GameRun run, Func<bool> condition)
-        {
-            Assert.True(run.WaitFor(() => condition() && !SceneManager.Instance.IsFading, 10f));
-            run.Wait(0.5f);
-        }
-
-        private static string Text(GameRun run, string path)
-        {
-            return run.Find(path).GetComponent<TextMeshProUGUI>().text;
-        }
-
-        private static string Notice(GameRun run)
-        {
-            var notice = run.Find("Canvas/NoticeWindow");
-            return notice != null && notice.activeInHierarchy ? Text(run, "Canvas/NoticeWindow/MessageText") : null;
-        }
-
-        private static int Money()
-        {
-            return GuildStatusManager.Instance.s_guildResourceItem["R_金"].resouceValue;
-        }
-
         // Members join the way the hire screen does it (issue 11): hired (dismissFlag 2), then kept
         // (0) when the hire list shows again.
         private static void HireThree()
         {
-            var chara = CharaStatusManager.Instance;
-            foreach (var hire in chara.s_hireCharaDic.Values.Take(3).ToList())
-            {
-                chara.ClickCharaHireButton(hire);
-            }
-            foreach (var member in chara.s_memberCharaDic.Values)
+            foreach (var member in GameRun.Hire(3))
             {
                 member.dismissFlag = 0;
             }
@@ -95,12 +37,12 @@ namespace Game.Tests
         [Fact]
         public void PartyFormedByDragIsSavedAsAPresetAndLoadedBack()
         {
-            using (var run = ToHub())
+            using (var run = GameRun.ToHub(true))
             {
                 HireThree();
                 run.Do("click " + Hub + "SideMenuPanel/gild_btn_party");
-                Settle(run, () => Shown<PartySetController>() != null);
-                Assert.Equal("Choose the party members.", Text(run, Party + "CommonUI/Text/cmd_area_helptext"));
+                run.Settle(() => run.Shown<PartySetController>() != null);
+                Assert.Equal("Choose the party members.", run.Text(Party + "CommonUI/Text/cmd_area_helptext"));
 
                 for (int i = 0; i < 3; i++)
                 {
@@ -125,7 +67,7 @@ namespace Game.Tests
                 // Save to preset 1.
                 run.Do("click " + Party + "RegisterParty/party_area_p1/party_btn_p1_save");
                 run.Do("click Canvas/DialogObject/YesButton");
-                Assert.True(run.WaitFor(() => Notice(run) == "Saved.", 5f));
+                Assert.True(run.WaitFor(() => run.Notice() == "Saved.", 5f));
                 var preset = PartySettingManager.Instance.s_battlePartyPreset[0];
                 Assert.Equal(party[0].partyCharaId, preset.presetChara01Id);
                 Assert.Equal(party[2].partyCharaId, preset.presetChara03Id);
@@ -138,7 +80,7 @@ namespace Game.Tests
                 Assert.Equal(-1, party[1].partyCharaId);
                 run.Do("click " + Party + "RegisterParty/party_area_p1/party_btn_p1_load");
                 run.Do("click Canvas/DialogObject/YesButton");
-                Assert.True(run.WaitFor(() => Notice(run) == "Loaded.", 5f));
+                Assert.True(run.WaitFor(() => run.Notice() == "Loaded.", 5f));
                 Assert.Equal(second, PartySettingManager.Instance.s_battleParty[1].partyCharaId);
                 Assert.True(run.Find(Party + "SelectMember/party_area_pset2/party_btn_pset2_close").activeInHierarchy);
             }
@@ -147,11 +89,11 @@ namespace Game.Tests
         [Fact]
         public void GoLeadsToTheDungeonChoiceOnlyOnceTheTutorialQuestIsOrdered()
         {
-            using (var run = ToHub())
+            using (var run = GameRun.ToHub(true))
             {
                 HireThree();
                 run.Do("click " + Hub + "SideMenuPanel/gild_btn_party");
-                Settle(run, () => Shown<PartySetController>() != null);
+                run.Settle(() => run.Shown<PartySetController>() != null);
                 const string go = Party + "SelectMember/party_btn_go";
                 // No member in the party: go is locked.
                 Assert.False(run.Find(go).GetComponent<ButtonController>().IsInteractable());
@@ -161,16 +103,16 @@ namespace Game.Tests
 
                 // Quest 201 neither ordered nor cleared: the tutorial notice instead of the dungeon.
                 run.Do("click " + go);
-                Assert.True(run.WaitFor(() => Notice(run) == "Accept a quest at the quest board.", 5f));
-                Assert.NotNull(Shown<PartySetController>());
-                Assert.Null(Shown<DungeonSearchController>());
+                Assert.True(run.WaitFor(() => run.Notice() == "Accept a quest at the quest board.", 5f));
+                Assert.NotNull(run.Shown<PartySetController>());
+                Assert.Null(run.Shown<DungeonSearchController>());
                 run.Wait(3f);
 
                 QuestManager.Instance.SetQuestSet();
                 QuestManager.Instance.SetQuestOrder(201);
                 Assert.Equal("1", GlobalManager.Instance.GetIngameVal("$flg_quest_order201"));
                 run.Do("click " + go);
-                Settle(run, () => Shown<DungeonSearchController>() != null);
+                run.Settle(() => run.Shown<DungeonSearchController>() != null);
                 Assert.True(LoadSceneParam.Instance.PartySetChangeSceneFlag);
             }
         }
@@ -178,7 +120,7 @@ namespace Game.Tests
         [Fact]
         public void ItemListFiltersByCategorySortsAndShowsTheDetail()
         {
-            using (var run = ToHub())
+            using (var run = GameRun.ToHub(true))
             {
                 // The prologue gave a sword; a staff, leather armor, a ring and a herb join it.
                 foreach (int id in new[] { 2, 11, 21, 31 })
@@ -186,8 +128,8 @@ namespace Game.Tests
                     ItemListManager.Instance.AddItem(id);
                 }
                 run.Do("click " + Hub + "SideMenuPanel/gild_btn_item");
-                Settle(run, () => Shown<ItemListController>() != null);
-                Assert.Equal("Items held by the guild.", Text(run, Items + "CommonUI/Text/cmd_area_helptext"));
+                run.Settle(() => run.Shown<ItemListController>() != null);
+                Assert.Equal("Items held by the guild.", run.Text(Items + "CommonUI/Text/cmd_area_helptext"));
 
                 var grid = run.Find(Items + "ItemListScrollView/itemlistScroll").GetComponent<ScrollViewController>();
                 Func<int[]> shown = () => grid.GetItemList().Select(i => i.GetComponent<ItemIcon>())
@@ -197,7 +139,8 @@ namespace Game.Tests
                 // Weapons only, then armor; the chosen filter is kept.
                 run.Do("click " + Items + "itemlist_area_choice/Button/itemlist_btn_sort_weapon");
                 Assert.Equal(new[] { 1, 2 }, shown());
-                Assert.True(run.Find(Items + "itemlist_area_choice/Image/weapon_on").activeSelf);
+                // The cursors take their image's name once set up: weapon_on is the 7th image.
+                Assert.True(run.Find(Items + "itemlist_area_choice/Image").transform.GetChild(6).gameObject.activeSelf);
                 run.Do("click " + Items + "itemlist_area_choice/Button/itemlist_btn_sort_armor");
                 Assert.Equal(new[] { 11 }, shown());
                 Assert.Equal(2, GuildStatusManager.Instance.s_sortItem[0].selectIdValue);
@@ -214,50 +157,50 @@ namespace Game.Tests
                 var sword = grid.GetItemList().Select(i => i.GetComponent<ItemIcon>()).First(i => i.itemid == 1);
                 run.Click(sword.GetItem(ViewItemParts.PartsType.item_image_onmouse));
                 Assert.True(run.Find(Items + "DetailWindowCommon").activeInHierarchy);
-                Assert.Equal("A plain iron sword.", Text(run, Items + "DetailWindowCommon/Text/info_text2"));
-                Assert.Equal("1", Text(run, Items + "DetailWindowCommon/Text/area_level"));
-                Assert.Equal("200", Text(run, Items + "DetailWindowCommon/Text/money_value"));
+                Assert.Equal("A plain iron sword.", run.Text(Items + "DetailWindowCommon/Text/info_text2"));
+                Assert.Equal("1", run.Text(Items + "DetailWindowCommon/Text/area_level"));
+                Assert.Equal("200", run.Text(Items + "DetailWindowCommon/Text/money_value"));
             }
         }
 
         [Fact]
         public void ShopBuysWithinTheGoldInTheChosenQuantityAndSells()
         {
-            using (var run = ToHub())
+            using (var run = GameRun.ToHub(true))
             {
                 run.Do("click " + Hub + "SideMenuPanel/gild_btn_shop");
-                Settle(run, () => Shown<ShopController>() != null);
+                run.Settle(() => run.Shown<ShopController>() != null);
                 const string buy = ShopList + "ShopScrollBar/BuyScrollView/Viewport/Content/";
                 const string deal = ShopList + "ShopItemList/Button/shop_area_btnchange20";
-                Assert.Equal("500", Text(run, ShopList + "ShopItemList/Text/shop_area_money"));
+                Assert.Equal("500", run.Text(ShopList + "ShopItemList/Text/shop_area_money"));
                 Assert.False(run.Find(deal).GetComponent<ButtonController>().IsInteractable());
 
                 // Two swords at 200: pick one, open the quantity and raise it to 2.
                 run.Do("click " + buy + "it_sword/ViewItemParts/item_image_onmouse");
                 run.Do("click " + buy + "it_sword/ShopPurchaseQuantity/shop_value_bg");
                 run.Do("click " + buy + "it_sword/ShopPurchaseQuantity/shop_btn_value_plus");
-                Assert.Equal("2", Text(run, buy + "it_sword/ShopPurchaseQuantity/shop_area_valuecount"));
-                Assert.Equal("400", Text(run, ShopList + "ShopItemList/Text/shop_area_price_count"));
+                Assert.Equal("2", run.Text(buy + "it_sword/ShopPurchaseQuantity/shop_area_valuecount"));
+                Assert.Equal("400", run.Text(ShopList + "ShopItemList/Text/shop_area_price_count"));
 
                 // A staff (180) on top would cost more than the guild has: refused.
                 run.Do("click " + buy + "it_staff/ViewItemParts/item_image_onmouse");
-                Assert.Equal("Not enough money.", Notice(run));
+                Assert.Equal("Not enough money.", run.Notice());
                 Assert.False(ItemListManager.Instance.t_planToBuy.ContainsKey("21"));
                 run.Wait(3f);
 
                 int held = ItemListManager.Instance.s_holdItem.Count;
                 run.Do("click " + deal);
-                Assert.Equal(100, Money());
+                Assert.Equal(100, GameRun.Gold);
                 Assert.Equal(held + 2, ItemListManager.Instance.s_holdItem.Count);
-                Assert.Equal("100", Text(run, ShopList + "ShopItemList/Text/shop_area_money"));
+                Assert.Equal("100", run.Text(ShopList + "ShopItemList/Text/shop_area_money"));
 
                 // Sell: switch the list, pick the first held item (a sword, sold for 100).
                 run.Do("click " + ShopList + "ShopItemList/Button/shop_area_btnchange10");
                 Assert.Equal(ShopMode.Sell, ShopManager.Instance.shopMode);
                 run.Do("click " + ShopList + "ShopScrollBar/SellScrollView/Viewport/Content/ShopItemImage/ViewItemParts/item_image_onmouse");
-                Assert.Equal("100", Text(run, ShopList + "ShopItemList/Text/shop_area_price_count"));
+                Assert.Equal("100", run.Text(ShopList + "ShopItemList/Text/shop_area_price_count"));
                 run.Do("click " + deal);
-                Assert.Equal(200, Money());
+                Assert.Equal(200, GameRun.Gold);
                 Assert.Equal(held + 1, ItemListManager.Instance.s_holdItem.Count);
             }
         }
@@ -265,7 +208,7 @@ namespace Game.Tests
         [Fact]
         public void ItemsOverCapacityAfterAScriptForceTheShopUntilEnoughAreSold()
         {
-            using (var run = ToHub())
+            using (var run = GameRun.ToHub(true))
             {
                 // A script gives 30 herbs (with the prologue's sword 31, the limit is 30).
                 string path = Path.Combine(Application.streamingAssetsPath, "scripts", "zz_partyshop_overflow.snr");
@@ -274,7 +217,7 @@ namespace Game.Tests
                 {
                     SceneManager.Instance.SetScene(new AdventureSceneController(), SceneManager.FadeType.Black);
                     GameManager.Instance.AdvSystemCore.LoadScenarioFile("zz_partyshop_overflow.snr", string.Empty, string.Empty, -1, false);
-                    Settle(run, () => Shown<ShopController>() != null);
+                    run.Settle(() => run.Shown<ShopController>() != null);
                 }
                 finally
                 {
@@ -283,7 +226,7 @@ namespace Game.Tests
                 Assert.Equal(31, ItemListManager.Instance.s_holdItem.Count);
                 Assert.True(GuildStatusManager.Instance.s_guildNowStatus.gildSetItemFlag);
                 Assert.Equal(ShopMode.Sell, ShopManager.Instance.shopMode);
-                Assert.Equal("Too many items. Sell 1 to go back.", Notice(run));
+                Assert.Equal("Too many items. Sell 1 to go back.", run.Notice());
                 var back = run.Find(Shop + "CommonUI/Button/cmd_btn_back").GetComponent<ButtonController>();
                 Assert.False(back.IsInteractable());
                 run.Wait(3f);
@@ -295,19 +238,19 @@ namespace Game.Tests
                 Assert.Equal(30, ItemListManager.Instance.s_holdItem.Count);
                 Assert.True(back.IsInteractable());
                 run.Do("click " + Shop + "CommonUI/Button/cmd_btn_back");
-                Settle(run, () => Shown<GuildController>() != null);
-                Assert.Null(Shown<ShopController>());
+                run.Settle(() => run.Shown<GuildController>() != null);
+                Assert.Null(run.Shown<ShopController>());
             }
         }
 
         [Fact]
         public void DropOnAFilledSlotReplacesTheMemberAndRecountsThePartySkills()
         {
-            using (var run = ToHub())
+            using (var run = GameRun.ToHub(true))
             {
                 HireThree();
                 run.Do("click " + Hub + "SideMenuPanel/gild_btn_party");
-                Settle(run, () => Shown<PartySetController>() != null);
+                run.Settle(() => run.Shown<PartySetController>() != null);
                 run.Do("drag " + Cell(Party + "ItemScrollView/", 0) + " " + Party + "SelectMember/party_area_pset1");
                 run.Do("drag " + Cell(Party + "ItemScrollView/", 1) + " " + Party + "SelectMember/party_area_pset1");
 
@@ -334,20 +277,20 @@ namespace Game.Tests
         [Fact]
         public void ShopRefusesMoreThanTheGuildCanHold()
         {
-            using (var run = ToHub())
+            using (var run = GameRun.ToHub(true))
             {
                 // Room for one more item only.
                 GuildStatusManager.Instance.s_guildNowStatus.gildMaxItemValue = ItemListManager.Instance.s_holdItem.Count + 1;
                 run.Do("click " + Hub + "SideMenuPanel/gild_btn_shop");
-                Settle(run, () => Shown<ShopController>() != null);
+                run.Settle(() => run.Shown<ShopController>() != null);
                 const string buy = ShopList + "ShopScrollBar/BuyScrollView/Viewport/Content/";
                 run.Do("click " + buy + "it_herb/ViewItemParts/item_image_onmouse");
                 run.Do("click " + buy + "it_herb/ShopPurchaseQuantity/shop_value_bg");
                 run.Do("click " + buy + "it_herb/ShopPurchaseQuantity/shop_btn_value_plus");
-                Assert.Equal("The guild cannot hold any more items.", Notice(run));
-                Assert.Equal("1", Text(run, buy + "it_herb/ShopPurchaseQuantity/shop_area_valuecount"));
+                Assert.Equal("The guild cannot hold any more items.", run.Notice());
+                Assert.Equal("1", run.Text(buy + "it_herb/ShopPurchaseQuantity/shop_area_valuecount"));
                 run.Do("click " + ShopList + "ShopItemList/Button/shop_area_btnchange20");
-                Assert.Equal(470, Money());
+                Assert.Equal(470, GameRun.Gold);
                 // Full now: the buy button stays locked.
                 run.Frames(1);
                 Assert.False(run.Find(ShopList + "ShopItemList/Button/shop_area_btnchange20").GetComponent<ButtonController>().IsInteractable());

@@ -1,8 +1,6 @@
-using System;
 using System.Linq;
 using CaltaDex.AdvSystem;
 using GuildMaster;
-using TMPro;
 using UnityEngine;
 using Xunit;
 
@@ -19,73 +17,9 @@ namespace Game.Tests
         private const string QuestReport = "Canvas/QuestReportSceneController/Canvas/";
         private const string Judge = "Canvas/ItemListSceneController/Canvas/";
 
-        /// <summary>From the start: title, New game, the prologue clicked through, the guild hub.</summary>
-        private static GameRun ToHub()
-        {
-            var run = GameRun.ToTitle();
-            run.Do("click Canvas/TitleController/ButtonObject/NewGame");
-            for (int i = 0; i < 40 && Shown<GuildController>() == null; i++)
-            {
-                run.Wait(1f);
-                if (Shown<GuildController>() != null)
-                {
-                    break;
-                }
-                var choice = run.Find("Canvas/SelectObject/selection");
-                run.Do(choice != null && choice.activeInHierarchy
-                    ? "click Canvas/SelectObject/selection"
-                    : "click Canvas/AdventureSceneController/ClickArea");
-            }
-            Settle(run, () => Shown<GuildController>() != null);
-            return run;
-        }
-
-        private static T Shown<T>() where T : Component
-        {
-            var c = UnityEngine.Object.FindObjectOfType<T>();
-            return c != null && c.gameObject.activeInHierarchy ? c : null;
-        }
-
-        // Waits for the condition and the end of the scene fade.
-        private static void Settle(GameRun run, Func<bool> condition)
-        {
-            Assert.True(run.WaitFor(() => condition() && !SceneManager.Instance.IsFading, 10f));
-            run.Wait(0.5f);
-        }
-
-        private static string Text(GameRun run, string path)
-        {
-            return run.Find(path).GetComponent<TextMeshProUGUI>().text;
-        }
-
-        private static int Resource(string key)
-        {
-            return GuildStatusManager.Instance.s_guildResourceItem[key].resouceValue;
-        }
-
         private static string Ingame(string name)
         {
             return GlobalManager.Instance.GetIngameVal(name);
-        }
-
-        /// <summary>Next week through the button and its confirm dialog.</summary>
-        private static void NextWeek(GameRun run)
-        {
-            run.Do("click " + Hub + "GuildDataPanel/Button/gild_btn_nextweek");
-            run.Do("click Canvas/DialogObject/YesButton");
-            run.Wait(0.5f);
-            run.WaitFor(() => !SceneManager.Instance.IsFading, 5f);
-            run.Wait(1f);
-        }
-
-        // Hires the candidates with these character ids (state put in place as the hire screen does).
-        private static void Hire(params int[] charaIds)
-        {
-            var chara = CharaStatusManager.Instance;
-            foreach (int id in charaIds)
-            {
-                chara.ClickCharaHireButton(chara.s_hireCharaDic.Values.First(h => h.hireCharaId == id));
-            }
         }
 
         private static CharaStatus.S_MemberChara Member(int charaId)
@@ -107,11 +41,11 @@ namespace Game.Tests
         [Fact]
         public void OrderQuestsUpToThreeAndCancelOne()
         {
-            using (var run = ToHub())
+            using (var run = GameRun.ToHub())
             {
                 run.Do("click " + Hub + "SideMenuPanel/gild_btn_quest");
-                Settle(run, () => Shown<QuestController>() != null);
-                Assert.Equal("First Descent", Text(run, Board + "quest_area_order_list/Viewport/Content/parts[0]/Text/quest_area_order_name"));
+                run.Settle(() => run.Shown<QuestController>() != null);
+                Assert.Equal("First Descent", run.Text(Board + "quest_area_order_list/Viewport/Content/parts[0]/Text/quest_area_order_name"));
 
                 for (int cell = 0; cell < 3; cell++)
                 {
@@ -119,13 +53,13 @@ namespace Game.Tests
                     run.Do("click " + Board + "Button/quest_btn_order");
                     if (cell == 0)
                     {
-                        Assert.Equal("Accept the quest \"First Descent\"?", Text(run, "Canvas/DialogObject/MessageText"));
+                        Assert.Equal("Accept the quest \"First Descent\"?", run.Text("Canvas/DialogObject/MessageText"));
                     }
                     run.Do("click Canvas/DialogObject/YesButton");
                     run.Wait(1f);
                     if (cell == 0)
                     {
-                        Assert.Equal("The quest \"First Descent\" was accepted.", Text(run, "Canvas/NoticeWindow/MessageText"));
+                        Assert.Equal("The quest \"First Descent\" was accepted.", run.Text("Canvas/NoticeWindow/MessageText"));
                     }
                 }
                 Assert.Equal(new[] { 201, 202, 203 }, QuestManager.Instance.s_questOrder.Keys.OrderBy(k => k).ToArray());
@@ -138,7 +72,7 @@ namespace Game.Tests
 
                 PickQuest(run, 1);
                 run.Do("click " + Board + "Button/quest_btn_cancel");
-                Assert.Equal("Cancel the quest \"Deeper Still\"?", Text(run, "Canvas/DialogObject/MessageText"));
+                Assert.Equal("Cancel the quest \"Deeper Still\"?", run.Text("Canvas/DialogObject/MessageText"));
                 run.Do("click Canvas/DialogObject/YesButton");
                 run.Wait(1f);
                 Assert.Equal(new[] { 201, 203 }, QuestManager.Instance.s_questOrder.Keys.OrderBy(k => k).ToArray());
@@ -152,17 +86,17 @@ namespace Game.Tests
         [Fact]
         public void DispatchedSideQuestReportsAfterItsWeeksPaysAndFreesTheMembers()
         {
-            using (var run = ToHub())
+            using (var run = GameRun.ToHub())
             {
-                Hire(2, 3);
+                GameRun.Hire(2);   // characters 2 and 3
                 run.Do("click " + Hub + "SideMenuPanel/gild_btn_sidequest");
-                Settle(run, () => Shown<SideQuestController>() != null);
+                run.Settle(() => run.Shown<SideQuestController>() != null);
                 // Escort the Merchant: two weeks, needs a scout; a lock-picker too makes it great.
                 run.Do("click " + SideBoard + "sidequest_area_order_list/Viewport/Content/parts[1]/Button/sidequest_btn_order_onmouse");
                 run.Frames(2);
                 run.Do("click " + SideBoard + "Button/sidequest_btn_order");
-                Settle(run, () => Shown<DispatchController>() != null);
-                Assert.Equal("Escort the Merchant", Text(run, Dispatch + "Text/dispatch_area_order_name"));
+                run.Settle(() => run.Shown<DispatchController>() != null);
+                Assert.Equal("Escort the Merchant", run.Text(Dispatch + "Text/dispatch_area_order_name"));
                 // Alone in the party the go button stays off: two members at least.
                 string list = Dispatch + "ItemScrollView/ScrollView/Viewport/Content/";
                 run.Do("drag " + list + "CharaItemImage0/ViewItemParts " + Dispatch + "SelectMember/dispatch_area_pset1");
@@ -171,36 +105,32 @@ namespace Game.Tests
                 run.Do("drag " + list + "CharaItemImage1/ViewItemParts " + Dispatch + "SelectMember/dispatch_area_pset2");
                 run.Frames(1);
                 run.Do("click " + Dispatch + "Button/dispatch_btn_go");
-                Assert.Equal("Dispatch this party on \"Escort the Merchant\"?", Text(run, "Canvas/DialogObject/MessageText"));
+                Assert.Equal("Dispatch this party on \"Escort the Merchant\"?", run.Text("Canvas/DialogObject/MessageText"));
                 run.Do("click Canvas/DialogObject/YesButton");
-                Settle(run, () => Shown<DispatchController>() == null);
+                run.Settle(() => run.Shown<DispatchController>() == null);
 
                 Assert.Equal(1, Member(2).isDispatch);
                 Assert.Equal(1, Member(3).isDispatch);
                 Assert.Equal(1, QuestManager.Instance.s_sideQuestOrder[302].sideQuestAddSkillFlag);
 
-                run.Do("click " + SideBoard + "CommonUI/Button/cmd_btn_back");
-                Settle(run, () => Shown<SideQuestController>() == null);
-                // Opened again, the board tells of the dispatch and marks the side quest.
-                run.Do("click " + Hub + "SideMenuPanel/gild_btn_sidequest");
-                Settle(run, () => Shown<SideQuestController>() != null);
-                Assert.Equal("The party left on \"Escort the Merchant\".", Text(run, "Canvas/NoticeWindow/MessageText"));
+                // Back on the board (made anew), it tells of the dispatch and marks the side quest.
+                Assert.Equal("The party left on \"Escort the Merchant\".", run.Text("Canvas/NoticeWindow/MessageText"));
                 Assert.True(run.Find(SideBoard + "sidequest_area_order_list/Viewport/Content/parts[1]/sidequest_order_set").activeSelf);
                 run.Do("click " + SideBoard + "CommonUI/Button/cmd_btn_back");
-                Settle(run, () => Shown<SideQuestController>() == null);
-                NextWeek(run);
-                Assert.NotNull(Shown<GuildController>());
-                Assert.Equal("1", Text(run, Hub + "gild_area_sidequestpanel/SideQuestPanel/Text/gild_area_sidequest_day2"));
+                run.Settle(() => run.Shown<SideQuestController>() == null);
+                run.NextWeek();
+                Assert.NotNull(run.Shown<GuildController>());
+                Assert.Equal("1", run.Text(Hub + "gild_area_sidequestpanel/SideQuestPanel/Text/gild_area_sidequest_day2"));
 
-                int ore = Resource("R_鉱石");
+                int ore = GameRun.Resource("R_鉱石");
                 int gems = HeldCount(33);
-                NextWeek(run);
-                Settle(run, () => Shown<SidequestReportController>() != null);
-                Assert.Equal("Escort the Merchant", Text(run, SideReport + "Text/sidequestreport_area_order_name"));
-                Assert.Equal("+50exp", Text(run, SideReport + "Text/sidequestreport_area_exp1"));
-                Assert.Equal("400", Text(run, SideReport + "Text/sidequestreport_area_money"));
+                run.NextWeek();
+                run.Settle(() => run.Shown<SidequestReportController>() != null);
+                Assert.Equal("Escort the Merchant", run.Text(SideReport + "Text/sidequestreport_area_order_name"));
+                Assert.Equal("+50exp", run.Text(SideReport + "Text/sidequestreport_area_exp1"));
+                Assert.Equal("400", run.Text(SideReport + "Text/sidequestreport_area_money"));
                 // Paid as the report shows: resources, experience, the reward and the bonus item.
-                Assert.Equal(ore + 3, Resource("R_鉱石"));
+                Assert.Equal(ore + 3, GameRun.Resource("R_鉱石"));
                 Assert.Equal(50, Member(2).nowExpValue);
                 Assert.Equal(gems + 1, HeldCount(33));
                 Assert.Equal(0, Member(2).isDispatch);
@@ -208,7 +138,7 @@ namespace Game.Tests
                 Assert.Equal(1, QuestManager.Instance.s_sideQuestSet[302].sideQuestClearFlag);
 
                 run.Do("click " + SideReport + "Button/sidequestreport_btn_ok");
-                Settle(run, () => Shown<GuildController>() != null);
+                run.Settle(() => run.Shown<GuildController>() != null);
                 Assert.Empty(QuestManager.Instance.s_sideQuestOrder);
                 Assert.Empty(QuestManager.Instance.t_partyMemberList);
                 Assert.Null(run.Find(Hub + "gild_area_sidequestpanel/SideQuestPanel"));
@@ -218,27 +148,27 @@ namespace Game.Tests
         [Fact]
         public void ClearedQuestIsReportedAndPaid()
         {
-            using (var run = ToHub())
+            using (var run = GameRun.ToHub())
             {
                 QuestManager.Instance.SetQuestOrder(201);
                 // What finding the shrine on B1 does.
                 GlobalManager.Instance.UpdateIngame("$flg_quest201_clear", "1");
-                int gold = Resource("R_金");
+                int gold = GameRun.Resource("R_金");
                 int fame = GuildStatusManager.Instance.s_guildNowStatus.gildNowFameValue;
 
-                NextWeek(run);
-                Settle(run, () => Shown<QuestReportController>() != null);
-                Assert.Equal("First Descent", Text(run, QuestReport + "QuestReportParts1/Text/goalquest_area_info_name"));
-                Assert.Equal("300", Text(run, QuestReport + "Text/goalquest_area_money_count"));
+                run.NextWeek();
+                run.Settle(() => run.Shown<QuestReportController>() != null);
+                Assert.Equal("First Descent", run.Text(QuestReport + "QuestReportParts1/Text/goalquest_area_info_name"));
+                Assert.Equal("300", run.Text(QuestReport + "Text/goalquest_area_money_count"));
                 Assert.False(run.Find(QuestReport + "QuestReportParts2").activeSelf);
 
                 run.Do("click " + QuestReport + "Button/goalquest_btn_ok");
-                Settle(run, () => Shown<GuildController>() != null);
+                run.Settle(() => run.Shown<GuildController>() != null);
                 Assert.Empty(QuestManager.Instance.s_questOrder);
                 Assert.Equal(1, QuestManager.Instance.s_questSet[201].questClearFlag);
                 // The reward and the week's income (500 at guild level 1).
-                Assert.Equal(gold + 300 + 500, Resource("R_金"));
-                Assert.Equal(5, Resource("R_鉱石"));
+                Assert.Equal(gold + 300 + 500, GameRun.Resource("R_金"));
+                Assert.Equal(5, GameRun.Resource("R_鉱石"));
                 Assert.Equal(fame + 50, GuildStatusManager.Instance.s_guildNowStatus.gildNowFameValue);
                 Assert.Equal(1, HeldCount(31));
             }
@@ -247,38 +177,38 @@ namespace Game.Tests
         [Fact]
         public void BackFromTheDungeonTheJudgeTakesTheLootIntoTheItems()
         {
-            using (var run = ToHub())
+            using (var run = GameRun.ToHub())
             {
                 int items = ItemListManager.Instance.s_holdItem.Count;
                 AddLoot(33, 35);
                 DungeonManager.Instance.GoBackGuildScene();
-                Settle(run, () => Shown<JudgeController>() != null);
+                run.Settle(() => run.Shown<JudgeController>() != null);
                 Assert.False(run.Find(Judge + "Button/judge_btn_ok").activeSelf);
 
                 run.Do("click " + Judge + "Button/judge_btn_go");
                 Assert.True(run.Find(Judge + "Button/judge_btn_ok").activeSelf);
                 run.Do("click " + Judge + "Button/judge_btn_ok");
-                Settle(run, () => Shown<GuildController>() != null);
+                run.Settle(() => run.Shown<GuildController>() != null);
                 Assert.Equal(items + 2, ItemListManager.Instance.s_holdItem.Count);
                 Assert.Equal(1, HeldCount(33));
                 Assert.Equal(1, HeldCount(35));
                 Assert.Empty(BattleSettingManager.Instance.s_backpackList);
-                Assert.Null(Shown<ShopController>());
+                Assert.Null(run.Shown<ShopController>());
             }
         }
 
         [Fact]
         public void LootOverTheItemCapacityOpensTheForcedShop()
         {
-            using (var run = ToHub())
+            using (var run = GameRun.ToHub())
             {
                 GuildStatusManager.Instance.s_guildNowStatus.gildMaxItemValue = ItemListManager.Instance.s_holdItem.Count + 1;
                 AddLoot(33, 35);
                 DungeonManager.Instance.GoBackGuildScene();
-                Settle(run, () => Shown<JudgeController>() != null);
+                run.Settle(() => run.Shown<JudgeController>() != null);
                 run.Do("click " + Judge + "Button/judge_btn_go");
                 run.Do("click " + Judge + "Button/judge_btn_ok");
-                Settle(run, () => Shown<ShopController>() != null);
+                run.Settle(() => run.Shown<ShopController>() != null);
                 Assert.True(GuildStatusManager.Instance.s_guildNowStatus.gildSetItemFlag);
             }
         }
@@ -286,9 +216,9 @@ namespace Game.Tests
         [Fact]
         public void LostBattleEndsInTheBadEndScript()
         {
-            using (var run = ToHub())
+            using (var run = GameRun.ToHub())
             {
-                Hire(2);
+                GameRun.Hire(1);   // character 2
                 DispatchSceneManager.Instance.AddDispatchChara(0, 2, DispatchSceneManager.PartyType.Battle);
                 // Entering a floor picks the bad end of a party member; the battle is lost.
                 DungeonManager.Instance.SetBadEndList();
@@ -297,7 +227,7 @@ namespace Game.Tests
                 LoadSceneParam.Instance.isBattleAfter = true;
                 SceneManager.Instance.LoadScene("TestMain");
 
-                Settle(run, () => Shown<JudgeController>() != null);
+                run.Settle(() => run.Shown<JudgeController>() != null);
                 run.Do("click " + Judge + "Button/judge_btn_ok");
                 Assert.True(run.WaitFor(() => run.Tree("Canvas").Contains("The party did not come back."), 10f));
                 Assert.Equal(string.Empty, DungeonManager.Instance.d_batendlist.scriptName);
@@ -307,9 +237,9 @@ namespace Game.Tests
         [Fact]
         public void SideQuestWithoutEveryBonusSkillIsAPlainSuccessOnItsLastWeek()
         {
-            using (var run = ToHub())
+            using (var run = GameRun.ToHub())
             {
-                Hire(2, 3);
+                GameRun.Hire(2);   // characters 2 and 3
                 var party = PartySettingManager.Instance;
                 DispatchSceneManager.Instance.AddDispatchChara(0, 2, DispatchSceneManager.PartyType.Dispatch);
                 DispatchSceneManager.Instance.AddDispatchChara(1, 3, DispatchSceneManager.PartyType.Dispatch);
@@ -332,7 +262,7 @@ namespace Game.Tests
         [Fact]
         public void QuestRewardsAddUpOverClearedQuestsAndStopAtTheCaps()
         {
-            using (var run = ToHub())
+            using (var run = GameRun.ToHub())
             {
                 var quests = QuestManager.Instance;
                 quests.SetQuestOrder(201);
@@ -347,9 +277,9 @@ namespace Game.Tests
                 GuildStatusManager.Instance.s_guildResourceItem["R_金"].resouceValue = 999500;
                 GuildStatusManager.Instance.s_guildResourceItem["R_鉱石"].resouceValue = 995;
                 quests.SetQuestReportResourceItem();
-                Assert.Equal(999999, Resource("R_金"));
-                Assert.Equal(999, Resource("R_鉱石"));
-                Assert.Equal(20, Resource("R_石材"));
+                Assert.Equal(999999, GameRun.Resource("R_金"));
+                Assert.Equal(999, GameRun.Resource("R_鉱石"));
+                Assert.Equal(20, GameRun.Resource("R_石材"));
                 Assert.Equal(1, HeldCount(31));
                 Assert.Equal(1, HeldCount(33));
                 Assert.Equal(0, quests.t_questReportResource.reportQuestMoneyValue);

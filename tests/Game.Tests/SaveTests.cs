@@ -4,7 +4,6 @@ using CaltaDex.AdvSystem;
 using CaltaDex.System;
 using CaltaDex.UI;
 using GuildMaster;
-using TMPro;
 using UnityEngine;
 using Xunit;
 
@@ -13,38 +12,10 @@ namespace Game.Tests
     /// <summary>Issue 7: save, load, quick save and load, continue, slot delete, swap and lock.</summary>
     public class SaveTests
     {
-        private const string TextPath = "Canvas/AdventureSceneController/MessageWindowObject/UIObject/MessageText";
         private const string ClickPath = "Canvas/AdventureSceneController/ClickArea";
         private const string MenuPath = "Canvas/AdventureSceneController/MessageWindowObject/MessageWindowButton/MenuButton";
         private const string Screen = "Canvas/SaveLoadController/";
         private const string Yes = "Canvas/DialogObject/YesButton";
-
-        private static string Shown(GameRun run)
-        {
-            return run.Find(TextPath).GetComponent<TextMeshProUGUI>().text;
-        }
-
-        private static bool Shows(GameRun run, string path)
-        {
-            var go = run.Find(path);
-            return go != null && go.activeInHierarchy;
-        }
-
-        /// <summary>Title → New game → the story's first line, then clicks on to the next ones.</summary>
-        private static GameRun ToStory(int clicks, string home = null)
-        {
-            var run = GameRun.ToTitle(home);
-            Assert.True(run.Do("click Canvas/TitleController/ButtonObject/NewGame"));
-            Assert.True(run.WaitFor(() => Shows(run, TextPath) && Shown(run).Length > 0 && !SceneManager.Instance.IsFading, 10f));
-            for (int i = 0; i < clicks; i++)
-            {
-                string before = Shown(run);
-                Assert.True(run.Do("click " + ClickPath));
-                Assert.True(run.WaitFor(() => Shown(run) != before && Shown(run).Length > 0, 5f));
-            }
-            run.Wait(1f);
-            return run;
-        }
 
         /// <summary>A slot of the open save or load screen: tab "SaveController"/"LoadController", page "Page1".. or "QuickPage".</summary>
         private static string Slot(string tab, string page, string name)
@@ -56,7 +27,7 @@ namespace Game.Tests
         private static void ClickAndConfirm(GameRun run, string path)
         {
             Assert.True(run.Do("click " + path));
-            Assert.True(run.WaitFor(() => Shows(run, Yes), 2f));
+            Assert.True(run.WaitFor(() => run.Shows(Yes), 2f));
             Assert.True(run.Do("click " + Yes));
             run.Frames(3);
         }
@@ -65,18 +36,18 @@ namespace Game.Tests
         private static void Menu(GameRun run, string entry)
         {
             Assert.True(run.Do("click " + MenuPath));
-            Assert.True(run.WaitFor(() => Shows(run, "Canvas/PopupMenuController/UI/" + entry) && !SceneManager.Instance.IsFading, 3f));
+            Assert.True(run.WaitFor(() => run.Shows("Canvas/PopupMenuController/UI/" + entry) && !SceneManager.Instance.IsFading, 3f));
             Assert.True(run.Do("click Canvas/PopupMenuController/UI/" + entry));
         }
 
         private static void WaitScreen(GameRun run, string tab)
         {
-            Assert.True(run.WaitFor(() => Shows(run, Screen + tab) && !SceneManager.Instance.IsFading, 5f));
+            Assert.True(run.WaitFor(() => run.Shows(Screen + tab) && !SceneManager.Instance.IsFading, 5f));
         }
 
         private static string SlotText(GameRun run, string slot)
         {
-            return run.Find(slot + "/ForePanel/MessageText").GetComponent<TextMeshProUGUI>().text;
+            return run.Text(slot + "/ForePanel/MessageText");
         }
 
         private static string SaveFile(string name)
@@ -86,32 +57,6 @@ namespace Game.Tests
 
         private const string Hub = "Canvas/GuildSceneController/Canvas/";
 
-        private static GuildController Guild()
-        {
-            var guild = Object.FindObjectOfType<GuildController>();
-            return guild != null && guild.gameObject.activeInHierarchy ? guild : null;
-        }
-
-        /// <summary>From the start: title, New game, the prologue clicked through, the guild hub.</summary>
-        private static GameRun ToGuild()
-        {
-            var run = GameRun.ToTitle();
-            run.Do("click Canvas/TitleController/ButtonObject/NewGame");
-            for (int i = 0; i < 40 && Guild() == null; i++)
-            {
-                run.Wait(1f);
-                if (Guild() != null)
-                {
-                    break;
-                }
-                var choice = run.Find("Canvas/SelectObject/selection");
-                run.Do(choice != null && choice.activeInHierarchy ? "click Canvas/SelectObject/selection" : "click " + ClickPath);
-            }
-            Assert.True(run.WaitFor(() => Guild() != null && !SceneManager.Instance.IsFading, 10f));
-            run.Wait(1f);
-            return run;
-        }
-
         /// <summary>The guild's menu (bottom bar), then one of its entries (popup_menu_save ...).</summary>
         private static void GuildMenu(GameRun run, string entry)
         {
@@ -119,33 +64,27 @@ namespace Game.Tests
             Assert.True(run.Do("click " + Hub + "GuildPopupMenu/" + entry));
         }
 
-        private static int Gold
-        {
-            get { return GuildStatusManager.Instance.s_guildResourceItem["R_金"].resouceValue; }
-            set { GuildStatusManager.Instance.s_guildResourceItem["R_金"].resouceValue = value; }
-        }
-
         [Fact]
         public void SaveInTheStoryThenLoadFromTheTitleShowsTheSameLine()
         {
-            using (var run = ToStory(1))
+            using (var run = GameRun.ToStory(1))
             {
-                string line = Shown(run);
-                Gold = 777;
+                string line = run.Message();
+                GameRun.Gold = 777;
                 Menu(run, "Save");
                 WaitScreen(run, "SaveController");
                 string slot = Slot("SaveController", "Page1", "NormalSave1");
-                Assert.False(Shows(run, slot + "/ForePanel"));
+                Assert.False(run.Shows(slot + "/ForePanel"));
                 ClickAndConfirm(run, slot + "/BackGround");
 
                 Assert.True(File.Exists(SaveFile("Save001.dat")));
                 Assert.Equal(line, SlotText(run, slot));
-                Assert.True(Shows(run, slot + "/ForePanel/ScreenShot"));
+                Assert.True(run.Shows(slot + "/ForePanel/ScreenShot"));
 
                 // On to the title (the state of the game is dropped with a new game's values later).
                 Assert.True(run.Do("click " + Screen + "CommonSystem/SystemCommonUI/SystemButtonGrid/TitleButton"));
                 Assert.True(run.WaitFor(() => run.Title != null && !SceneManager.Instance.IsFading, 5f));
-                Gold = 1;
+                GameRun.Gold = 1;
 
                 Assert.True(run.Do("click Canvas/TitleController/ButtonObject/Load"));
                 WaitScreen(run, "LoadController");
@@ -153,20 +92,20 @@ namespace Game.Tests
                 Assert.Equal(line, SlotText(run, loadSlot));
                 ClickAndConfirm(run, loadSlot + "/BackGround");
 
-                Assert.True(run.WaitFor(() => Shows(run, TextPath) && Shown(run) == line && !SceneManager.Instance.IsFading, 5f));
-                Assert.Equal(777, Gold);
-                Assert.False(Shows(run, Screen));
+                Assert.True(run.WaitFor(() => run.Shows(GameRun.MessagePath) && run.Message() == line && !SceneManager.Instance.IsFading, 5f));
+                Assert.Equal(777, GameRun.Gold);
+                Assert.False(run.Shows(Screen));
             }
         }
 
         [Fact]
         public void SaveInTheGuildShowsTheWeekAndLoadsBackIntoTheGuild()
         {
-            using (var run = ToGuild())
+            using (var run = GameRun.ToHub())
             {
                 var date = GuildStatusManager.Instance.s_guildNowDate;
                 string expected = DataBaseHolder_GuildMaster.Instance.GetMonth(date.gildNowMonth).showname_jp + " " + date.gildNowWeek + "週目";
-                Gold = 4321;
+                GameRun.Gold = 4321;
                 GuildMenu(run, "popup_menu_save");
                 WaitScreen(run, "SaveController");
                 string slot = Slot("SaveController", "Page1", "NormalSave2");
@@ -176,17 +115,17 @@ namespace Game.Tests
 
                 // Back to the guild, then to the title; loading from there lands in the guild.
                 Assert.True(run.Do("click " + Screen + "CommonSystem/SystemCommonUI/SystemButtonGrid/BackButton"));
-                Assert.True(run.WaitFor(() => !Shows(run, Screen) && Guild() != null && !SceneManager.Instance.IsFading, 5f));
+                Assert.True(run.WaitFor(() => !run.Shows(Screen) && run.Shown<GuildController>() != null && !SceneManager.Instance.IsFading, 5f));
                 GuildMenu(run, "popup_menu_title");
-                Assert.True(run.WaitFor(() => run.Title != null && Guild() == null && !SceneManager.Instance.IsFading, 5f));
-                Gold = 5;
+                Assert.True(run.WaitFor(() => run.Title != null && run.Shown<GuildController>() == null && !SceneManager.Instance.IsFading, 5f));
+                GameRun.Gold = 5;
                 Assert.True(run.Do("click Canvas/TitleController/ButtonObject/Load"));
                 WaitScreen(run, "LoadController");
                 Assert.Equal(expected, SlotText(run, Slot("LoadController", "Page1", "NormalSave2")));
                 ClickAndConfirm(run, Slot("LoadController", "Page1", "NormalSave2") + "/BackGround");
 
-                Assert.True(run.WaitFor(() => !Shows(run, Screen) && Guild() != null && !SceneManager.Instance.IsFading, 5f));
-                Assert.Equal(4321, Gold);
+                Assert.True(run.WaitFor(() => !run.Shows(Screen) && run.Shown<GuildController>() != null && !SceneManager.Instance.IsFading, 5f));
+                Assert.Equal(4321, GameRun.Gold);
                 Assert.True(StatusManager.isGameDisplay);
             }
         }
@@ -198,7 +137,7 @@ namespace Game.Tests
             WaitScreen(run, "SaveController");
             ClickAndConfirm(run, Slot("SaveController", "Page1", slotName) + "/BackGround");
             Assert.True(run.Do("click " + Screen + "CommonSystem/SystemCommonUI/SystemButtonGrid/BackButton"));
-            Assert.True(run.WaitFor(() => !Shows(run, Screen) && !Shows(run, "Canvas/PopupMenuController") && !SceneManager.Instance.IsFading, 5f));
+            Assert.True(run.WaitFor(() => !run.Shows(Screen) && !run.Shows("Canvas/PopupMenuController") && !SceneManager.Instance.IsFading, 5f));
         }
 
         [Fact]
@@ -208,15 +147,15 @@ namespace Game.Tests
             string lineA, lineB;
             string slot1 = Slot("SaveController", "Page1", "NormalSave1");
             string slot2 = Slot("SaveController", "Page1", "NormalSave2");
-            using (var run = ToStory(1))
+            using (var run = GameRun.ToStory(1))
             {
                 home = run.Home;
-                lineA = Shown(run);
+                lineA = run.Message();
                 SaveFromStory(run, "NormalSave1");
                 Assert.True(run.Do("click " + ClickPath));
-                Assert.True(run.WaitFor(() => Shown(run) != lineA && Shown(run).Length > 0, 5f));
+                Assert.True(run.WaitFor(() => run.Message() != lineA && run.Message().Length > 0, 5f));
                 run.Wait(1f);
-                lineB = Shown(run);
+                lineB = run.Message();
                 Menu(run, "Save");
                 WaitScreen(run, "SaveController");
                 ClickAndConfirm(run, slot2 + "/BackGround");
@@ -239,14 +178,14 @@ namespace Game.Tests
                 string before = File.ReadAllText(SaveFile("Save001.dat"));
                 Assert.True(run.Do("click " + slot1 + "/BackGround"));
                 run.Frames(3);
-                Assert.False(Shows(run, Yes));
-                Assert.False(Shows(run, slot1 + "/ForePanel/DeleteIcon"));
+                Assert.False(run.Shows(Yes));
+                Assert.False(run.Shows(slot1 + "/ForePanel/DeleteIcon"));
                 Assert.Equal(before, File.ReadAllText(SaveFile("Save001.dat")));
 
                 // Slot 2 is deleted.
                 ClickAndConfirm(run, slot2 + "/ForePanel/DeleteIcon");
                 Assert.False(File.Exists(SaveFile("Save002.dat")));
-                Assert.False(Shows(run, slot2 + "/ForePanel"));
+                Assert.False(run.Shows(slot2 + "/ForePanel"));
             }
 
             // Started again: the lock is read back from the user data.
@@ -264,32 +203,32 @@ namespace Game.Tests
         [Fact]
         public void QuickSaveThenQuickLoadGoesBackToTheLineSavedLast()
         {
-            using (var run = ToStory(0))
+            using (var run = GameRun.ToStory(0))
             {
                 Menu(run, "QSave");
                 run.Frames(3);
                 Assert.True(File.Exists(SaveFile("QuickSave001.dat")));
                 Assert.True(run.Do("click Canvas/PopupMenuController/UI/Back"));
-                Assert.True(run.WaitFor(() => !Shows(run, "Canvas/PopupMenuController") && !SceneManager.Instance.IsFading, 3f));
+                Assert.True(run.WaitFor(() => !run.Shows("Canvas/PopupMenuController") && !SceneManager.Instance.IsFading, 3f));
 
-                string before = Shown(run);
+                string before = run.Message();
                 Assert.True(run.Do("click " + ClickPath));
-                Assert.True(run.WaitFor(() => Shown(run) != before && Shown(run).Length > 0, 5f));
+                Assert.True(run.WaitFor(() => run.Message() != before && run.Message().Length > 0, 5f));
                 run.Wait(1f);
-                string saved = Shown(run);
-                Gold = 99;
+                string saved = run.Message();
+                GameRun.Gold = 99;
                 Menu(run, "QSave");
                 run.Frames(3);
                 Assert.True(run.Do("click Canvas/PopupMenuController/UI/Back"));
-                Assert.True(run.WaitFor(() => !Shows(run, "Canvas/PopupMenuController") && !SceneManager.Instance.IsFading, 3f));
+                Assert.True(run.WaitFor(() => !run.Shows("Canvas/PopupMenuController") && !SceneManager.Instance.IsFading, 3f));
 
                 Assert.True(run.Do("click " + ClickPath));
-                Assert.True(run.WaitFor(() => Shown(run) != saved && Shown(run).Length > 0, 5f));
-                Gold = 1;
+                Assert.True(run.WaitFor(() => run.Message() != saved && run.Message().Length > 0, 5f));
+                GameRun.Gold = 1;
                 Menu(run, "QLoad");
-                Assert.True(run.WaitFor(() => Shows(run, TextPath) && Shown(run) == saved && !SceneManager.Instance.IsFading, 5f));
-                Assert.False(Shows(run, "Canvas/PopupMenuController"));
-                Assert.Equal(99, Gold);
+                Assert.True(run.WaitFor(() => run.Shows(GameRun.MessagePath) && run.Message() == saved && !SceneManager.Instance.IsFading, 5f));
+                Assert.False(run.Shows("Canvas/PopupMenuController"));
+                Assert.Equal(99, GameRun.Gold);
             }
         }
 
@@ -300,7 +239,7 @@ namespace Game.Tests
         [Fact(Skip = "Linux: the quick saves are files beside the folder Directory.GetFiles lists (backslash save path)")]
         public void QuickSavesFillTheQuickSlotsThenRollOver()
         {
-            using (var run = ToStory(0))
+            using (var run = GameRun.ToStory(0))
             {
                 Menu(run, "QSave");
                 for (int i = 0; i < 3; i++)
@@ -323,11 +262,11 @@ namespace Game.Tests
         {
             using (var run = GameRun.ToTitle())
             {
-                Gold = 5000;
+                GameRun.Gold = 5000;
                 Assert.True(run.Do("click Canvas/TitleController/ButtonObject/GameStart"));
-                Assert.True(run.WaitFor(() => Shows(run, TextPath) && Shown(run).Length > 0 && !SceneManager.Instance.IsFading, 10f));
-                Assert.StartsWith("A guild hall at the edge of the old cave.", Shown(run));
-                Assert.Equal(0, Gold);
+                Assert.True(run.WaitFor(() => run.Shows(GameRun.MessagePath) && run.Message().Length > 0 && !SceneManager.Instance.IsFading, 10f));
+                Assert.StartsWith("A guild hall at the edge of the old cave.", run.Message());
+                Assert.Equal(0, GameRun.Gold);
             }
         }
 
@@ -340,58 +279,29 @@ namespace Game.Tests
         {
             string home;
             string line;
-            using (var run = ToStory(0))
+            using (var run = GameRun.ToStory(0))
             {
                 home = run.Home;
                 SaveFromStory(run, "NormalSave3");
                 Assert.True(run.Do("click " + ClickPath));
                 run.Wait(1f);
-                line = Shown(run);
-                Gold = 321;
+                line = run.Message();
+                GameRun.Gold = 321;
                 SaveFromStory(run, "NormalSave1");
                 File.SetLastWriteTime(SaveFile("Save003.dat"), System.DateTime.Now.AddMinutes(-5));
             }
             using (var run = GameRun.ToTitle(home))
             {
                 Assert.True(run.Do("click Canvas/TitleController/ButtonObject/GameStart"));
-                Assert.True(run.WaitFor(() => Shows(run, TextPath) && Shown(run) == line && !SceneManager.Instance.IsFading, 10f));
-                Assert.Equal(321, Gold);
+                Assert.True(run.WaitFor(() => run.Shows(GameRun.MessagePath) && run.Message() == line && !SceneManager.Instance.IsFading, 10f));
+                Assert.Equal(321, GameRun.Gold);
             }
-        }
-
-        /// <summary>
-        /// In the dungeon (as DungeonTests goes there): the guild, a hired member in the party,
-        /// floor 1 open, its entrance chosen and confirmed.
-        /// </summary>
-        private static GameRun ToDungeon()
-        {
-            var run = GameRun.ToTitle();
-            run.Title.ClearGameList();
-            SceneManager.Instance.SetScene(new GuildSceneController(), SceneManager.FadeType.Black);
-            GuildStatusManager.Instance.ChangeVariableValue();
-            ItemListManager.Instance.SetAddShopList();
-            Assert.True(run.WaitFor(() => Guild() != null && !SceneManager.Instance.IsFading, 10f));
-            var candidate = System.Linq.Enumerable.First(CharaStatusManager.Instance.s_hireCharaDic.Values);
-            CharaStatusManager.Instance.ClickCharaHireButton(candidate);
-            var member = System.Linq.Enumerable.First(CharaStatusManager.Instance.s_memberCharaDic.Values, m => m.memberCharaId == candidate.hireCharaId);
-            PartySettingManager.Instance.s_battleParty[0] = new PartySetting.S_BattleParty(1, member.memberId, member.memberCharaId, -1, -1);
-            DungeonManager.Instance.SetDungeon("dg_b01");
-            LoadSceneParam.Instance.PartySetChangeSceneFlag = true;
-            SceneManager.Instance.AddScene(new DungeonSearchSceneController(), true, true);
-            Assert.True(run.WaitFor(() => Object.FindObjectOfType<DungeonSearchController>() != null && !SceneManager.Instance.IsFading, 10f));
-            run.Frames(2);
-            Assert.True(run.Do("click DungeonSearchController/Canvas/DungeonSearchSceneMap/dungeon_area_quest1/Button/dungeon_area_entrance1"));
-            run.Frames(2);
-            Assert.True(run.Do("click " + Yes));
-            Assert.True(run.WaitFor(() => Object.FindObjectOfType<DungeonMapCharaController>() != null && !SceneManager.Instance.IsFading, 10f));
-            run.Wait(1f);
-            return run;
         }
 
         [Fact]
         public void SaveInTheDungeonShowsTheFloorAndLoadsBackOntoIt()
         {
-            using (var run = ToDungeon())
+            using (var run = GameRun.ToDungeon())
             {
                 int position = DungeonManager.Instance.s_unitPosition.dungeonPositionValue;
                 Assert.True(run.Do("click MapResearchController/Canvas/Button/bottom_menu_sub"));
@@ -417,22 +327,22 @@ namespace Game.Tests
         [Fact]
         public void SlotNumbersRunOnAcrossPagesAndTheScreenReopensOnThePageLastShown()
         {
-            using (var run = ToStory(0))
+            using (var run = GameRun.ToStory(0))
             {
-                string line = Shown(run);
+                string line = run.Message();
                 Menu(run, "Save");
                 WaitScreen(run, "SaveController");
                 Assert.True(run.Do("click " + Screen + "CommonSystem/PageViewSave/Panel2"));
-                Assert.True(Shows(run, Slot("SaveController", "Page2", "NormalSave7")));
-                Assert.False(Shows(run, Slot("SaveController", "Page1", "NormalSave1")));
+                Assert.True(run.Shows(Slot("SaveController", "Page2", "NormalSave7")));
+                Assert.False(run.Shows(Slot("SaveController", "Page1", "NormalSave1")));
                 ClickAndConfirm(run, Slot("SaveController", "Page2", "NormalSave7") + "/BackGround");
                 Assert.True(File.Exists(SaveFile("Save007.dat")));
 
                 Assert.True(run.Do("click " + Screen + "CommonSystem/SystemCommonUI/SystemButtonGrid/BackButton"));
-                Assert.True(run.WaitFor(() => !Shows(run, Screen) && !Shows(run, "Canvas/PopupMenuController") && !SceneManager.Instance.IsFading, 5f));
+                Assert.True(run.WaitFor(() => !run.Shows(Screen) && !run.Shows("Canvas/PopupMenuController") && !SceneManager.Instance.IsFading, 5f));
                 Menu(run, "Load");
                 WaitScreen(run, "LoadController");
-                Assert.True(Shows(run, Slot("LoadController", "Page2", "NormalSave7")));
+                Assert.True(run.Shows(Slot("LoadController", "Page2", "NormalSave7")));
                 Assert.Equal(line, SlotText(run, Slot("LoadController", "Page2", "NormalSave7")));
             }
         }
@@ -447,7 +357,7 @@ namespace Game.Tests
                 WaitScreen(run, "LoadController");
                 string slot = Slot("LoadController", "Page1", "NormalSave1");
                 Assert.Equal(string.Empty, SlotText(run, slot));
-                Assert.False(Shows(run, slot + "/ForePanel/ScreenShot"));
+                Assert.False(run.Shows(slot + "/ForePanel/ScreenShot"));
             }
         }
 
@@ -456,7 +366,7 @@ namespace Game.Tests
         {
             string home;
             string line;
-            using (var run = ToStory(1))
+            using (var run = GameRun.ToStory(1))
             {
                 home = run.Home;
                 var read = GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager.ReadingLines;

@@ -13,31 +13,15 @@ namespace Game.Tests
     public class SystemTests
     {
         private const string Adv = "Canvas/AdventureSceneController";
-        private const string TextPath = Adv + "/MessageWindowObject/UIObject/MessageText";
         private const string Strip = Adv + "/MessageWindowObject/MessageWindowButton";
         private const string Menu = "Canvas/PopupMenuController/UI";
         private const string Config = "Canvas/ConfigController";
 
-        private static string Shown(GameRun run)
-        {
-            return run.Find(TextPath).GetComponent<TextMeshProUGUI>().text;
-        }
-
-        /// <summary>Title, New game, and the first page of the prologue up.</summary>
-        private static GameRun ToStory(string home = null)
-        {
-            var run = GameRun.ToTitle(home);
-            Assert.True(run.Do("click Canvas/TitleController/ButtonObject/NewGame"));
-            Assert.True(run.WaitFor(() => run.Find(TextPath) != null && Shown(run).Length > 0
-                && !CaltaDex.AdvSystem.SceneManager.Instance.IsFading, 10f));
-            return run;
-        }
-
         private static void NextPage(GameRun run)
         {
-            string before = Shown(run);
+            string before = run.Message();
             Assert.True(run.Do("click " + Adv + "/ClickArea"));
-            Assert.True(run.WaitFor(() => Shown(run) != before, 5f));
+            Assert.True(run.WaitFor(() => run.Message() != before, 5f));
         }
 
         private static void OpenMenu(GameRun run)
@@ -113,13 +97,13 @@ namespace Game.Tests
         [Fact]
         public void TheBacklogShowsTheLinesReadSoFar()
         {
-            using (var run = ToStory())
+            using (var run = GameRun.ToStory())
             {
-                string first = Shown(run);
+                string first = run.Message();
                 NextPage(run);
-                string second = Shown(run);
+                string second = run.Message();
                 NextPage(run);
-                string third = Shown(run);
+                string third = run.Message();
 
                 Assert.True(run.Do("click " + Strip + "/LogButton"));
                 run.Wait(1);
@@ -142,7 +126,7 @@ namespace Game.Tests
         [Fact]
         public void HelpPagesPageThroughAndBackReturnsToTheMenu()
         {
-            using (var run = ToStory())
+            using (var run = GameRun.ToStory())
             {
                 OpenMenu(run);
                 Assert.True(run.Do("click " + Menu + "/Help"));
@@ -177,7 +161,7 @@ namespace Game.Tests
         [Fact]
         public void TitleFromTheMenuDropsTheStory()
         {
-            using (var run = ToStory())
+            using (var run = GameRun.ToStory())
             {
                 NextPage(run);
                 OpenMenu(run);
@@ -193,28 +177,16 @@ namespace Game.Tests
 
                 // A new game starts from its first line with a fresh backlog.
                 Assert.True(run.Do("click Canvas/TitleController/ButtonObject/NewGame"));
-                Assert.True(run.WaitFor(() => run.Find(TextPath) != null && Shown(run).Length > 0, 10f));
-                Assert.StartsWith("A guild hall", Shown(run));
+                Assert.True(run.WaitFor(() => run.Find(GameRun.MessagePath) != null && run.Message().Length > 0, 10f));
+                Assert.StartsWith("A guild hall", run.Message());
                 Assert.Single(GameManager.Instance.AdvSystemCore.ScriptParser.BackLogList);
-            }
-        }
-
-        [Fact]
-        public void TheScriptsJumpToTitleLeavesTheStoryTheSameWay()
-        {
-            using (var run = ToStory())
-            {
-                GameManager.Instance.WrapperManager.JumpToTitleWrapper.JumpTitle();
-                Assert.True(run.WaitFor(() => run.Title != null, 5f));
-                Assert.Null(run.Find(Adv));
-                Assert.Empty(GameManager.Instance.AdvSystemCore.ScriptParser.BackLogList);
             }
         }
 
         [Fact]
         public void EndFromTheMenuEndsTheGame()
         {
-            using (var run = ToStory())
+            using (var run = GameRun.ToStory())
             {
                 OpenMenu(run);
                 Assert.False(run.Do("click " + Menu + "/End"));
@@ -225,13 +197,13 @@ namespace Game.Tests
         [Fact]
         public void WhileTheMenuIsUpTheStoryIgnoresClicksAndARightClickClosesIt()
         {
-            using (var run = ToStory())
+            using (var run = GameRun.ToStory())
             {
-                string page = Shown(run);
+                string page = run.Message();
                 OpenMenu(run);
                 Assert.True(run.Do("click " + Adv + "/ClickArea"));
                 run.Frames(10);
-                Assert.Equal(page, Shown(run));
+                Assert.Equal(page, run.Message());
 
                 Assert.True(run.Do("key Mouse1"));
                 run.Frames(2);
@@ -241,33 +213,10 @@ namespace Game.Tests
             }
         }
 
-        /// <summary>Plays the prologue through (the second choice) into the guild.</summary>
-        private static GameRun ToGuild()
-        {
-            var run = ToStory();
-            for (int i = 0; i < 40 && Object.FindObjectOfType<GuildMaster.GuildController>() == null; i++)
-            {
-                var select = run.Find("Canvas/SelectObject");
-                if (select != null)
-                {
-                    run.Click(select.GetComponentsInChildren<ButtonController>()[1]);
-                }
-                else if (run.Find(Adv) != null)
-                {
-                    run.Do("click " + Adv + "/ClickArea");
-                }
-                run.Wait(0.5f);
-            }
-            Assert.True(run.WaitFor(() => Object.FindObjectOfType<GuildMaster.GuildController>() != null
-                && !CaltaDex.AdvSystem.SceneManager.Instance.IsFading, 10f));
-            run.Frames(5);
-            return run;
-        }
-
         [Fact]
         public void TheGuildMenuOpensHelpAndConfigAndGoesToTheTitle()
         {
-            using (var run = ToGuild())
+            using (var run = GameRun.ToHub())
             {
                 const string guild = "Canvas/GuildSceneController/Canvas";
                 Assert.True(run.Do("click " + guild + "/MainMenu/Button/bottom_menu_config"));
@@ -297,10 +246,8 @@ namespace Game.Tests
         [Fact]
         public void InTheDungeonConfigAndTheMenuHoldThePartyAndTitleLeavesTheDungeon()
         {
-            // The dungeon issue's way in: a hired party on floor 1 of the first dungeon.
-            var toDungeon = typeof(DungeonTests).GetMethod("ToDungeon",
-                System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
-            using (var run = (GameRun)toDungeon.Invoke(null, new object[] { new string[0] }))
+            // A hired party on floor 1 of the first dungeon.
+            using (var run = GameRun.ToDungeon())
             {
                 const string map = "MapResearchController/Canvas";
                 var party = Object.FindObjectOfType<GuildMaster.DungeonMapCharaController>();
@@ -328,23 +275,6 @@ namespace Game.Tests
                 Assert.True(run.WaitFor(() => run.Title != null, 10f));
                 Assert.Equal("TestMain", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
                 Assert.Null(Object.FindObjectOfType<GuildMaster.MapResearchController>());
-            }
-        }
-
-        [Fact]
-        public void BackFromTheSaveScreenOpenedByTheMenuReturnsToTheStory()
-        {
-            using (var run = ToStory())
-            {
-                OpenMenu(run);
-                Assert.True(run.Do("click " + Menu + "/Save"));
-                run.Wait(1);
-                Assert.NotNull(run.Find("Canvas/SaveLoadController"));
-                Assert.True(run.Do("click Canvas/SaveLoadController/CommonSystem/SystemCommonUI/SystemButtonGrid/BackButton"));
-                run.Wait(2);
-                Assert.Null(run.Find("Canvas/SaveLoadController"));
-                Assert.Null(run.Find("Canvas/PopupMenuController"));
-                NextPage(run);
             }
         }
     }

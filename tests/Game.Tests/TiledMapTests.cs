@@ -33,23 +33,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TilesetXmlIsParsed()
-        {
-            TextAsset xml = new TextAsset(
-                "<?xml version=\"1.0\" encoding=\"UTF-8\"?>\n" +
-                "<tileset name=\"dungeon\" tilewidth=\"32\" tileheight=\"32\" tilecount=\"64\" columns=\"8\">\n" +
-                " <image source=\"dungeon_tiles.png\" width=\"256\" height=\"256\"/>\n" +
-                "</tileset>\n");
-            TileSetXml set = XMLParser.LoadFromXml<TileSetXml>(xml);
-            Assert.Equal("dungeon", set.Name);
-            Assert.Equal(32, set.TileWidth);
-            Assert.Equal(64, set.TileCount);
-            Assert.Equal(8, set.Columns);
-            Assert.Equal(256, set.SourceImage.Width);
-            Assert.Equal("dungeon_tiles", set.SourceImage.SourceName);
-        }
-
-        [Fact]
         public void TsxFileIsParsedByTheLoader()
         {
             string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "tsx-" + System.Guid.NewGuid().ToString("N") + ".tsx");

@@ -169,10 +169,13 @@ namespace CaltaDex.AdvSystem
 
         /// <summary>
         /// Puts the scene on top. isFade: it fades in. hidePrevious: the screen below is hidden
-        /// once it is shown, and shown again when this one goes. A scene of a type already on the
-        /// stack goes back to that place: that one and everything above it are removed.
+        /// once it is shown, and made anew (Create, Initialize) when this one goes, so it shows
+        /// what changed meanwhile (a guild screen opened from the hub, the dispatch screen over the
+        /// side quests); false keeps it as it is (system screens over the story, title or map).
+        /// A scene of a type already on the stack goes back to that place: that one and
+        /// everything above it are removed.
         /// </summary>
-        public void AddScene(SceneBase scene, bool isFade = false, bool hidePrevious = false)
+        public void AddScene(SceneBase scene, bool isFade = false, bool hidePrevious = true)
         {
             int index = sceneList.FindIndex(x => x.scene.GetType() == scene.GetType());
             if (index >= 0)
@@ -189,8 +192,8 @@ namespace CaltaDex.AdvSystem
         }
 
         /// <summary>
-        /// Takes the top scene off; the one below is shown again if the top one had hidden it.
-        /// Cross: the top fades out over the screen below. Black: the top fades out, then the
+        /// Takes the top scene off; the one below is made anew and shown if the top one had hidden
+        /// it. Cross: the top fades out over the screen below. Black: the top fades out, then the
         /// screen below fades in.
         /// </summary>
         public void BackScene(FadeType fadeType)
@@ -208,7 +211,7 @@ namespace CaltaDex.AdvSystem
                 top.scene.Destroy();
                 if (below != null)
                 {
-                    below.SetActive(true);
+                    Renew(below);
                 }
                 return;
             }
@@ -260,6 +263,14 @@ namespace CaltaDex.AdvSystem
             sceneList.Add(entry);
             entry.scene.Create();
             entry.scene.Initialize();
+        }
+
+        /// <summary>A hidden scene comes back made anew: its old objects go, Create and Initialize run again.</summary>
+        private void Renew(SceneBase scene)
+        {
+            scene.Destroy();
+            scene.Create();
+            scene.Initialize();
         }
 
         private void DestroyScenes(List<SceneEntry> list)
@@ -317,13 +328,13 @@ namespace CaltaDex.AdvSystem
             IsFading = true;
             if (fadeType == FadeType.Cross && below != null)
             {
-                below.SetActive(true);
+                Renew(below);
             }
             yield return WaitTween(top.scene.Fade(0, FadeTime));
             top.scene.Destroy();
             if (fadeType == FadeType.Black && below != null)
             {
-                below.SetActive(true);
+                Renew(below);
                 yield return WaitTween(below.Fade(1, FadeTime));
             }
             IsFading = false;

@@ -313,10 +313,10 @@ namespace CaltaDex.UI
 
             DBUtility.GetInstance().UISetupFromDB(commonPanel.Find("Rate/%").GetComponent<TextMeshProUGUI>(), "gallery_area_fraction_text");
 
-            // The portrait and name fields are assigned only when the screen opens on Visual or
-            // Event. Both images start with the same portrait and the sub image hidden, which
-            // matches flag being false.
-            if (sceneType == SceneManager.TabType.Visual)
+            // The portrait and name fields are assigned whatever the opening tab (Music takes the
+            // Visual portrait; the tab switch uses them). Both images start with the same portrait
+            // and the sub image hidden, which matches flag being false.
+            if (sceneType != SceneManager.TabType.Event)
             {
                 //characterImageを取得
                 characterImage = cgSystem.Find("CharacterImage").GetComponent<ImageController>();
@@ -772,6 +772,7 @@ namespace CaltaDex.UI
             }
 
             //変更前の画面を最後尾に
+            galleryController[(int)galleryMode].SetActive(false);
             galleryController[(int)galleryMode].transform.SetSiblingIndex(0);
 
             //ifだとglitch起こしたりするのでやめる
@@ -805,6 +806,7 @@ namespace CaltaDex.UI
             }
 
             //描画
+            galleryController[(int)newtabNum].SetActive(true);
             galleryController[(int)newtabNum].transform.SetSiblingIndex(HierarchyLastIndex);
 
             //Rateの設定
@@ -831,8 +833,8 @@ namespace CaltaDex.UI
         /// <summary>
         /// Shows the portrait remembered for mode at once: the sub image is hidden and
         /// characterImage fades to full alpha at x 0. flag goes back to false, so characterImage is
-        /// the front image again, and all three mode flags are cleared. sceneCharaNameImage and
-        /// sceneCharaImage must already hold an entry for mode.
+        /// the front image again, and all three mode flags are cleared. With no entry for mode in
+        /// sceneCharaImage yet, SelectCharacter_Change shows its page's portrait instead.
         /// </summary>
         private void ChangeScene_SetCharacter(GalleryMode mode, int oldPage)
         {
@@ -840,6 +842,12 @@ namespace CaltaDex.UI
             characterImageSub.gameObject.SetActive(false);
             musicFlag = false;
             visualFlag = eventFlag = false;
+            // Nothing remembered for mode yet (not shown since the screen opened): its page's portrait.
+            if (!sceneCharaImage.ContainsKey(mode))
+            {
+                SelectCharacter_Change(mode, oldPage, false);
+                return;
+            }
             characterNameImage.ChangeSprite(LastDirectryName + GameManager.Instance.AdvSystemCore.DatabaseHolder.GetUigis(sceneCharaNameImage[mode]).uigismodulename);
             characterImage.ChangeSprite(LastDirectryName + GameManager.Instance.AdvSystemCore.DatabaseHolder.GetUigis(sceneCharaImage[mode]).uigismodulename);
             //静止画が上にあるとき

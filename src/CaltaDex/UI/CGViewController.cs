@@ -19,7 +19,8 @@ namespace CaltaDex.UI
             FileName = fileName;
             ImageController cgImage = FindChild(gameObject, "CGImage").GetComponent<ImageController>();
             new LoadSprites().StandCharFace(GraphicRoot, fileName);
-            cgImage.SetupComponent(GraphicDirectory + fileName);
+            // Through the base type, as the DB setup does: the image keeps its name.
+            ((UIBaseObjectController)cgImage).SetupComponent(GraphicDirectory + fileName);
             GetComponent<ButtonController>().onUp.AddListener(Close);
             StatusManager.cgGalleryState = StatusManager.CGGalleryState.View;
         }

@@ -50,7 +50,8 @@ namespace CaltaDex.UI
                 images[key] = image;
             }
             new LoadSprites().StandCharFace(GraphicRoot, fileName);
-            image.SetupComponent(GraphicDirectory + fileName);
+            // Through the base type, as the DB setup does: the layer keeps its name.
+            ((UIBaseObjectController)image).SetupComponent(GraphicDirectory + fileName);
             // An event CG put up counts as seen for the visual gallery.
             if (spType == DrawPriority.SpType.EventCG)
             {

@@ -31,12 +31,24 @@ namespace CaltaDex.UI
         }
 
         /// <summary>
-        /// Sets the sprite named imageUIName. An empty name keeps the sprite of the view.
+        /// Sets the sprite named imageUIName and names the object after it: callers holding an
+        /// ImageController find a portrait by such a name ("chara/...") and put a reused image's
+        /// own name back before looking it up again. Set up through the base type (the DB setup
+        /// casts to UIBaseObjectController, UIManager.Create), an image keeps the name of its
+        /// view and only shows the sprite. An empty name keeps the sprite and name of the view.
         /// </summary>
-        public override void SetupComponent(string imageUIName)
+        public new void SetupComponent(string imageUIName)
         {
             base.SetupComponent(imageUIName);
+            if (!string.IsNullOrEmpty(imageUIName))
+            {
+                gameObject.name = imageUIName;
+            }
+        }
 
+        /// <summary>Shows the sprite named imageUIName (the part SetupComponent does through the base type).</summary>
+        protected override void SetupImage(string imageUIName)
+        {
             if (string.IsNullOrEmpty(imageUIName))
             {
                 isSprite = ImageComponent != null && ImageComponent.sprite != null;
