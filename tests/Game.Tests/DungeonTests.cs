@@ -16,59 +16,6 @@ namespace Game.Tests
     /// </summary>
     public class DungeonTests
     {
-        /// <summary>
-        /// New game in the guild, the first candidate hired and put in party slot 1 with the
-        /// adventure skills party formation counts, floor 1 open (as \SETDUNGEON opens it), then
-        /// the floor choice as the party screen's Go opens it.
-        /// </summary>
-        private static GameRun ToDungeonChoice(params string[] floors)
-        {
-            var run = GameRun.ToTitle();
-            run.Title.ClearGameList();
-            SceneManager.Instance.SetScene(new GuildSceneController(), SceneManager.FadeType.Black);
-            GuildStatusManager.Instance.ChangeVariableValue();
-            ItemListManager.Instance.SetAddShopList();
-            run.WaitFor(() => Object.FindObjectOfType<GuildController>() != null && !SceneManager.Instance.IsFading, 10f);
-
-            var candidate = CharaStatusManager.Instance.s_hireCharaDic.Values.First();
-            CharaStatusManager.Instance.ClickCharaHireButton(candidate);
-            var member = CharaStatusManager.Instance.s_memberCharaDic.Values.First(m => m.memberCharaId == candidate.hireCharaId);
-            PartySettingManager.Instance.s_battleParty[0] = new PartySetting.S_BattleParty(1, member.memberId, member.memberCharaId, -1, -1);
-            var skills = CharaStatusManager.Instance.s_equipAdvSkill[member.memberId.ToString() + member.memberCharaId];
-            foreach (int id in new[] { skills.adventureSkillId1, skills.adventureSkillId2, skills.adventureSkillId3, skills.adventureSkillId4 })
-            {
-                if (id == 0)
-                {
-                    continue;
-                }
-                int count = PartySettingManager.Instance.s_battleSkill.ContainsKey(id) ? PartySettingManager.Instance.s_battleSkill[id].battleSkillCount : 0;
-                PartySettingManager.Instance.s_battleSkill[id] = new PartySetting.S_BattleSkill(id, member.memberId, count + 1);
-            }
-            DungeonManager.Instance.SetDungeon("dg_b01");
-            foreach (string floor in floors)
-            {
-                DungeonManager.Instance.SetDungeon(floor);
-            }
-
-            LoadSceneParam.Instance.PartySetChangeSceneFlag = true;
-            SceneManager.Instance.AddScene(new DungeonSearchSceneController(), true, true);
-            run.WaitFor(() => Object.FindObjectOfType<DungeonSearchController>() != null && !SceneManager.Instance.IsFading, 10f);
-            run.Frames(2);
-            return run;
-        }
-
-        /// <summary>Floor 1's entrance, yes in the dialog, then the map scene up and shown.</summary>
-        private static GameRun ToDungeon(params string[] floors)
-        {
-            var run = ToDungeonChoice(floors);
-            Assert.True(run.Do("click DungeonSearchController/Canvas/DungeonSearchSceneMap/dungeon_area_quest1/Button/dungeon_area_entrance1"));
-            run.Frames(2);
-            Assert.True(run.Do("click Canvas/DialogObject/YesButton"));
-            Assert.True(run.WaitFor(() => Chara() != null && Map().gameObject.activeInHierarchy && !SceneManager.Instance.IsFading, 10f));
-            run.Frames(2);
-            return run;
-        }
-
         private static DungeonMapCharaController Chara()
         {
             return Object.FindObjectOfType<DungeonMapCharaController>();
@@ -97,11 +44,6 @@ namespace Game.Tests
             Settle(run);
         }
 
-        private static string Text(string path)
-        {
-            return GameObject.Find(path).GetComponent<TextMeshProUGUI>().text;
-        }
-
         private static int Turns()
         {
             return DungeonManager.Instance.s_turnCount.turnCountValue;
@@ -110,13 +52,13 @@ namespace Game.Tests
         [Fact]
         public void DepartingLoadsFloorOneWithThePartyOnItsStart()
         {
-            using (var run = ToDungeon())
+            using (var run = GameRun.ToDungeon())
             {
                 Assert.Equal(1, DungeonManager.Instance.d_selectDungeon.dungeonFloorId);
                 Assert.Equal(31, Chara().currentFieldData.index);
-                Assert.Equal(Turns().ToString(), Text("MapResearchController/Canvas/Text/research_area_turncount"));
+                Assert.Equal(Turns().ToString(), run.Text("MapResearchController/Canvas/Text/research_area_turncount"));
                 string name = CharaStatusManager.Instance.d_hireCharaData[PartySettingManager.Instance.s_battleParty[0].partyCharaId].hireCharaName;
-                Assert.Equal(name, Text("MapResearchController/Canvas/research_partyset1_panel/Text/research_area_partyset1_name"));
+                Assert.Equal(name, run.Text("MapResearchController/Canvas/research_partyset1_panel/Text/research_area_partyset1_name"));
                 Assert.Equal(5 * 30, RouteSearch.Instance.fieldDataList.Count);
             }
         }
@@ -124,7 +66,7 @@ namespace Game.Tests
         [Fact]
         public void AStepCostsATurnAndTheChestPutsItsLootInTheBackpack()
         {
-            using (var run = ToDungeon())
+            using (var run = GameRun.ToDungeon())
             {
                 int turns = Turns();
                 Assert.True(run.Do("key RightArrow"));
@@ -133,7 +75,7 @@ namespace Game.Tests
 
                 Assert.Equal(32, Chara().currentFieldData.index);
                 Assert.Equal(turns - 1, Turns());
-                Assert.Equal((turns - 1).ToString(), Text("MapResearchController/Canvas/Text/research_area_turncount"));
+                Assert.Equal((turns - 1).ToString(), run.Text("MapResearchController/Canvas/Text/research_area_turncount"));
                 var loot = Assert.Single(BattleSettingManager.Instance.s_backpackList);
                 Assert.Contains(loot.packitemid, new[] { 31, 33 });
                 Assert.Contains("opened the chest", run.Tree("MapResearchController/Canvas"));
@@ -150,7 +92,7 @@ namespace Game.Tests
         [Fact]
         public void ClickingTheNextFloorTileStepsThere()
         {
-            using (var run = ToDungeon())
+            using (var run = GameRun.ToDungeon())
             {
                 Assert.True(run.Do("click MapResearchController/MapCreater/floor/61"));
                 Assert.True(run.WaitFor(() => !Chara().isMoving, 2f));
@@ -167,7 +109,7 @@ namespace Game.Tests
         [Fact]
         public void TheTrapHurtsTheParty()
         {
-            using (var run = ToDungeon())
+            using (var run = GameRun.ToDungeon())
             {
                 Step(run, "RightArrow");
                 Step(run, "RightArrow");
@@ -179,15 +121,15 @@ namespace Game.Tests
                 Assert.Equal(10, DungeonManager.Instance.s_battleDamage[party.memberId.ToString() + party.partyCharaId].damageHpValue);
                 Assert.Contains("A spike trap hits the party!", run.Tree("MapResearchController/Canvas"));
                 run.Frames(2);
-                string max = Text("MapResearchController/Canvas/research_partyset1_panel/Text/research_area_partyset1_hpmax");
-                Assert.Equal((int.Parse(max) - 10).ToString(), Text("MapResearchController/Canvas/research_partyset1_panel/Text/research_area_partyset1_hpnow"));
+                string max = run.Text("MapResearchController/Canvas/research_partyset1_panel/Text/research_area_partyset1_hpmax");
+                Assert.Equal((int.Parse(max) - 10).ToString(), run.Text("MapResearchController/Canvas/research_partyset1_panel/Text/research_area_partyset1_hpnow"));
             }
         }
 
         [Fact]
         public void TheEventCellPlaysItsScriptAndReturnsToTheSameCell()
         {
-            using (var run = ToDungeon())
+            using (var run = GameRun.ToDungeon())
             {
                 for (int i = 0; i < 4; i++)
                 {
@@ -224,7 +166,7 @@ namespace Game.Tests
         [Fact]
         public void DiscardingFromTheBackpackEmptiesIt()
         {
-            using (var run = ToDungeon())
+            using (var run = GameRun.ToDungeon())
             {
                 Step(run, "RightArrow");
                 Assert.Single(BattleSettingManager.Instance.s_backpackList);
@@ -232,13 +174,13 @@ namespace Game.Tests
                 Assert.True(run.Do("click MapResearchController/Canvas/Button/research_btn_backpack"));
                 Assert.True(run.WaitFor(() => Object.FindObjectOfType<BackpackController>() != null, 2f));
                 string backpack = "MapResearchController/Canvas/BackpackController/Canvas/";
-                Assert.Equal("1", Text(backpack + "Text/backpack_area_nowvalue"));
+                Assert.Equal("1", run.Text(backpack + "Text/backpack_area_nowvalue"));
 
                 Assert.True(run.Do("click " + backpack + "Button/backpack_btn_defaultdispose"));
                 Assert.True(run.Do("click " + backpack + "BackpackView/Viewport/Content/BackpackItem/onmouse"));
                 Assert.True(run.Do("click " + backpack + "Button/backpack_btn_dispose"));
                 Assert.Empty(BattleSettingManager.Instance.s_backpackList);
-                Assert.Equal("0", Text(backpack + "Text/backpack_area_nowvalue"));
+                Assert.Equal("0", run.Text(backpack + "Text/backpack_area_nowvalue"));
 
                 Assert.True(run.Do("click " + backpack + "CommonUI/Button/cmd_btn_back"));
                 Assert.True(run.WaitFor(() => Object.FindObjectOfType<BackpackController>() == null, 3f));
@@ -250,7 +192,7 @@ namespace Game.Tests
         [Fact]
         public void OverCapacityTheBackpackOpensByItselfAndCannotBeLeft()
         {
-            using (var run = ToDungeon())
+            using (var run = GameRun.ToDungeon())
             {
                 GuildStatusManager.Instance.s_structureStatus[6].structActualValue = 0;
                 Assert.True(run.Do("key RightArrow"));
@@ -265,7 +207,7 @@ namespace Game.Tests
         [Fact]
         public void LeavingByTheExitButtonWithLootLandsInTheJudge()
         {
-            using (var run = ToDungeon())
+            using (var run = GameRun.ToDungeon())
             {
                 int week = GuildStatusManager.Instance.s_guildNowDate.gildNowWeek;
                 Step(run, "RightArrow");
@@ -284,7 +226,7 @@ namespace Game.Tests
         [Fact]
         public void TakingTheStairsUpWithNothingFoundLandsInTheGuild()
         {
-            using (var run = ToDungeon())
+            using (var run = GameRun.ToDungeon())
             {
                 Step(run, "DownArrow");
                 Assert.True(run.Do("key UpArrow"));
@@ -301,7 +243,7 @@ namespace Game.Tests
         [Fact]
         public void WithNoStepsLeftTheNextStepSendsThePartyHome()
         {
-            using (var run = ToDungeon())
+            using (var run = GameRun.ToDungeon())
             {
                 DungeonManager.Instance.s_turnCount.turnCountValue = 0;
                 Assert.True(run.Do("key DownArrow"));
@@ -317,7 +259,7 @@ namespace Game.Tests
         [Fact]
         public void TheLockedDoorKeepsThePartyOutAndTheStairsChangeTheFloor()
         {
-            using (var run = ToDungeon("dg_b02"))
+            using (var run = GameRun.ToDungeon("dg_b02"))
             {
                 Step(run, "DownArrow");
                 for (int i = 0; i < 7; i++)
@@ -357,7 +299,7 @@ namespace Game.Tests
         [Fact]
         public void WithTheUnlockSkillTheDoorOpensAndTheMonsterBehindItStartsABattle()
         {
-            using (var run = ToDungeonChoice())
+            using (var run = GameRun.ToDungeonChoice())
             {
                 // A member with the unlock skill in the party, as party formation counts it.
                 PartySettingManager.Instance.s_battleSkill[6] = new PartySetting.S_BattleSkill(6, PartySettingManager.Instance.s_battleParty[0].memberId, 1);
