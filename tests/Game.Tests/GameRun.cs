@@ -30,6 +30,20 @@ namespace Game.Tests
     {
         private static Dictionary<FieldInfo, object> firstValues;
 
+        /// <summary>Every run's home lies under this folder, removed when the test process ends.</summary>
+        private static readonly string HomeRoot = Path.Combine(Path.GetTempPath(), "gamerun-" + Environment.ProcessId);
+
+        static GameRun()
+        {
+            AppDomain.CurrentDomain.ProcessExit += (sender, e) =>
+            {
+                if (Directory.Exists(HomeRoot))
+                {
+                    Directory.Delete(HomeRoot, true);
+                }
+            };
+        }
+
         private readonly string oldHome;
         private readonly string oldGameHome;
 
@@ -58,7 +72,7 @@ namespace Game.Tests
         {
             oldHome = Environment.GetEnvironmentVariable("HOME");
             oldGameHome = Environment.GetEnvironmentVariable("GAME_HOME");
-            Home = home ?? Path.Combine(Path.GetTempPath(), "gamerun-" + Guid.NewGuid().ToString("N"));
+            Home = home ?? Path.Combine(HomeRoot, Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(Home, "Documents"));
             Environment.SetEnvironmentVariable("HOME", Home);
             Environment.SetEnvironmentVariable("GAME_HOME", Home);
