@@ -88,6 +88,8 @@ namespace Game.Tests
         public static GameRun Start(string home = null)
         {
             Reset();
+            // The same draws every run, so a test never depends on luck.
+            UnityEngine.Random.InitState(1);
             var run = new GameRun(home);
             run.Host.Start();
             return run;
