@@ -8,25 +8,17 @@ namespace CaltaDex.UI
 {
     /// <summary>
     /// Button of the UI. It forwards the pointer events of its object to UnityEvents (enter, exit,
-    /// down, up, click) while the Button component is interactable and enabled. SetupComponent
+    /// down, up as SelectableController does, and click) while the Button component is
+    /// interactable and enabled. SetupComponent
     /// takes the image name without suffix and sets the sprites of the four states:
     /// name_off (normal), name_over (highlighted), name_on (pressed), name_na (disabled).
     /// </summary>
-    public class ButtonController : UIBaseObjectController, IPointerEnterHandler, IPointerExitHandler, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler
+    public class ButtonController : SelectableController, IPointerClickHandler
     {
-        public UnityEvent onEnter = new UnityEvent();
-        public UnityEvent onExit = new UnityEvent();
-        public UnityEvent onDown = new UnityEvent();
-        public UnityEvent onUp = new UnityEvent();
         public UnityEvent onClick = new UnityEvent();
 
         private Button buttonComponent;
         private TextMeshProUGUI buttonText;
-
-        /// <summary>True while the pointer is over the button.</summary>
-        protected bool isPointerOver = false;
-        /// <summary>True between a down and the next up.</summary>
-        protected bool isPointerDown = false;
 
         /// <summary>Button component on this object.</summary>
         public Button ButtonComponent
@@ -58,11 +50,9 @@ namespace CaltaDex.UI
             }
         }
 
-        protected override void OnDisable()
+        protected override Selectable SelectableComponent
         {
-            // A hidden button forgets the pointer, as the event system does.
-            isPointerOver = false;
-            isPointerDown = false;
+            get { return ButtonComponent; }
         }
 
         /// <summary>
@@ -79,11 +69,7 @@ namespace CaltaDex.UI
                 return;
             }
 
-            Sprite normal = ImageController.LoadSprite(imageUIName + "_off");
-            if (normal == null)
-            {
-                normal = ImageController.LoadSprite(imageUIName);
-            }
+            Sprite normal = LoadNormalSprite(imageUIName);
             if (normal == null)
             {
                 // No sprite by that name (for example the object name UIManager passes): the
@@ -116,62 +102,6 @@ namespace CaltaDex.UI
             if (ButtonText != null)
             {
                 ButtonText.text = text;
-            }
-        }
-
-        /// <summary>Whether the button reacts: interactable and enabled, or no Button at all.</summary>
-        public virtual bool IsInteractable()
-        {
-            if (ButtonComponent == null)
-            {
-                return true;
-            }
-            return ButtonComponent.IsInteractable() && ButtonComponent.enabled;
-        }
-
-        public virtual void OnPointerEnter(PointerEventData eventData)
-        {
-            isPointerOver = true;
-            if (IsInteractable())
-            {
-                onEnter.Invoke();
-            }
-        }
-
-        public virtual void OnPointerExit(PointerEventData eventData)
-        {
-            isPointerOver = false;
-            if (IsInteractable())
-            {
-                onExit.Invoke();
-            }
-        }
-
-        public virtual void OnPointerDown(PointerEventData eventData)
-        {
-            if (eventData.button != PointerEventData.InputButton.Left)
-            {
-                return;
-            }
-            isPointerDown = true;
-            if (IsInteractable())
-            {
-                onDown.Invoke();
-            }
-        }
-
-        public virtual void OnPointerUp(PointerEventData eventData)
-        {
-            if (eventData.button != PointerEventData.InputButton.Left)
-            {
-                return;
-            }
-            bool wasDown = isPointerDown;
-            isPointerDown = false;
-            // Like a click: the release counts only over the button that was pressed.
-            if (wasDown && isPointerOver && IsInteractable())
-            {
-                onUp.Invoke();
             }
         }
 

@@ -11,20 +11,12 @@ namespace CaltaDex.UI
     /// the image name without suffix: name_off is the toggle's own image, name_on the check
     /// graphic shown while on, name_over the highlighted sprite and name_na the disabled one.
     /// </summary>
-    public class ToggleButtonController : UIBaseObjectController, IPointerEnterHandler, IPointerExitHandler, IPointerDownHandler, IPointerUpHandler
+    public class ToggleButtonController : SelectableController
     {
-        public UnityEvent onEnter = new UnityEvent();
-        public UnityEvent onExit = new UnityEvent();
-        public UnityEvent onDown = new UnityEvent();
-        public UnityEvent onUp = new UnityEvent();
-
         /// <summary>Number given by the owner (for example the track number of a list).</summary>
         public int IndexValue = 0;
 
         private Toggle toggleComponent;
-
-        protected bool isPointerOver = false;
-        protected bool isPointerDown = false;
 
         /// <summary>Toggle component on this object.</summary>
         public Toggle ToggleComponent
@@ -39,10 +31,9 @@ namespace CaltaDex.UI
             }
         }
 
-        protected override void OnDisable()
+        protected override Selectable SelectableComponent
         {
-            isPointerOver = false;
-            isPointerDown = false;
+            get { return ToggleComponent; }
         }
 
         public override void SetupComponent(string imageUIName)
@@ -54,11 +45,7 @@ namespace CaltaDex.UI
                 return;
             }
 
-            Sprite normal = ImageController.LoadSprite(imageUIName + "_off");
-            if (normal == null)
-            {
-                normal = ImageController.LoadSprite(imageUIName);
-            }
+            Sprite normal = LoadNormalSprite(imageUIName);
             if (normal == null)
             {
                 // No sprite by that name (for example the object name UIManager passes): the
@@ -97,60 +84,6 @@ namespace CaltaDex.UI
         public void SetIsOn(bool flag)
         {
             ToggleComponent.isOn = flag;
-        }
-
-        public virtual bool IsInteractable()
-        {
-            if (ToggleComponent == null)
-            {
-                return true;
-            }
-            return ToggleComponent.IsInteractable() && ToggleComponent.enabled;
-        }
-
-        public virtual void OnPointerEnter(PointerEventData eventData)
-        {
-            isPointerOver = true;
-            if (IsInteractable())
-            {
-                onEnter.Invoke();
-            }
-        }
-
-        public virtual void OnPointerExit(PointerEventData eventData)
-        {
-            isPointerOver = false;
-            if (IsInteractable())
-            {
-                onExit.Invoke();
-            }
-        }
-
-        public virtual void OnPointerDown(PointerEventData eventData)
-        {
-            if (eventData.button != PointerEventData.InputButton.Left)
-            {
-                return;
-            }
-            isPointerDown = true;
-            if (IsInteractable())
-            {
-                onDown.Invoke();
-            }
-        }
-
-        public virtual void OnPointerUp(PointerEventData eventData)
-        {
-            if (eventData.button != PointerEventData.InputButton.Left)
-            {
-                return;
-            }
-            bool wasDown = isPointerDown;
-            isPointerDown = false;
-            if (wasDown && isPointerOver && IsInteractable())
-            {
-                onUp.Invoke();
-            }
         }
     }
 }
