@@ -6,18 +6,11 @@ namespace Anima2D
     public class SpriteMeshInstance : MonoBehaviour
     {
         [SerializeField] private Color m_Color = new Color(1f, 1f, 1f, 1f);
-        [SerializeField] private int m_SortingOrder;
 
         public Color color
         {
             get { return m_Color; }
             set { m_Color = value; }
-        }
-
-        public int sortingOrder
-        {
-            get { return m_SortingOrder; }
-            set { m_SortingOrder = value; }
         }
     }
 }

@@ -11,7 +11,6 @@ namespace DG.Tweening.Core
     {
         public T2 startValue;
         public T2 endValue;
-        public T2 changeValue;
         public TPlugOptions plugOptions;
         public DOGetter<T1> getter;
         public DOSetter<T1> setter;
@@ -58,7 +57,6 @@ namespace DG.Tweening.Plugins.Options
 {
     public struct FloatOptions
     {
-        public bool snapping;
     }
 
     public struct ColorOptions
@@ -68,16 +66,6 @@ namespace DG.Tweening.Plugins.Options
 
     public struct VectorOptions
     {
-        public bool snapping;
-    }
-
-    public struct NoOptions
-    {
-    }
-
-    public struct StringOptions
-    {
-        public bool richTextEnabled;
     }
 }
 

@@ -12,27 +12,13 @@ namespace DG.Tweening
         public static Ease defaultEaseType = Ease.OutQuad;
         public static LoopType defaultLoopType = LoopType.Restart;
         public static bool defaultAutoKill = true;
-        public static bool useSafeMode = true;
-        public static LogBehaviour logBehaviour = LogBehaviour.ErrorsOnly;
 
         private class Initializer : IDOTweenInit
         {
-            public IDOTweenInit SetCapacity(int tweenersCapacity, int sequencesCapacity)
-            {
-                return this;
-            }
         }
 
         public static IDOTweenInit Init(bool? recycleAllByDefault = null, bool? useSafeMode = null, LogBehaviour? logBehaviour = null)
         {
-            if (useSafeMode.HasValue)
-            {
-                DOTween.useSafeMode = useSafeMode.Value;
-            }
-            if (logBehaviour.HasValue)
-            {
-                DOTween.logBehaviour = logBehaviour.Value;
-            }
             return new Initializer();
         }
 
@@ -57,24 +43,9 @@ namespace DG.Tweening
             return Make<float, FloatOptions>(getter, setter, endValue, duration, Lerps.Float);
         }
 
-        public static TweenerCore<int, int, NoOptions> To(DOGetter<int> getter, DOSetter<int> setter, int endValue, float duration)
-        {
-            return Make<int, NoOptions>(getter, setter, endValue, duration, (a, b, f) => (int)Math.Round(a + (b - a) * f));
-        }
-
-        public static TweenerCore<Vector2, Vector2, VectorOptions> To(DOGetter<Vector2> getter, DOSetter<Vector2> setter, Vector2 endValue, float duration)
-        {
-            return Make<Vector2, VectorOptions>(getter, setter, endValue, duration, Lerps.Vector2);
-        }
-
         public static TweenerCore<Vector3, Vector3, VectorOptions> To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
         {
             return Make<Vector3, VectorOptions>(getter, setter, endValue, duration, Lerps.Vector3);
-        }
-
-        public static TweenerCore<Color, Color, ColorOptions> To(DOGetter<Color> getter, DOSetter<Color> setter, Color endValue, float duration)
-        {
-            return Make<Color, ColorOptions>(getter, setter, endValue, duration, Lerps.Color);
         }
 
         /// <summary>Tweens only the alpha of a colour; the other channels stay as they are at the start.</summary>
@@ -91,25 +62,6 @@ namespace DG.Tweening
             var s = new Sequence();
             s.Register();
             return s;
-        }
-
-        public static int Kill(object targetOrId, bool complete = false)
-        {
-            int n = 0;
-            foreach (var t in TweenRunner.All.ToArray())
-            {
-                if (t.killed || !(Equals(t.target, targetOrId) || Equals(t.id, targetOrId)))
-                {
-                    continue;
-                }
-                if (complete)
-                {
-                    TweenExtensions.Complete(t);
-                }
-                t.Kill();
-                n++;
-            }
-            return n;
         }
 
         public static int KillAll(bool complete = false)
@@ -130,32 +82,6 @@ namespace DG.Tweening
             }
             return n;
         }
-
-        public static int Complete(object targetOrId, bool withCallbacks = false)
-        {
-            int n = 0;
-            foreach (var t in TweenRunner.All.ToArray())
-            {
-                if (!t.killed && (Equals(t.target, targetOrId) || Equals(t.id, targetOrId)))
-                {
-                    TweenExtensions.Complete(t, withCallbacks);
-                    n++;
-                }
-            }
-            return n;
-        }
-
-        public static bool IsTweening(object targetOrId, bool alsoCheckIfIsPlaying = false)
-        {
-            foreach (var t in TweenRunner.All)
-            {
-                if (!t.killed && (Equals(t.target, targetOrId) || Equals(t.id, targetOrId)) && (!alsoCheckIfIsPlaying || t.playing))
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
     }
 
     public static class DOVirtual
@@ -170,12 +96,6 @@ namespace DG.Tweening
             t.Register();
             return t;
         }
-
-        public static Tweener Float(float from, float to, float duration, TweenCallback<float> onVirtualUpdate)
-        {
-            float v = from;
-            return DOTween.To(() => v, x => { v = x; onVirtualUpdate(x); }, to, duration);
-        }
     }
 
     internal static class Lerps
@@ -183,11 +103,6 @@ namespace DG.Tweening
         internal static float Float(float a, float b, float f)
         {
             return a + (b - a) * f;
-        }
-
-        internal static Vector2 Vector2(Vector2 a, Vector2 b, float f)
-        {
-            return new Vector2(a.x + (b.x - a.x) * f, a.y + (b.y - a.y) * f);
         }
 
         internal static Vector3 Vector3(Vector3 a, Vector3 b, float f)

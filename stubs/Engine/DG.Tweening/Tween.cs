@@ -5,7 +5,6 @@ using System.Collections.Generic;
 namespace DG.Tweening
 {
     public delegate void TweenCallback();
-    public delegate void TweenCallback<in T>(T value);
 
     public enum LoopType
     {
@@ -16,22 +15,11 @@ namespace DG.Tweening
 
     public enum LogBehaviour
     {
-        Default = 0,
-        Verbose = 1,
         ErrorsOnly = 2
-    }
-
-    public enum UpdateType
-    {
-        Normal = 0,
-        Late = 1,
-        Fixed = 2,
-        Manual = 3
     }
 
     public enum Ease
     {
-        Unset = 0,
         Linear = 1,
         InSine = 2,
         OutSine = 3,
@@ -50,36 +38,19 @@ namespace DG.Tweening
         InOutQuint = 16,
         InExpo = 17,
         OutExpo = 18,
-        InOutExpo = 19,
         InCirc = 20,
         OutCirc = 21,
-        InOutCirc = 22,
-        InElastic = 23,
-        OutElastic = 24,
-        InOutElastic = 25,
         InBack = 26,
         OutBack = 27,
-        InOutBack = 28,
-        InBounce = 29,
-        OutBounce = 30,
-        InOutBounce = 31,
-        Flash = 32,
-        InFlash = 33,
-        OutFlash = 34,
-        InOutFlash = 35,
-        INTERNAL_Zero = 36,
-        INTERNAL_Custom = 37
     }
 
     public interface IDOTweenInit
     {
-        IDOTweenInit SetCapacity(int tweenersCapacity, int sequencesCapacity);
     }
 
     public abstract class Tween
     {
         public object target;
-        public object id;
         public float timeScale = 1f;
 
         internal float duration;
@@ -93,15 +64,11 @@ namespace DG.Tweening
         internal bool started;
         internal bool complete;
         internal bool killed;
-        internal bool playing = true;
         internal bool isSequenced;
         internal int completedLoops;
 
-        internal TweenCallback onStart;
-        internal TweenCallback onUpdate;
         internal TweenCallback onStepComplete;
         internal TweenCallback onComplete;
-        internal TweenCallback onKill;
 
         internal Tween()
         {
@@ -143,10 +110,6 @@ namespace DG.Tweening
             {
                 started = true;
                 Startup();
-                if (onStart != null)
-                {
-                    onStart();
-                }
             }
             float d = LoopDuration;
             float p = pos - delay;
@@ -177,10 +140,6 @@ namespace DG.Tweening
                 t = 1f - fraction;
             }
             ApplyAt(Easing.Evaluate(ease, t), loopType == LoopType.Yoyo ? 0 : loopIndex);
-            if (onUpdate != null)
-            {
-                onUpdate();
-            }
             int doneLoops = reachedEnd ? loops : loopIndex;
             while (completedLoops < doneLoops)
             {
@@ -215,10 +174,6 @@ namespace DG.Tweening
                 return;
             }
             killed = true;
-            if (onKill != null)
-            {
-                onKill();
-            }
         }
 
         internal void Register()
@@ -299,19 +254,6 @@ namespace DG.Tweening
             float at = lastStart;
             Insert(at, t);
             lastStart = at;
-        }
-
-        internal void AppendInterval(float interval)
-        {
-            duration += interval;
-        }
-
-        internal void InsertCallback(float atPosition, TweenCallback callback)
-        {
-            var w = new WaitTweener();
-            w.onComplete = callback;
-            w.autoKill = false;
-            Insert(atPosition, w);
         }
 
         internal override void Startup()
@@ -395,10 +337,6 @@ namespace DG.Tweening
                 {
                     t.killed = true;
                     tweens.Remove(t);
-                    continue;
-                }
-                if (!t.playing)
-                {
                     continue;
                 }
                 try

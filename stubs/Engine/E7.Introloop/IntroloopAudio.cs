@@ -9,7 +9,6 @@ namespace E7.Introloop
         public float loopingBoundary;
         public bool nonLooping;
 
-        [SerializeField] private AudioClip audioClip;
         [SerializeField] private float volume = 1f;
 
         protected IntroloopAudio()
@@ -22,15 +21,10 @@ namespace E7.Introloop
             set { volume = value < 0f ? 0f : (value > 1f ? 1f : value); }
         }
 
-        /// <summary>The clip's length; a clip that is not there counts as AudioClip.DefaultLength.</summary>
+        /// <summary>The clip's length: no clip is there, so AudioClip.DefaultLength.</summary>
         public float ClipLength
         {
-            get { return audioClip != null ? audioClip.length : AudioClip.DefaultLength; }
-        }
-
-        public AudioClip AudioClip
-        {
-            get { return audioClip; }
+            get { return AudioClip.DefaultLength; }
         }
     }
 }

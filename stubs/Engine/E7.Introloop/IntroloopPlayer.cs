@@ -28,21 +28,6 @@ namespace E7.Introloop
             }
         }
 
-        public IntroloopAudio CurrentAudio
-        {
-            get { return current; }
-        }
-
-        public bool IsPlaying
-        {
-            get { return playing && !paused; }
-        }
-
-        public float GetPlayheadTime()
-        {
-            return position;
-        }
-
         public void Play(IntroloopAudio audio, float fadeLengthSeconds = 0, float startTime = 0)
         {
             current = audio;
@@ -63,27 +48,12 @@ namespace E7.Introloop
             position = 0f;
         }
 
-        public void Stop(float fadeLengthSeconds)
-        {
-            Stop();
-        }
-
         public void Pause()
         {
             if (playing)
             {
                 paused = true;
             }
-        }
-
-        public void Pause(float fadeLengthSeconds)
-        {
-            Pause();
-        }
-
-        public void Resume(float fadeLengthSeconds = 0)
-        {
-            paused = false;
         }
 
         // Plays the intro, then repeats the part between the boundaries; a non-looping audio ends at its length.

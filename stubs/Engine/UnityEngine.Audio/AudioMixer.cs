@@ -5,7 +5,6 @@ namespace UnityEngine.Audio
 {
     public enum AudioMixerUpdateMode
     {
-        Normal = 0,
         UnscaledTime = 1
     }
 
@@ -20,8 +19,6 @@ namespace UnityEngine.Audio
 
         public AudioMixerUpdateMode updateMode { get; set; }
 
-        public AudioMixerGroup outputAudioMixerGroup { get; set; }
-
         /// <summary>The mixer has no data here, so every path names one group, made on first request.</summary>
         public AudioMixerGroup[] FindMatchingGroups(string subPath)
         {
@@ -29,7 +26,7 @@ namespace UnityEngine.Audio
             AudioMixerGroup g;
             if (!groups.TryGetValue(key, out g))
             {
-                g = new AudioMixerGroup(this);
+                g = new AudioMixerGroup();
                 g.name = key;
                 groups[key] = g;
             }
@@ -41,29 +38,13 @@ namespace UnityEngine.Audio
             values[name] = value;
             return true;
         }
-
-        public bool GetFloat(string name, out float value)
-        {
-            return values.TryGetValue(name, out value);
-        }
-
-        public bool ClearFloat(string name)
-        {
-            return values.Remove(name);
-        }
     }
 
     public class AudioMixerGroup : Object
     {
-        protected AudioMixerGroup()
+        internal AudioMixerGroup()
         {
         }
 
-        internal AudioMixerGroup(AudioMixer mixer)
-        {
-            audioMixer = mixer;
-        }
-
-        public AudioMixer audioMixer { get; private set; }
     }
 }

@@ -28,11 +28,6 @@ namespace UnityEngine.EventSystems
         /// <summary>Stand-in only: the UI object the simulated pointer is over (set by the host).</summary>
         public GameObject hoveredObject { get; set; }
 
-        public GameObject currentSelectedGameObject
-        {
-            get { return m_CurrentSelected; }
-        }
-
         public void SetSelectedGameObject(GameObject selected)
         {
             // As the engine: the old object is told it is deselected, the new one selected.
@@ -49,11 +44,6 @@ namespace UnityEngine.EventSystems
         public bool IsPointerOverGameObject()
         {
             return hoveredObject != null && hoveredObject.activeInHierarchy;
-        }
-
-        public bool IsPointerOverGameObject(int pointerId)
-        {
-            return IsPointerOverGameObject();
         }
 
         protected virtual void OnEnable()

@@ -57,11 +57,6 @@ namespace UnityEngine.EventSystems
             get { return (h, d) => h.OnDrop((PointerEventData)d); }
         }
 
-        public static EventFunction<IScrollHandler> scrollHandler
-        {
-            get { return (h, d) => h.OnScroll((PointerEventData)d); }
-        }
-
         public static EventFunction<ISelectHandler> selectHandler
         {
             get { return (h, d) => h.OnSelect(d); }

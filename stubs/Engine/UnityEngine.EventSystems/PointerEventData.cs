@@ -3,30 +3,8 @@ namespace UnityEngine.EventSystems
 {
     public class BaseEventData
     {
-        private bool m_Used;
-
         public BaseEventData(EventSystem eventSystem)
         {
-            currentEventSystem = eventSystem;
-        }
-
-        public EventSystem currentEventSystem { get; private set; }
-
-        public GameObject selectedObject { get; set; }
-
-        public bool used
-        {
-            get { return m_Used; }
-        }
-
-        public void Use()
-        {
-            m_Used = true;
-        }
-
-        public void Reset()
-        {
-            m_Used = false;
         }
     }
 
@@ -35,8 +13,6 @@ namespace UnityEngine.EventSystems
         public enum InputButton
         {
             Left = 0,
-            Right = 1,
-            Middle = 2
         }
 
         public PointerEventData(EventSystem eventSystem) : base(eventSystem)
@@ -60,6 +36,5 @@ namespace UnityEngine.EventSystems
         public int clickCount { get; set; }
         public float clickTime { get; set; }
         public int pointerId { get; set; }
-        public Vector2 scrollDelta { get; set; }
     }
 }

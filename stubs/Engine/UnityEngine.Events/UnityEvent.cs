@@ -5,8 +5,6 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
 
     /// <summary>Base of the events: holds the listeners in the order they were added.</summary>
     public abstract class UnityEventBase
@@ -16,11 +14,6 @@ namespace UnityEngine.Events
         public void RemoveAllListeners()
         {
             listeners.Clear();
-        }
-
-        public int GetPersistentEventCount()
-        {
-            return 0;
         }
 
         internal void Add(System.Delegate call)
@@ -77,41 +70,11 @@ namespace UnityEngine.Events
             Add(call);
         }
 
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            Remove(call);
-        }
-
         public void Invoke(T0 arg0)
         {
             foreach (var d in Snapshot())
             {
                 ((UnityAction<T0>)d)(arg0);
-            }
-        }
-    }
-
-    public class UnityEvent<T0, T1> : UnityEventBase
-    {
-        public UnityEvent()
-        {
-        }
-
-        public void AddListener(UnityAction<T0, T1> call)
-        {
-            Add(call);
-        }
-
-        public void RemoveListener(UnityAction<T0, T1> call)
-        {
-            Remove(call);
-        }
-
-        public void Invoke(T0 arg0, T1 arg1)
-        {
-            foreach (var d in Snapshot())
-            {
-                ((UnityAction<T0, T1>)d)(arg0, arg1);
             }
         }
     }

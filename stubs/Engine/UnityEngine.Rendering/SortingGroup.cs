@@ -4,18 +4,11 @@ namespace UnityEngine.Rendering
     public sealed class SortingGroup : Behaviour
     {
         [SerializeField] private int m_SortingOrder;
-        [SerializeField] private string m_SortingLayerName = "Default";
 
         public int sortingOrder
         {
             get { return m_SortingOrder; }
             set { m_SortingOrder = value; }
-        }
-
-        public string sortingLayerName
-        {
-            get { return m_SortingLayerName; }
-            set { m_SortingLayerName = value; }
         }
     }
 }

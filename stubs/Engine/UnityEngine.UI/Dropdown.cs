@@ -29,13 +29,6 @@ namespace UnityEngine.UI
             public OptionData()
             {
             }
-
-            public OptionData(string text)
-            {
-                this.text = text;
-            }
-
-            public string text { get; set; }
             public Sprite image { get; set; }
         }
 
@@ -66,11 +59,6 @@ namespace UnityEngine.UI
             set { Set(value, true); }
         }
 
-        public void SetValueWithoutNotify(int input)
-        {
-            Set(input, false);
-        }
-
         private void Set(int input, bool sendCallback)
         {
             int v = input;
@@ -87,29 +75,6 @@ namespace UnityEngine.UI
             {
                 m_OnValueChanged.Invoke(m_Value);
             }
-        }
-
-        public void AddOptions(List<string> options)
-        {
-            foreach (var o in options)
-            {
-                m_Options.Add(new OptionData(o));
-            }
-        }
-
-        public void AddOptions(List<OptionData> options)
-        {
-            m_Options.AddRange(options);
-        }
-
-        public void ClearOptions()
-        {
-            m_Options.Clear();
-            m_Value = 0;
-        }
-
-        public void RefreshShownValue()
-        {
         }
 
         public virtual void OnPointerClick(PointerEventData eventData)

@@ -5,23 +5,11 @@ namespace UnityEngine.UI
 {
     public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler, ISelectHandler, IDeselectHandler
     {
-        public enum Transition
-        {
-            None = 0,
-            ColorTint = 1,
-            SpriteSwap = 2,
-            Animation = 3
-        }
 
         [SerializeField] private bool m_Interactable = true;
         [SerializeField] private Graphic m_TargetGraphic;
-        [SerializeField] private Transition m_Transition = Transition.ColorTint;
         [SerializeField] private SpriteState m_SpriteState;
-        [SerializeField] private ColorBlock m_Colors = ColorBlock.defaultColorBlock;
 
-        protected bool isPointerInside { get; set; }
-        protected bool isPointerDown { get; set; }
-        protected bool hasSelection { get; set; }
 
         public bool interactable
         {
@@ -49,22 +37,10 @@ namespace UnityEngine.UI
             set { m_TargetGraphic = value; }
         }
 
-        public Transition transition
-        {
-            get { return m_Transition; }
-            set { m_Transition = value; }
-        }
-
         public SpriteState spriteState
         {
             get { return m_SpriteState; }
             set { m_SpriteState = value; }
-        }
-
-        public ColorBlock colors
-        {
-            get { return m_Colors; }
-            set { m_Colors = value; }
         }
 
         /// <summary>interactable, and no CanvasGroup above (up to one that ignores its parents) forbids interaction.</summary>
@@ -115,36 +91,26 @@ namespace UnityEngine.UI
             {
                 Select();
             }
-            isPointerDown = true;
         }
 
         public virtual void OnPointerUp(PointerEventData eventData)
         {
-            if (eventData.button != PointerEventData.InputButton.Left)
-            {
-                return;
-            }
-            isPointerDown = false;
         }
 
         public virtual void OnPointerEnter(PointerEventData eventData)
         {
-            isPointerInside = true;
         }
 
         public virtual void OnPointerExit(PointerEventData eventData)
         {
-            isPointerInside = false;
         }
 
         public virtual void OnSelect(BaseEventData eventData)
         {
-            hasSelection = true;
         }
 
         public virtual void OnDeselect(BaseEventData eventData)
         {
-            hasSelection = false;
         }
     }
 }

@@ -53,11 +53,6 @@ namespace UnityEngine.UI
             return m_Toggles.Any(t => t != null && t.isOn);
         }
 
-        public IEnumerable<Toggle> ActiveToggles()
-        {
-            return m_Toggles.Where(t => t != null && t.isOn);
-        }
-
         public void SetAllTogglesOff(bool sendCallback = true)
         {
             bool old = m_AllowSwitchOff;

@@ -20,8 +20,6 @@ namespace UnityEngine
         private int m_StateHash = StringToHash(DefaultStateName);
         private float m_StateTime;
         private readonly Dictionary<int, bool> m_Bools = new Dictionary<int, bool>();
-        private readonly Dictionary<int, float> m_Floats = new Dictionary<int, float>();
-        private readonly Dictionary<int, int> m_Ints = new Dictionary<int, int>();
 
         public Animator()
         {
@@ -37,12 +35,6 @@ namespace UnityEngine
                 Track(this);
                 Rebind();
             }
-        }
-
-        public float speed
-        {
-            get { return m_Speed; }
-            set { m_Speed = value; }
         }
 
         public static int StringToHash(string name)
@@ -72,21 +64,6 @@ namespace UnityEngine
             m_StateTime = float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime * DefaultStateLength;
         }
 
-        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
-        {
-            Play(StringToHash(stateName), layer, normalizedTime);
-        }
-
-        public void CrossFade(string stateName, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = float.NegativeInfinity)
-        {
-            Play(stateName, layer, normalizedTimeOffset);
-        }
-
-        public void CrossFade(int stateHashName, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = float.NegativeInfinity)
-        {
-            Play(stateHashName, layer, normalizedTimeOffset);
-        }
-
         /// <summary>A bool turned on enters the state of that name; turned off again, the default state.</summary>
         public void SetBool(int id, bool value)
         {
@@ -111,65 +88,10 @@ namespace UnityEngine
             SetBool(StringToHash(name), value);
         }
 
-        public bool GetBool(int id)
-        {
-            bool v;
-            m_Bools.TryGetValue(id, out v);
-            return v;
-        }
-
-        public bool GetBool(string name)
-        {
-            return GetBool(StringToHash(name));
-        }
-
-        /// <summary>A trigger enters the state of that name.</summary>
-        public void SetTrigger(string name)
-        {
-            Play(name);
-        }
-
-        public void SetTrigger(int id)
-        {
-            Play(id);
-        }
-
-        public void ResetTrigger(string name)
-        {
-        }
-
-        public void ResetTrigger(int id)
-        {
-        }
-
-        public void SetFloat(string name, float value)
-        {
-            m_Floats[StringToHash(name)] = value;
-        }
-
-        public float GetFloat(string name)
-        {
-            float v;
-            m_Floats.TryGetValue(StringToHash(name), out v);
-            return v;
-        }
-
-        public void SetInteger(string name, int value)
-        {
-            m_Ints[StringToHash(name)] = value;
-        }
-
-        public int GetInteger(string name)
-        {
-            int v;
-            m_Ints.TryGetValue(StringToHash(name), out v);
-            return v;
-        }
-
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             Track(this);
-            return new AnimatorStateInfo(m_StateHash, m_StateTime / DefaultStateLength, DefaultStateLength, m_Speed, false);
+            return new AnimatorStateInfo(m_StateHash, m_StateTime / DefaultStateLength, DefaultStateLength);
         }
 
         /// <summary>Back to the default state at its start, parameters cleared.</summary>
@@ -178,13 +100,6 @@ namespace UnityEngine
             m_StateHash = StringToHash(DefaultStateName);
             m_StateTime = 0f;
             m_Bools.Clear();
-            m_Floats.Clear();
-            m_Ints.Clear();
-        }
-
-        public void Update(float deltaTime)
-        {
-            Step(deltaTime);
         }
 
         private static void Track(Animator a)

@@ -9,8 +9,6 @@ namespace UnityEngine
         // Non-engine: set by Quit(), read by the host.
         public static bool isQuitRequested { get; internal set; }
 
-        public static bool isPlaying { get { return true; } }
-
         public static string streamingAssetsPath
         {
             get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); }
@@ -18,7 +16,6 @@ namespace UnityEngine
 
         public static string dataPath { get { return Folder("Data"); } }
         public static string temporaryCachePath { get { return Folder("Temp"); } }
-        public static string persistentDataPath { get { return Folder("Persistent"); } }
 
         public static void Quit() { isQuitRequested = true; }
 

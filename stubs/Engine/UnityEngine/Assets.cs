@@ -1,4 +1,4 @@
-// Stand-in for the engine's asset types (UnityEngine.Sprite, Texture, Texture2D, TextAsset, Material, Font, Shader).
+// Stand-in for the engine's asset types (UnityEngine.Sprite, Texture, Texture2D, TextAsset, Material).
 // Art has no pixels here: a texture knows its size only.
 using System;
 using System.IO;
@@ -8,17 +8,7 @@ namespace UnityEngine
 {
     public enum TextureFormat
     {
-        Alpha8 = 1,
-        ARGB32 = 5,
         RGB24 = 3,
-        RGBA32 = 4,
-    }
-
-    public enum FilterMode
-    {
-        Point = 0,
-        Bilinear = 1,
-        Trilinear = 2,
     }
 
     public class Texture : Object
@@ -41,8 +31,6 @@ namespace UnityEngine
             get { return m_Height; }
             set { m_Height = value; }
         }
-
-        public FilterMode filterMode { get; set; }
     }
 
     public sealed class Texture2D : Texture
@@ -57,21 +45,12 @@ namespace UnityEngine
             m_Height = height;
         }
 
-        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
-            : this(width, height)
-        {
-        }
-
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain, bool linear)
             : this(width, height)
         {
         }
 
         public void ReadPixels(Rect source, int destX, int destY)
-        {
-        }
-
-        public void Apply()
         {
         }
 
@@ -210,12 +189,6 @@ namespace UnityEngine
             s.m_Name = (object)texture != null ? texture.name : null;
             return s;
         }
-
-        public Texture2D texture { get { return m_Texture; } }
-        public Rect rect { get { return m_Rect; } }
-        public Rect textureRect { get { return m_Rect; } }
-        public Vector2 pivot { get { return m_Pivot; } }
-        public float pixelsPerUnit { get { return m_PixelsPerUnit; } }
     }
 
     public class TextAsset : Object
@@ -224,11 +197,6 @@ namespace UnityEngine
 
         public TextAsset()
         {
-        }
-
-        public TextAsset(string text)
-        {
-            m_Bytes = System.Text.Encoding.UTF8.GetBytes(text ?? "");
         }
 
         internal TextAsset(byte[] bytes)
@@ -246,28 +214,9 @@ namespace UnityEngine
             }
         }
 
-        public byte[] bytes
-        {
-            get { return m_Bytes; }
-        }
-
         public override string ToString()
         {
             return text;
-        }
-    }
-
-    public class Shader : Object
-    {
-        private Shader()
-        {
-        }
-
-        public static Shader Find(string name)
-        {
-            Shader s = new Shader();
-            s.m_Name = name;
-            return s;
         }
     }
 
@@ -275,33 +224,6 @@ namespace UnityEngine
     {
         private Material()
         {
-        }
-
-        public Material(Shader shader)
-        {
-            this.shader = shader;
-        }
-
-        public Material(Material source)
-        {
-            shader = source.shader;
-            color = source.color;
-            m_Name = source.m_Name;
-        }
-
-        public Shader shader { get; set; }
-        public Color color { get; set; }
-    }
-
-    public class Font : Object
-    {
-        public Font()
-        {
-        }
-
-        public Font(string name)
-        {
-            m_Name = name;
         }
     }
 }

@@ -14,7 +14,6 @@ namespace UnityEngine
         [SerializeField] private float m_Pitch = 1f;
         [SerializeField] private bool m_Mute;
         [SerializeField] private bool m_Loop;
-        [SerializeField] private bool m_PlayOnAwake = true;
         [SerializeField] private AudioMixerGroup m_OutputAudioMixerGroup;
 
         private float m_Time;
@@ -45,12 +44,6 @@ namespace UnityEngine
             set { m_Volume = value < 0f ? 0f : (value > 1f ? 1f : value); }
         }
 
-        public float pitch
-        {
-            get { return m_Pitch; }
-            set { m_Pitch = value; }
-        }
-
         public bool mute
         {
             get { return m_Mute; }
@@ -61,12 +54,6 @@ namespace UnityEngine
         {
             get { return m_Loop; }
             set { m_Loop = value; }
-        }
-
-        public bool playOnAwake
-        {
-            get { return m_PlayOnAwake; }
-            set { m_PlayOnAwake = value; }
         }
 
         public AudioMixerGroup outputAudioMixerGroup

@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine.CanvasGroup (engine UI module): alpha, interactable and blocksRaycasts for a UI subtree (the host's click honours the last two).
-using UnityEngine.Internal;
 
 namespace UnityEngine
 {
@@ -13,7 +12,7 @@ namespace UnityEngine
         public float alpha
         {
             get { return m_Alpha; }
-            set { m_Alpha = PkgMath.Clamp01(value); }
+            set { m_Alpha = Mathf.Clamp01(value); }
         }
 
         public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }

@@ -88,34 +88,8 @@ namespace UnityEngine
         }
     }
 
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        private readonly double m_Until;
-
-        public WaitForSecondsRealtime(float time)
-        {
-            m_Until = Time.s_UnscaledTime + time;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return Time.s_UnscaledTime < m_Until - 1e-6; }
-        }
-    }
-
     public class AsyncOperation : YieldInstruction
     {
-        public bool isDone
-        {
-            get { return true; }
-        }
-
-        public float progress
-        {
-            get { return 1f; }
-        }
-
-        public bool allowSceneActivation { get; set; }
     }
 
     // Stand-in part of the engine: the coroutine scheduler.
@@ -243,17 +217,6 @@ namespace UnityEngine
                 c.m_Owner.m_CoroutineCount--;
             }
             s_Running.Remove(c);
-        }
-
-        internal static void Stop(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (Coroutine c in s_Running.ToArray())
-            {
-                if (ReferenceEquals(c.m_Owner, owner) && ReferenceEquals(c.m_Routine, routine))
-                {
-                    Stop(c);
-                }
-            }
         }
 
         internal static void StopAll(MonoBehaviour owner)

@@ -17,23 +17,11 @@ namespace UnityEngine
         internal bool m_DontDestroyOnLoad;
         private string m_Tag = "Untagged";
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name) : this(name, EngineLoop.s_SceneBuilding, false)
         {
             if (EngineLoop.s_SceneBuilding)
             {
                 EngineLoop.s_BuiltObjects.Add(this);
-            }
-        }
-
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components)
-            {
-                AddComponent(t);
             }
         }
 
@@ -67,11 +55,6 @@ namespace UnityEngine
         }
 
         public int layer { get; set; }
-
-        public bool CompareTag(string tag)
-        {
-            return m_Tag == tag;
-        }
 
         public bool activeSelf
         {
@@ -139,16 +122,6 @@ namespace UnityEngine
                     return transform;
                 }
             }
-            foreach (RequireComponent rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-            {
-                foreach (Type req in new Type[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                {
-                    if (req != null && GetComponent(req) == null)
-                    {
-                        AddComponentInternal(req);
-                    }
-                }
-            }
             Component c = (Component)Activator.CreateInstance(componentType, true);
             c.m_GameObject = this;
             m_Components.Add(c);
@@ -213,12 +186,6 @@ namespace UnityEngine
             return null;
         }
 
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null;
-        }
-
         public T[] GetComponents<T>()
         {
             List<T> list = new List<T>();
@@ -238,19 +205,6 @@ namespace UnityEngine
             }
         }
 
-        public Component[] GetComponents(Type type)
-        {
-            List<Component> list = new List<Component>();
-            foreach (Component c in m_Components)
-            {
-                if (!c.m_Destroyed && type.IsInstanceOfType(c))
-                {
-                    list.Add(c);
-                }
-            }
-            return list.ToArray();
-        }
-
         public T GetComponentInChildren<T>()
         {
             return GetComponentInChildren<T>(false);
@@ -261,18 +215,6 @@ namespace UnityEngine
             List<T> list = new List<T>();
             CollectInChildren(transform, includeInactive, list, true);
             return list.Count > 0 ? list[0] : default(T);
-        }
-
-        public Component GetComponentInChildren(Type type)
-        {
-            foreach (Component c in GetComponentsInChildren<Component>())
-            {
-                if (type.IsInstanceOfType(c))
-                {
-                    return c;
-                }
-            }
-            return null;
         }
 
         public T[] GetComponentsInChildren<T>()
@@ -343,27 +285,6 @@ namespace UnityEngine
                 t = t.m_Parent;
             }
             return default(T);
-        }
-
-        public T[] GetComponentsInParent<T>()
-        {
-            List<T> list = new List<T>();
-            Transform t = transform;
-            while ((object)t != null)
-            {
-                if (t.m_GameObject.activeInHierarchy)
-                {
-                    foreach (Component c in t.m_GameObject.m_Components)
-                    {
-                        if (!c.m_Destroyed && c is T)
-                        {
-                            list.Add((T)(object)c);
-                        }
-                    }
-                }
-                t = t.m_Parent;
-            }
-            return list.ToArray();
         }
 
         // ---- lookup ----
@@ -452,28 +373,6 @@ namespace UnityEngine
                 }
             }
             return inactive;
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return FindGameObjectWithTag(tag);
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (GameObject go in LiveObjects())
-            {
-                if (go.m_Tag == tag)
-                {
-                    return go;
-                }
-            }
-            return null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return LiveObjects().FindAll(go => go.m_Tag == tag).ToArray();
         }
 
         // ---- destruction ----

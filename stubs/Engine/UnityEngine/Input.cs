@@ -33,27 +33,8 @@ namespace UnityEngine
 
         public static bool GetKey(KeyCode key) { return s_Keys.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return s_Keys.Contains(key) && !s_LastKeys.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return !s_Keys.Contains(key) && s_LastKeys.Contains(key); }
-        public static bool GetMouseButton(int button) { return s_Buttons.Contains(button); }
         public static bool GetMouseButtonDown(int button) { return s_Buttons.Contains(button) && !s_LastButtons.Contains(button); }
-        public static bool GetMouseButtonUp(int button) { return !s_Buttons.Contains(button) && s_LastButtons.Contains(button); }
 
         public static bool anyKey { get { return s_Keys.Count > 0 || s_Buttons.Count > 0; } }
-
-        public static bool anyKeyDown
-        {
-            get
-            {
-                foreach (KeyCode k in s_Keys)
-                {
-                    if (!s_LastKeys.Contains(k)) return true;
-                }
-                foreach (int b in s_Buttons)
-                {
-                    if (!s_LastButtons.Contains(b)) return true;
-                }
-                return false;
-            }
-        }
     }
 }

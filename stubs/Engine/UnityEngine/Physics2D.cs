@@ -6,10 +6,8 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         [SerializeField] private Vector2 m_Offset;
-        [SerializeField] private bool m_IsTrigger;
 
         public Vector2 offset { get { return m_Offset; } set { m_Offset = value; } }
-        public bool isTrigger { get { return m_IsTrigger; } set { m_IsTrigger = value; } }
 
         public virtual bool OverlapPoint(Vector2 point)
         {
@@ -20,31 +18,6 @@ namespace UnityEngine
         internal virtual List<Vector2[]> WorldPaths()
         {
             return new List<Vector2[]>();
-        }
-    }
-
-    public sealed class BoxCollider2D : Collider2D
-    {
-        [SerializeField] private Vector2 m_Size = Vector2.one;
-
-        public Vector2 size { get { return m_Size; } set { m_Size = value; } }
-
-        internal override List<Vector2[]> WorldPaths()
-        {
-            Vector2 h = m_Size / 2f;
-            Vector2 o = offset;
-            Vector2[] local = { new Vector2(o.x - h.x, o.y - h.y), new Vector2(o.x + h.x, o.y - h.y), new Vector2(o.x + h.x, o.y + h.y), new Vector2(o.x - h.x, o.y + h.y) };
-            Vector2[] world = new Vector2[4];
-            for (int i = 0; i < 4; i++)
-            {
-                world[i] = transform.TransformPoint(local[i]);
-            }
-            return new List<Vector2[]> { world };
-        }
-
-        public override bool OverlapPoint(Vector2 point)
-        {
-            return Physics2D.Inside(WorldPaths(), point);
         }
     }
 
@@ -60,17 +33,6 @@ namespace UnityEngine
                 while (m_Paths.Count < value) m_Paths.Add(new Vector2[0]);
                 while (m_Paths.Count > value) m_Paths.RemoveAt(m_Paths.Count - 1);
             }
-        }
-
-        public Vector2[] points
-        {
-            get { return m_Paths.Count > 0 ? m_Paths[0] : new Vector2[0]; }
-            set { SetPath(0, value); }
-        }
-
-        public Vector2[] GetPath(int index)
-        {
-            return m_Paths[index];
         }
 
         public void SetPath(int index, Vector2[] points)
@@ -110,9 +72,6 @@ namespace UnityEngine
         internal float m_Distance;
 
         public Collider2D collider { get { return m_Collider; } }
-        public Transform transform { get { return m_Collider != null ? m_Collider.transform : null; } }
-        public Vector2 point { get { return m_Point; } }
-        public float distance { get { return m_Distance; } }
 
         public static implicit operator bool(RaycastHit2D hit)
         {

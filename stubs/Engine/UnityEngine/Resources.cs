@@ -21,11 +21,6 @@ namespace UnityEngine
             return Load(path, typeof(T)) as T;
         }
 
-        public static Object Load(string path)
-        {
-            return Load(path, typeof(Object));
-        }
-
         public static Object Load(string path, Type systemTypeInstance)
         {
             if (path == null)
@@ -133,10 +128,6 @@ namespace UnityEngine
         public static AsyncOperation UnloadUnusedAssets()
         {
             return new AsyncOperation();
-        }
-
-        public static void UnloadAsset(Object assetToUnload)
-        {
         }
 
         private static GameObject LoadView(string path, string file)

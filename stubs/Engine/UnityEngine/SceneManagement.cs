@@ -13,21 +13,10 @@ namespace UnityEngine.SceneManagement
             get { return m_Name; }
         }
 
-        public bool isLoaded
-        {
-            get { return m_Name != null; }
-        }
-
         public GameObject[] GetRootGameObjects()
         {
             return GameObject.s_Roots.ToArray();
         }
-    }
-
-    public enum LoadSceneMode
-    {
-        Single = 0,
-        Additive = 1,
     }
 
     public static class SceneManager
@@ -47,11 +36,6 @@ namespace UnityEngine.SceneManagement
 
         // Takes effect at the end of the current frame, as in the engine.
         public static void LoadScene(string sceneName)
-        {
-            s_Pending = sceneName;
-        }
-
-        public static void LoadScene(string sceneName, LoadSceneMode mode)
         {
             s_Pending = sceneName;
         }

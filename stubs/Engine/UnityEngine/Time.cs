@@ -15,12 +15,8 @@ namespace UnityEngine
             set { s_TimeScale = value; }
         }
 
-        public static float time { get { return (float)s_Time; } }
         public static float unscaledTime { get { return (float)s_UnscaledTime; } }
-        public static float realtimeSinceStartup { get { return (float)s_UnscaledTime; } }
         public static float deltaTime { get { return EngineLoop.FrameTime * timeScale; } }
-        public static float unscaledDeltaTime { get { return EngineLoop.FrameTime; } }
-        public static float fixedDeltaTime { get { return EngineLoop.FrameTime; } }
         public static int frameCount { get { return s_FrameCount; } }
     }
 }
