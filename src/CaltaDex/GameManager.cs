@@ -207,58 +207,9 @@ namespace CaltaDex
             }
             else
             {
-                // Left the dungeon (exit, stairs up, no steps left).
-                BackFromDungeon();
-            }
-        }
-
-        /// <summary>
-        /// Back from the dungeon the week ends, as \RETURNTODUNGEON(1) ends it: the loot is judged
-        /// when the backpack holds any, otherwise the quest and side-quest reports, the week's
-        /// story, the forced shop or the guild follow.
-        /// </summary>
-        private void BackFromDungeon()
-        {
-            LoadSceneParam.Instance.isAddWeek = true;
-            LoadSceneParam.Instance.isGuildUpdate = true;
-            AudioManager.Instance.AllStopSound(false);
-            CharaStatusManager.Instance.ReturnGuildSetDamageStatus();
-            GuildStatusManager.Instance.AdvanceGuildNowDate();
-            QuestManager.Instance.SetQuestSet();
-            GuildStatusManager.Instance.SetGuildEventChara();
-            CharaStatusManager.Instance.SetHireChara();
-            CharaStatusManager.Instance.ResetHireNewFlag();
-            ItemListManager.Instance.ResetItemNewFlag();
-            DungeonManager.Instance.ResetDataList(true);
-            if (BattleSettingManager.Instance.s_backpackList.Count != 0)
-            {
-                SceneManager.Instance.SetScene(new JudgeSceneController(), SceneManager.FadeType.Black);
-                return;
-            }
-            QuestManager.Instance.SetQuestClear();
-            foreach (global::System.Collections.Generic.KeyValuePair<int, QuestSaveData.S_QuestClear> clear in QuestManager.Instance.s_questClear)
-            {
-                if (clear.Value.isClearFlag == 1 && QuestManager.Instance.s_questOrder.ContainsKey(clear.Value.questId))
-                {
-                    SceneManager.Instance.SetScene(new QuestReportSceneController(), SceneManager.FadeType.Black);
-                    return;
-                }
-            }
-            if (QuestManager.Instance.d_sideQuestReport.Count > 0)
-            {
-                SceneManager.Instance.SetScene(new SidequestReportSceneController(), SceneManager.FadeType.Black);
-                return;
-            }
-            if (GuildStatusManager.Instance.s_guildNowDate.gildGoLabel != string.Empty
-                && new ScriptCheckParser().CheckScriptParser(GuildStatusManager.Instance.s_guildNowDate.gildGoLabel))
-            {
-                GuildStatusManager.Instance.ChangeSceneAdventure(string.Empty, string.Empty, false);
-                return;
-            }
-            SceneManager.Instance.SetScene(new GuildSceneController(), SceneManager.FadeType.Black);
-            if (GuildStatusManager.Instance.s_guildNowStatus.gildSetItemFlag)
-            {
-                SceneManager.Instance.AddScene(new ShopSceneController(), true, true);
+                // Left the dungeon (exit, stairs up, no steps left): the week ends as
+                // \RETURNTODUNGEON(1) ends it.
+                GameOrderAnalysis.Instance.ReturnGuild();
             }
         }
     }

@@ -1398,6 +1398,16 @@ else if(returnFlag == 1)
 {
 //ギルドシーンへの移動のメソッドにつなぐ
 AdventureController.GetMessageWindow().FacePanelRemove();
+ReturnGuild();
+}
+}
+/// <summary>
+/// Back to the guild with the week ended (\RETURNTODUNGEON(1), and leaving the dungeon): the loot
+/// is judged when the backpack holds any, otherwise the quest and side-quest reports, the week's
+/// story, the forced shop or the guild follow.
+/// </summary>
+public void ReturnGuild()
+{
 LoadSceneParam.Instance.isAddWeek = true;
 LoadSceneParam.Instance.isGuildUpdate = true;
 SingletonMonoBehaviour<AudioManager>.Instance.AllStopSound(false);
@@ -1458,7 +1468,6 @@ SceneManager.Instance.AddScene(new GuildMaster.ShopSceneController(), true, true
 else
 {
 SceneManager.Instance.SetScene(new GuildMaster.GuildSceneController(), SceneManager.FadeType.Black);
-}
 }
 }
 #endregion
