@@ -49,7 +49,6 @@ namespace CaltaDex
             {
                 return;
             }
-            SetupSceneObjects();
             SetupManagers();
             SceneManager.Instance.SetScene(new BootSceneController(), SceneManager.FadeType.None);
         }
@@ -73,34 +72,6 @@ namespace CaltaDex
             else
             {
                 SceneManager.Instance.AddScene(new DebugScreenSceneController(), false, false);
-            }
-        }
-
-        /// <summary>The objects the code finds by name, made when the scene has none.</summary>
-        private void SetupSceneObjects()
-        {
-            if (GameObject.Find("ResourceManager") == null)
-            {
-                GameObject resourceManager = new GameObject("ResourceManager");
-                resourceManager.AddComponent<ResourceManager>();
-                DontDestroyOnLoad(resourceManager);
-            }
-            if (GameObject.Find("Canvas") == null)
-            {
-                new GameObject("Canvas");
-            }
-            GameObject testMain = GameObject.Find("TestMain");
-            if (testMain == null)
-            {
-                testMain = new GameObject("TestMain");
-            }
-            if (testMain.GetComponent<LoadDatabase>() == null)
-            {
-                testMain.AddComponent<LoadDatabase>();
-            }
-            if (testMain.GetComponent<LoadDataBase_GuildMaster>() == null)
-            {
-                testMain.AddComponent<LoadDataBase_GuildMaster>();
             }
         }
 
@@ -149,7 +120,6 @@ namespace CaltaDex
         {
             yield return null;
             StatusManager.isFirstStart = false;
-            SetupSceneObjects();
             // The camera of the old TestMain went with it.
             AdvSystemCore.mainCamera = Camera.main;
             LoadSceneParam param = LoadSceneParam.Instance;

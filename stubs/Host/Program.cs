@@ -49,7 +49,7 @@ namespace Host
         // with a note on standard error. Only the objects the code finds by name or type belong
         // here (DESIGN.md "Views and scenes"); the rest comes from views.
         // TestMain: the game's start class CaltaDex.GameManager sits on "TestMain" together with
-        // LoadDataBase_GuildMaster (DataBaseHolder_GuildMaster.Setup finds it there);
+        // LoadDatabase and LoadDataBase_GuildMaster (DataBaseHolder(_GuildMaster).Setup find them there);
         // "ResourceManager" and "Canvas" are found by name everywhere. "DebugMenu" holds the debug
         // objects of that scene (script checker, scene-jump menu), from the view "Prefabs/UI/DebugMenu".
         // DungeonSearch: the map screen is one object holding the map, the party marker with its
@@ -68,7 +68,7 @@ namespace Host
                     new[] { "EventSystem", "UnityEngine.EventSystems.EventSystem" },
                     new[] { "ResourceManager", "ResourceManager" },
                     new[] { "Canvas", "UnityEngine.Canvas", "UnityEngine.UI.CanvasScaler", "UnityEngine.UI.GraphicRaycaster" },
-                    new[] { "TestMain", "LoadDataBase_GuildMaster", "CaltaDex.GameManager" },
+                    new[] { "TestMain", "CaltaDex.LoadDatabase", "LoadDataBase_GuildMaster", "CaltaDex.GameManager" },
                     new[] { "DebugMenu", "@Prefabs/UI/DebugMenu" },
                 }
             },
