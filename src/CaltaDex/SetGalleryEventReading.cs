@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 
 namespace CaltaDex
 {
@@ -7,27 +6,11 @@ namespace CaltaDex
     /// The gallery entries (event) the player has seen.
     /// </summary>
     [Serializable]
-    public class SetGalleryEventReading
+    public class SetGalleryEventReading : GalleryReading
     {
-        public List<string> readingIds = new List<string>();
-
-        /// <summary>Records an entry as seen.</summary>
-        public void SetReadingId(string id)
+        protected override void MarkRead(DataBaseHolder holder, string id)
         {
-            if (!readingIds.Contains(id))
-            {
-                readingIds.Add(id);
-            }
-        }
-
-        /// <summary>Marks every recorded entry as seen in the database (unlocked in the gallery).</summary>
-        public void SetReadingFlag()
-        {
-            DataBaseHolder holder = GameManager.Instance.AdvSystemCore.DatabaseHolder;
-            foreach (string id in readingIds)
-            {
-                holder.SetGalleryReadingFlag(GalleryData.Event, id, true);
-            }
+            holder.SetGalleryReadingFlag(GalleryData.Event, id, true);
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 
 namespace CaltaDex
 {
@@ -7,27 +6,11 @@ namespace CaltaDex
     /// The BGMs the player has heard, for the music gallery.
     /// </summary>
     [Serializable]
-    public class SetGalleryMusicReading
+    public class SetGalleryMusicReading : GalleryReading
     {
-        public List<string> readingIds = new List<string>();
-
-        /// <summary>Records a BGM name as heard.</summary>
-        public void SetReadingId(string id)
+        protected override void MarkRead(DataBaseHolder holder, string id)
         {
-            if (!readingIds.Contains(id))
-            {
-                readingIds.Add(id);
-            }
-        }
-
-        /// <summary>Marks every recorded BGM as heard in the database.</summary>
-        public void SetReadingFlag()
-        {
-            DataBaseHolder holder = GameManager.Instance.AdvSystemCore.DatabaseHolder;
-            foreach (string id in readingIds)
-            {
-                holder.SetBgmRedingFlag(id, true);
-            }
+            holder.SetBgmRedingFlag(id, true);
         }
     }
 }
