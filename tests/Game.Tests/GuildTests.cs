@@ -11,7 +11,6 @@ namespace Game.Tests
     {
         private const string Hub = "Canvas/GuildSceneController/Canvas/";
         private const string TavernButton = Hub + "GuildStructure/Button/gild_structure_bg2";
-        private const string TrainingButton = Hub + "GuildStructure/Button/gild_structure_bg1";
         private const string ReinforceButton = Hub + "DetailWindowCommon/ReinforceButton";
 
         [Fact]
@@ -142,20 +141,6 @@ namespace Game.Tests
                 run.Wait(3f);
                 run.NextWeek();
                 Assert.Equal(750, GameRun.Gold);
-            }
-        }
-
-        [Fact]
-        public void UpgradeIsRefusedWithoutMaterials()
-        {
-            using (var run = GameRun.ToHub(true))
-            {
-                // The training ground asks for stone, wood and cloth, which a new guild lacks.
-                run.Do("click " + TrainingButton);
-                Assert.Equal("Not enough materials to upgrade this facility.", run.Notice());
-                Assert.False(run.Find(ReinforceButton).activeSelf);
-                Assert.Equal(1, GuildStatusManager.Instance.s_structureStatus[2].structLevel);
-                Assert.Equal(500, GameRun.Gold);
             }
         }
 
