@@ -5,8 +5,9 @@ using UnityEngine;
 /// <summary>
 /// Holds the sprites the screens use, by key "folder/name" (the file's folder and its name
 /// without extension, e.g. "common/cmd_btn_back" for .../gameui/common/cmd_btn_back.png).
-/// Sprites come from the plain StreamingAssets folders; the packed archives (gameui.bin,
-/// uigis.bin, gis.bin) are used only when they exist. Prefabs come from Resources.
+/// Sprites come from the plain StreamingAssets folders. The packed archives (gameui.bin,
+/// uigis.bin, gis.bin) are never read: where one exists, its path registers nothing. Prefabs
+/// come from Resources.
 /// Lives on the scene object named "ResourceManager".
 /// </summary>
 public class ResourceManager : MonoBehaviour

@@ -5,7 +5,8 @@ namespace CaltaDex
 {
     /// <summary>
     /// Registers the sprites of a screen with the ResourceManager: the images of the screen's
-    /// folders under StreamingAssets/uigis/sys/ (or the packed uigis.bin / gis.bin when they exist).
+    /// folders under StreamingAssets/uigis/sys/. The packed uigis.bin / gis.bin are never read:
+    /// where one exists, its path registers nothing.
     /// </summary>
     public class LoadSprites
     {
