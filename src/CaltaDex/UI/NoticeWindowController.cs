@@ -8,7 +8,8 @@ namespace CaltaDex.UI
 {
     /// <summary>
     /// Notice (view "NoticeWindow"): a message, with an optional icon, that closes by itself after
-    /// its display time or when clicked, and then raises its end event. View: children
+    /// its display time or when clicked, ends the input block (StatusManager.isNotUserAction), and
+    /// then raises its end event. View: children
     /// "MessageText" (text) and optional "Icon" (ImageController); a CanvasGroup on the root is
     /// used for the fade.
     /// </summary>
@@ -168,6 +169,8 @@ namespace CaltaDex.UI
 
         private void Finish()
         {
+            // A notice's end gives the input back (GuildStructureUI blocks it up to its level-up notice).
+            StatusManager.isNotUserAction = false;
             if (this != null)
             {
                 Destroy(gameObject);
