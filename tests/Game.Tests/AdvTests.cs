@@ -181,9 +181,11 @@ namespace Game.Tests
                 Assert.Equal(2, GuildStatusManager.Instance.s_guildNowDate.gildNowMonth);
                 Assert.Equal("week.snr", GameManager.Instance.AdvSystemCore.ScriptParser.nowReadFileName);
 
+                // The calendar story goes back to the guild in the week it was played for.
                 Assert.True(run.Do("click " + ClickPath));
                 Assert.True(run.WaitFor(() => run.Shown<GuildController>() != null, 10f));
-                Assert.Equal(2, GuildStatusManager.Instance.s_guildNowDate.gildNowWeek);
+                Assert.Equal(2, GuildStatusManager.Instance.s_guildNowDate.gildNowMonth);
+                Assert.Equal(1, GuildStatusManager.Instance.s_guildNowDate.gildNowWeek);
             }
         }
 
