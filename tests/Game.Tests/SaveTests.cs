@@ -232,11 +232,7 @@ namespace Game.Tests
             }
         }
 
-        // Linux: SaveUtility.SaveDataPath joins its parts with backslashes, which are part of one
-        // name there. The saves are written as "$HOME/Documents\GameProject\GuildGame\SaveNNN.dat" (one
-        // file in $HOME) while Directory.GetFiles(SaveDataPath, ...) lists the folder of that name,
-        // which stays empty; see the issue 7 report.
-        [Fact(Skip = "Linux: the quick saves are files beside the folder Directory.GetFiles lists (backslash save path)")]
+        [Fact]
         public void QuickSavesFillTheQuickSlotsThenRollOver()
         {
             using (var run = GameRun.ToStory(0))
@@ -270,11 +266,7 @@ namespace Game.Tests
             }
         }
 
-        // Linux: SaveUtility.SaveDataPath joins its parts with backslashes, which are part of one
-        // name there. The saves are written as "$HOME/Documents\GameProject\GuildGame\SaveNNN.dat" (one
-        // file in $HOME) while Directory.GetFiles(SaveDataPath, ...) lists the folder of that name,
-        // which stays empty; see the issue 7 report.
-        [Fact(Skip = "Linux: the saves are files beside the folder Directory.GetFiles lists (backslash save path)")]
+        [Fact]
         public void ContinueLoadsTheNewestSave()
         {
             string home;

@@ -290,7 +290,7 @@ namespace CaltaDex.System
 
         /// <summary>
         /// セーブデータ用保存パス
-        /// パス：会社名\ゲーム名\
+        /// パス：会社名/ゲーム名/
         /// </summary>
         public static string SaveDataPath
         {
@@ -356,12 +356,11 @@ namespace CaltaDex.System
                     }
 
                     string ApplicationDataPath = global::System.Environment.GetFolderPath(global::System.Environment.SpecialFolder.MyDocuments);
-                    string saveDataFolderPath = ApplicationDataPath + @"\" + iniFileLoader.GetProfileValue("General", "Company");
+                    string saveDataFolderPath = ApplicationDataPath + "/" + iniFileLoader.GetProfileValue("General", "Company");
 
-                    // The result is Documents\Company\Product\ with backslash separators. The
-                    // trailing separator is required because callers append file names directly,
-                    // as in SaveDataPath + renamefile.
-                    ProductName = saveDataFolderPath + @"\" + iniFileLoader.GetProfileValue("General", "Product") + @"\";
+                    // The result is Documents/Company/Product/. The trailing separator is required
+                    // because callers append file names directly, as in SaveDataPath + renamefile.
+                    ProductName = saveDataFolderPath + "/" + iniFileLoader.GetProfileValue("General", "Product") + "/";
                 }
 
                 return ProductName;

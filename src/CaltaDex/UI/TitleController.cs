@@ -388,8 +388,8 @@ namespace CaltaDex.UI {
             global::System.DateTime lastDateTime = global::System.DateTime.MinValue;
             foreach (string file in files)
             {
-                // The name is taken after the last backslash.
-                string[] files2 = file.Split(seps2.ToCharArray());
+                // The name is taken after the last '/' or '\'.
+                string[] files2 = file.Split((seps + seps2).ToCharArray());
                 string fileName = files2[files2.Length - 1];
                 if( !fileName.StartsWith("Save"))
                 {
