@@ -101,6 +101,10 @@ namespace CaltaDex
             // shopkeeper's image group), which a new game's ClearGameList empties first.
             CharaStatusManager.Instance.SetHireCharaData();
             GuildStatusManager guildStatus = GuildStatusManager.Instance;
+            // The master lists (variables, quests, side quests, skills) as a new game's
+            // ClearGameList fills them: a load from the title keeps them and finds them here.
+            guildStatus.SetVariableValue();
+            SkillListManager.Instance.Initialize();
 
             // The user data (settings, slot locks, read lines): read, or written with the
             // defaults on a first start, which makes the save folder.

@@ -317,6 +317,54 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void RightAfterTheStartADungeonSaveAndAGuildSaveWithAnOrderedQuestLoadWhereTheyWereSaved()
+        {
+            string home;
+            int position;
+            using (var run = GameRun.ToDungeon())
+            {
+                home = run.Home;
+                position = DungeonManager.Instance.s_unitPosition.dungeonPositionValue;
+                Assert.True(run.Do("click MapResearchController/Canvas/Button/bottom_menu_sub"));
+                Assert.True(run.Do("click MapResearchController/Canvas/GuildPopupMenu/popup_menu_save"));
+                WaitScreen(run, "SaveController");
+                ClickAndConfirm(run, Slot("SaveController", "Page1", "NormalSave1") + "/BackGround");
+                Assert.True(run.Do("click " + Screen + "CommonSystem/SystemCommonUI/SystemButtonGrid/TitleButton"));
+                Assert.True(run.WaitFor(() => run.Title != null && !SceneManager.Instance.IsFading, 10f));
+                run.NewGuild();
+                QuestManager.Instance.SetQuestSet();
+                QuestManager.Instance.SetQuestOrder(201);
+                GuildMenu(run, "popup_menu_save");
+                WaitScreen(run, "SaveController");
+                ClickAndConfirm(run, Slot("SaveController", "Page1", "NormalSave2") + "/BackGround");
+            }
+
+            // Each from a fresh start: the title's Load, the slot, Yes.
+            foreach (string slot in new[] { "NormalSave1", "NormalSave2" })
+            {
+                using (var run = GameRun.ToTitle(home))
+                {
+                    Assert.True(run.Do("click Canvas/TitleController/ButtonObject/Load"));
+                    WaitScreen(run, "LoadController");
+                    ClickAndConfirm(run, Slot("LoadController", "Page1", slot) + "/BackGround");
+                    if (slot == "NormalSave1")
+                    {
+                        Assert.True(run.WaitFor(() => Object.FindObjectOfType<DungeonMapCharaController>() != null && !SceneManager.Instance.IsFading, 10f));
+                        run.Wait(1f);
+                        Assert.Equal(position, Object.FindObjectOfType<DungeonMapCharaController>().currentFieldData.index);
+                    }
+                    else
+                    {
+                        Assert.True(run.WaitFor(() => run.Shown<GuildController>() != null && !SceneManager.Instance.IsFading, 10f));
+                        run.Wait(1f);
+                        Assert.Equal(DataBaseHolder_GuildMaster.Instance.GetQuest(201).showname,
+                            run.Text("Canvas/GuildSceneController/Canvas/GuildQuestPanel/QuestPanel1/gild_area_quest_name"));
+                    }
+                }
+            }
+        }
+
+        [Fact]
         public void SlotNumbersRunOnAcrossPagesAndTheScreenReopensOnThePageLastShown()
         {
             using (var run = GameRun.ToStory(0))
