@@ -62,7 +62,8 @@ namespace CaltaDex
 
         /// <summary>
         /// Quick save: the screen is taken for the thumbnail at the end of the frame, then the
-        /// game goes to the next quick save slot (SaveUtility.QuickSave rolls over them).
+        /// game goes to the next quick save slot (SaveUtility.QuickSave rolls over them); the
+        /// user file is rewritten as with every save.
         /// </summary>
         public void QuickSaveButton_Click()
         {
@@ -74,6 +75,7 @@ namespace CaltaDex
         {
             yield return new WaitUntil(() => ScreenshotCapture.Instance.GetScreenShotData() != null);
             SaveUtility.QuickSave();
+            SaveUtility.Save_UserSaveData(UserSaveData.IsSaveDataLock);
         }
 
         /// <summary>

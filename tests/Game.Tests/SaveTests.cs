@@ -365,6 +365,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ACgSeenBeforeASaveIsOpenInTheGalleryAfterARestart()
+        {
+            string home;
+            using (var run = GameRun.ToStory(0))
+            {
+                home = run.Home;
+                SaveFromStory(run, "NormalSave1");
+            }
+            using (var run = GameRun.ToTitle(home))
+            {
+                Assert.True(run.Do("click Canvas/TitleController/ButtonObject/Visual"));
+                string thumbnail = "Canvas/CGSceneGalleryController/CGGalleryController/GalleryView1/Thumbnail1";
+                Assert.True(run.WaitFor(() => run.Shows(thumbnail) && !SceneManager.Instance.IsFading, 5f));
+                Assert.Equal("The new master", run.Find(thumbnail).GetComponentInChildren<TMPro.TextMeshProUGUI>(true).text);
+            }
+        }
+
+        [Fact]
         public void SlotNumbersRunOnAcrossPagesAndTheScreenReopensOnThePageLastShown()
         {
             using (var run = GameRun.ToStory(0))

@@ -69,6 +69,8 @@ namespace CaltaDex.UI
         private void SaveFileData(FilePanelController filePanel)
         {
             filePanel.SaveToData();
+            // The user file (read lines, galleries, page) is rewritten with every save.
+            SaveUtility.Save_UserSaveData(UserSaveData.IsSaveDataLock);
             UpdateNewIcon();
         }
     }
