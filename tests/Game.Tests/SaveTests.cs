@@ -232,11 +232,7 @@ namespace Game.Tests
             }
         }
 
-        // Linux: SaveUtility.SaveDataPath joins its parts with backslashes, which are part of one
-        // name there. The saves are written as "$HOME/Documents\GameProject\GuildGame\SaveNNN.dat" (one
-        // file in $HOME) while Directory.GetFiles(SaveDataPath, ...) lists the folder of that name,
-        // which stays empty; see the issue 7 report.
-        [Fact(Skip = "Linux: the quick saves are files beside the folder Directory.GetFiles lists (backslash save path)")]
+        [Fact]
         public void QuickSavesFillTheQuickSlotsThenRollOver()
         {
             using (var run = GameRun.ToStory(0))
@@ -270,11 +266,7 @@ namespace Game.Tests
             }
         }
 
-        // Linux: SaveUtility.SaveDataPath joins its parts with backslashes, which are part of one
-        // name there. The saves are written as "$HOME/Documents\GameProject\GuildGame\SaveNNN.dat" (one
-        // file in $HOME) while Directory.GetFiles(SaveDataPath, ...) lists the folder of that name,
-        // which stays empty; see the issue 7 report.
-        [Fact(Skip = "Linux: the saves are files beside the folder Directory.GetFiles lists (backslash save path)")]
+        [Fact]
         public void ContinueLoadsTheNewestSave()
         {
             string home;
@@ -321,6 +313,72 @@ namespace Game.Tests
                 run.Wait(1f);
                 Assert.Equal(1, DungeonManager.Instance.s_unitPosition.dungeonFloorId);
                 Assert.Equal(position, Object.FindObjectOfType<DungeonMapCharaController>().currentFieldData.index);
+            }
+        }
+
+        [Fact]
+        public void RightAfterTheStartADungeonSaveAndAGuildSaveWithAnOrderedQuestLoadWhereTheyWereSaved()
+        {
+            string home;
+            int position;
+            using (var run = GameRun.ToDungeon())
+            {
+                home = run.Home;
+                position = DungeonManager.Instance.s_unitPosition.dungeonPositionValue;
+                Assert.True(run.Do("click MapResearchController/Canvas/Button/bottom_menu_sub"));
+                Assert.True(run.Do("click MapResearchController/Canvas/GuildPopupMenu/popup_menu_save"));
+                WaitScreen(run, "SaveController");
+                ClickAndConfirm(run, Slot("SaveController", "Page1", "NormalSave1") + "/BackGround");
+                Assert.True(run.Do("click " + Screen + "CommonSystem/SystemCommonUI/SystemButtonGrid/TitleButton"));
+                Assert.True(run.WaitFor(() => run.Title != null && !SceneManager.Instance.IsFading, 10f));
+                run.NewGuild();
+                QuestManager.Instance.SetQuestSet();
+                QuestManager.Instance.SetQuestOrder(201);
+                GuildMenu(run, "popup_menu_save");
+                WaitScreen(run, "SaveController");
+                ClickAndConfirm(run, Slot("SaveController", "Page1", "NormalSave2") + "/BackGround");
+            }
+
+            // Each from a fresh start: the title's Load, the slot, Yes.
+            foreach (string slot in new[] { "NormalSave1", "NormalSave2" })
+            {
+                using (var run = GameRun.ToTitle(home))
+                {
+                    Assert.True(run.Do("click Canvas/TitleController/ButtonObject/Load"));
+                    WaitScreen(run, "LoadController");
+                    ClickAndConfirm(run, Slot("LoadController", "Page1", slot) + "/BackGround");
+                    if (slot == "NormalSave1")
+                    {
+                        Assert.True(run.WaitFor(() => Object.FindObjectOfType<DungeonMapCharaController>() != null && !SceneManager.Instance.IsFading, 10f));
+                        run.Wait(1f);
+                        Assert.Equal(position, Object.FindObjectOfType<DungeonMapCharaController>().currentFieldData.index);
+                    }
+                    else
+                    {
+                        Assert.True(run.WaitFor(() => run.Shown<GuildController>() != null && !SceneManager.Instance.IsFading, 10f));
+                        run.Wait(1f);
+                        Assert.Equal(DataBaseHolder_GuildMaster.Instance.GetQuest(201).showname,
+                            run.Text("Canvas/GuildSceneController/Canvas/GuildQuestPanel/QuestPanel1/gild_area_quest_name"));
+                    }
+                }
+            }
+        }
+
+        [Fact]
+        public void ACgSeenBeforeASaveIsOpenInTheGalleryAfterARestart()
+        {
+            string home;
+            using (var run = GameRun.ToStory(0))
+            {
+                home = run.Home;
+                SaveFromStory(run, "NormalSave1");
+            }
+            using (var run = GameRun.ToTitle(home))
+            {
+                Assert.True(run.Do("click Canvas/TitleController/ButtonObject/Visual"));
+                string thumbnail = "Canvas/CGSceneGalleryController/CGGalleryController/GalleryView1/Thumbnail1";
+                Assert.True(run.WaitFor(() => run.Shows(thumbnail) && !SceneManager.Instance.IsFading, 5f));
+                Assert.Equal("The new master", run.Find(thumbnail).GetComponentInChildren<TMPro.TextMeshProUGUI>(true).text);
             }
         }
 
