@@ -21,6 +21,9 @@ namespace CaltaDex
 
         public override void Initialize()
         {
+            // The screen turns its save tab off when it opens over the title. The title's Load
+            // button clears this flag and New game sets it, so it is set here from what is shown.
+            StatusManager.isSceneFromTitle = Object.FindObjectOfType<TitleController>() != null;
             controller.Initialize();
         }
 

@@ -65,7 +65,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void SaveInTheStoryThenLoadFromTheTitleShowsTheSameLine()
+        public void SaveInTheStoryThenLoadFromTheTitleShowsTheSameLineAndNoSaveTab()
         {
             using (var run = GameRun.ToStory(1))
             {
@@ -88,6 +88,10 @@ namespace Game.Tests
 
                 Assert.True(run.Do("click Canvas/TitleController/ButtonObject/Load"));
                 WaitScreen(run, "LoadController");
+                // From the title the save tab refuses a click.
+                Assert.True(run.Do("click " + Screen + "CommonSystem/PageTab/SaveTab"));
+                Assert.Contains("SaveTab: refused", run.Output.ToString());
+                Assert.False(run.Shows(Screen + "SaveController"));
                 string loadSlot = Slot("LoadController", "Page1", "NormalSave1");
                 Assert.Equal(line, SlotText(run, loadSlot));
                 ClickAndConfirm(run, loadSlot + "/BackGround");
