@@ -1,5 +1,7 @@
 // Stand-in for DG.Tweening.Core / Plugins namespaces (tween package): getter/setter delegates, the typed tweener and the plugin option types.
 using System;
+using System.Linq;
+using System.Reflection;
 
 namespace DG.Tweening.Core
 {
@@ -49,6 +51,18 @@ namespace DG.Tweening.Core
                 v = lerp(startValue, endValue, eased);
             }
             setter((T1)(object)v);
+        }
+
+        /// <summary>The setter's closure (or its own object) holds an engine object that was destroyed.</summary>
+        internal override bool DrivesDestroyed()
+        {
+            object closure = setter.Target;
+            if (closure is UnityEngine.Object owner)
+            {
+                return owner == null;
+            }
+            return closure != null && closure.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                .Any(f => f.GetValue(closure) is UnityEngine.Object o && o == null);
         }
     }
 }

@@ -78,6 +78,12 @@ namespace DG.Tweening
 
         internal abstract void ApplyAt(float eased, int loopIndex);
 
+        /// <summary>True when what the tween sets is an engine object that was destroyed.</summary>
+        internal virtual bool DrivesDestroyed()
+        {
+            return false;
+        }
+
         internal virtual float LoopDuration
         {
             get { return duration; }
@@ -345,7 +351,12 @@ namespace DG.Tweening
                 }
                 catch (Exception e)
                 {
-                    Console.Error.WriteLine("DOTween: a tween callback or setter threw, the tween is killed: " + e);
+                    // Safe mode: a setter that reaches a destroyed object ("target or field is
+                    // missing") kills its tween unlogged at the ErrorsOnly log level.
+                    if (!t.DrivesDestroyed())
+                    {
+                        Console.Error.WriteLine("DOTween: a tween callback or setter threw, the tween is killed: " + e);
+                    }
                     t.killed = true;
                 }
                 if (t.killed)
