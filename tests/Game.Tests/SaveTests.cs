@@ -329,7 +329,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void SlotNumbersRunOnAcrossPagesAndTheScreenReopensOnThePageLastShown()
+        public void SlotNumbersRunOnAcrossPagesAndTheTabsAndTheScreenKeepThePageLastShown()
         {
             using (var run = GameRun.ToStory(0))
             {
@@ -342,8 +342,28 @@ namespace Game.Tests
                 ClickAndConfirm(run, Slot("SaveController", "Page2", "NormalSave7") + "/BackGround");
                 Assert.True(File.Exists(SaveFile("Save007.dat")));
 
-                Assert.True(run.Do("click " + Screen + "CommonSystem/SystemCommonUI/SystemButtonGrid/BackButton"));
-                Assert.True(run.WaitFor(() => !run.Shows(Screen) && !run.Shows("Canvas/PopupMenuController") && !SceneManager.Instance.IsFading, 5f));
+                // The tabs switch both ways on the page shown, and the screen closes, with no
+                // exception on standard error.
+                var errors = new StringWriter();
+                var stderr = System.Console.Error;
+                System.Console.SetError(errors);
+                try
+                {
+                    Assert.True(run.Do("click " + Screen + "CommonSystem/PageTab/LoadTab"));
+                    Assert.False(run.Shows(Screen + "SaveController"));
+                    Assert.Equal(line, SlotText(run, Slot("LoadController", "Page2", "NormalSave7")));
+                    Assert.True(run.Do("click " + Screen + "CommonSystem/PageTab/SaveTab"));
+                    Assert.False(run.Shows(Screen + "LoadController"));
+                    Assert.True(run.Shows(Slot("SaveController", "Page2", "NormalSave7") + "/ForePanel"));
+                    Assert.True(run.Do("click " + Screen + "CommonSystem/SystemCommonUI/SystemButtonGrid/BackButton"));
+                    Assert.True(run.WaitFor(() => !run.Shows(Screen) && !run.Shows("Canvas/PopupMenuController") && !SceneManager.Instance.IsFading, 5f));
+                    run.Frames(2);
+                }
+                finally
+                {
+                    System.Console.SetError(stderr);
+                }
+                Assert.DoesNotContain("Exception", errors.ToString());
                 Menu(run, "Load");
                 WaitScreen(run, "LoadController");
                 Assert.True(run.Shows(Slot("LoadController", "Page2", "NormalSave7")));

@@ -102,9 +102,14 @@ namespace CaltaDex.UI
             }
         }
 
-        /// <summary>Opens the page the other tab shows (setting this tab up first if needed).</summary>
+        /// <summary>
+        /// Shows this tab instead of the other one, on the page the other one shows (setting this
+        /// tab up first if needed: its pages are found only while it is active).
+        /// </summary>
         public void ChangeViewPage(SaveLoadBase other)
         {
+            other.gameObject.SetActive(false);
+            gameObject.SetActive(true);
             if (filePanelViewList == null)
             {
                 Initialize();

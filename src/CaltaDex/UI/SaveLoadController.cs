@@ -114,6 +114,7 @@ namespace CaltaDex.UI
             //ページ切り替えボタンの初期化
             pageView = new List<RadioButtonController>() { new RadioButtonController(), new RadioButtonController() };
             // Init_PageView reads pageView[index], so Init_PageButton must run before it.
+            Init_PageButton(1 - index);
             Init_PageButton(index);
             Init_PageView(index);
 
