@@ -199,6 +199,12 @@ namespace Game.Tests
                 WaitScreen(run, "LoadController");
                 var panel = run.Find(Slot("LoadController", "Page1", "NormalSave1")).GetComponent<FilePanelController>();
                 Assert.Equal(FilePanelController.FilePanelStatus.Lock, panel.filePanelStatus);
+                // It shows its lock as before: no delete or swap icon, no overlay.
+                string fore = Slot("LoadController", "Page1", "NormalSave1") + "/ForePanel/";
+                Assert.True(run.Shows(fore + "DataLockIcon"));
+                Assert.False(run.Shows(fore + "DeleteIcon"));
+                Assert.False(run.Shows(fore + "DataChangeIcon"));
+                Assert.False(run.Shows(fore + "FadePanel"));
                 Assert.Equal(lineB, SlotText(run, Slot("LoadController", "Page1", "NormalSave1")));
                 Assert.True(File.Exists(SaveFile("Save001.dat")));
             }

@@ -139,7 +139,11 @@ namespace CaltaDex.UI
             }
         }
 
-        /// <summary>Shows the new-save marker on the slot whose file was written last.</summary>
+        /// <summary>
+        /// Shows each slot as its status says (a locked one without its swap and delete icons,
+        /// which the screen's set-up shows on every slot) and the new-save marker on the slot
+        /// whose file was written last.
+        /// </summary>
         public void UpdateNewIcon()
         {
             FilePanelController newest = null;
@@ -148,6 +152,7 @@ namespace CaltaDex.UI
             {
                 foreach (FilePanelController panel in GetPanels(view))
                 {
+                    panel.UpdateFilePanel();
                     panel.HideNewIcon();
                     string path = SaveUtility.SaveDataPath + GetFileName(panel);
                     if (File.Exists(path) && File.GetLastWriteTime(path) > newestTime)
