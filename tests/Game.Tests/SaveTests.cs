@@ -65,7 +65,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void SaveInTheStoryThenLoadFromTheTitleShowsTheSameLine()
+        public void SaveInTheStoryThenLoadFromTheTitleShowsTheSameLineAndNoSaveTab()
         {
             using (var run = GameRun.ToStory(1))
             {
@@ -88,6 +88,10 @@ namespace Game.Tests
 
                 Assert.True(run.Do("click Canvas/TitleController/ButtonObject/Load"));
                 WaitScreen(run, "LoadController");
+                // From the title the save tab refuses a click.
+                Assert.True(run.Do("click " + Screen + "CommonSystem/PageTab/SaveTab"));
+                Assert.Contains("SaveTab: refused", run.Output.ToString());
+                Assert.False(run.Shows(Screen + "SaveController"));
                 string loadSlot = Slot("LoadController", "Page1", "NormalSave1");
                 Assert.Equal(line, SlotText(run, loadSlot));
                 ClickAndConfirm(run, loadSlot + "/BackGround");
@@ -195,6 +199,12 @@ namespace Game.Tests
                 WaitScreen(run, "LoadController");
                 var panel = run.Find(Slot("LoadController", "Page1", "NormalSave1")).GetComponent<FilePanelController>();
                 Assert.Equal(FilePanelController.FilePanelStatus.Lock, panel.filePanelStatus);
+                // It shows its lock as before: no delete or swap icon, no overlay.
+                string fore = Slot("LoadController", "Page1", "NormalSave1") + "/ForePanel/";
+                Assert.True(run.Shows(fore + "DataLockIcon"));
+                Assert.False(run.Shows(fore + "DeleteIcon"));
+                Assert.False(run.Shows(fore + "DataChangeIcon"));
+                Assert.False(run.Shows(fore + "FadePanel"));
                 Assert.Equal(lineB, SlotText(run, Slot("LoadController", "Page1", "NormalSave1")));
                 Assert.True(File.Exists(SaveFile("Save001.dat")));
             }
@@ -383,7 +393,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void SlotNumbersRunOnAcrossPagesAndTheScreenReopensOnThePageLastShown()
+        public void SlotNumbersRunOnAcrossPagesAndTheTabsAndTheScreenKeepThePageLastShown()
         {
             using (var run = GameRun.ToStory(0))
             {
@@ -396,8 +406,28 @@ namespace Game.Tests
                 ClickAndConfirm(run, Slot("SaveController", "Page2", "NormalSave7") + "/BackGround");
                 Assert.True(File.Exists(SaveFile("Save007.dat")));
 
-                Assert.True(run.Do("click " + Screen + "CommonSystem/SystemCommonUI/SystemButtonGrid/BackButton"));
-                Assert.True(run.WaitFor(() => !run.Shows(Screen) && !run.Shows("Canvas/PopupMenuController") && !SceneManager.Instance.IsFading, 5f));
+                // The tabs switch both ways on the page shown, and the screen closes, with no
+                // exception on standard error.
+                var errors = new StringWriter();
+                var stderr = System.Console.Error;
+                System.Console.SetError(errors);
+                try
+                {
+                    Assert.True(run.Do("click " + Screen + "CommonSystem/PageTab/LoadTab"));
+                    Assert.False(run.Shows(Screen + "SaveController"));
+                    Assert.Equal(line, SlotText(run, Slot("LoadController", "Page2", "NormalSave7")));
+                    Assert.True(run.Do("click " + Screen + "CommonSystem/PageTab/SaveTab"));
+                    Assert.False(run.Shows(Screen + "LoadController"));
+                    Assert.True(run.Shows(Slot("SaveController", "Page2", "NormalSave7") + "/ForePanel"));
+                    Assert.True(run.Do("click " + Screen + "CommonSystem/SystemCommonUI/SystemButtonGrid/BackButton"));
+                    Assert.True(run.WaitFor(() => !run.Shows(Screen) && !run.Shows("Canvas/PopupMenuController") && !SceneManager.Instance.IsFading, 5f));
+                    run.Frames(2);
+                }
+                finally
+                {
+                    System.Console.SetError(stderr);
+                }
+                Assert.DoesNotContain("Exception", errors.ToString());
                 Menu(run, "Load");
                 WaitScreen(run, "LoadController");
                 Assert.True(run.Shows(Slot("LoadController", "Page2", "NormalSave7")));

@@ -102,9 +102,14 @@ namespace CaltaDex.UI
             }
         }
 
-        /// <summary>Opens the page the other tab shows (setting this tab up first if needed).</summary>
+        /// <summary>
+        /// Shows this tab instead of the other one, on the page the other one shows (setting this
+        /// tab up first if needed: its pages are found only while it is active).
+        /// </summary>
         public void ChangeViewPage(SaveLoadBase other)
         {
+            other.gameObject.SetActive(false);
+            gameObject.SetActive(true);
             if (filePanelViewList == null)
             {
                 Initialize();
@@ -134,7 +139,11 @@ namespace CaltaDex.UI
             }
         }
 
-        /// <summary>Shows the new-save marker on the slot whose file was written last.</summary>
+        /// <summary>
+        /// Shows each slot as its status says (a locked one without its swap and delete icons,
+        /// which the screen's set-up shows on every slot) and the new-save marker on the slot
+        /// whose file was written last.
+        /// </summary>
         public void UpdateNewIcon()
         {
             FilePanelController newest = null;
@@ -143,6 +152,7 @@ namespace CaltaDex.UI
             {
                 foreach (FilePanelController panel in GetPanels(view))
                 {
+                    panel.UpdateFilePanel();
                     panel.HideNewIcon();
                     string path = SaveUtility.SaveDataPath + GetFileName(panel);
                     if (File.Exists(path) && File.GetLastWriteTime(path) > newestTime)
