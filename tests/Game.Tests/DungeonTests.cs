@@ -303,10 +303,7 @@ namespace Game.Tests
             {
                 // A member with the unlock skill in the party, as party formation counts it.
                 PartySettingManager.Instance.s_battleSkill[6] = new PartySetting.S_BattleSkill(6, PartySettingManager.Instance.s_battleParty[0].memberId, 1);
-                Assert.True(run.Do("click DungeonSearchController/Canvas/DungeonSearchSceneMap/dungeon_area_quest1/Button/dungeon_area_entrance1"));
-                run.Frames(2);
-                Assert.True(run.Do("click Canvas/DialogObject/YesButton"));
-                Assert.True(run.WaitFor(() => Chara() != null && Map().gameObject.activeInHierarchy && !SceneManager.Instance.IsFading, 10f));
+                run.EnterFloorOne();
 
                 Step(run, "DownArrow");
                 for (int i = 0; i < 7; i++)
@@ -322,6 +319,30 @@ namespace Game.Tests
                 Assert.True(run.Do("key RightArrow"));
                 Assert.True(run.WaitFor(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Battle", 10f));
                 Assert.Equal(17, LoadSceneParam.Instance.encountMonsterTipid);
+            }
+        }
+
+        [Fact]
+        public void WithBorgsGatheringTheGatherCellFillsTheBackpackAndTheJudgeShowsTheHerb()
+        {
+            using (var run = GameRun.ToDungeonChoice())
+            {
+                // Borg (gathering) joins the party in slot 2, as party formation counts his skills.
+                HireIntoSlotTwo(run, CharaStatusManager.Instance.s_hireCharaDic.Values.First(h => h.hireCharaId == 4));
+                Assert.Equal(1, PartySettingManager.Instance.s_battleSkill[15].battleSkillCount);
+                run.EnterFloorOne();
+
+                Assert.True(run.Do("key DownArrow"));
+                Assert.True(run.WaitFor(() => Object.FindObjectOfType<NoticeWindowController>() != null, 2f));
+                Assert.Contains("Gathered materials.", run.Tree("MapResearchController/Canvas"));
+                Assert.Equal(31, Assert.Single(BattleSettingManager.Instance.s_backpackList).packitemid);
+                Settle(run);
+
+                Assert.True(run.Do("click MapResearchController/Canvas/Button/research_btn_exit"));
+                Assert.True(run.Do("click Canvas/GameObject/DialogObject/YesButton"));
+                run.Settle(() => run.Shown<JudgeController>() != null);
+                Assert.True(run.Do("click Canvas/ItemListSceneController/Canvas/Button/judge_btn_go"));
+                Assert.Contains("[image: icon/icon_it_herb]", run.Tree("Canvas/ItemListSceneController/Canvas/BackpackView"));
             }
         }
 
@@ -359,23 +380,31 @@ namespace Game.Tests
             run.Settle(() => run.Shown<PartySetController>() != null);
         }
 
+        /// <summary>
+        /// On the floor choice: a second adventurer hired (the first is in slot 1; the hire list
+        /// keeps both) and dragged into slot 2 on the party screen, then back on the floor choice.
+        /// </summary>
+        private static CharaStatus.S_HireChara HireIntoSlotTwo(GameRun run, CharaStatus.S_HireChara hire)
+        {
+            CharaStatusManager.Instance.ClickCharaHireButton(hire);
+            foreach (var member in CharaStatusManager.Instance.s_memberCharaDic.Values)
+            {
+                member.dismissFlag = 0;
+            }
+            OpenPartyFromTheFloorChoice(run);
+            Assert.True(run.Do("drag " + PartyScreen + "ItemScrollView/ScrollView/Viewport/Content/CharaItemImage1/ViewItemParts "
+                + PartyScreen + "SelectMember/party_area_pset2"));
+            Assert.True(run.Do("click " + PartyScreen + "CommonUI/Button/cmd_btn_back"));
+            run.Settle(() => run.Shown<PartySetController>() == null && run.Shown<DungeonSearchController>() != null);
+            return hire;
+        }
+
         [Fact]
         public void BackFromThePartyScreenTheFloorChoiceShowsTheNewParty()
         {
             using (var run = GameRun.ToDungeonChoice())
             {
-                // A second adventurer hired (the first is in slot 1); the hire list keeps both.
-                var hire = CharaStatusManager.Instance.s_hireCharaDic.Values.ElementAt(1);
-                CharaStatusManager.Instance.ClickCharaHireButton(hire);
-                foreach (var member in CharaStatusManager.Instance.s_memberCharaDic.Values)
-                {
-                    member.dismissFlag = 0;
-                }
-                OpenPartyFromTheFloorChoice(run);
-                Assert.True(run.Do("drag " + PartyScreen + "ItemScrollView/ScrollView/Viewport/Content/CharaItemImage1/ViewItemParts "
-                    + PartyScreen + "SelectMember/party_area_pset2"));
-                Assert.True(run.Do("click " + PartyScreen + "CommonUI/Button/cmd_btn_back"));
-                run.Settle(() => run.Shown<PartySetController>() == null && run.Shown<DungeonSearchController>() != null);
+                var hire = HireIntoSlotTwo(run, CharaStatusManager.Instance.s_hireCharaDic.Values.ElementAt(1));
 
                 // The floor choice below is made anew: the member just added stands in slot 2.
                 string icon = DataBaseHolder_GuildMaster.Instance.GetCharactorImageDataRelation(hire.hireCharaId).icon_party_big;

@@ -17,7 +17,7 @@ namespace Game.Tests
     /// its first values), points HOME and GAME_HOME at a fresh temporary folder holding Documents/,
     /// and loads TestMain through Host.HostRunner. Commands go through Do("click ...") as typed
     /// at the host; Output holds what the host printed. The ways in (ToTitle, ToStory, ToHub,
-    /// NewGuild, ToDungeon) and the look-ups (Shown, Shows, Text, Message, Notice, Settle,
+    /// NewGuild, ToDungeon, EnterFloorOne) and the look-ups (Shown, Shows, Text, Message, Notice, Settle,
     /// NextWeek, Hire, Resource, Gold) are shared by every issue's tests.
     ///
     ///     using (var run = GameRun.ToTitle())
@@ -294,17 +294,23 @@ namespace Game.Tests
             return run;
         }
 
-        /// <summary>ToDungeonChoice, then floor 1's entrance, yes in the dialog, and the map scene up and shown.</summary>
+        /// <summary>ToDungeonChoice, then EnterFloorOne.</summary>
         public static GameRun ToDungeon(params string[] floors)
         {
             var run = ToDungeonChoice(floors);
-            Assert.True(run.Do("click DungeonSearchController/Canvas/DungeonSearchSceneMap/dungeon_area_quest1/Button/dungeon_area_entrance1"));
-            run.Frames(2);
-            Assert.True(run.Do("click Canvas/DialogObject/YesButton"));
-            Assert.True(run.WaitFor(() => Object.FindObjectOfType<DungeonMapCharaController>() != null && GameObject.Find("MapCreater") != null
-                && !CaltaDex.AdvSystem.SceneManager.Instance.IsFading, 10f));
-            run.Frames(2);
+            run.EnterFloorOne();
             return run;
+        }
+
+        /// <summary>On the floor choice: floor 1's entrance, yes in the dialog, and the map scene up and shown.</summary>
+        public void EnterFloorOne()
+        {
+            Assert.True(Do("click DungeonSearchController/Canvas/DungeonSearchSceneMap/dungeon_area_quest1/Button/dungeon_area_entrance1"));
+            Frames(2);
+            Assert.True(Do("click Canvas/DialogObject/YesButton"));
+            Assert.True(WaitFor(() => Object.FindObjectOfType<DungeonMapCharaController>() != null && GameObject.Find("MapCreater") != null
+                && !CaltaDex.AdvSystem.SceneManager.Instance.IsFading, 10f));
+            Frames(2);
         }
 
         /// <summary>Starts the program, clicks New game, waits for the prologue's first line, then clicks on `clicks` lines.</summary>
