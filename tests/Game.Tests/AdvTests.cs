@@ -133,13 +133,13 @@ namespace Game.Tests
             {
                 run.Title.ClearGameList();
                 var chara = CharaStatusManager.Instance;
-                GameRun.Hire(1);   // character 2
+                GameRun.Hire(1);   // character 7
                 int gold = GameRun.Gold;
                 GuildStatusManager.Instance.ChangeSceneAdventure("zz_adv_cmds", "@top");
                 Assert.True(run.WaitFor(() => run.Find(GameRun.MessagePath) != null && run.Message() == "Commands done.", 10f));
 
                 var party = PartySettingManager.Instance.s_battleParty;
-                Assert.Contains(party, p => p.partyCharaId == 2);
+                Assert.Contains(party, p => p.partyCharaId == 7);
                 Assert.Equal(gold + 1500, GameRun.Gold);
                 Assert.Equal(999, GuildStatusManager.Instance.s_guildResourceItem["R_鉱石"].resouceValue);
                 Assert.Contains(ItemListManager.Instance.s_holdItem.Values, i => i.holdItemId == 1);
@@ -153,7 +153,7 @@ namespace Game.Tests
                 // \RESETPARTY puts back the party from before \SETPARTY; \JUMPGUILDEVENT marks the event read.
                 Assert.True(run.Do("click " + ClickPath));
                 Assert.True(run.WaitFor(() => run.Shown<GuildController>() != null, 10f));
-                Assert.DoesNotContain(party, p => p.partyCharaId == 2);
+                Assert.DoesNotContain(party, p => p.partyCharaId == 7);
                 Assert.Equal(1, GuildStatusManager.Instance.d_EventList[1].eventReadFlag);
                 Assert.Contains(GuildStatusManager.Instance.s_EventReading, e => e.eventListNo == 1);
             }

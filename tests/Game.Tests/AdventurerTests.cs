@@ -49,25 +49,25 @@ namespace Game.Tests
             {
                 Assert.Equal(500, GameRun.Gold);
                 OpenHire(run);
-                // Candidates in id order: Alan (100), Lina (150), Borg, Kira, Sera (3000).
-                Hire(run, 0);
+                // Candidates in id order: Lina (150), Borg, Kira, Sera (3000), Alan (100).
+                Hire(run, 4);
                 Assert.Equal(400, GameRun.Gold);
                 Assert.Equal(1, GuildStatusManager.Instance.s_guildNowStatus.gildNowMemberValue);
-                // Member 1, character 2: the list, made anew on the way back, announces and keeps him.
+                // Member 1, character 7: the list, made anew on the way back, announces and keeps him.
                 Assert.Contains("Alan joined the guild.", run.Tree("Canvas"));
-                Assert.Equal(0, CharaStatusManager.Instance.s_memberCharaDic["12"].dismissFlag);
-                var equip = CharaStatusManager.Instance.s_equipItem["12"];
+                Assert.Equal(0, CharaStatusManager.Instance.s_memberCharaDic["17"].dismissFlag);
+                var equip = CharaStatusManager.Instance.s_equipItem["17"];
                 Assert.Equal(1, equip.equipWeaponItem);
                 Assert.Equal(11, equip.equipArmorItem);
                 Assert.True(ItemListManager.Instance.s_holdItem.ContainsKey(equip.equipWeapon + "_1"));
-                Assert.Equal(1, CharaStatusManager.Instance.s_equipCombatSkill["12"].combatSkillId1);
-                Assert.Equal(1, CharaStatusManager.Instance.s_equipAdvSkill["12"].adventureSkillId1);
+                Assert.Equal(1, CharaStatusManager.Instance.s_equipCombatSkill["17"].combatSkillId1);
+                Assert.Equal(1, CharaStatusManager.Instance.s_equipAdvSkill["17"].adventureSkillId1);
                 // His sword and armour are given once (the prologue's sword is hold 1), and their
                 // bonuses counted once.
                 Assert.Equal(3, ItemListManager.Instance.s_holdItem.Count);
-                Assert.Equal(10, CharaStatusManager.Instance.s_statusChangeValueDic["12"].extAtkValue);
+                Assert.Equal(10, CharaStatusManager.Instance.s_statusChangeValueDic["17"].extAtkValue);
 
-                Hire(run, 4);
+                Hire(run, 3);
                 Assert.Equal(400, GameRun.Gold);
                 Assert.Equal(1, GuildStatusManager.Instance.s_guildNowStatus.gildNowMemberValue);
                 Assert.Contains("Not enough money.", run.Tree("Canvas"));
@@ -89,10 +89,10 @@ namespace Game.Tests
             using (var run = GameRun.ToHub())
             {
                 OpenHire(run);
+                Hire(run, 4);
                 Hire(run, 0);
-                Hire(run, 1);
                 Assert.Equal(2, GuildStatusManager.Instance.s_guildNowStatus.gildNowMemberValue);
-                string hold = CharaStatusManager.Instance.s_equipItem["12"].equipWeapon + "_1";
+                string hold = CharaStatusManager.Instance.s_equipItem["17"].equipWeapon + "_1";
                 BackToHubAndReopenHire(run);
 
                 // Member list slot 0 is Alan (member 1, announced on opening).
@@ -107,9 +107,9 @@ namespace Game.Tests
 
                 // The list, made anew on the way back, names him and lets him go.
                 Assert.Contains("Alan left the guild.", run.Tree("Canvas"));
-                Assert.Equal(1, CharaStatusManager.Instance.s_memberCharaDic["12"].dismissFlag);
+                Assert.Equal(1, CharaStatusManager.Instance.s_memberCharaDic["17"].dismissFlag);
                 Assert.Equal(1, GuildStatusManager.Instance.s_guildNowStatus.gildNowMemberValue);
-                Assert.False(CharaStatusManager.Instance.s_equipItem.ContainsKey("12"));
+                Assert.False(CharaStatusManager.Instance.s_equipItem.ContainsKey("17"));
                 Assert.Equal(0, ItemListManager.Instance.s_holdItem[hold].itemEquipFlag);
 
                 // Opened again: he is off the member list.
@@ -156,8 +156,8 @@ namespace Game.Tests
             using (var run = GameRun.ToHub())
             {
                 OpenHire(run);
+                Hire(run, 4);
                 Hire(run, 0);
-                Hire(run, 1);
                 OpenDetail(run, 0);
 
                 // Alan: 18 attack + 10 of his sword, 14 defence + 5 of his leather armour.
@@ -199,23 +199,23 @@ namespace Game.Tests
             using (var run = GameRun.ToHub())
             {
                 OpenHire(run);
-                Hire(run, 0);
+                Hire(run, 4);
                 OpenDetail(run, 0);
                 Assert.Equal("28", Shows(run, "adv02_area_atk"));
 
                 // Unequip the sword: attack back to Alan's own 18, the slot empty.
                 run.Do("click " + Detail + "StatusUI/Button/adv02_btn_equip_weapon_onmouse");
                 Assert.Equal("18", Shows(run, "adv02_area_atk"));
-                Assert.Equal(0, CharaStatusManager.Instance.s_equipItem["12"].equipWeapon);
-                Assert.Equal(0, CharaStatusManager.Instance.s_statusChangeValueDic["12"].extAtkValue);
+                Assert.Equal(0, CharaStatusManager.Instance.s_equipItem["17"].equipWeapon);
+                Assert.Equal(0, CharaStatusManager.Instance.s_statusChangeValueDic["17"].extAtkValue);
                 Assert.DoesNotContain("icon_it_sword", run.Tree(Detail + "StatusUI/Button/adv02_area_equip_weapon"));
 
                 // Drag the prologue's sword (hold 1) onto the weapon slot.
                 run.Do("drag " + Cell(1) + " " + Detail + "StatusUI/Button/adv02_area_equip_weapon");
                 Assert.Equal("28", Shows(run, "adv02_area_atk"));
-                var equip = CharaStatusManager.Instance.s_equipItem["12"];
+                var equip = CharaStatusManager.Instance.s_equipItem["17"];
                 Assert.Equal(1, equip.equipWeapon);
-                Assert.Equal(10, CharaStatusManager.Instance.s_statusChangeValueDic["12"].extAtkValue);
+                Assert.Equal(10, CharaStatusManager.Instance.s_statusChangeValueDic["17"].extAtkValue);
                 Assert.Equal(1, ItemListManager.Instance.s_holdItem["1_1"].itemEquipFlag);
                 Assert.Equal(0, ItemListManager.Instance.s_holdItem["2_1"].itemEquipFlag);
                 Assert.Contains("weapon  [image: icon/icon_it_sword]", run.Tree(Detail + "StatusUI/Button/adv02_area_equip_weapon"));
@@ -237,7 +237,7 @@ namespace Game.Tests
             using (var run = GameRun.ToHub())
             {
                 OpenHire(run);
-                Hire(run, 0);
+                Hire(run, 4);
                 OpenDetail(run, 0);
 
                 // Without resources the reinforce button is shown but cannot be pressed.
@@ -252,7 +252,7 @@ namespace Game.Tests
                 run.Do("click Canvas/DialogObject/YesButton");
                 run.Frames(2);
 
-                Assert.Equal(2, CharaStatusManager.Instance.s_equipCombatSkill["12"].combatSkillLevel1);
+                Assert.Equal(2, CharaStatusManager.Instance.s_equipCombatSkill["17"].combatSkillLevel1);
                 Assert.Equal(20, GameRun.Resource("R_鉱石"));
                 Assert.Equal(15, GameRun.Resource("R_マナ"));
                 Assert.Contains("Level  \"2\"", run.Tree(Detail + "StatusUI/Button/adv02_area_combskill"));
@@ -266,7 +266,7 @@ namespace Game.Tests
             using (var run = GameRun.ToHub())
             {
                 OpenHire(run);
-                Hire(run, 0);
+                Hire(run, 4);
                 OpenDetail(run, 0);
                 GiveResources();
                 // Alan's sword (hold 2) in the grid, then the reinforce button.
@@ -280,7 +280,7 @@ namespace Game.Tests
                 Assert.Equal(25, GameRun.Resource("R_鉱石"));
                 Assert.Equal(17, GameRun.Resource("R_マナ"));
                 // The worn sword's new attack (13) counts at once.
-                Assert.Equal(13, CharaStatusManager.Instance.s_statusChangeValueDic["12"].extAtkValue);
+                Assert.Equal(13, CharaStatusManager.Instance.s_statusChangeValueDic["17"].extAtkValue);
                 Assert.Contains("Sword was enhanced.", run.Tree("Canvas"));
             }
         }
@@ -291,7 +291,7 @@ namespace Game.Tests
             using (var run = GameRun.ToHub())
             {
                 OpenHire(run);
-                Hire(run, 0);
+                Hire(run, 4);
                 BackToHubAndReopenHire(run);
                 run.Do("click " + Thumb("employ_scroll", 0));
                 run.Settle(() => run.Shown<EmployDetailIconUI>() != null);
@@ -302,8 +302,8 @@ namespace Game.Tests
                 Assert.Null(run.Shown<CaltaDex.UI.DialogObjectController>());
 
                 // The rule itself refuses too.
-                CharaStatusManager.Instance.ClickCharaDismissalButton(CharaStatusManager.Instance.s_memberCharaDic["12"]);
-                Assert.Equal(0, CharaStatusManager.Instance.s_memberCharaDic["12"].dismissFlag);
+                CharaStatusManager.Instance.ClickCharaDismissalButton(CharaStatusManager.Instance.s_memberCharaDic["17"]);
+                Assert.Equal(0, CharaStatusManager.Instance.s_memberCharaDic["17"].dismissFlag);
                 Assert.Equal(1, GuildStatusManager.Instance.s_guildNowStatus.gildNowMemberValue);
             }
         }

@@ -261,7 +261,7 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// A new guild (NewGuild), the first candidate hired and put in party slot 1 with the
+        /// A new guild (NewGuild), Alan hired (Hire) and put in party slot 1 with the
         /// adventure skills party formation counts, floor 1 open (as \SETDUNGEON opens it) and
         /// the given floors too, then the floor choice as the party screen's Go opens it.
         /// </summary>
@@ -381,12 +381,15 @@ namespace Game.Tests
             Wait(1f);
         }
 
-        /// <summary>Hires the first `count` candidates as the hire screen does; returns the new members.</summary>
+        /// <summary>
+        /// Hires `count` candidates as the hire screen does, Alan (character 7, last in the list)
+        /// first, then the list from its top; returns the new members.
+        /// </summary>
         public static List<CharaStatus.S_MemberChara> Hire(int count)
         {
             var chara = CharaStatusManager.Instance;
             var members = new List<CharaStatus.S_MemberChara>();
-            foreach (var hire in chara.s_hireCharaDic.Values.Take(count).ToList())
+            foreach (var hire in chara.s_hireCharaDic.Values.OrderBy(h => h.hireCharaId != 7).Take(count).ToList())
             {
                 chara.ClickCharaHireButton(hire);
                 members.Add(chara.s_memberCharaDic.Values.First(m => m.memberCharaId == hire.hireCharaId));

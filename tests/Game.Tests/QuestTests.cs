@@ -88,7 +88,7 @@ namespace Game.Tests
         {
             using (var run = GameRun.ToHub())
             {
-                GameRun.Hire(2);   // characters 2 and 3
+                GameRun.Hire(2);   // characters 7 and 3
                 run.Do("click " + Hub + "SideMenuPanel/gild_btn_sidequest");
                 run.Settle(() => run.Shown<SideQuestController>() != null);
                 // Escort the Merchant: two weeks, needs a scout; a lock-picker too makes it great.
@@ -109,7 +109,7 @@ namespace Game.Tests
                 run.Do("click Canvas/DialogObject/YesButton");
                 run.Settle(() => run.Shown<DispatchController>() == null);
 
-                Assert.Equal(1, Member(2).isDispatch);
+                Assert.Equal(1, Member(7).isDispatch);
                 Assert.Equal(1, Member(3).isDispatch);
                 Assert.Equal(1, QuestManager.Instance.s_sideQuestOrder[302].sideQuestAddSkillFlag);
 
@@ -131,9 +131,9 @@ namespace Game.Tests
                 Assert.Equal("400", run.Text(SideReport + "Text/sidequestreport_area_money"));
                 // Paid as the report shows: resources, experience, the reward and the bonus item.
                 Assert.Equal(ore + 3, GameRun.Resource("R_鉱石"));
-                Assert.Equal(50, Member(2).nowExpValue);
+                Assert.Equal(50, Member(7).nowExpValue);
                 Assert.Equal(gems + 1, HeldCount(33));
-                Assert.Equal(0, Member(2).isDispatch);
+                Assert.Equal(0, Member(7).isDispatch);
                 Assert.Equal(0, Member(3).isDispatch);
                 Assert.Equal(1, QuestManager.Instance.s_sideQuestSet[302].sideQuestClearFlag);
 
@@ -218,8 +218,8 @@ namespace Game.Tests
         {
             using (var run = GameRun.ToHub())
             {
-                GameRun.Hire(1);   // character 2
-                DispatchSceneManager.Instance.AddDispatchChara(0, 2, DispatchSceneManager.PartyType.Battle);
+                GameRun.Hire(1);   // character 7
+                DispatchSceneManager.Instance.AddDispatchChara(0, 7, DispatchSceneManager.PartyType.Battle);
                 // Entering a floor picks the bad end of a party member; the battle is lost.
                 DungeonManager.Instance.SetBadEndList();
                 Assert.Equal("badend_01", DungeonManager.Instance.d_batendlist.scriptLabel);
@@ -239,12 +239,12 @@ namespace Game.Tests
         {
             using (var run = GameRun.ToHub())
             {
-                GameRun.Hire(2);   // characters 2 and 3
+                GameRun.Hire(2);   // characters 7 and 3
                 var party = PartySettingManager.Instance;
-                DispatchSceneManager.Instance.AddDispatchChara(0, 2, DispatchSceneManager.PartyType.Dispatch);
+                DispatchSceneManager.Instance.AddDispatchChara(0, 7, DispatchSceneManager.PartyType.Dispatch);
                 DispatchSceneManager.Instance.AddDispatchChara(1, 3, DispatchSceneManager.PartyType.Dispatch);
                 // A scout and a lock-picker: Herb Delivery wants a gatherer as well for its bonus.
-                party.s_dispatchSkill[1] = new PartySetting.S_DispatchSkill(1, Member(2).memberId, 1);
+                party.s_dispatchSkill[1] = new PartySetting.S_DispatchSkill(1, Member(7).memberId, 1);
                 party.s_dispatchSkill[6] = new PartySetting.S_DispatchSkill(6, Member(3).memberId, 1);
                 QuestManager.Instance.SetSideQuestOrder(301);
                 Assert.Equal(0, QuestManager.Instance.s_sideQuestOrder[301].sideQuestAddSkillFlag);
@@ -254,7 +254,7 @@ namespace Game.Tests
                 Assert.Equal(0, report.reportSideQuestAddSkillFlag);
                 Assert.Equal(0, report.reportSideQuestAddItemId);
                 Assert.Equal(31, report.reportSideQuestItem1Id);
-                Assert.Equal(0, Member(2).isDispatch);
+                Assert.Equal(0, Member(7).isDispatch);
                 Assert.Equal(2, QuestManager.Instance.t_partyMemberList.Count(m => m.clearMemberId != -1));
             }
         }
