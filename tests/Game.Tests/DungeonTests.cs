@@ -12,7 +12,8 @@ namespace Game.Tests
     /// <summary>
     /// Issue 14: choose a floor and depart, explore (steps, chest, trap, event), the backpack,
     /// leave. Floor 1 (map_dungeon_b01) starts on the exit (1,1); east of it lie the chest (2,1),
-    /// the trap (4,1) and the event (6,1); row 2 holds gathering, mining and fishing.
+    /// the trap (4,1), the event (6,1) and the ambush (7,1); row 2 holds gathering, mining and
+    /// fishing.
     /// </summary>
     public class DungeonTests
     {
@@ -42,6 +43,21 @@ namespace Game.Tests
             Settle(run);
             Assert.True(run.Do("key " + key));
             Settle(run);
+        }
+
+        /// <summary>Reads the story on (Return) until the party is back on the map and the map is shown.</summary>
+        private static void ReadOnToTheMap(GameRun run)
+        {
+            Assert.True(run.WaitFor(() =>
+            {
+                if (Chara() != null)
+                {
+                    return true;
+                }
+                run.Do("key Return");
+                return false;
+            }, 10f));
+            Assert.True(run.WaitFor(() => Map().gameObject.activeInHierarchy, 5f));
         }
 
         private static int Turns()
@@ -142,16 +158,7 @@ namespace Game.Tests
                 Assert.True(run.WaitFor(() => GameObject.Find("MessageWindowObject/UIObject/MessageText") != null
                     && GameObject.Find("MessageWindowObject/UIObject/MessageText").GetComponent<TextMeshProUGUI>().text.Contains("A small shrine"), 5f));
 
-                Assert.True(run.WaitFor(() =>
-                {
-                    if (Chara() != null)
-                    {
-                        return true;
-                    }
-                    run.Do("key Return");
-                    return false;
-                }, 10f));
-                Assert.True(run.WaitFor(() => Map().gameObject.activeInHierarchy, 5f));
+                ReadOnToTheMap(run);
                 Assert.Equal(36, Chara().currentFieldData.index);
                 Assert.Contains(DungeonManager.Instance.s_setDungeon, d => d.dungeonFloorId == 2);
 
@@ -160,6 +167,36 @@ namespace Game.Tests
                 Step(run, "RightArrow");
                 Assert.NotNull(Chara());
                 Assert.Equal(36, Chara().currentFieldData.index);
+            }
+        }
+
+        [Fact]
+        public void TheAmbushCellPlaysItsBattleAndAWinGoesOnInTheStoryBackOnTheCell()
+        {
+            using (var run = GameRun.ToDungeonChoice())
+            {
+                // Borg joins Alan: two members beat the wolf and the goblin.
+                HireIntoSlotTwo(run, CharaStatusManager.Instance.s_hireCharaDic.Values.First(h => h.hireCharaId == 4));
+                run.EnterFloorOne();
+                Step(run, "DownArrow");
+                for (int i = 0; i < 6; i++)
+                {
+                    Step(run, "RightArrow");
+                }
+                Assert.Equal(67, Chara().currentFieldData.index);
+
+                // North of it, (7,1): the ambush's script, then its battle.
+                Assert.True(run.Do("key UpArrow"));
+                Assert.True(run.WaitFor(() => run.Shows(GameRun.MessagePath) && run.Message().Contains("Wolves!") && !SceneManager.Instance.IsFading, 6f));
+                run.Frames(5);
+                Assert.True(run.Do("click Canvas/AdventureSceneController/ClickArea"));
+                Assert.True(run.WaitFor(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Battle", 10f));
+                BattleTests.WinAndCloseTheReport(run);
+
+                // The story goes on at the label \BATTLE named, then back to the ambush's cell.
+                Assert.True(run.WaitFor(() => run.Shows(GameRun.MessagePath) && run.Message() == "The wolves flee into the dark.", 10f));
+                ReadOnToTheMap(run);
+                Assert.Equal(37, Chara().currentFieldData.index);
             }
         }
 
