@@ -23,8 +23,9 @@ namespace CaltaDex
     ///   \WAIT(ms), \WAIT_ACT(), \DIALOG("text","type",okLabel,noLabel), \NOTICE(...), \NOTICE_ACT(...)
     ///   \BGM_PLAY("name"[,fade,volume,start,loop,loopStart]), \BGM_STOP([fade]), \BGM_PAUSE(1|0[,fade]),
     ///   \BGM_VOLUME(volume[,fade]), \SE_PLAY(channel,"name"[,repeat,volume,fade,start]), \SE_STOP(channel[,fade]),
-    ///   \SE_VOLUME(channel,volume[,fade]), \SE_WAIT(channel), \ENV_PLAY("name"[,volume,fade,start]),
-    ///   \ENV_STOP([fade]), \ENV_VOLUME(volume[,fade]), \VO_PLAY(channel,"name"[,volume,fade,start]),
+    ///   \SE_VOLUME(channel,volume[,fade]), \SE_WAIT(channel), \SE_EFFECT("type"),
+    ///   \ENV_PLAY("name"[,volume,fade,start]), \ENV_STOP([fade]), \ENV_VOLUME(volume[,fade]),
+    ///   \ENV_EFFECT("type"), \ENV_AUTO(flag), \VO_PLAY(channel,"name"[,volume,fade,start]),
     ///   \VO_VOLUME(channel,volume[,fade]), \VO_WAIT(channel)
     ///   \CG(screen,sp,"file"[,x,y]), \POS(screen,sp,x,y), \DISP(["effect",time,"ease"]),
     ///   \CLEAR(screen,sp[,fade]), \QUAKE(screen,sp,roll,pitch,time), \FILTER(screen,sp,"name","color",alpha)
@@ -289,9 +290,6 @@ namespace CaltaDex
                 case "BGV_STOP":
                 case "VO_STOP":
                 case "VO_EFFECT":
-                case "SE_EFFECT":
-                case "ENV_EFFECT":
-                case "ENV_AUTO":
                     return true;
                 case "GO":
                     Jump(string.Empty, ArgText(line));
@@ -354,6 +352,9 @@ namespace CaltaDex
                 case "SE_WAIT":
                     wrapper.SoundDataWrapper.SetWaitSe(Int(args, 0, 0));
                     return true;
+                case "SE_EFFECT":
+                    wrapper.SoundDataWrapper.SetEffectSe(Str(args, 0, string.Empty));
+                    return true;
                 case "ENV_PLAY":
                     wrapper.SoundDataWrapper.PlayAmbSe(Str(args, 0, string.Empty), Int(args, 1, 100), Int(args, 2, 0), Int(args, 3, 0));
                     return true;
@@ -362,6 +363,12 @@ namespace CaltaDex
                     return true;
                 case "ENV_VOLUME":
                     wrapper.SoundDataWrapper.SetVolumeAmbSe(Int(args, 0, 100), Int(args, 1, 0));
+                    return true;
+                case "ENV_EFFECT":
+                    wrapper.SoundDataWrapper.SetEffectAmbSe(Str(args, 0, string.Empty));
+                    return true;
+                case "ENV_AUTO":
+                    wrapper.SoundDataWrapper.SetAutoAmbSe(Str(args, 0, string.Empty));
                     return true;
                 case "VO_PLAY":
                     wrapper.SoundDataWrapper.PlayVoice(Int(args, 0, 0), Str(args, 1, string.Empty), Int(args, 2, 100), Int(args, 3, 0), Int(args, 4, 0));
