@@ -17,7 +17,7 @@ namespace Game.Tests
     /// its first values), points HOME and GAME_HOME at a fresh temporary folder holding Documents/,
     /// and loads TestMain through Host.HostRunner. Commands go through Do("click ...") as typed
     /// at the host; Output holds what the host printed. The ways in (ToTitle, ToStory, ToHub,
-    /// NewGuild, ToDungeon) and the look-ups (Shown, Shows, Text, Message, Notice, Settle,
+    /// NewGuild, ToDungeon, EnterFloorOne) and the look-ups (Shown, Shows, Text, Message, Notice, Settle,
     /// NextWeek, Hire, Resource, Gold) are shared by every issue's tests.
     ///
     ///     using (var run = GameRun.ToTitle())
@@ -261,7 +261,7 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// A new guild (NewGuild), the first candidate hired and put in party slot 1 with the
+        /// A new guild (NewGuild), Alan hired (Hire) and put in party slot 1 with the
         /// adventure skills party formation counts, floor 1 open (as \SETDUNGEON opens it) and
         /// the given floors too, then the floor choice as the party screen's Go opens it.
         /// </summary>
@@ -294,17 +294,23 @@ namespace Game.Tests
             return run;
         }
 
-        /// <summary>ToDungeonChoice, then floor 1's entrance, yes in the dialog, and the map scene up and shown.</summary>
+        /// <summary>ToDungeonChoice, then EnterFloorOne.</summary>
         public static GameRun ToDungeon(params string[] floors)
         {
             var run = ToDungeonChoice(floors);
-            Assert.True(run.Do("click DungeonSearchController/Canvas/DungeonSearchSceneMap/dungeon_area_quest1/Button/dungeon_area_entrance1"));
-            run.Frames(2);
-            Assert.True(run.Do("click Canvas/DialogObject/YesButton"));
-            Assert.True(run.WaitFor(() => Object.FindObjectOfType<DungeonMapCharaController>() != null && GameObject.Find("MapCreater") != null
-                && !CaltaDex.AdvSystem.SceneManager.Instance.IsFading, 10f));
-            run.Frames(2);
+            run.EnterFloorOne();
             return run;
+        }
+
+        /// <summary>On the floor choice: floor 1's entrance, yes in the dialog, and the map scene up and shown.</summary>
+        public void EnterFloorOne()
+        {
+            Assert.True(Do("click DungeonSearchController/Canvas/DungeonSearchSceneMap/dungeon_area_quest1/Button/dungeon_area_entrance1"));
+            Frames(2);
+            Assert.True(Do("click Canvas/DialogObject/YesButton"));
+            Assert.True(WaitFor(() => Object.FindObjectOfType<DungeonMapCharaController>() != null && GameObject.Find("MapCreater") != null
+                && !CaltaDex.AdvSystem.SceneManager.Instance.IsFading, 10f));
+            Frames(2);
         }
 
         /// <summary>Starts the program, clicks New game, waits for the prologue's first line, then clicks on `clicks` lines.</summary>
@@ -375,12 +381,15 @@ namespace Game.Tests
             Wait(1f);
         }
 
-        /// <summary>Hires the first `count` candidates as the hire screen does; returns the new members.</summary>
+        /// <summary>
+        /// Hires `count` candidates as the hire screen does, Alan (character 7, last in the list)
+        /// first, then the list from its top; returns the new members.
+        /// </summary>
         public static List<CharaStatus.S_MemberChara> Hire(int count)
         {
             var chara = CharaStatusManager.Instance;
             var members = new List<CharaStatus.S_MemberChara>();
-            foreach (var hire in chara.s_hireCharaDic.Values.Take(count).ToList())
+            foreach (var hire in chara.s_hireCharaDic.Values.OrderBy(h => h.hireCharaId != 7).Take(count).ToList())
             {
                 chara.ClickCharaHireButton(hire);
                 members.Add(chara.s_memberCharaDic.Values.First(m => m.memberCharaId == hire.hireCharaId));
