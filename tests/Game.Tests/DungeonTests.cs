@@ -123,8 +123,21 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheTrapHurtsTheParty()
+        public void TheTrapHurtsTheParty_KirasDisarmDisarmsIt()
         {
+            using (var run = GameRun.ToDungeonChoice())
+            {
+                // Kira's Disarm in the party, as party formation counts it, passes the trap's level.
+                HireIntoSlotTwo(run, CharaStatusManager.Instance.s_hireCharaDic.Values.First(h => h.hireCharaId == 5));
+                run.EnterFloorOne();
+                Step(run, "RightArrow");
+                Step(run, "RightArrow");
+                Assert.True(run.Do("key RightArrow"));
+                Assert.True(run.WaitFor(() => Object.FindObjectOfType<NoticeWindowController>() != null, 2f));
+                Assert.Contains("The party found a trap and disarmed it.", run.Tree("MapResearchController/Canvas"));
+                Assert.DoesNotContain(DungeonManager.Instance.s_battleDamage.Values, d => d.damageHpValue != 0);
+            }
+
             using (var run = GameRun.ToDungeon())
             {
                 Step(run, "RightArrow");
@@ -339,7 +352,7 @@ namespace Game.Tests
             using (var run = GameRun.ToDungeonChoice())
             {
                 // A member with the unlock skill in the party, as party formation counts it.
-                PartySettingManager.Instance.s_battleSkill[6] = new PartySetting.S_BattleSkill(6, PartySettingManager.Instance.s_battleParty[0].memberId, 1);
+                PartySettingManager.Instance.s_battleSkill[2] = new PartySetting.S_BattleSkill(2, PartySettingManager.Instance.s_battleParty[0].memberId, 1);
                 run.EnterFloorOne();
 
                 Step(run, "DownArrow");
