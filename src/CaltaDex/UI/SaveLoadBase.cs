@@ -288,8 +288,8 @@ namespace CaltaDex.UI
             else
             {
                 File.Delete(SaveUtility.SaveDataPath + GetFileName(panel));
-                panel.UpdateFilePanel();
             }
+            // Shows every slot anew, this one included.
             UpdateNewIcon();
         }
 
