@@ -13,7 +13,7 @@ namespace Game.Tests
         private const string Employ = "Canvas/EmploySceneController/Canvas/";
         private const string EmployDetail = "Canvas/EmployDetailSceneController/Canvas/IconUI/";
 
-        private static void OpenHire(GameRun run)
+        internal static void OpenHire(GameRun run)
         {
             Assert.True(run.Do("click " + Hub + "HireIcon/gild_btn_hire"));
             run.Settle(() => run.Shown<EmployController>() != null);
@@ -25,7 +25,7 @@ namespace Game.Tests
         }
 
         // Candidate slot -> detail -> hire -> yes, back on the list.
-        private static void Hire(GameRun run, int slot)
+        internal static void Hire(GameRun run, int slot)
         {
             run.Do("click " + Thumb("employ_scroll2", slot));
             run.Settle(() => run.Shown<EmployDetailIconUI>() != null);
@@ -124,7 +124,7 @@ namespace Game.Tests
         private const string Detail = "Canvas/AdventureDetailController/Canvas/";
 
         // Hub -> character list -> the member in list slot `slot` -> detail.
-        private static void OpenDetail(GameRun run, int slot)
+        internal static void OpenDetail(GameRun run, int slot)
         {
             if (run.Shown<EmployController>() != null)
             {

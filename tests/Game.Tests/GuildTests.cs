@@ -143,21 +143,10 @@ namespace Game.Tests
                 Assert.Equal(750, GameRun.Gold);
 
                 // The effect's input block ends with its notice: a candidate is hired, a member's detail opens.
-                run.Do("click " + Hub + "HireIcon/gild_btn_hire");
-                run.Settle(() => run.Shown<EmployController>() != null);
-                run.Do("click Canvas/EmploySceneController/Canvas/EmployScroll/employ_scroll2/ScrollView/Viewport/Content/CharaItemImage0/ViewItemParts/item_image_onmouse");
-                run.Settle(() => run.Shown<EmployDetailIconUI>() != null);
-                run.Do("click Canvas/EmployDetailSceneController/Canvas/IconUI/Button/employ02_btn_koyou");
-                run.Frames(2);
-                run.Do("click Canvas/DialogObject/YesButton");
-                run.Wait(2f);
+                AdventurerTests.OpenHire(run);
+                AdventurerTests.Hire(run, 0);
                 Assert.Equal(1, GuildStatusManager.Instance.s_guildNowStatus.gildNowMemberValue);
-                run.Do("click Canvas/EmploySceneController/Canvas/CommonUI/Button/cmd_btn_back");
-                run.Settle(() => run.Shown<EmployController>() == null && run.Shown<GuildController>() != null);
-                run.Do("click " + Hub + "SideMenuPanel/gild_btn_character");
-                run.Settle(() => run.Shown<AdventurerListController>() != null);
-                run.Do("click Canvas/AdventurerListSceneController/Canvas/CharaList/ItemScrollView/ScrollView/Viewport/Content/CharaItemImage0/ViewItemParts/item_image_onmouse");
-                run.Settle(() => run.Shown<AdventurerDetailController>() != null);
+                AdventurerTests.OpenDetail(run, 0);
             }
         }
 
