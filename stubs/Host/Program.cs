@@ -561,30 +561,10 @@ namespace Host
             {
                 return InactiveReason(go);
             }
-            var t = go.transform;
-            while (t != null)
+            var group = GroupWithout(go, g => g.blocksRaycasts);
+            if (group != null)
             {
-                bool stop = false;
-                foreach (var g in t.GetComponents<CanvasGroup>())
-                {
-                    if (!g.enabled)
-                    {
-                        continue;
-                    }
-                    if (!g.blocksRaycasts)
-                    {
-                        return "the CanvasGroup on " + PathOf(t.gameObject) + " has blocksRaycasts off";
-                    }
-                    if (g.ignoreParentGroups)
-                    {
-                        stop = true;
-                    }
-                }
-                if (stop)
-                {
-                    break;
-                }
-                t = t.parent;
+                return "the CanvasGroup on " + PathOf(group) + " has blocksRaycasts off";
             }
             var graphics = go.GetComponents<Graphic>();
             if (graphics.Length > 0 && !graphics.Any(g => g.enabled && g.raycastTarget))
@@ -594,11 +574,13 @@ namespace Host
             return null;
         }
 
-        /// <summary>Why a click is not taken (null when it is): a CanvasGroup or the Selectable there is not interactable.</summary>
-        private static string InteractRefusal(GameObject go, GameObject clickHandler)
+        /// <summary>
+        /// The object of the first enabled CanvasGroup, from go up to the first that ignores its
+        /// parents, that lacks the setting (null when none does).
+        /// </summary>
+        private static GameObject GroupWithout(GameObject go, Func<CanvasGroup, bool> setting)
         {
-            var t = go.transform;
-            while (t != null)
+            for (var t = go.transform; t != null; t = t.parent)
             {
                 bool stop = false;
                 foreach (var g in t.GetComponents<CanvasGroup>())
@@ -607,20 +589,27 @@ namespace Host
                     {
                         continue;
                     }
-                    if (!g.interactable)
+                    if (!setting(g))
                     {
-                        return "not interactable (the CanvasGroup on " + PathOf(t.gameObject) + " has interactable off)";
+                        return t.gameObject;
                     }
-                    if (g.ignoreParentGroups)
-                    {
-                        stop = true;
-                    }
+                    stop |= g.ignoreParentGroups;
                 }
                 if (stop)
                 {
-                    break;
+                    return null;
                 }
-                t = t.parent;
+            }
+            return null;
+        }
+
+        /// <summary>Why a click is not taken (null when it is): a CanvasGroup or the Selectable there is not interactable.</summary>
+        private static string InteractRefusal(GameObject go, GameObject clickHandler)
+        {
+            var group = GroupWithout(go, g => g.interactable);
+            if (group != null)
+            {
+                return "not interactable (the CanvasGroup on " + PathOf(group) + " has interactable off)";
             }
             foreach (var owner in new[] { go, clickHandler })
             {
