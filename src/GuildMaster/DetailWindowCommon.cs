@@ -286,18 +286,9 @@ namespace GuildMaster
         private void SetImage(ImageType type, string directory, string imageName)
         {
             ImageController image;
-            if (!imageDic.TryGetValue(type, out image) || image == null)
+            if (imageDic.TryGetValue(type, out image) && image != null)
             {
-                return;
-            }
-            if (string.IsNullOrEmpty(imageName))
-            {
-                image.SetActive(false);
-            }
-            else
-            {
-                image.ChangeSprite(directory + imageName);
-                image.SetActive(true);
+                DetailWindowParts.ShowImage(image, directory, imageName);
             }
         }
 

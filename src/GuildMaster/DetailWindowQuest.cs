@@ -1,9 +1,3 @@
-using System.Collections.Generic;
-using UnityEngine;
-using TMPro;
-using CaltaDex;
-using CaltaDex.UI;
-
 namespace GuildMaster
 {
     /// <summary>
@@ -11,19 +5,18 @@ namespace GuildMaster
     /// View: texts "Text/name", "Text/floortext", "Text/gold", "Text/goaltext", "Text/infotext"
     /// and ImageControllers "Image/icon1" to "Image/icon4".
     /// </summary>
-    public class DetailWindowQuest : UIBaseObjectController
+    public class DetailWindowQuest : DetailWindowParts
     {
         private const string IconDirectory = "common/";
 
-        private Dictionary<string, TextMeshProUGUI> textDic = new Dictionary<string, TextMeshProUGUI>();
-        private List<ImageController> iconList = new List<ImageController>();
-        private bool isInitialized = false;
-
-        /// <summary>Finds the parts and hides the window.</summary>
-        public void Initialize()
+        protected override string[] TextKeys
         {
-            FindParts();
-            SetActive(false);
+            get { return new string[] { "name", "floortext", "gold", "goaltext", "infotext" }; }
+        }
+
+        protected override string[] ImageKeys
+        {
+            get { return new string[] { "icon1", "icon2", "icon3", "icon4" }; }
         }
 
         /// <summary>Fills the window and shows it.</summary>
@@ -35,61 +28,11 @@ namespace GuildMaster
             SetText("gold", param.gold.ToString());
             SetText("goaltext", param.goaltext);
             SetText("infotext", param.infotext);
-            SetIcon(0, param.icon1);
-            SetIcon(1, param.icon2);
-            SetIcon(2, param.icon3);
-            SetIcon(3, param.icon4);
+            SetImage("icon1", IconDirectory, param.icon1);
+            SetImage("icon2", IconDirectory, param.icon2);
+            SetImage("icon3", IconDirectory, param.icon3);
+            SetImage("icon4", IconDirectory, param.icon4);
             SetActive(true);
-        }
-
-        public void Close()
-        {
-            SetActive(false);
-        }
-
-        private void SetText(string key, string value)
-        {
-            TextMeshProUGUI text;
-            if (textDic.TryGetValue(key, out text) && text != null)
-            {
-                text.text = value;
-            }
-        }
-
-        private void SetIcon(int index, string iconName)
-        {
-            if (index >= iconList.Count || iconList[index] == null)
-            {
-                return;
-            }
-            if (string.IsNullOrEmpty(iconName))
-            {
-                iconList[index].SetActive(false);
-            }
-            else
-            {
-                iconList[index].ChangeSprite(IconDirectory + iconName);
-                iconList[index].SetActive(true);
-            }
-        }
-
-        private void FindParts()
-        {
-            if (isInitialized)
-            {
-                return;
-            }
-            isInitialized = true;
-            foreach (string key in new string[] { "name", "floortext", "gold", "goaltext", "infotext" })
-            {
-                Transform child = FindChild(gameObject, "Text/" + key);
-                textDic[key] = child != null ? child.GetComponent<TextMeshProUGUI>() : null;
-            }
-            for (int i = 1; i <= 4; i++)
-            {
-                Transform child = FindChild(gameObject, "Image/icon" + i);
-                iconList.Add(child != null ? child.GetComponent<ImageController>() : null);
-            }
         }
     }
 }

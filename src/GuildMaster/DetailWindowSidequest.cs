@@ -1,9 +1,3 @@
-using System.Collections.Generic;
-using UnityEngine;
-using TMPro;
-using CaltaDex;
-using CaltaDex.UI;
-
 namespace GuildMaster
 {
     /// <summary>
@@ -12,20 +6,19 @@ namespace GuildMaster
     /// View: texts "Text/name", "Text/rank", "Text/goal", "Text/weekCount", "Text/detail" and
     /// ImageControllers "Image/icon1" to "Image/icon3", "Image/skillIcon1" to "Image/skillIcon3".
     /// </summary>
-    public class DetailWindowSidequest : UIBaseObjectController
+    public class DetailWindowSidequest : DetailWindowParts
     {
         private const string CommonDirectory = "common/";
         private const string SkillDirectory = "icon/";
 
-        private Dictionary<string, TextMeshProUGUI> textDic = new Dictionary<string, TextMeshProUGUI>();
-        private Dictionary<string, ImageController> imageDic = new Dictionary<string, ImageController>();
-        private bool isInitialized = false;
-
-        /// <summary>Finds the parts and hides the window.</summary>
-        public void Initialize()
+        protected override string[] TextKeys
         {
-            FindParts();
-            SetActive(false);
+            get { return new string[] { "name", "rank", "goal", "weekCount", "detail" }; }
+        }
+
+        protected override string[] ImageKeys
+        {
+            get { return new string[] { "icon1", "icon2", "icon3", "skillIcon1", "skillIcon2", "skillIcon3" }; }
         }
 
         /// <summary>Fills the window and shows it.</summary>
@@ -44,57 +37,6 @@ namespace GuildMaster
             SetImage("skillIcon2", SkillDirectory, param.skillIcon2);
             SetImage("skillIcon3", SkillDirectory, param.skillIcon3);
             SetActive(true);
-        }
-
-        public void Close()
-        {
-            SetActive(false);
-        }
-
-        private void SetText(string key, string value)
-        {
-            TextMeshProUGUI text;
-            if (textDic.TryGetValue(key, out text) && text != null)
-            {
-                text.text = value;
-            }
-        }
-
-        private void SetImage(string key, string directory, string imageName)
-        {
-            ImageController image;
-            if (!imageDic.TryGetValue(key, out image) || image == null)
-            {
-                return;
-            }
-            if (string.IsNullOrEmpty(imageName))
-            {
-                image.SetActive(false);
-            }
-            else
-            {
-                image.ChangeSprite(directory + imageName);
-                image.SetActive(true);
-            }
-        }
-
-        private void FindParts()
-        {
-            if (isInitialized)
-            {
-                return;
-            }
-            isInitialized = true;
-            foreach (string key in new string[] { "name", "rank", "goal", "weekCount", "detail" })
-            {
-                Transform child = FindChild(gameObject, "Text/" + key);
-                textDic[key] = child != null ? child.GetComponent<TextMeshProUGUI>() : null;
-            }
-            foreach (string key in new string[] { "icon1", "icon2", "icon3", "skillIcon1", "skillIcon2", "skillIcon3" })
-            {
-                Transform child = FindChild(gameObject, "Image/" + key);
-                imageDic[key] = child != null ? child.GetComponent<ImageController>() : null;
-            }
         }
     }
 }
