@@ -33,6 +33,13 @@ namespace CaltaDex
         /// <summary>Running fade-in.</summary>
         private Tween fadeInTween;
 
+        /// <summary>Master volume times the config's volume for this player (both 0..100), 0 while muted.</summary>
+        protected float ConfigVolume(int configValue)
+        {
+            int masterNum = CaltaDex.System.UserSaveData.UserConfig.Sound.MasterVolValue;
+            return muteFlag ? 0.0f : (masterNum / 100.0f) * (configValue / 100.0f);
+        }
+
         /// <summary>
         /// Checks that directory + fileName exists and loads it into the SoundResourceManager.
         /// </summary>

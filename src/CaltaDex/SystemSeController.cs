@@ -152,17 +152,9 @@ namespace CaltaDex
                 || !CaltaDex.System.UserSaveData.UserConfig.Sound.isMasterVol;
         }
 
-        /// <summary>Master volume times SE volume, 0 while muted.</summary>
         private float ConfigVolume()
         {
-            int masterNum = CaltaDex.System.UserSaveData.UserConfig.Sound.MasterVolValue;
-            int seNum = CaltaDex.System.UserSaveData.UserConfig.Sound.SoundEffectValue;
-            float volume = (masterNum / 100.0f) * (seNum / 100.0f);
-            if (muteFlag)
-            {
-                volume = 0.0f;
-            }
-            return volume;
+            return ConfigVolume(CaltaDex.System.UserSaveData.UserConfig.Sound.SoundEffectValue);
         }
     }
 }

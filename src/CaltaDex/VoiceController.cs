@@ -161,17 +161,9 @@ namespace CaltaDex
                 || !CaltaDex.System.UserSaveData.UserConfig.Sound.isMasterVol;
         }
 
-        /// <summary>Master volume times voice volume, 0 while muted.</summary>
         private float ConfigVolume()
         {
-            int masterNum = CaltaDex.System.UserSaveData.UserConfig.Sound.MasterVolValue;
-            int voiceNum = CaltaDex.System.UserSaveData.UserConfig.Sound.VoiceValue;
-            float volume = (masterNum / 100.0f) * (voiceNum / 100.0f);
-            if (muteFlag)
-            {
-                volume = 0.0f;
-            }
-            return volume;
+            return ConfigVolume(CaltaDex.System.UserSaveData.UserConfig.Sound.VoiceValue);
         }
     }
 }
