@@ -62,13 +62,7 @@ namespace Resource.TiledMap
 
             LoadTileset(map);
 
-            tile_floor.Clear();
-            tile_obj01.Clear();
-            tile_event01.Clear();
-            tile_event02.Clear();
-            event01List.Clear();
-            event02List.Clear();
-            tileIds.Clear();
+            ClearLists();
 
             List<FieldData> field = new List<FieldData>();
             TiledMapCollision collision = new TiledMapCollision();
@@ -170,6 +164,12 @@ namespace Resource.TiledMap
                 // Gone from the layer at once, so the next Create fills an empty layer.
                 layer.DetachChildren();
             }
+            ClearLists();
+        }
+
+        /// <summary>Empties the tile and event lists.</summary>
+        private void ClearLists()
+        {
             tile_floor.Clear();
             tile_obj01.Clear();
             tile_event01.Clear();
