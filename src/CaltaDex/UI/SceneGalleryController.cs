@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using System.Linq;
 using CaltaDex.AdvSystem;
 
 namespace CaltaDex.UI
@@ -10,52 +8,11 @@ namespace CaltaDex.UI
     /// \RPEND then goes back to the title, which reopens this gallery on the same page
     /// (StatusManager.isSceneEventPanelNumber).
     /// </summary>
-    public class SceneGalleryController : GalleryBase
+    public class SceneGalleryController : GalleryPages
     {
-        private const string LastDirectoryName = "extra/";
+        protected override string Kind => GalleryData.Event;
 
-        private UiGalleryCount uiGalleryCount = null;
-
-        public override void Initialize()
-        {
-            uiGalleryCount = GameManager.Instance.AdvSystemCore.DatabaseHolder.GetGalleryCount();
-            GalleryViewList = GetComponentsInChildren<GalleryViewController>(true).ToList();
-            CurrentPage = 0;
-
-            SystemCommonUI systemCommonUI = FindChild(gameObject, "SystemCommonUI").GetComponent<SystemCommonUI>();
-            systemCommonUI.Initialize(LastDirectoryName, "gallery");
-
-            GalleryData[] events = GameManager.Instance.AdvSystemCore.DatabaseHolder.GetGalleryArray(GalleryData.Event);
-            for (int i = 0; i < GalleryViewList.Count; i++)
-            {
-                int page = i + 1;
-                GalleryViewList[i].Setup(events.Where(g => g.page == page).ToArray(), Replay);
-            }
-        }
-
-        public void UpdateScene()
-        {
-        }
-
-        /// <summary>The thumbnails of character characterValue (1-based) after a tab change.</summary>
-        public override void ChangeThumbnailSprite(int characterValue)
-        {
-            int index = characterValue - 1;
-            if (index >= 0 && index < GalleryViewList.Count)
-            {
-                GalleryViewList[index].ChangeThumbnailSprite();
-            }
-        }
-
-        public override int GetReleaseCount()
-        {
-            return uiGalleryCount.countReadingValue[(int)UiGalleryCount.Resource.Event];
-        }
-
-        public override int GetTotalCount()
-        {
-            return uiGalleryCount.countAllValue[(int)UiGalleryCount.Resource.Event];
-        }
+        protected override UiGalleryCount.Resource CountResource => UiGalleryCount.Resource.Event;
 
         /// <summary>Nothing is left open on this gallery's pages.</summary>
         public override void ParameterReset(int selectCharaId)
@@ -65,7 +22,7 @@ namespace CaltaDex.UI
         /// <summary>
         /// Replays the scene: its script runs from its label in the ADV screen, in replay mode.
         /// </summary>
-        private void Replay(GalleryData entry)
+        protected override void Open(GalleryData entry)
         {
             StatusManager.isSceneEventPanelNumber = CurrentPage;
             StatusManager.isSceneFromTitle = false;
