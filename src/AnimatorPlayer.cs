@@ -64,7 +64,7 @@ public class AnimatorPlayer : MonoBehaviour
 	IEnumerator AnimCoroutine( string paramname, float normalizeTime )
 	{
 		// 指定の時間まで待つ
-		yield return new WaitWhile( () => animator.GetCurrentAnimatorStateInfo( 0 ).normalizedTime >= normalizeTime );
+		yield return new WaitWhile( () => animator.GetCurrentAnimatorStateInfo( 0 ).normalizedTime < normalizeTime );
 
 		animator.SetBool( paramname, true );
 		yield return new WaitWhile( () => animator.GetCurrentAnimatorStateInfo( 0 ).normalizedTime >= 1.0f );
