@@ -260,6 +260,14 @@ namespace Game.Tests
                 Assert.True(File.Exists(SaveFile("QuickSave003.dat")));
                 Assert.False(File.Exists(SaveFile("QuickSave004.dat")));
                 Assert.True(File.GetLastWriteTimeUtc(SaveFile("QuickSave001.dat")) >= File.GetLastWriteTimeUtc(SaveFile("QuickSave003.dat")));
+
+                // Two more go to slots 2 and 3: the last slot is reused too, not skipped.
+                for (int i = 0; i < 2; i++)
+                {
+                    Assert.True(run.Do("click Canvas/PopupMenuController/UI/QSave"));
+                    run.Frames(3);
+                }
+                Assert.True(File.GetLastWriteTimeUtc(SaveFile("QuickSave003.dat")) > File.GetLastWriteTimeUtc(SaveFile("QuickSave001.dat")));
             }
         }
 

@@ -91,10 +91,8 @@ namespace CaltaDex.System
             }
 
             global::System.DateTime now;
-            // This is read before Pack writes the file, so an overwritten slot records the
-            // previous file's write time. For a slot file that does not exist yet, .NET returns a
-            // fixed default time instead of throwing.
-            now = File.GetLastWriteTime(SaveDataPath + renamefile);
+            // The current time is recorded as the save time, for new and overwritten slots alike.
+            now = global::System.DateTime.Now;
 
             PackSaveData packSaveData = new PackSaveData(GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager,
                 new SaveVariableData(), bin, now, new SaveListManager());
@@ -123,9 +121,9 @@ namespace CaltaDex.System
                 if (getQuickSaveDataFiles.Length == uigis.uigismaxvalue)
                 {
                     // Once the file count equals the maximum, slots are reused in turn and
-                    // OverwriteNumber wraps back to 1 when it reaches the maximum. It is static
+                    // OverwriteNumber wraps back to 1 after it passes the maximum. It is static
                     // and not stored, so after a restart reuse starts again from slot 1.
-                    if (OverwriteNumber == uigis.uigismaxvalue)
+                    if (OverwriteNumber > uigis.uigismaxvalue)
                     {
                         OverwriteNumber = 1;
                     }
@@ -277,7 +275,7 @@ namespace CaltaDex.System
             dataEncrypt.Pack("UserSaveData.dat", packUserSaveData);
 
             // ユーザーセーブ情報の値をセットする。
-            UserSaveData.SetParam(UserSaveData.IsSaveDataLock, UserSaveData.UserConfig, readinglines,
+            UserSaveData.SetParam(UserSaveData.IsSaveDataLock, userConfigData, readinglines,
                 galleryvisual, galleryevent,
                 gallerymusic, savePageNum);
         }
