@@ -49,6 +49,7 @@ namespace CaltaDex.System
                 texture.Apply(false);
                 // テクスチャからバイトデータに変換
                 binData = texture.EncodeToPNG();
+                UnityEngine.Object.Destroy(texture);
                 // binData is already set before this wait, and GetScreenShotData returns null
                 // until then.
                 yield return new WaitForSeconds(0.1f);
