@@ -499,6 +499,8 @@ namespace CaltaDex.UI
             }
             // The loop part's repeat setting is applied later by LoopBGM from loopFlag.
             loopSource.loop = false;
+            if (coroutine != null)
+                StopCoroutine(coroutine);
             coroutine = StartCoroutine(LoopBGM());
         }
 
@@ -922,18 +924,13 @@ namespace CaltaDex.UI
         /// <param name="fileName"> ファイル名 </param>
         bool CheckBGMData(string fileName)
         {
-            // Both the intro file and its "_loop" file must be present. If either is missing,
-            // NonDataFlag is set, which each setup method first resets to false.
+            // The intro file must be present; the "_loop" file is optional and is checked by the
+            // callers. If the intro is missing, NonDataFlag is set, which each setup method first
+            // resets to false.
             if (!SetAudioData(BGM_SoundPath, fileName, string.Empty))
             {
                 NonDataFlag = true;
                 string message = "BGM：" + fileName + "がありませんでした";
-                return false;
-            }
-            if (!SetAudioData(BGM_SoundPath, fileName + "_loop", string.Empty))
-            {
-                NonDataFlag = true;
-                string message = "BGM：" + fileName + "_loopがありませんでした";
                 return false;
             }
             return true;
