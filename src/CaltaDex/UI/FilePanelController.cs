@@ -659,13 +659,13 @@ namespace CaltaDex.UI
             if (filePanelStatus == FilePanelStatus.Change)
             {
                 Color col = fadePanel.ImageComponent.color;
-                if (col.a <= 0.11f)
+                if (col.a <= 0.11f && !fadeIn)
                 {
                     fadeOut = false;
                     fadeIn = true;
                     nowFade = false;
                 }
-                if (col.a >= 0.49f)
+                if (col.a >= 0.49f && !fadeOut)
                 {
                     fadeIn = false;
                     fadeOut = true;
