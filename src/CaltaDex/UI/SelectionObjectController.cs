@@ -199,6 +199,7 @@ namespace CaltaDex.UI
             {
                 ExtensionButton selectionButton = buttonList.Find(x => x.menuIndex == menuIndex);
                 int index = buttonList.IndexOf(selectionButton);
+                Destroy(selectionButton.button.gameObject);
 
                 // The replacement is appended, so a re-set entry moves to the end of buttonList
                 // and shows last.
@@ -251,9 +252,6 @@ namespace CaltaDex.UI
 
         public void ShowMenu(bool isRandom = false)
         {
-            //メニューにオブジェクトを渡して表示する
-            RegisterEventButton();            
-
             //メニュー上に表示
             for (int i = 0; i < buttonList.Count; ++i)
             {
@@ -269,6 +267,8 @@ namespace CaltaDex.UI
 
                 List<string> tempShowText = new List<string>();
                 List<string> tempSelectLabel = new List<string>();
+                List<int> tempSelectPermit = new List<int>();
+                List<string> tempHelpText = new List<string>();
 
                 for (int i = 0; i < tempList.Count; ++i)
                 {
@@ -277,6 +277,8 @@ namespace CaltaDex.UI
 
                     tempShowText.Add(StrTemp1);
                     tempSelectLabel.Add(StrTemp2);
+                    tempSelectPermit.Add(tempList[i].selectPermit);
+                    tempHelpText.Add(tempList[i].helpText);
                 }
 
                 //順番を強制的に変更する
@@ -284,8 +286,13 @@ namespace CaltaDex.UI
                 {
                     buttonList[j].showText = tempShowText[j];
                     buttonList[j].selectLabel = tempSelectLabel[j];
+                    buttonList[j].selectPermit = tempSelectPermit[j];
+                    buttonList[j].helpText = tempHelpText[j];
                 }
             }
+
+            //メニューにオブジェクトを渡して表示する
+            RegisterEventButton();
 
             for (int i = 0; i < buttonList.Count; ++i)
             {
