@@ -73,11 +73,11 @@ namespace GuildMaster
             Transform transform = base.FindChild(base.gameObject, "Image");
             for (int i = 0; i < transform.childCount; i++)
             {
-                if (transform.GetChild(i).GetComponent<ImageController>() != null)
+                // uiList index i is meant to match the UIImageType value i. SetParam relies on
+                // this when it uses index 0x1b.
+                this.uiList.Add(base.FindChild(transform.gameObject, Enum.GetName(typeof(UIImageType), i)).GetComponent<ImageController>());
+                if (this.uiList[i] != null)
                 {
-                    // uiList index i is meant to match the UIImageType value i. SetParam relies on
-                    // this when it uses index 0x1b.
-                    this.uiList.Add(base.FindChild(transform.gameObject, Enum.GetName(typeof(UIImageType), i)).GetComponent<ImageController>());
                     DBUtility_GuildMaster.Instance.UISetupFromDB(this.uiList[i], this.directory, Enum.GetName(typeof(UIImageType), i));
                 }
             }

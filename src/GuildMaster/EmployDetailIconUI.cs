@@ -162,7 +162,8 @@ namespace GuildMaster
             var imageGroup = FindChild(this.gameObject, "Image");
             for (var index = 0; index < imageGroup.childCount; index++)
             {
-                if (imageGroup.GetChild(index).GetComponent<ImageController>() != null)
+                uiList.Add(FindChild(imageGroup.gameObject, Enum.GetName(typeof(UIImageType), index)).GetComponent<ImageController>());
+                if (uiList[index] != null)
                 {
                     // Indices 11 and 12 are employ02_icon_class and employ02_icon_race, which take
                     // their sprites from "common/". Every other image uses "adventure/".
@@ -174,7 +175,6 @@ namespace GuildMaster
                     {
                         directory = "adventure/";
                     }
-                    uiList.Add(FindChild(imageGroup.gameObject, Enum.GetName(typeof(UIImageType), index)).GetComponent<ImageController>());
                     DBUtility_GuildMaster.Instance.UISetupFromDB(uiList[index], directory, Enum.GetName(typeof(UIImageType), index));
                 }
             }
