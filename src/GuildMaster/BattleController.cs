@@ -643,7 +643,7 @@ namespace GuildMaster
                             }
 
                             //ダメージを与えた場合
-                            if (damage[i] == 0)
+                            if (damage[damage.Count - 1] == 0)
                             {
                                 attackResult.Add(false);//Missの数字を入れる
                                 isMiss = true;
@@ -748,9 +748,8 @@ namespace GuildMaster
 
             foreach (var target in targetList)
             {
-                // Every target receives the same damage list: whichever was assigned last in the
-                // loop above.
-                BattleManager.Instance.Damage_Hp_Sub(_commandSet, target, damage);
+                // Each target receives the damage list built for it in the loop above.
+                BattleManager.Instance.Damage_Hp_Sub(_commandSet, target, dataList[targetList.IndexOf(target)].damage);
             }
 
             // Hides UI for any target that died from the damage just applied.
