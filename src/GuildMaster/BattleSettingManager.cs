@@ -727,11 +727,11 @@ namespace GuildMaster {
                 // 隠し
                 List<DungeonSaveData.S_HideArea> tempHideArea = DungeonManager.Instance.s_hideArea.FindAll( x => x.dungeonFloorId == mineData.dungeonFloorId);
                 DungeonSaveData.S_HideArea hiden = tempHideArea.Find(x => x.tipIdValue == cellData.tiledid); 
-                if(hiden != null && hiden.passFlag == 1)break;
+                if(hiden != null && hiden.passFlag == 1)continue;
                 // 隠し解除
                 List<DungeonSaveData.S_NowHideArea> tempNowHideArea = DungeonManager.Instance.s_nowHideArea.FindAll( x => x.dungeonFloorId == mineData.dungeonFloorId);
                 DungeonSaveData.S_NowHideArea hiden2 = tempNowHideArea.Find(x => x.tipIdValue == cellData.tiledid); 
-                if(hiden2 != null && hiden2.passFlag == 1)break;
+                if(hiden2 != null && hiden2.passFlag == 1)continue;
 
                 if(PartySettingManager.Instance.s_battleSkill.ContainsKey(13)){
                     nowSkillLevel = PartySettingManager.Instance.s_battleSkill[13].battleSkillCount;
@@ -783,11 +783,11 @@ namespace GuildMaster {
                 // 隠し
                 List<DungeonSaveData.S_HideArea> tempHideArea = DungeonManager.Instance.s_hideArea.FindAll( x => x.dungeonFloorId == fishData.dungeonFloorId);
                 DungeonSaveData.S_HideArea hiden = tempHideArea.Find(x => x.tipIdValue == cellData.tiledid); 
-                if(hiden != null && hiden.passFlag == 1)break;
+                if(hiden != null && hiden.passFlag == 1)continue;
                 // 隠し解除
                 List<DungeonSaveData.S_NowHideArea> tempNowHideArea = DungeonManager.Instance.s_nowHideArea.FindAll( x => x.dungeonFloorId == fishData.dungeonFloorId);
                 DungeonSaveData.S_NowHideArea hiden2 = tempNowHideArea.Find(x => x.tipIdValue == cellData.tiledid); 
-                if(hiden2 != null && hiden2.passFlag == 1)break;
+                if(hiden2 != null && hiden2.passFlag == 1)continue;
 
                 if(PartySettingManager.Instance.s_battleSkill.ContainsKey(14)){
                     nowSkillLevel = PartySettingManager.Instance.s_battleSkill[14].battleSkillCount;
@@ -832,11 +832,11 @@ namespace GuildMaster {
                 // 隠し
                 List<DungeonSaveData.S_HideArea> tempHideArea = DungeonManager.Instance.s_hideArea.FindAll( x => x.dungeonFloorId == gatherData.dungeonFloorId);
                 DungeonSaveData.S_HideArea hiden = tempHideArea.Find(x => x.tipIdValue == cellData.tiledid); 
-                if(hiden != null && hiden.passFlag == 1)break;
+                if(hiden != null && hiden.passFlag == 1)continue;
                 // 隠し解除
                 List<DungeonSaveData.S_NowHideArea> tempNowHideArea = DungeonManager.Instance.s_nowHideArea.FindAll( x => x.dungeonFloorId == gatherData.dungeonFloorId);
                 DungeonSaveData.S_NowHideArea hiden2 = tempNowHideArea.Find(x => x.tipIdValue == cellData.tiledid); 
-                if(hiden2 != null && hiden2.passFlag == 1)break;
+                if(hiden2 != null && hiden2.passFlag == 1)continue;
 
                 if(PartySettingManager.Instance.s_battleSkill.ContainsKey(15)){
                     nowSkillLevel = PartySettingManager.Instance.s_battleSkill[15].battleSkillCount;
