@@ -328,18 +328,26 @@ namespace GuildMaster
                     continue;
                 // addStatusList is a separate list from FindAll, so entries can be removed from
                 // s_addStatusChara inside this loop.
+                bool expired = false;
                 foreach (var addStatus in addStatusList)
                 {
                     addStatus.continueValue -= 1;
                     if (addStatus.continueValue == 0)//削除
                     {
-                        // When one character's entry expires, the status id is also removed from
+                        // When the last character's entry expires, the status id is also removed from
                         // d_addStatusValue. GetCharaStatusParam then stops applying that status to
                         // anyone.
-                        var addvalue = DungeonManager.Instance.d_addStatusValue.Find(p => p.statusId == addStatus.statusId);
-                        if (addvalue != null)
-                            DungeonManager.Instance.d_addStatusValue.Remove(addvalue);
                         DungeonManager.Instance.s_addStatusChara.Remove(addStatus);
+                        expired = true;
+                    }
+                }
+                if (expired && !DungeonManager.Instance.s_addStatusChara.Exists(x => x.statusId == statusid))
+                {
+                    var addvalue = DungeonManager.Instance.d_addStatusValue.Find(p => p.statusId == statusid);
+                    if (addvalue != null)
+                    {
+                        DungeonManager.Instance.d_addStatusValue.Remove(addvalue);
+                        i--;
                     }
                 }
             }
