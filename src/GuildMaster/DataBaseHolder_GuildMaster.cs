@@ -623,11 +623,11 @@ namespace GuildMaster
 
 		public CombatSkillData GetCombatSkillData( int skillNo, int itemLevel ) {
 			CombatSkillData dt = null;
-			// Both the stored key and the lookup key are skillno then itemlevel as text. For
-			// example skill 12 at level 3 and skill 1 at level 23 both give "123".
-			Dictionary<string, CombatSkillData> dic = GuildMasterDB.Getcombatskilldata().ToDictionary( param => param.skillno.ToString() + param.itemlevel.ToString() );
-			if(dic.ContainsKey( skillNo.ToString() + itemLevel.ToString() )){
-				dt = dic[skillNo.ToString() + itemLevel.ToString()];
+			// Both the stored key and the lookup key are skillno then itemlevel as text, joined by
+			// "_". For example skill 12 at level 3 gives "12_3" and skill 1 at level 23 gives "1_23".
+			Dictionary<string, CombatSkillData> dic = GuildMasterDB.Getcombatskilldata().ToDictionary( param => param.skillno.ToString() + "_" + param.itemlevel.ToString() );
+			if(dic.ContainsKey( skillNo.ToString() + "_" + itemLevel.ToString() )){
+				dt = dic[skillNo.ToString() + "_" + itemLevel.ToString()];
 			}
 			return dt;
 		}
@@ -697,7 +697,7 @@ namespace GuildMaster
 
 		public ImageGroup GetCharactorImageDataRelation( string definename ) {
 			ImageGroup agdDB = null;
-			string imageDataName = GetCharactor( definename ).imagegroup;
+			string imageDataName = GetCharactorData( definename ).imagegroup;
 			agdDB = GetImageGroup( imageDataName );
 			return agdDB;
 		}
