@@ -136,6 +136,11 @@ public class DetailStatusUI : BaseObjectController
 	private List<ButtonController> buttonList = new List<ButtonController>();
 
 	/// <summary>
+	/// Set once the hooks of a slot close button are attached; indexed by ButtonType.
+	/// </summary>
+	private bool[] closeButtonEventAdded = new bool[Enum.GetValues(typeof(ButtonType)).Length];
+
+	/// <summary>
 	/// Snapshot of s_memberCharaDic taken in Initialize. Its order is the paging order in member
 	/// mode, and Initialize is the only place here that fills it.
 	/// </summary>
@@ -242,8 +247,8 @@ public class DetailStatusUI : BaseObjectController
 				(
 					() => 
 					{
-						int memberId = memberCharaList[pageIndex].Value.memberId;
-						int memberCharaId = memberCharaList[pageIndex].Value.memberCharaId;
+						int memberId = LoadSceneParam.Instance.isPartyCharaDetail ? battlePartyList[pageIndex].memberId : memberCharaList[pageIndex].Value.memberId;
+						int memberCharaId = LoadSceneParam.Instance.isPartyCharaDetail ? battlePartyList[pageIndex].partyCharaId : memberCharaList[pageIndex].Value.memberCharaId;
 
 						// In party mode the ids come from battlePartyList instead.
 						if(LoadSceneParam.Instance.isPartyCharaDetail)
@@ -267,8 +272,8 @@ public class DetailStatusUI : BaseObjectController
 				(
 					() =>
 					{		
-						int memberId = memberCharaList[pageIndex].Value.memberId;
-						int memberCharaId = memberCharaList[pageIndex].Value.memberCharaId;
+						int memberId = LoadSceneParam.Instance.isPartyCharaDetail ? battlePartyList[pageIndex].memberId : memberCharaList[pageIndex].Value.memberId;
+						int memberCharaId = LoadSceneParam.Instance.isPartyCharaDetail ? battlePartyList[pageIndex].partyCharaId : memberCharaList[pageIndex].Value.memberCharaId;
 
 						string charaKey = memberId.ToString() + memberCharaId.ToString();
 
@@ -1718,6 +1723,10 @@ public class DetailStatusUI : BaseObjectController
 			// Moved last among its siblings so the remove button draws on top.
 			buttonList[(int)ButtonType.adv02_btn_equip_weapon_onmouse].gameObject.transform.SetAsLastSibling();
 
+			if (!closeButtonEventAdded[(int)ButtonType.adv02_btn_equip_weapon_onmouse])
+			{
+				closeButtonEventAdded[(int)ButtonType.adv02_btn_equip_weapon_onmouse] = true;
+
 			buttonList[(int)ButtonType.adv02_btn_equip_weapon_onmouse].onEnter.AddListener
 			(
 				() =>
@@ -1774,6 +1783,7 @@ public class DetailStatusUI : BaseObjectController
 					SetEquipmentListPositionDisplay();
 				}
 			);
+			}
 			
 			// Selecting the icon records which item the reinforce button will upgrade and whether
 			// it may.
@@ -1904,6 +1914,10 @@ public class DetailStatusUI : BaseObjectController
 
 			buttonList[(int)ButtonType.adv02_btn_equip_armor_onmouse].gameObject.transform.SetAsLastSibling();
 
+			if (!closeButtonEventAdded[(int)ButtonType.adv02_btn_equip_armor_onmouse])
+			{
+				closeButtonEventAdded[(int)ButtonType.adv02_btn_equip_armor_onmouse] = true;
+
 			buttonList[(int)ButtonType.adv02_btn_equip_armor_onmouse].onEnter.AddListener
 			(
 				() =>
@@ -1956,6 +1970,7 @@ public class DetailStatusUI : BaseObjectController
 					SetEquipmentListPositionDisplay();
 				}
 			);
+			}
 
 			skill.SetEvent
 			(
@@ -2083,6 +2098,10 @@ public class DetailStatusUI : BaseObjectController
 
 			buttonList[(int)ButtonType.adv02_btn_equip_acc1_onmouse].gameObject.transform.SetAsLastSibling();
 
+			if (!closeButtonEventAdded[(int)ButtonType.adv02_btn_equip_acc1_onmouse])
+			{
+				closeButtonEventAdded[(int)ButtonType.adv02_btn_equip_acc1_onmouse] = true;
+
 			buttonList[(int)ButtonType.adv02_btn_equip_acc1_onmouse].onEnter.AddListener
 			(
 				() =>
@@ -2135,6 +2154,7 @@ public class DetailStatusUI : BaseObjectController
 					SetEquipmentListPositionDisplay();
 				}
 			);
+			}
 
 			skill.SetEvent
 			(
@@ -2268,6 +2288,10 @@ public class DetailStatusUI : BaseObjectController
 
 			buttonList[(int)ButtonType.adv02_btn_equip_acc2_onmouse].gameObject.transform.SetAsLastSibling();
 
+			if (!closeButtonEventAdded[(int)ButtonType.adv02_btn_equip_acc2_onmouse])
+			{
+				closeButtonEventAdded[(int)ButtonType.adv02_btn_equip_acc2_onmouse] = true;
+
 			buttonList[(int)ButtonType.adv02_btn_equip_acc2_onmouse].onEnter.AddListener
 			(
 				() =>
@@ -2320,6 +2344,7 @@ public class DetailStatusUI : BaseObjectController
 					SetEquipmentListPositionDisplay();
 				}
 			);
+			}
 
 			skill.SetEvent
 			(
