@@ -185,7 +185,7 @@ namespace GuildMaster
 
 			if (UnityEngine.Input.GetMouseButtonDown(0))
 			{
-				if (UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject() && UnityEngine.EventSystems.EventSystem.current.gameObject.tag == "UI")
+				if (UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject() && this.IsPointerOverUI())
 				{
 					// Returning here also skips the movement step below for this frame.
 					return;
@@ -256,6 +256,20 @@ namespace GuildMaster
 			{
 				this.SetMoveAnimation(key);
 			}
+		}
+
+		/// <summary>
+		/// True when the topmost object under the pointer is a UI element (one under a Canvas),
+		/// not a map tile.
+		/// </summary>
+		private bool IsPointerOverUI()
+		{
+			var eventSystem = UnityEngine.EventSystems.EventSystem.current;
+			var eventData = new UnityEngine.EventSystems.PointerEventData(eventSystem);
+			eventData.position = UnityEngine.Input.mousePosition;
+			var results = new System.Collections.Generic.List<UnityEngine.EventSystems.RaycastResult>();
+			eventSystem.RaycastAll(eventData, results);
+			return results.Count > 0 && results[0].gameObject.GetComponentInParent<UnityEngine.Canvas>() != null;
 		}
 
 		/// <summary>
@@ -437,7 +451,7 @@ namespace GuildMaster
 			}
 			
 			CaltaDex.UI.AudioManager.Instance.SeSetUp_ForGame (voiceName, 1);
-			CaltaDex.UI.AudioManager.Instance.PlaySE(0);
+			CaltaDex.UI.AudioManager.Instance.PlaySE(1);
 		}
 		
 		/// <summary>
@@ -1373,9 +1387,9 @@ namespace GuildMaster
 					// 解放されていない
 					if (result.clearFlag == 0)
 					{
-						// check2 comes from s_hideArea only, so an entry for this tip is expected
-						// to exist there whenever a lock matches.
-						if (check2.passFlag == 0)
+						// check2 comes from s_hideArea only; a lock tile without an entry there
+						// still stops the party, with nothing to mark.
+						if (null != check2 && check2.passFlag == 0)
 						{
 							// 通った部分にする
 							check2.passFlag = 1;
@@ -1420,8 +1434,8 @@ namespace GuildMaster
 					{
 						// A lock that is open but not yet passed plays its open sound once, saves
 						// the unlock and hides the lock tile. Later arrivals fall through to
-						// normal movement.
-						if (check2.passFlag == 0)
+						// normal movement, as does a lock tile without an s_hideArea entry.
+						if (null != check2 && check2.passFlag == 0)
 						{
 							if (result.tipSkillId == 5)
 							{

@@ -693,7 +693,7 @@ namespace GuildMaster
 						if (string.Empty != seStr)
 						{
 							AudioManager.Instance.SeSetUp_ForGame(seStr, 1);
-							AudioManager.Instance.PlaySE(0);
+							AudioManager.Instance.PlaySE(1);
 						}
 					}
 					GameObject gameObject = GameObject.Find("Canvas");
@@ -1299,7 +1299,7 @@ namespace GuildMaster
 			{
 				string seStr = voiceList[0].returnVoice;
 				AudioManager.Instance.SeSetUp_ForGame(seStr, 1);
-				AudioManager.Instance.PlaySE(0);
+				AudioManager.Instance.PlaySE(1);
 			}
 			//--------------//
 

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.EventSystems.EventSystem (engine UI): the current event system and whether the pointer is over a UI object.
+// Stand-in for UnityEngine.EventSystems.EventSystem (engine UI): the current event system, whether the pointer is over a UI object, and what a raycast there hits.
 namespace UnityEngine.EventSystems
 {
     public class EventSystem : UIBehaviour
@@ -46,9 +46,25 @@ namespace UnityEngine.EventSystems
             return hoveredObject != null && hoveredObject.activeInHierarchy;
         }
 
+        /// <summary>Stand-in: the only hit is the object the simulated pointer is over.</summary>
+        public void RaycastAll(PointerEventData eventData, System.Collections.Generic.List<RaycastResult> raycastResults)
+        {
+            raycastResults.Clear();
+            if (IsPointerOverGameObject())
+            {
+                raycastResults.Add(new RaycastResult { gameObject = hoveredObject });
+            }
+        }
+
         protected virtual void OnEnable()
         {
             s_Current = this;
         }
+    }
+
+    /// <summary>Stand-in for UnityEngine.EventSystems.RaycastResult: the object a UI raycast hit.</summary>
+    public struct RaycastResult
+    {
+        public GameObject gameObject { get; set; }
     }
 }
