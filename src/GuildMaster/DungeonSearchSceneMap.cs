@@ -46,7 +46,7 @@ namespace GuildMaster
 			List<int> ids = new List<int>();
 			backButton = _backButton;
 			partyButton = _partyButton;
-			foreach (KeyValuePair<int, QuestSaveData.S_QuestOrder> item in QuestManager.Instance.s_questOrder)
+			foreach (KeyValuePair<int, QuestSaveData.S_QuestOrder> item in QuestManager.Instance.s_questOrder.OrderBy((KeyValuePair<int, QuestSaveData.S_QuestOrder> p) => p.Value.questFloor).ThenBy((KeyValuePair<int, QuestSaveData.S_QuestOrder> p) => p.Value.questId))
 			{
 				floors.Add(item.Value.questFloor);
 				ids.Add(item.Value.questId);
@@ -54,8 +54,8 @@ namespace GuildMaster
 			int id_count = 0;
 			int AreaSix = DataBaseHolder_GuildMaster.Instance.GetGUigis("dungeon_area_quest").areawidth;
 			int AreaSiy = DataBaseHolder_GuildMaster.Instance.GetGUigis("dungeon_area_quest").areaheight;
-			// Floors and ids are sorted separately. From here on, ids are handed out by ascending
-			// rank, not by their original quest entry.
+			// Orders are taken by floor, then id, so floors[k] and ids[k] stay paired. From here on,
+			// ids are handed out in that order.
 			floors = floors.OrderBy(delegate(int value)
 			{
 				int num = value;
@@ -63,7 +63,7 @@ namespace GuildMaster
 			}).ToList();
 			ids = ids.OrderBy(delegate(int value)
 			{
-				int num2 = value;
+				int num2 = ids.IndexOf(value);
 				return (num2);
 			}).ToList();
 			for (int i = 0; i < dungeon_area_quest_count; i++)
@@ -92,7 +92,7 @@ namespace GuildMaster
 						// values from when they were added.
 						int floor = enumerator2.Current;
 						// id_count runs across all floors. It advances once per filled slot and
-						// takes the next id in ascending order.
+						// takes the next id in floor order.
 						int id = ids[id_count];
 						if (count == 0)
 						{
@@ -111,10 +111,9 @@ namespace GuildMaster
 							{
 								NormalButtonSelect("dungeon_area_q1_onmouse");
 							});
-							// Keys are questId + questFloor. ToDictionary throws if two orders
-							// share a sum, for example id 5 on floor 3 and id 4 on floor 4 both
-							// give 8.
-							Dictionary<int, KeyValuePair<int, QuestSaveData.S_QuestOrder>> dictionary = QuestManager.Instance.s_questOrder.ToDictionary((KeyValuePair<int, QuestSaveData.S_QuestOrder> p) => p.Value.questId + p.Value.questFloor);
+							// Keys are questId + questFloor. Orders that share a sum, for example
+							// id 5 on floor 3 and id 4 on floor 4 both give 8, share one key.
+							Dictionary<int, KeyValuePair<int, QuestSaveData.S_QuestOrder>> dictionary = QuestManager.Instance.s_questOrder.GroupBy((KeyValuePair<int, QuestSaveData.S_QuestOrder> p) => p.Value.questId + p.Value.questFloor).ToDictionary(g => g.Key, g => g.First());
 							if (dictionary.ContainsKey(id + floor))
 							{
 								component.SetEntrance(true);
@@ -137,7 +136,7 @@ namespace GuildMaster
 							{
 								NormalButtonSelect("dungeon_area_q2_onmouse");
 							});
-							Dictionary<int, KeyValuePair<int, QuestSaveData.S_QuestOrder>> dictionary2 = QuestManager.Instance.s_questOrder.ToDictionary((KeyValuePair<int, QuestSaveData.S_QuestOrder> p) => p.Value.questId + p.Value.questFloor);
+							Dictionary<int, KeyValuePair<int, QuestSaveData.S_QuestOrder>> dictionary2 = QuestManager.Instance.s_questOrder.GroupBy((KeyValuePair<int, QuestSaveData.S_QuestOrder> p) => p.Value.questId + p.Value.questFloor).ToDictionary(g => g.Key, g => g.First());
 							if (dictionary2.ContainsKey(id + floor))
 							{
 								component.SetEntrance(true);
@@ -160,7 +159,7 @@ namespace GuildMaster
 							{
 								NormalButtonSelect("dungeon_area_q3_onmouse");
 							});
-							Dictionary<int, KeyValuePair<int, QuestSaveData.S_QuestOrder>> dictionary3 = QuestManager.Instance.s_questOrder.ToDictionary((KeyValuePair<int, QuestSaveData.S_QuestOrder> p) => p.Value.questId + p.Value.questFloor);
+							Dictionary<int, KeyValuePair<int, QuestSaveData.S_QuestOrder>> dictionary3 = QuestManager.Instance.s_questOrder.GroupBy((KeyValuePair<int, QuestSaveData.S_QuestOrder> p) => p.Value.questId + p.Value.questFloor).ToDictionary(g => g.Key, g => g.First());
 							if (dictionary3.ContainsKey(id + floor))
 							{
 								component.SetEntrance(true);
