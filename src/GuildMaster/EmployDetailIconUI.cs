@@ -1023,6 +1023,14 @@ namespace GuildMaster
             ItemData ACC1data = null;
             ItemData ACC2data = null;
 
+            foreach (var areaName in new string[] { "employ02_area_equip_weapon", "employ02_area_equip_armor", "employ02_area_equip_acc1", "employ02_area_equip_acc2" })
+            {
+                foreach (Transform item in FindChild(this.gameObject, areaName).gameObject.transform)
+                {
+                    UnityEngine.Object.Destroy(item.gameObject);
+                }
+            }
+
             // 武器表示
             if (s_hireChara.hireEquipWeapon != 0)
             {
@@ -1218,52 +1226,52 @@ namespace GuildMaster
 
             if (Armordata != null)
             {
-                hp = Armordata.hp_max;
-                sp = Armordata.sp_max;
-                atk = Armordata.atk;
-                def = Armordata.def;
-                spd = Armordata.spd;
-                tol_res = Armordata.tol_res;
-                tol_prs = Armordata.tol_prs;
-                tol_mrs = Armordata.tol_mrs;
-                tol_fire = Armordata.tol_fire;
-                tol_water = Armordata.tol_water;
-                tol_thunder = Armordata.tol_thunder;
-                tol_light = Armordata.tol_light;
-                tol_dark = Armordata.tol_dark;
+                hp += Armordata.hp_max;
+                sp += Armordata.sp_max;
+                atk += Armordata.atk;
+                def += Armordata.def;
+                spd += Armordata.spd;
+                tol_res += Armordata.tol_res;
+                tol_prs += Armordata.tol_prs;
+                tol_mrs += Armordata.tol_mrs;
+                tol_fire += Armordata.tol_fire;
+                tol_water += Armordata.tol_water;
+                tol_thunder += Armordata.tol_thunder;
+                tol_light += Armordata.tol_light;
+                tol_dark += Armordata.tol_dark;
             }
             if (ACC1data != null)
             {
-                hp = ACC1data.hp_max;
-                sp = ACC1data.sp_max;
-                atk = ACC1data.atk;
-                def = ACC1data.def;
-                spd = ACC1data.spd;
-                tol_res = ACC1data.tol_res;
-                tol_prs = ACC1data.tol_prs;
-                tol_mrs = ACC1data.tol_mrs;
-                tol_fire = ACC1data.tol_fire;
-                tol_water = ACC1data.tol_water;
-                tol_thunder = ACC1data.tol_thunder;
-                tol_light = ACC1data.tol_light;
-                tol_dark = ACC1data.tol_dark;
+                hp += ACC1data.hp_max;
+                sp += ACC1data.sp_max;
+                atk += ACC1data.atk;
+                def += ACC1data.def;
+                spd += ACC1data.spd;
+                tol_res += ACC1data.tol_res;
+                tol_prs += ACC1data.tol_prs;
+                tol_mrs += ACC1data.tol_mrs;
+                tol_fire += ACC1data.tol_fire;
+                tol_water += ACC1data.tol_water;
+                tol_thunder += ACC1data.tol_thunder;
+                tol_light += ACC1data.tol_light;
+                tol_dark += ACC1data.tol_dark;
             }
 
             if (ACC2data != null)
             {
-                hp = ACC2data.hp_max;
-                sp = ACC2data.sp_max;
-                atk = ACC2data.atk;
-                def = ACC2data.def;
-                spd = ACC2data.spd;
-                tol_res = ACC2data.tol_res;
-                tol_prs = ACC2data.tol_prs;
-                tol_mrs = ACC2data.tol_mrs;
-                tol_fire = ACC2data.tol_fire;
-                tol_water = ACC2data.tol_water;
-                tol_thunder = ACC2data.tol_thunder;
-                tol_light = ACC2data.tol_light;
-                tol_dark = ACC2data.tol_dark;
+                hp += ACC2data.hp_max;
+                sp += ACC2data.sp_max;
+                atk += ACC2data.atk;
+                def += ACC2data.def;
+                spd += ACC2data.spd;
+                tol_res += ACC2data.tol_res;
+                tol_prs += ACC2data.tol_prs;
+                tol_mrs += ACC2data.tol_mrs;
+                tol_fire += ACC2data.tol_fire;
+                tol_water += ACC2data.tol_water;
+                tol_thunder += ACC2data.tol_thunder;
+                tol_light += ACC2data.tol_light;
+                tol_dark += ACC2data.tol_dark;
             }
 
             // Displayed stat = the candidate's base value from d_hireCharaData plus the equipment
