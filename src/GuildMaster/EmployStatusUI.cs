@@ -429,53 +429,53 @@ namespace GuildMaster
 
             if (armorID != null)
             {
-                maxHp = armorID.hp_max;
-                maxSp = armorID.sp_max;
-                atk = armorID.atk;
-                def = armorID.def;
-                spd = armorID.spd;
-                tolres = armorID.tol_res;
-                tolprs = armorID.tol_prs;
-                tolmrs = armorID.tol_mrs;
-                tolfire = armorID.tol_fire;
-                tolwater = armorID.tol_water;
-                tolthunder = armorID.tol_thunder;
-                tollight = armorID.tol_light;
-                toldark = armorID.tol_dark;
+                maxHp += armorID.hp_max;
+                maxSp += armorID.sp_max;
+                atk += armorID.atk;
+                def += armorID.def;
+                spd += armorID.spd;
+                tolres += armorID.tol_res;
+                tolprs += armorID.tol_prs;
+                tolmrs += armorID.tol_mrs;
+                tolfire += armorID.tol_fire;
+                tolwater += armorID.tol_water;
+                tolthunder += armorID.tol_thunder;
+                tollight += armorID.tol_light;
+                toldark += armorID.tol_dark;
             }
 
             if (acce1ID != null)
             {
-                maxHp = acce1ID.hp_max;
-                maxSp = acce1ID.sp_max;
-                atk = acce1ID.atk;
-                def = acce1ID.def;
-                spd = acce1ID.spd;
-                tolres = acce1ID.tol_res;
-                tolprs = acce1ID.tol_prs;
-                tolmrs = acce1ID.tol_mrs;
-                tolfire = acce1ID.tol_fire;
-                tolwater = acce1ID.tol_water;
-                tolthunder = acce1ID.tol_thunder;
-                tollight = acce1ID.tol_light;
-                toldark = acce1ID.tol_dark;
+                maxHp += acce1ID.hp_max;
+                maxSp += acce1ID.sp_max;
+                atk += acce1ID.atk;
+                def += acce1ID.def;
+                spd += acce1ID.spd;
+                tolres += acce1ID.tol_res;
+                tolprs += acce1ID.tol_prs;
+                tolmrs += acce1ID.tol_mrs;
+                tolfire += acce1ID.tol_fire;
+                tolwater += acce1ID.tol_water;
+                tolthunder += acce1ID.tol_thunder;
+                tollight += acce1ID.tol_light;
+                toldark += acce1ID.tol_dark;
             }
 
             if (acce2ID != null)
             {
-                maxHp = acce2ID.hp_max;
-                maxSp = acce2ID.sp_max;
-                atk = acce2ID.atk;
-                def = acce2ID.def;
-                spd = acce2ID.spd;
-                tolres = acce2ID.tol_res;
-                tolprs = acce2ID.tol_prs;
-                tolmrs = acce2ID.tol_mrs;
-                tolfire = acce2ID.tol_fire;
-                tolwater = acce2ID.tol_water;
-                tolthunder = acce2ID.tol_thunder;
-                tollight = acce2ID.tol_light;
-                toldark = acce2ID.tol_dark;
+                maxHp += acce2ID.hp_max;
+                maxSp += acce2ID.sp_max;
+                atk += acce2ID.atk;
+                def += acce2ID.def;
+                spd += acce2ID.spd;
+                tolres += acce2ID.tol_res;
+                tolprs += acce2ID.tol_prs;
+                tolmrs += acce2ID.tol_mrs;
+                tolfire += acce2ID.tol_fire;
+                tolwater += acce2ID.tol_water;
+                tolthunder += acce2ID.tol_thunder;
+                tollight += acce2ID.tol_light;
+                toldark += acce2ID.tol_dark;
             }
 
             // The recruit's hire values are added on top of the equipment totals.
