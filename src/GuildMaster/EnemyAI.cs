@@ -205,7 +205,7 @@ namespace GuildMaster
                 action = data.action05;
                 actionTarget = data.action05_target;
                 actionRate = data.action05_rate;
-                actIndex = 5;
+                actIndex = 4;
 
 
                 if (actionCondition == string.Empty)
@@ -236,6 +236,7 @@ namespace GuildMaster
                 action = data.action06;
                 actionTarget = data.action06_target;
                 actionRate = data.action06_rate;
+                actIndex = 5;
 
 
                 if (actionCondition == string.Empty)
@@ -266,6 +267,7 @@ namespace GuildMaster
                 action = data.action07;
                 actionTarget = data.action07_target;
                 actionRate = data.action07_rate;
+                actIndex = 6;
 
 
                 if (actionCondition == string.Empty)
@@ -296,6 +298,7 @@ namespace GuildMaster
                 action = data.action08;
                 actionTarget = data.action08_target;
                 actionRate = data.action08_rate;
+                actIndex = 7;
 
 
                 if (actionCondition == string.Empty)
