@@ -516,7 +516,7 @@ namespace GuildMaster
                 if (temp == null)
                 {
                     this.sideQuestPanelList.Add(UIManager.Create<SideQuestPanel>(this.gild_area_sidequestpanel.gameObject, "SideQuestPanel"));
-                    this.sideQuestPanelList[i].Initialize(this.detailWindow_sidequest, i, questid);
+                    this.sideQuestPanelList[this.sideQuestPanelList.Count - 1].Initialize(this.detailWindow_sidequest, i, questid);
                 }
             }
 
