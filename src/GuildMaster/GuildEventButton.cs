@@ -132,8 +132,7 @@ namespace GuildMaster
                 buttonList[0].SetActive(true);
 
                 // For slot 0, the story button shows when a script file is set and eventDispFlag
-                // is 1. A flag other than 1 hides it, and an empty script file leaves it as it
-                // was.
+                // is 1. A flag other than 1 or an empty script file hides it.
                 if (m_guildEventChara[gildEventList[0].Value.sortCharaId].eventScriptFile != string.Empty)
                 {
                     if (m_guildEventChara[gildEventList[0].Value.sortCharaId].eventDispFlag == 1)
@@ -170,6 +169,10 @@ namespace GuildMaster
                     {
                         buttonList[5].SetActive(false);
                     }
+                }
+                else
+                {
+                    buttonList[5].SetActive(false);
                 }
             }
             else
