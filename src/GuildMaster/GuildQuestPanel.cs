@@ -239,6 +239,7 @@ namespace GuildMaster
                     // icon.
                     if(order.Value.questStoryMode == 1 )
                     {
+                        image.SetActive(true);
                         image.ChangeSprite("gild/icon_story");
                     }
                     else
@@ -246,6 +247,8 @@ namespace GuildMaster
                         image.SetActive(false);
                     }
 
+                    area.onEnter.RemoveAllListeners();
+                    area.onExit.RemoveAllListeners();
                     // questId is declared inside the loop, so each panel's hover opens the detail
                     // window for its own quest.
                     area.onEnter.AddListener(() => {
