@@ -22,6 +22,7 @@ namespace GuildMaster {
         private Coroutine combatCoroutine;
         List<int> hiteffectIndex = new List<int>();
         private bool isEffectEnd = false;
+        private int effectRemaining = 0;
 
         public InCombat() {
         }
@@ -513,7 +514,7 @@ namespace GuildMaster {
                                 }
 
                                 // ダメージ計算
-                                if (damage[i] == 0) {
+                                if (damage[damage.Count - 1] == 0) {
                                     // 攻撃失敗
                                     isAttackSuccess.Add(false);
                                     // A zero result is a miss. Later hits are not rolled, and
@@ -654,6 +655,7 @@ namespace GuildMaster {
                     // after the loop.
                     int _i = index;
                     hiteffectIndex.Add(0);
+                    effectRemaining++;
 
                     // effTime[0] is passed as the hit count for the whole skill, so the coroutine
                     // replays that many hits for each target.
@@ -665,21 +667,21 @@ namespace GuildMaster {
                     // so numbers, hit animation and icons appear together. By then dataList holds
                     // every target, and the coroutine reads only slot _i.
                     DOVirtual.DelayedCall(0.5f, () => {
-                        CoroutineHandler.StartStaticCoroutine(CreateEffect_Coroutine(dataList, _i));
+                        CoroutineHandler.StartStaticCoroutine(RunEffect(dataList, _i));
                     });
 
                     index++;
                 }
 
 
-                // The effect coroutines set isEffectEnd when they finish, and the action does not
-                // move on until the flag is set.
-                yield return new WaitUntil(() => isEffectEnd);
+                // Each effect coroutine counts down effectRemaining when it finishes, and the action
+                // does not move on until every one of them has finished.
+                yield return new WaitUntil(() => effectRemaining == 0);
 
                 foreach (var t in targetList) {
                     // HP is subtracted through Damage_Hp_Sub only after the effect display has
                     // finished.
-                    SingletonMonoBehaviour<BattleManager>.Instance.Damage_Hp_Sub(commandset, t, damage);
+                    SingletonMonoBehaviour<BattleManager>.Instance.Damage_Hp_Sub(commandset, t, dataList[targetList.IndexOf(t)].damage);
 
                 }
 
@@ -687,9 +689,6 @@ namespace GuildMaster {
 
                 // A one-second pause after dead actors are hidden, before the next action.
                 yield return new WaitForSeconds(1);
-
-                // Reset so that the next action's wait does not pass at once.
-                this.isEffectEnd = false;
 
 
                 // Once a side is wiped out the battle ends at once, and the remaining queued
@@ -819,6 +818,12 @@ namespace GuildMaster {
                                                                         new Vector3(pos.x + addx, pos.y + 1 + addy, pos.z)
                                                             );
 
+        }
+
+        // Runs one target's effect coroutine and counts it as finished afterwards.
+        private IEnumerator RunEffect(List<CreateEffect_Data> data, int index) {
+            yield return CoroutineHandler.StartStaticCoroutine(CreateEffect_Coroutine(data, index));
+            effectRemaining--;
         }
 
         /// <summary>
