@@ -152,6 +152,10 @@ namespace GuildMaster
         /// </summary>
         private void ItemOnEnter(AdventurerIconUI iconUI, AdventurerStatusUI statusUI, CommonUI commonui, int id, int charaid)
         {
+            if (charaid < 0)
+            {
+                return;
+            }
             statusUI.SetActive(true);
             statusUI.SetParam(id, charaid);
             iconUI.SetParam(id, charaid);

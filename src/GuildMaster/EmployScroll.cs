@@ -340,6 +340,9 @@ namespace GuildMaster
 
 		void ItemOnEnter(EmployStatusUI statusUI, EmployIconUI iconUi, int id, int charaid)
 		{
+			if (charaid < 0)
+				return;
+
 			statusUI.SetActive(true);
 			iconUi.SetParam(id, charaid);
 			statusUI.SetParam(id, charaid);
@@ -347,6 +350,9 @@ namespace GuildMaster
 
 		void HireItemOnEnter(EmployStatusUI statusUI, EmployIconUI iconUi, int charaid)
 		{
+			if (charaid < 0)
+				return;
+
 			statusUI.SetActive(true);
 			iconUi.SetParamHire(charaid);
 			statusUI.SetParamHire(charaid);

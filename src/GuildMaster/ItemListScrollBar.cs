@@ -143,6 +143,10 @@ namespace GuildMaster
 
                 item.onEnter.AddListener(()=> 
                 {
+                    if (holds == null)
+                    {
+                        return;
+                    }
                     DetailWindowManager.SetItem(DetailWindowCommon.WindowType.ItemList_Item, detailWindow, holds.holdNumber, itemid, holds.itemLevelValue);
                 });
 
