@@ -732,7 +732,7 @@ namespace GuildMaster
             {
                 foreach (String name in nameList)
                 {
-                    resourceManager.Load(Application.streamingAssetsPath + name, 0);
+                    resourceManager.Load(Application.streamingAssetsPath + battleFolderPath + @"/" + DataBaseHolder_GuildMaster.Instance.GetGUigis(name).modulename + @".png", 0);
                 }
             }
 
@@ -1639,9 +1639,9 @@ namespace GuildMaster
             }
             else
             {
-                resourceManager.Load(large_pictureList.ToArray(), new String[] { String.Empty }, -10);
+                resourceManager.Load(large_pictureList.Select(x => Application.streamingAssetsPath + x).ToArray(), new String[] { String.Empty }, -10);
 
-                resourceManager.Load(small_pictureList.ToArray(), new String[] { String.Empty }, -10);
+                resourceManager.Load(small_pictureList.Select(x => Application.streamingAssetsPath + x).ToArray(), new String[] { String.Empty }, -10);
             }
 
 
@@ -1859,7 +1859,7 @@ namespace GuildMaster
             {
                 foreach (String pngName in fileNameList)
                 {
-                    LoadIcon(pngName);
+                    LoadBinFile_UseTexture(pngName, BinFileName, @"/gameui/chara/");
                 }
                 resourceManager.spriteDataDic.Remove(@"/gameui/chara/");
             }
@@ -2437,7 +2437,7 @@ namespace GuildMaster
             {
                 foreach (String picData in fileNameList)
                 {
-                    LoadBinFile_UseTexture(picData, BinFileName, path);
+                    LoadBinFile_UseTexture(picData, BinFileName, "/gameui/chara/");
                 }
 
                 resourceManager.spriteDataDic.Remove("/gameui/chara/");
@@ -2490,25 +2490,6 @@ namespace GuildMaster
                     fileNameList.Add(path + advSkill3.icon_image_small + @".png");
                 }
 
-            }
-
-            foreach (String picData in fileNameList)
-            {
-                String fileName = picData;
-
-                if (fileName.Contains(Application.streamingAssetsPath))
-                {
-                    fileName = fileName.Replace(Application.streamingAssetsPath, String.Empty);
-                }
-
-
-                resourceManager.SetupSpriteData(BinFileName, "/gameui/icon/", fileName);
-
-                SpriteData[] spriteDataList = resourceManager.spriteDataDic["/gameui/icon/"];
-
-                SpriteData spriteData = new List<SpriteData>(spriteDataList).Find(x => x.fileName == fileName);
-
-                GetGameUiSprite(spriteData, -10);
             }
 
             if (resourceManager.CheckGameUigisSpriteBinFile())
@@ -2606,7 +2587,7 @@ namespace GuildMaster
                 {
                     String _path = folder_path + @"/" + DataBaseHolder_GuildMaster.Instance.GetGUigis(name).modulename + @".png";
 
-                    resourceManager.Load(_path, 0);
+                    resourceManager.Load(Application.streamingAssetsPath + _path, 0);
                 }
 
                 String[] getfileNames = Directory.GetFiles(Application.streamingAssetsPath + @"/gameui/gild/", "*png", SearchOption.TopDirectoryOnly);
@@ -2821,7 +2802,7 @@ namespace GuildMaster
 
                     String filename = @"/gameui/chara/" + getCharaIcon + @".png";
 
-                    LoadBinFile_UseTexture(filename, BinFileName, getCharaIcon);
+                    LoadBinFile_UseTexture(filename, BinFileName, @"/gameui/chara/");
                 }
             }
 
