@@ -165,7 +165,7 @@ namespace GuildMaster
             var Hide = DungeonManager.Instance.s_hideArea.FindAll(x => x.dungeonFloorId == floorId);
             var hideArea = Hide.Find(p => p.tipIdValue == fielddata.floorId);
 
-            if (lockst != null && hideArea.passFlag == 0)
+            if (lockst != null && (hideArea == null || hideArea.passFlag == 0))
             {
                 // clearFlag 0 means a lock that is still shut. The sound is picked by tipSkillId,
                 // and any other value plays no sound.
@@ -427,8 +427,8 @@ namespace GuildMaster
             var HideMemory = DungeonManager.Instance.s_nowHideArea.FindAll(x => x.dungeonFloorId == floorId);
             var memoryArea = HideMemory.Find(p => p.tipIdValue == fielddata.floorId);
 
-            // An encounter starts only on a tile whose current hide entry is not yet passed.
-            if (monster != null && chest == null && memoryArea.passFlag == 0)
+            // An encounter does not start on a tile whose current hide entry is already passed.
+            if (monster != null && chest == null && (memoryArea == null || memoryArea.passFlag == 0))
             {
                 // The map buttons are disabled so no other action can start while the encounter is
                 // pending.
