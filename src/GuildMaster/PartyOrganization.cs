@@ -152,7 +152,9 @@ namespace GuildMaster
                         // with chara 3 gives "123".
                         string keyStr = memberId.ToString() + charaId.ToString();
                         ButtonController button = charaIcon[i].GetItem(ViewItemParts.PartsType.item_image_onmouse).GetComponent<ButtonController>();
+                        button.onEnter.RemoveAllListeners();
                         button.onEnter.AddListener (() => NormalButtonSelect("gild_area_member_onmouse"));
+                        button.onUp.RemoveAllListeners();
                         button.onUp.AddListener(()=>
                         {
                             NormalButtonClick("gild_area_member_onmouse");
