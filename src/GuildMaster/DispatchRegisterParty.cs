@@ -369,6 +369,7 @@ namespace GuildMaster
                         if (dsp == 1)
                         {
                             p1Image[m + 1].ChangeSprite("common/" + nt);
+                            p1Image[m + 1].SetActive(true);
                         }
                         else
                         {
@@ -381,6 +382,7 @@ namespace GuildMaster
                         if (dsp == 1)
                         {
                             p2Image[m + 1].ChangeSprite("common/" + nt);
+                            p2Image[m + 1].SetActive(true);
                         }
                         else
                         {
@@ -393,6 +395,7 @@ namespace GuildMaster
                         if (dsp == 1)
                         {
                             p3Image[m + 1].ChangeSprite("common/" + nt);
+                            p3Image[m + 1].SetActive(true);
                         }
                         else
                         {
@@ -405,6 +408,7 @@ namespace GuildMaster
                         if (dsp == 1)
                         {
                             p4Image[m + 1].ChangeSprite("common/" + nt);
+                            p4Image[m + 1].SetActive(true);
                         }
                         else
                         {

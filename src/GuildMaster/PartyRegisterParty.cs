@@ -377,6 +377,7 @@ namespace GuildMaster
                             if (dispatch == 1)
                             {
                                 p1Image[imageMaxIndex + 1].ChangeSprite("common/" + wheelString);
+                                p1Image[imageMaxIndex + 1].SetActive(true);
                             }
                             else
                             {
@@ -388,6 +389,7 @@ namespace GuildMaster
                             if (dispatch == 1)
                             {
                                 p2Image[imageMaxIndex + 1].ChangeSprite("common/" + wheelString);
+                                p2Image[imageMaxIndex + 1].SetActive(true);
                             }
                             else
                             {
@@ -399,6 +401,7 @@ namespace GuildMaster
                             if (dispatch == 1)
                             {
                                 p3Image[imageMaxIndex + 1].ChangeSprite("common/" + wheelString);
+                                p3Image[imageMaxIndex + 1].SetActive(true);
                             }
                             else
                             {
@@ -410,6 +413,7 @@ namespace GuildMaster
                             if (dispatch == 1)
                             {
                                 p4Image[imageMaxIndex + 1].ChangeSprite("common/" + wheelString);
+                                p4Image[imageMaxIndex + 1].SetActive(true);
                             }
                             else
                             {
