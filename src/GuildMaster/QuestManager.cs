@@ -495,11 +495,9 @@ namespace GuildMaster
                 bool questFlag = false;
                 bool itemFlag = false;
                 bool dispatchFlag = false;
-                // Each pass of this loop raises the guild one level and costs the threshold read
-                // before the loop (nextFame), not the new level's famevalue. Example: fame 80,
-                // threshold 100, gain 250 gives 330. 418 leaves 230, and the passes store 230, 130
-                // and 30, so the guild gains three levels before the value drops to -70 and the
-                // loop ends.
+                // Each pass of this loop raises the guild one level, and the fame left is then
+                // checked against the new level's famevalue. A famevalue of -1 ends the loop with
+                // the remaining fame stored.
                 while (nowFame >= 0){
                     GuildStatusManager.Instance.s_guildNowStatus.gildNowFameValue = nowFame;
                     GuildStatusManager.Instance.s_guildNowStatus.gildLevel++;
@@ -533,6 +531,11 @@ namespace GuildMaster
                     {
                         itemFlag = true;
                     }
+					nextFame = LevelData.famevalue;
+					if (nextFame == -1)
+					{
+						break;
+					}
 					nowFame = nowFame - nextFame;
 				}
                 // The in-game variable named here is set to the new guild level as text.
@@ -775,7 +778,7 @@ namespace GuildMaster
 					list3[c].presetdispath02Flag = 0;
 				}else if( memberId == list3[c].presetmember03Id){
 					list3[c].presetdispath03Flag = 0;
-				}else{
+				}else if( memberId == list3[c].presetmember04Id){
 					list3[c].presetdispath04Flag = 0;
 				}
 				PartySettingManager.Instance.s_dispatchPartyPreset[c]= list3[c];
@@ -813,7 +816,7 @@ namespace GuildMaster
 					bPartyPreList[j].presetdispath02Flag = 0;
 				}else if( memberId == bPartyPreList[j].presetmember03Id){
 					bPartyPreList[j].presetdispath03Flag = 0;
-				}else{
+				}else if( memberId == bPartyPreList[j].presetmember04Id){
 					bPartyPreList[j].presetdispath04Flag = 0;
 				}
 				PartySettingManager.Instance.s_battlePartyPreset[j] = bPartyPreList[j];
@@ -1377,21 +1380,21 @@ namespace GuildMaster
 			// 候補パーティ
 			List<PartySetting.S_DispatchPartyPreset> list3 = PartySettingManager.Instance.s_dispatchPartyPreset;
 			for( int c = 0; c < list3.Count; ++c ) {
-				if( list3[c].presetmember01Id == _dispathCharaId){
-					list3[c].presetmember01Id = _dispathCharaId;
-				}else if( list3[c].presetmember02Id == _dispathCharaId){
-					list3[c].presetmember02Id = _dispathCharaId;
-				}else if( list3[c].presetmember03Id == _dispathCharaId){
-					list3[c].presetmember03Id = _dispathCharaId;
-				}else if( list3[c].presetmember04Id == _dispathCharaId){
-					list3[c].presetmember04Id = _dispathCharaId;
+				if( list3[c].presetmember01Id == _memberId){
+					list3[c].presetdispath01Flag = 1;
+				}else if( list3[c].presetmember02Id == _memberId){
+					list3[c].presetdispath02Flag = 1;
+				}else if( list3[c].presetmember03Id == _memberId){
+					list3[c].presetdispath03Flag = 1;
+				}else if( list3[c].presetmember04Id == _memberId){
+					list3[c].presetdispath04Flag = 1;
 				}
 				PartySettingManager.Instance.s_dispatchPartyPreset[c] = list3[c];
 			}
 			// 出撃中パーティ
 			List<PartySetting.S_BattleParty> selectMemberList = PartySettingManager.Instance.s_battleParty;
 			for( int l = 0; l < selectMemberList.Count; ++l ) {
-				if (selectMemberList[l].memberId == _dispathCharaId)
+				if (selectMemberList[l].memberId == _memberId)
 				{
 					selectMemberList[l].dispathFlag = 1;
 				}
@@ -1400,14 +1403,14 @@ namespace GuildMaster
 			// 出撃中パーティ
 			List<PartySetting.S_BattlePartyPreset> bPartyPreList = PartySettingManager.Instance.s_battlePartyPreset;
 			for( int j = 0; j < bPartyPreList.Count; ++j ) {
-				if( bPartyPreList[j].presetmember01Id == _dispathCharaId){
-					bPartyPreList[j].presetmember01Id = _dispathCharaId;
-				}else if( bPartyPreList[j].presetmember02Id == _dispathCharaId){
-					bPartyPreList[j].presetmember02Id = _dispathCharaId;
-				}else if( bPartyPreList[j].presetmember03Id == _dispathCharaId){
-					bPartyPreList[j].presetmember03Id = _dispathCharaId;
-				}else if( bPartyPreList[j].presetmember04Id == _dispathCharaId){
-					bPartyPreList[j].presetmember04Id = _dispathCharaId;
+				if( bPartyPreList[j].presetmember01Id == _memberId){
+					bPartyPreList[j].presetdispath01Flag = 1;
+				}else if( bPartyPreList[j].presetmember02Id == _memberId){
+					bPartyPreList[j].presetdispath02Flag = 1;
+				}else if( bPartyPreList[j].presetmember03Id == _memberId){
+					bPartyPreList[j].presetdispath03Flag = 1;
+				}else if( bPartyPreList[j].presetmember04Id == _memberId){
+					bPartyPreList[j].presetdispath04Flag = 1;
 				}
 				PartySettingManager.Instance.s_battlePartyPreset[j] = bPartyPreList[j];
 			}
