@@ -194,6 +194,7 @@ namespace GuildMaster {
 				if (buttonList.Count != 0) {
 					//マイナスボタンは無効化しておく
 					buttonList[(int)ButtonType.shop_btn_value_minus].SetInteractive(false);
+					buttonList[(int)ButtonType.shop_btn_value_plus].SetInteractive(true);
 				}
 			} else if (valueCounter >= ValueCountMax) {//99以上の場合は、99
 				valueCounter = ValueCountMax;
