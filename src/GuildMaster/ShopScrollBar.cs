@@ -97,8 +97,11 @@ namespace GuildMaster
 
                 ChangeContent((ShopMode)i, detailWindow);
 
-                buttonList[0].onUp.AddListener(ScrollTopButton_Click);
-                buttonList[1].onUp.AddListener(ScrollBottomButton_Click);
+                if (i == 0)
+                {
+                    buttonList[0].onUp.AddListener(ScrollTopButton_Click);
+                    buttonList[1].onUp.AddListener(ScrollBottomButton_Click);
+                }
                 // Both views set the same two buttons. The sell view runs last, so its
                 // interactivity decides the final state.
                 if (scrollView[i].GetIntaractive())
