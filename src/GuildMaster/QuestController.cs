@@ -458,10 +458,14 @@ namespace GuildMaster
             }
 
             // Floor icons are hidden when nothing is selected, but SetParam below sets them again
-            // from selectQuestNumber either way.
+            // whenever selectQuestNumber names a quest.
             if (radioButton.GetActiveToggleIndex() == -1)
             {
                 questFloorIcon.FloorIcon_SetActive(-1);
+            }
+            if (!QuestManager.Instance.s_questSet.ContainsKey(LoadSceneParam.Instance.selectQuestNumber))
+            {
+                return;
             }
 
             // Once the pointer leaves, the details return to the selected quest.
@@ -496,8 +500,7 @@ namespace GuildMaster
             // クリア済みならボタンを押せない
             if (QuestManager.Instance.s_questSet[questid].questClearFlag == 1)
             {
-                // UpdateScene sets this button again, so the state chosen here holds only until
-                // its next run.
+                // UpdateScene keeps it off while the cleared quest is selected.
                 buttonList[(int)ButtonType.quest_btn_order].SetInteractive(false);
             }
             else
@@ -543,9 +546,11 @@ namespace GuildMaster
             if (QuestManager.Instance.s_questOrder.Count < 3)
             {
                 // 未登録ならボタンを押せる　登録済みならボタンを押せない
-                if (!QuestManager.Instance.s_questOrder.ContainsKey(LoadSceneParam.Instance.selectQuestNumber))
+                int selected = LoadSceneParam.Instance.selectQuestNumber;
+                bool cleared = QuestManager.Instance.s_questSet.ContainsKey(selected) && QuestManager.Instance.s_questSet[selected].questClearFlag == 1;
+                if (!QuestManager.Instance.s_questOrder.ContainsKey(selected) && !cleared)
                 {
-                    // Order needs the selected quest to be not yet ordered.
+                    // Order needs the selected quest to be neither ordered nor cleared.
                     buttonList[(int)ButtonType.quest_btn_order].SetInteractive(true);
                 }
                 else

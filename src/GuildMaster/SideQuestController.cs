@@ -334,6 +334,10 @@ namespace GuildMaster
             {
                 this.uiimageList[7].SetActive(false);
             }
+            if (!QuestManager.Instance.s_sideQuestSet.ContainsKey(LoadSceneParam.Instance.selectSideQuestNumber))
+            {
+                return;
+            }
             SetParam(LoadSceneParam.Instance.selectSideQuestNumber);
         }
 
@@ -406,7 +410,9 @@ namespace GuildMaster
             {
                 int dispatchpartyNow = QuestManager.Instance.s_sideQuestOrder.Count;
                 int maxdispatchparty = GuildStatusManager.Instance.s_guildNowStatus.gildSideQuestValue;
-                if (dispatchpartyNow < maxdispatchparty)
+                int selected = LoadSceneParam.Instance.selectSideQuestNumber;
+                bool cleared = QuestManager.Instance.s_sideQuestSet.ContainsKey(selected) && QuestManager.Instance.s_sideQuestSet[selected].sideQuestClearFlag == 1;
+                if (dispatchpartyNow < maxdispatchparty && !cleared)
                 {
                     this.buttonList[0].SetInteractive(true);
                 }
