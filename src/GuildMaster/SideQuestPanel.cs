@@ -210,6 +210,7 @@ namespace GuildMaster
                     }
 
                     var j = i + 1;
+                    charaiconList[i].SetActive(true);
                     charaiconList[i].ChangeSprite("chara/" + mapdata);
                     // Each slot's position comes from the G_Uigis row with the same number as the
                     // slot (1 to 4).
