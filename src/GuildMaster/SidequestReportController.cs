@@ -332,7 +332,7 @@ namespace GuildMaster
 			{
 				differenceValue = nextExpValue - nowExpValue;
 			}
-			int totalExpValue = totalExp + differenceValue;
+			int totalExpValue = totalExp - differenceValue + nowExpValue;
 			// Where the bar would end if no level-up happened. 30 + 50 gained gives 80.
 			int overValue = nowExpValue + totalExp;
 			// Integer percentage. For example, 30 * 100 / 100 gives 30. A nextExpValue of 0 would
@@ -470,7 +470,7 @@ namespace GuildMaster
 			{
 				differenceValue = nextExpValue - nowExpValue;
 			}
-			int totalExpValue = totalExp + differenceValue;
+			int totalExpValue = totalExp - differenceValue + nowExpValue;
 			int overValue = nowExpValue + totalExp;
 			int enRouteValue = nowExpValue * 100 / nextExpValue;
 			sliderList[1].SetValue(enRouteValue);
@@ -587,7 +587,7 @@ namespace GuildMaster
 			{
 				differenceValue = nextExpValue - nowExpValue;
 			}
-			int totalExpValue = totalExp + differenceValue;
+			int totalExpValue = totalExp - differenceValue + nowExpValue;
 			int overValue = nowExpValue + totalExp;
 			int enRouteValue = nowExpValue * 100 / nextExpValue;
 			sliderList[2].SetValue(enRouteValue);
@@ -704,7 +704,7 @@ namespace GuildMaster
 			{
 				differenceValue = nextExpValue - nowExpValue;
 			}
-			int totalExpValue = totalExp + differenceValue;
+			int totalExpValue = totalExp - differenceValue + nowExpValue;
 			int overValue = nowExpValue + totalExp;
 			int enRouteValue = nowExpValue * 100 / nextExpValue;
 			sliderList[3].SetValue(enRouteValue);
