@@ -283,8 +283,9 @@ namespace GuildMaster
 					{
 						if(useMaterial3Resouse == string.Empty)
 						{
-							// No material is needed, so this returns true and leaves
-							// t_resourceItem unchanged.
+							// No material is needed, so this clears t_resourceItem and
+							// returns true.
+							GuildStatusManager.Instance.t_resourceItem.Clear();
 							return true;
 						}
 						else
