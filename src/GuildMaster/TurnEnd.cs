@@ -151,7 +151,7 @@ namespace GuildMaster
                         else if (a.statusParameter == "AVOIDE")
                         {
                             n.buffAvoideValue = 0;
-                            n.lowAvoideValue = (int)Mathf.Round(set.maxSpdValue * (n.buffSpdValue + n.debuffSpdValue + 100) * 0.01f);
+                            n.lowAvoideValue = (int)Mathf.Round(set.maxAvoideValue * (n.buffAvoideValue + n.debuffAvoideValue + 100) * 0.01f);
                         }
                         else if (a.statusParameter == "FIRE")
                         {
@@ -222,7 +222,7 @@ namespace GuildMaster
                         else if (a.statusParameter == "AVOIDE")
                         {
                             n.debuffAvoideValue = 0;
-                            n.lowAvoideValue = (int)Mathf.Round(set.maxSpdValue * (n.buffSpdValue + n.debuffSpdValue + 100) * 0.01f);
+                            n.lowAvoideValue = (int)Mathf.Round(set.maxAvoideValue * (n.buffAvoideValue + n.debuffAvoideValue + 100) * 0.01f);
                         }
                         else if (a.statusParameter == "FIRE")
                         {
