@@ -379,6 +379,7 @@ namespace GuildMaster
                 this.textmeshList[(int)TextMeshType.battle_area_enemydamage1].color = normalColor;
             }
 
+            uiList[(int)UIImageType.battle_bg_enemydamage1].SetActive(true);
             var alpha = uiList[(int)UIImageType.battle_bg_enemydamage1].GetComponent<ImageController>().ImageComponent;
 
             alpha.DOFade(1, fadeTime);
@@ -433,10 +434,10 @@ namespace GuildMaster
         /// <param name="iconimage">アイコン</param>
         public void SetAlimentIcon( string iconimage) 
         {
-            var imageController = UIManager.Create<ImageController>(this.ailment.gameObject, iconimage, string.Empty, false);
             // Only the first icon with a given name is set up and registered.
             if ( iconStatusFileName.ContainsKey(iconimage) == false)
             {
+                var imageController = UIManager.Create<ImageController>(this.ailment.gameObject, iconimage, string.Empty, false);
                 imageController.SetupComponent("battle/" + iconimage);
                 // ディクショナリに追加
                 this.iconStatusFileName.Add(iconimage, imageController);
@@ -452,9 +453,9 @@ namespace GuildMaster
         /// <param name="iconimage">アイコン名</param>
         public void SetStatusIcon(string iconimage)
         {
-            var imageController = UIManager.Create<ImageController>(this.status.gameObject, iconimage, string.Empty, false);
             if (iconStatusFileName.ContainsKey(iconimage) == false)
             {
+                var imageController = UIManager.Create<ImageController>(this.status.gameObject, iconimage, string.Empty, false);
 
                 imageController.SetupComponent("battle/" + iconimage);
                 // ディクショナリに追加

@@ -304,9 +304,9 @@ namespace GuildMaster
         {
             // One dictionary holds both ailment and status icons, keyed by file name. A name that
             // is already registered, as either kind, is not added again.
-            ImageController image = UIManager.Create<ImageController>(ailment.gameObject, iconimage, string.Empty, false);
             if (!iconStatusFileName.ContainsKey(iconimage))
             {
+                ImageController image = UIManager.Create<ImageController>(ailment.gameObject, iconimage, string.Empty, false);
                 image.SetupComponent("battle/" + iconimage);
                 iconStatusFileName.Add(iconimage, image);
                 alimentList.Add(image);
@@ -315,9 +315,9 @@ namespace GuildMaster
 
         public void SetStatusIcon(string iconimage)
         {
-            ImageController image = UIManager.Create<ImageController>(status.gameObject, iconimage, string.Empty, false);
             if (!iconStatusFileName.ContainsKey(iconimage))
             {
+                ImageController image = UIManager.Create<ImageController>(status.gameObject, iconimage, string.Empty, false);
                 image.SetupComponent("battle/" + iconimage);
                 iconStatusFileName.Add(iconimage, image);
                 statusiconList.Add(image);
