@@ -141,7 +141,7 @@ namespace GuildMaster
             }
 
             this.collide_area   = UIManager.Create<ButtonController>(this.gameObject, "collide_area", string.Empty,false);
-            var gUigis          =   DataBaseHolder_GuildMaster.Instance.GetGUigis("battle_area_enemy1_target");
+            var gUigis          =   DataBaseHolder_GuildMaster.Instance.GetGUigis("battle_area_party1_target");
             var x               =   gUigis.disp_x;
             var y               =   gUigis.disp_y;
             this.collide_area.SetPosition( x, y );
