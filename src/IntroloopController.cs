@@ -96,7 +96,7 @@ public class IntroloopController : MonoBehaviour
 		// of 0.6 gives 0.3.
 		float volume = ((float)_volumeValue / 100f) * ConfigVolume();
 		this.introloopAudio.Volume = volume;
-		this.introloopAudio.nonLooping = _isLoop;
+		this.introloopAudio.nonLooping = !_isLoop;
 		this.introloopAudio.introBoundary = Calculator.GetCalcMillisecond(_loopStartTime);
 		this.introloopAudio.loopingBoundary = this.introloopAudio.ClipLength;
 	}
