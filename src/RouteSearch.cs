@@ -316,7 +316,7 @@ public class RouteSearch
         int index = baseFieldData.index + 1;//立っている座標から１個右の値
 
         //画面外に出た時仕切り
-        if (index >= fieldDataList.Count)
+        if (index >= fieldDataList.Count || calc2(index) == 0)
         {
             data = null;
             return true;
@@ -338,7 +338,7 @@ public class RouteSearch
          int index = baseFieldData.index - 1;//立っている座標から１個左の値
 
         //画面外に出た時仕切り
-        if (index < 0)
+        if (index < 0 || calc2(baseFieldData.index) == 0)
         {
             data = null;
             return true;
