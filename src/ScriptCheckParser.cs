@@ -363,7 +363,7 @@ public class ScriptCheckParser
             analysisScriptline.Add(":" + parseLine);
         }
 
-        if (scriptLine.Contains("GOSUB"))
+        else if (scriptLine.Contains("GOSUB"))
         {
             //":"の文字を削除
             string parseLine = scriptLine.Replace(":", string.Empty);
@@ -799,9 +799,10 @@ public class ScriptCheckParser
         if (!checkFlag)
         {
             //デフォルト値
-            int tmpcheck = -1;
-            // Scanning starts after the if line with the count at -1, so a body without braces
-            // stops at the first "}" line. nowActiveLine is left on that line and the main loop
+            int tmpcheck = nowViewLine.Contains("{") ? 0 : -1;
+            // Scanning starts after the if line with the count at 0 when the if line holds the
+            // "{" and at -1 otherwise, so the scan stops at the "}" that closes the block.
+            // nowActiveLine is left on that line and the main loop
             // steps past it. If no such line is found, nowActiveLine does not change.
             for (int i = nowActiveLine + 1; i < analysisScriptline.Count; i++)
             {
