@@ -310,15 +310,16 @@ public class ScriptErrorManager : MonoBehaviour
             if (nowViewLine.Contains("$") && (nowViewLine.Contains("[")) && (nowViewLine.Contains("]")) && (nowViewLine.Contains(" = ")))
             {
 
-                // Only lines that look like an array assignment reach this block. "$a[3] = 1"
-                // splits on '=' into "$a[3] ", then on '[' into key "$a" and index text "3] ".
+                // Lines with brackets and " = " reach this block. "$a[3] = 1" splits on '=' into
+                // "$a[3] ", then on '[' into key "$a" and index text "3] ". With no bracket left of
+                // '=' ("$x = $a[1]") the key is empty and matches no array.
                 string splitEqual = "=";
                 string splitArrey = "[";
                 Line = nowViewLine.Split(splitLinefeedr[0]);
                 Line = Line[0].Split(splitEqual[0]);
                 string[] array = Line[0].Split(splitArrey[0]);
-                string key = array[0];
-                string arreyNum = array[1];
+                string key = array.Length > 1 ? array[0] : string.Empty;
+                string arreyNum = array.Length > 1 ? array[1] : string.Empty;
                 arreyNum = arreyNum.Replace("]", string.Empty);
                 int ArreyStatus = 0;
                 int ArreyVariableStatus = 0;
@@ -424,7 +425,7 @@ public class ScriptErrorManager : MonoBehaviour
                 Line = Line[0].Split(splitHalfSpace[0]);
                 checkvariable.Add(Line[1].ToString());
                 string checkword = checkvariable.LastOrDefault();
-                if (Line.Length > 2)
+                if (Line.Length > 3)
                 {
                     if (checkword == Line[1])
                     {
@@ -446,7 +447,7 @@ public class ScriptErrorManager : MonoBehaviour
                 Line = Line[0].Split(splitHalfSpace[0]);
                 checkvariable.Add(Line[1].ToString());
                 string checkword = checkvariable.LastOrDefault();
-                if (Line.Length > 2)
+                if (Line.Length > 3)
                 {
                     if (checkword == Line[1])
                     {
@@ -516,14 +517,14 @@ public class ScriptErrorManager : MonoBehaviour
 
 
 
-                // Needs a '(' in the line; without one Line[1] does not exist. Targets are looked
-                // up in the label sets from GlobalManager, not in those collected during this
-                // scan, so a jump forward within the file is accepted.
+                // Without a '(' the target is empty and is reported as missing too. Targets are
+                // looked up in the label sets from GlobalManager, not in those collected during
+                // this scan, so a jump forward within the file is accepted.
                 Line = nowViewLine.Split(splitLinefeedr[0]);
                 //「(」半角
                 Line = Line[0].Split(splitPreParenthesisHalf[0]);
                 //\GOSUBの後の文字列を取り出し
-                nowViewLine = Line[1].ToString();
+                nowViewLine = Line.Length > 1 ? Line[1].ToString() : string.Empty;
                 //末尾文字列「)」を消す
                 nowViewLine = nowViewLine.Replace(")", string.Empty);
                 //ローカルラベルでもグローバルラベルでもないとき
@@ -555,7 +556,7 @@ public class ScriptErrorManager : MonoBehaviour
                 //「(」半角
                 Line = Line[0].Split(splitPreParenthesisHalf[0]);
                 //\GOの後の文字列を取り出し
-                nowViewLine = Line[1].ToString();
+                nowViewLine = Line.Length > 1 ? Line[1].ToString() : string.Empty;
                 //末尾文字列「)」を消す
                 nowViewLine = nowViewLine.Replace(")", string.Empty);
                 //ローカルラベルでもグローバルラベルでもないとき
@@ -902,11 +903,11 @@ public class ScriptErrorManager : MonoBehaviour
                     i += GetIfparenthesis(nowViewLine, i, OpenFileString) - 1;
                     PushErrorMessage(word, nowReadFileName, string.Empty);
                 }
-                // Reading scriptLine[i + 1] needs a line after the closing brace. A block ending
-                // on the file's last line makes this index out of range.
+                // Reading scriptLine[i + 1] needs a line after the closing brace, so it is read
+                // only when such a line exists.
                 ifstart = true;
                 //ifが終わったタイミングで次がelseがついているかを判定
-                if (scriptLine[i + 1].Contains("else"))
+                if (i + 1 < scriptLine.Length && scriptLine[i + 1].Contains("else"))
                 {
                     ifstart = true;
                 }
@@ -934,7 +935,7 @@ public class ScriptErrorManager : MonoBehaviour
                     PushErrorMessage(word, nowReadFileName, string.Empty);
                 }
                 //ifが終わったタイミングで次がelseがついているかを判定
-                if (scriptLine[i + 1].Contains("else"))
+                if (i + 1 < scriptLine.Length && scriptLine[i + 1].Contains("else"))
                 {
                     ifstart = true;
                 }
@@ -994,7 +995,7 @@ public class ScriptErrorManager : MonoBehaviour
         Dictionary<string, string> words = new Dictionary<string, string>();
 
 
-        // Counts braces line by line until at least one '{' has been seen and the '}' count equals
+        // Counts braces line by line until at least one '{' has been seen and the '}' count reaches
         // it. Example: "if (x) {", one body line, "}" gives 1/0, 1/0, 1/1, so 3 is returned.
         while (checkFlag == false)
         {
@@ -1044,7 +1045,7 @@ public class ScriptErrorManager : MonoBehaviour
 
             if (leftbraceNum > 0)
             {
-                if (leftbraceNum == rightbraceNum)
+                if (leftbraceNum <= rightbraceNum)
                 {
                     checkFlag = true;
                 }
