@@ -56,8 +56,8 @@ public class TSXLoader
     
     private static bool CheckBinFile()
     {
-        // The existence of tsx.bin alone decides whether tile sets are read from the packed
-        // archive or from loose files.
+        // Tile sets are read from the packed archive when tsx.bin exists and Load is given its
+        // pack list, and from loose files otherwise.
         string path = Application.streamingAssetsPath + "/" + "tsx" + ".bin";
         FileInfo fi = new FileInfo(path);
         if (fi.Exists)
@@ -76,7 +76,7 @@ public class TSXLoader
         XmlDocument doc;
 
         // Assets 폴더 밑에는 bin파일이 안생기니까 이렇게 조건 달아줌. 배포할때는 Assets 밑에서 작업할일 없을테니
-        if (CheckBinFile())
+        if (tsxList != null && CheckBinFile())
         {
             byte[] data = null;
             string path = Application.streamingAssetsPath + "/" + "tsx" + ".bin";
