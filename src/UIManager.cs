@@ -83,7 +83,7 @@ public class UIManager : MonoBehaviour
             return null;
         }
 
-        T ui_object = CreateFromPrefabName<T>(parent, name, prefabName, imageUIName);
+        T ui_object = CreateFromPrefabName<T>(parent, name, prefabName, imageUIName, isLoadDB);
         return ui_object;
     }
 
