@@ -142,6 +142,13 @@ namespace Game.Tests
                 Assert.Empty(QuestManager.Instance.s_sideQuestOrder);
                 Assert.Empty(QuestManager.Instance.t_partyMemberList);
                 Assert.Null(run.Find(Hub + "gild_area_sidequestpanel/SideQuestPanel"));
+
+                // Picked again on the board, the cleared side quest cannot be ordered.
+                run.Do("click " + Hub + "SideMenuPanel/gild_btn_sidequest");
+                run.Settle(() => run.Shown<SideQuestController>() != null);
+                run.Do("click " + SideBoard + "sidequest_area_order_list/Viewport/Content/parts[1]/Button/sidequest_btn_order_onmouse");
+                run.Frames(2);
+                Assert.False(run.Find(SideBoard + "Button/sidequest_btn_order").GetComponent<UnityEngine.UI.Button>().interactable);
             }
         }
 
@@ -171,6 +178,36 @@ namespace Game.Tests
                 Assert.Equal(5, GameRun.Resource("R_鉱石"));
                 Assert.Equal(fame + 50, GuildStatusManager.Instance.s_guildNowStatus.gildNowFameValue);
                 Assert.Equal(1, HeldCount(31));
+
+                // Picked again on the board, the cleared quest cannot be ordered.
+                run.Do("click " + Hub + "SideMenuPanel/gild_btn_quest");
+                run.Settle(() => run.Shown<QuestController>() != null);
+                PickQuest(run, 0);
+                Assert.False(run.Find(Board + "Button/quest_btn_order").GetComponent<UnityEngine.UI.Button>().interactable);
+            }
+        }
+
+        [Fact]
+        public void LeavingACellBeforeAnyPickKeepsTheBoards()
+        {
+            using (var run = GameRun.ToHub())
+            {
+                int at = run.Output.ToString().Length;
+                // The pointer enters a cell's name and leaves it for a scroll button: nothing picked.
+                run.Do("click " + Hub + "SideMenuPanel/gild_btn_sidequest");
+                run.Settle(() => run.Shown<SideQuestController>() != null);
+                run.Do("click " + SideBoard + "sidequest_area_order_list/Viewport/Content/parts[1]/Text/sidequest_area_order_name");
+                run.Do("click " + SideBoard + "Button/sidequest_scroll_top");
+                Assert.DoesNotContain("failed", run.Output.ToString().Substring(at));
+                run.Do("click " + SideBoard + "CommonUI/Button/cmd_btn_back");
+                run.Settle(() => run.Shown<SideQuestController>() == null);
+
+                run.Do("click " + Hub + "SideMenuPanel/gild_btn_quest");
+                run.Settle(() => run.Shown<QuestController>() != null);
+                // A press anywhere on a quest cell picks it, so the pointer comes in with the scroll bar.
+                run.Do("drag " + Board + "quest_area_order_list/Scrollbar " + Board + "quest_area_order_list/Viewport/Content/parts[1]");
+                run.Do("click " + Board + "Button/quest_scroll_top");
+                Assert.DoesNotContain("failed", run.Output.ToString().Substring(at));
             }
         }
 
@@ -283,6 +320,48 @@ namespace Game.Tests
                 Assert.Equal(1, HeldCount(31));
                 Assert.Equal(1, HeldCount(33));
                 Assert.Equal(0, quests.t_questReportResource.reportQuestMoneyValue);
+            }
+        }
+
+        [Fact]
+        public void QuestFameRaisesTheGuildByEachLevelsOwnThreshold()
+        {
+            using (var run = GameRun.ToHub())
+            {
+                var quests = QuestManager.Instance;
+                var guild = GuildStatusManager.Instance.s_guildNowStatus;
+                quests.SetQuestOrder(201);
+                quests.SetQuestOrder(202);
+                GlobalManager.Instance.UpdateIngame("$flg_quest201_clear", "1");
+                GlobalManager.Instance.UpdateIngame("$flg_quest202_clear", "1");
+                quests.SetQuestClear();
+                quests.ClearQuestTemporarilySaved(201);
+                quests.ClearQuestTemporarilySaved(202);
+                // 80 + 50 + 80 = 210: level 2 costs 100, level 3 would cost 300 (gd_gildlevel).
+                guild.gildNowFameValue = 80;
+                quests.SetQuestReportResourceItem();
+                Assert.Equal(2, guild.gildLevel);
+                Assert.Equal(110, guild.gildNowFameValue);
+                Assert.Equal(300, guild.gildNextFameValue);
+            }
+        }
+
+        [Fact]
+        public void SideReportBarCarriesTheGainPastALevelUpIntoTheNext()
+        {
+            using (var run = GameRun.ToHub())
+            {
+                GameRun.Hire(2);   // characters 7 and 3
+                DispatchSceneManager.Instance.AddDispatchChara(0, 7, DispatchSceneManager.PartyType.Dispatch);
+                DispatchSceneManager.Instance.AddDispatchChara(1, 3, DispatchSceneManager.PartyType.Dispatch);
+                QuestManager.Instance.SetSideQuestOrder(301);
+                Member(7).nowExpValue = 60;
+                QuestManager.Instance.Advance_SideQuestReport();
+                SceneManager.Instance.SetScene(new SidequestReportSceneController(), SceneManager.FadeType.Black);
+                run.Settle(() => run.Shown<SidequestReportController>() != null);
+                run.Wait(3f);
+                // 60 + 50 passes level 1 (100) by 10, a twentieth of level 2's 200.
+                Assert.Equal(0.05f, run.Find(SideReport + "Slider/sidequestreport_bg_bar1/Slider").GetComponent<UnityEngine.UI.Slider>().normalizedValue, 3);
             }
         }
 
