@@ -123,6 +123,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AClickOnAMapButtonDoesNotAlsoWalkTheMap()
+        {
+            using (var run = GameRun.ToDungeon())
+            {
+                // The pointer was last put on the map by a click (on (2,1)); the party goes on to (3,1).
+                Assert.True(run.Do("click MapResearchController/MapCreater/floor/32"));
+                Step(run, "RightArrow");
+                int turns = Turns();
+
+                // North of (3,1) is a wall: the button moves nobody, nor does the map under it.
+                Assert.True(run.Do("click MapResearchController/Canvas/Button/research_btn_north"));
+                Settle(run);
+                Assert.Equal(33, Chara().currentFieldData.index);
+                Assert.Equal(turns, Turns());
+            }
+        }
+
+        [Fact]
         public void TheTrapHurtsTheParty_KirasDisarmDisarmsIt()
         {
             using (var run = GameRun.ToDungeonChoice())
@@ -459,6 +477,26 @@ namespace Game.Tests
                 // The floor choice below is made anew: the member just added stands in slot 2.
                 string icon = DataBaseHolder_GuildMaster.Instance.GetCharactorImageDataRelation(hire.hireCharaId).icon_party_big;
                 Assert.Contains("[image: chara/" + icon + "]", run.Tree("Canvas/DungeonSearchController/Canvas/DungeonDispatchMemberArea/Image/dungeon_area_pset2"));
+            }
+        }
+
+        [Fact]
+        public void OrdersWhoseIdAndFloorAddUpAlikeEachShowOnTheirOwnFloor()
+        {
+            using (var run = GameRun.ToDungeonChoice())
+            {
+                // Quest 202 lies on floor 2, 203 on floor 1: both add up to 204.
+                QuestManager.Instance.s_questOrder[202] = new QuestSaveData.S_QuestOrder(0, 202, 0, 2);
+                QuestManager.Instance.s_questOrder[203] = new QuestSaveData.S_QuestOrder(1, 203, 0, 1);
+                SceneManager.Instance.AddScene(new DungeonSearchSceneController(), true, true);
+                run.Settle(() => run.Shown<DungeonSearchController>() != null);
+
+                const string map = "Canvas/DungeonSearchController/Canvas/DungeonSearchSceneMap/";
+                const string name = "Canvas/DungeonSearchController/Canvas/DungeonInfoArea/Text/dungeon_area_info_name";
+                Assert.True(run.Do("click " + map + "dungeon_area_quest1/Button/dungeon_area_q1_onmouse"));
+                Assert.Equal("The Lost Lantern", run.Text(name));
+                Assert.True(run.Do("click " + map + "dungeon_area_quest2/Button/dungeon_area_q1_onmouse"));
+                Assert.Equal("Deeper Still", run.Text(name));
             }
         }
 
