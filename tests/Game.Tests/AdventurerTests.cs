@@ -286,6 +286,47 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void CandidateValuesCountEveryStartingItem_PagingClearsTheSlots()
+        {
+            using (var run = GameRun.ToHub())
+            {
+                OpenHire(run);
+                // Borg (list slot 1): a mace (atk 8, def 1), chain mail (def 10) and a ring.
+                var borg = CharaStatusManager.Instance.d_hireCharaData[4];
+                string atk = (borg.hireAtkValue + 8).ToString(), def = (borg.hireDefValue + 11).ToString();
+                // Pointing at the thumbnail fills the list's status panel.
+                run.Do("click " + Thumb("employ_scroll2", 1).Replace("item_image_onmouse", "item_thum_bg"));
+                Assert.Equal(atk, run.Text(Employ + "StatusUI/Text/employ_area_atk_max"));
+                Assert.Equal(def, run.Text(Employ + "StatusUI/Text/employ_area_def_max"));
+                run.Do("click " + Thumb("employ_scroll2", 1));
+                run.Settle(() => run.Shown<EmployDetailIconUI>() != null);
+                Assert.Equal(atk, run.Text(EmployDetail + "Text/employ02_area_atk"));
+                Assert.Equal(def, run.Text(EmployDetail + "Text/employ02_area_def"));
+
+                // Next page: Kira, a bow and leather armour, no accessory.
+                run.Do("click " + EmployDetail + "Button/employ02_btn_right");
+                run.Frames(1);
+                Assert.Contains("\"Kira\"", run.Tree(EmployDetail + "Text"));
+                Assert.Equal(1, run.Find(EmployDetail + "employ02_area_equip_weapon").transform.childCount);
+                Assert.Equal(0, run.Find(EmployDetail + "employ02_area_equip_acc1").transform.childCount);
+            }
+        }
+
+        [Fact]
+        public void PointingAtAnEmptyHireSlotFailsNothing()
+        {
+            using (var run = GameRun.ToHub())
+            {
+                OpenHire(run);
+                // No member yet: member slot 0 is empty; candidate slot 7 is past the five candidates.
+                int at = run.Output.ToString().Length;
+                run.Do("click " + Thumb("employ_scroll", 0).Replace("item_image_onmouse", "item_thum_bg"));
+                run.Do("click " + Thumb("employ_scroll2", 7).Replace("item_image_onmouse", "item_thum_bg"));
+                Assert.DoesNotContain("failed", run.Output.ToString().Substring(at));
+            }
+        }
+
+        [Fact]
         public void DismissRefusedForTheLastMember()
         {
             using (var run = GameRun.ToHub())

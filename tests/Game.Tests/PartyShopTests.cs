@@ -160,6 +160,28 @@ namespace Game.Tests
                 Assert.Equal("A plain iron sword.", run.Text(Items + "DetailWindowCommon/Text/info_text2"));
                 Assert.Equal("1", run.Text(Items + "DetailWindowCommon/Text/area_level"));
                 Assert.Equal("200", run.Text(Items + "DetailWindowCommon/Text/money_value"));
+
+                // Pointing at an empty cell fails nothing.
+                var empty = grid.GetItemList().Select(i => i.GetComponent<ItemIcon>()).First(i => i.gameObject.activeSelf && i.itemid == 0);
+                int at = run.Output.ToString().Length;
+                run.Click(empty.GetItem(ViewItemParts.PartsType.item_thum_bg));
+                Assert.DoesNotContain("failed", run.Output.ToString().Substring(at));
+            }
+        }
+
+        [Fact]
+        public void ShopScrollButtonsMoveTheListATenthAPress()
+        {
+            using (var run = GameRun.ToHub(true))
+            {
+                run.Do("click " + Hub + "SideMenuPanel/gild_btn_shop");
+                run.Settle(() => run.Shown<ShopController>() != null);
+                var bar = run.Find(ShopList + "ShopScrollBar/BuyScrollView").GetComponent<ScrollViewController>().ScrollbarController.ScrollbarComponent;
+                bar.value = 0.5f;
+                run.Do("click " + ShopList + "ShopScrollBar/shop_scroll_bottom");
+                Assert.Equal(0.4, bar.value, 3);
+                run.Do("click " + ShopList + "ShopScrollBar/shop_scroll_top");
+                Assert.Equal(0.5, bar.value, 3);
             }
         }
 
