@@ -160,6 +160,53 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ARandomChoiceKeepsEachOptionsPermitWithItsText()
+        {
+            using (var run = GameRun.ToTitle())
+            using (new Script("zz_adv_menu",
+                ":@top",
+                "\\MENU(1,\"Go on.\",@go,1)",
+                "\\MENU(2,\"Not yet.\",@top,0)",
+                "\\MENUEND(1)",
+                ":@go",
+                "\\text",
+                "Gone on.",
+                "\\endtext",
+                "\\GO(@top)"))
+            {
+                run.Title.ClearGameList();
+                GuildStatusManager.Instance.ChangeSceneAdventure("zz_adv_menu", "@top");
+                // Shuffled anew each time: the hidden option stays hidden, the shown one leads on.
+                for (int i = 0; i < 8; i++)
+                {
+                    Assert.True(run.WaitFor(() => run.Shows("Canvas/SelectObject/selection"), 10f));
+                    var shown = Assert.Single(run.Find("Canvas/SelectObject").GetComponentsInChildren<ButtonController>());
+                    Assert.Equal("Go on.", shown.ButtonText.text);
+                    Assert.True(run.Click(shown));
+                    Assert.True(run.WaitFor(() => run.Find("Canvas/SelectObject") == null && run.Message() == "Gone on.", 5f));
+                    Assert.True(run.Do("click " + ClickPath));
+                }
+            }
+        }
+
+        [Fact]
+        public void TheScriptCheckSkipsAFalseIfBlockWhole()
+        {
+            // Read by GlobalManager at the start, so the file is there first.
+            using (new Script("zz_adv_check",
+                ":zz_GOSUB_check",
+                "if $flg_quest201_open == 1 {",
+                "\\BGM_STOP()",
+                "\\SCENE_START()",
+                "}",
+                "\\JUMPGUILD()"))
+            using (var run = GameRun.ToTitle())
+            {
+                Assert.False(new ScriptCheckParser().CheckScriptParser("zz_GOSUB_check"));
+            }
+        }
+
+        [Fact]
         public void JumpGuildWithTimeStartsTheWeeksStoryEvent()
         {
             using (var run = GameRun.ToTitle())

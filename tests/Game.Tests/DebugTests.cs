@@ -87,5 +87,32 @@ namespace Game.Tests
                 File.Delete(script);
             }
         }
+
+        [Fact]
+        public void TheScriptCheckGoesOnPastLinesItCannotSplit()
+        {
+            string script = Path.Combine(Application.streamingAssetsPath, "scripts", "zz_debugcheck2.snr");
+            File.WriteAllText(script, string.Join("\n",
+                ":@dbg2_start",
+                "LOCAL $dbg2_arr[2]",
+                "$dbg2_x = $dbg2_arr[1]",
+                "EXTERN INGAME $dbg2_in =",
+                "EXTERN PERMAN $dbg2_pm =",
+                "\\GOSUB",
+                "\\GO(dbg2_nowhere)"));
+            try
+            {
+                using (var run = GameRun.ToTitle())
+                {
+                    // Each line above stopped the check of the file; the last one is still reported.
+                    Assert.Contains(run.Find<ScriptErrorManager>().returnErrorList().Keys,
+                        l => l.StartsWith("\\GO 指定されたラベルがありません( dbg2_nowhere )7行"));
+                }
+            }
+            finally
+            {
+                File.Delete(script);
+            }
+        }
     }
 }

@@ -30,6 +30,11 @@ namespace Game.Tests
                 Assert.Equal(route[i + 1], next.index);
             }
             Assert.Null(search.Search(tiles[31].pos, tiles[32].pos));
+
+            // The row's ends are walls: no step across to the next or the previous row.
+            Assert.Null(search.Search_Key(tiles[29].pos, KeyCode.RightArrow));
+            Assert.Null(search.Search_Key(tiles[30].pos, KeyCode.LeftArrow));
+            Assert.DoesNotContain(30, search.CheckPerception(tiles[29], 1));
         }
 
         [Fact]
