@@ -47,7 +47,7 @@ namespace Host
         // SCENE ROOTS. Each entry: object name, then component type names (simple or full names,
         // searched in the loaded assemblies: Engine, Game). A type not written yet is left out
         // with a note on standard error. Only the objects the code finds by name or type belong
-        // here (DESIGN.md "Views and scenes"); the rest comes from views.
+        // here; the rest comes from views.
         // TestMain: the game's start class CaltaDex.GameManager sits on "TestMain" together with
         // LoadDatabase and LoadDataBase_GuildMaster (DataBaseHolder(_GuildMaster).Setup find them there);
         // "ResourceManager" and "Canvas" are found by name everywhere. "DebugMenu" holds the debug

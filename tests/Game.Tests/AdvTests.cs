@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Issue 6: the script interpreter, the ADV screen and the prologue into the guild.</summary>
+    /// <summary>The script interpreter, the ADV screen and the prologue into the guild.</summary>
     public class AdvTests
     {
         private const string NamePath = "Canvas/AdventureSceneController/MessageWindowObject/UIObject/NamePlate";

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Issue 11: adventurers (hire, dismiss, list and detail, equip, enhance).</summary>
+    /// <summary>Adventurers (hire, dismiss, list and detail, equip, enhance).</summary>
     public class AdventurerTests
     {
         private const string Hub = "Canvas/GuildSceneController/Canvas/";

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Issue 16: the scene-jump menu (DebugSceneLoad) and the debug screen with the script checker.</summary>
+    /// <summary>The scene-jump menu (DebugSceneLoad) and the debug screen with the script checker.</summary>
     public class DebugTests
     {
         private const string Menu = "DebugMenu/DebugSceneLoad";

@@ -10,7 +10,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Issue 14: choose a floor and depart, explore (steps, chest, trap, event), the backpack,
+    /// Choose a floor and depart, explore (steps, chest, trap, event), the backpack,
     /// leave. Floor 1 (map_dungeon_b01) starts on the exit (1,1); east of it lie the chest (2,1),
     /// the trap (4,1), the event (6,1) and the ambush (7,1); row 2 holds gathering, mining and
     /// fishing.

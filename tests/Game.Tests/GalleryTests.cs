@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Issue 9: the galleries (CG, event replay, music room) opened from the title.</summary>
+    /// <summary>The galleries (CG, event replay, music room) opened from the title.</summary>
     public class GalleryTests
     {
         private const string Gallery = "Canvas/CGSceneGalleryController/";

@@ -18,7 +18,7 @@ namespace Game.Tests
     /// and loads TestMain through Host.HostRunner. Commands go through Do("click ...") as typed
     /// at the host; Output holds what the host printed. The ways in (ToTitle, ToStory, ToHub,
     /// NewGuild, ToDungeon, EnterFloorOne) and the look-ups (Shown, Shows, Text, Message, Notice, Settle,
-    /// NextWeek, Hire, Resource, Gold) are shared by every issue's tests.
+    /// NextWeek, Hire, Resource, Gold) are shared by every test class.
     ///
     ///     using (var run = GameRun.ToTitle())
     ///     {

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Issue 10: the guild hub, next week, facility upgrade, character events.</summary>
+    /// <summary>The guild hub, next week, facility upgrade, character events.</summary>
     public class GuildTests
     {
         private const string Hub = "Canvas/GuildSceneController/Canvas/";

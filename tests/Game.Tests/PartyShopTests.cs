@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Issue 12: party formation with presets, the item list, the shop (incl. forced sell-off).</summary>
+    /// <summary>Party formation with presets, the item list, the shop (incl. forced sell-off).</summary>
     public class PartyShopTests
     {
         private const string Hub = "Canvas/GuildSceneController/Canvas/";
@@ -19,7 +19,7 @@ namespace Game.Tests
         private const string Shop = "Canvas/ShopSceneController/Canvas/";
         private const string ShopList = Shop + "shop_area_shoplist/";
 
-        // Members join the way the hire screen does it (issue 11): hired (dismissFlag 2), then kept
+        // Members join the way the hire screen does it: hired (dismissFlag 2), then kept
         // (0) when the hire list shows again.
         private static void HireThree()
         {

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Issue 13: quests, side quests and dispatch, judge, quest and side-quest reports, bad end.</summary>
+    /// <summary>Quests, side quests and dispatch, judge, quest and side-quest reports, bad end.</summary>
     public class QuestTests
     {
         private const string Hub = "Canvas/GuildSceneController/Canvas/";

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Issue 7: save, load, quick save and load, continue, slot delete, swap and lock.</summary>
+    /// <summary>Save, load, quick save and load, continue, slot delete, swap and lock.</summary>
     public class SaveTests
     {
         private const string ClickPath = "Canvas/AdventureSceneController/ClickArea";

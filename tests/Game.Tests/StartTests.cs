@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Issue 5: the start, the boot screen, the title screen and its Exit.</summary>
+    /// <summary>The start, the boot screen, the title screen and its Exit.</summary>
     public class StartTests
     {
         private static readonly string[] TitleButtons =

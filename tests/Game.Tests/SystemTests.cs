@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Issue 8: the ADV pop-up menu, the guild menu, config, backlog, help, title and end.</summary>
+    /// <summary>The ADV pop-up menu, the guild menu, config, backlog, help, title and end.</summary>
     public class SystemTests
     {
         private const string Adv = "Canvas/AdventureSceneController";
