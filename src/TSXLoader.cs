@@ -128,7 +128,7 @@ public class TSXLoader
             // first attribute.
             if (st.IndexOf("tileset name=") != -1)
             {
-                TSXName = (string)DataArr[1];
+                TSXName = DataArr[1];
                 tileWidth = int.Parse(DataArr[3]);
                 tileHeight = int.Parse(DataArr[5]);
                 TileCount = int.Parse(DataArr[7]);
@@ -150,7 +150,7 @@ public class TSXLoader
                 {
                     data2.SourceImage = new Image();
                 }
-                data2.SourceImage.Source = (string)DataArr[1];
+                data2.SourceImage.Source = DataArr[1];
                 data2.SourceImage.Width = imgW;
                 data2.SourceImage.Height = imgH;
             }

@@ -1146,17 +1146,17 @@ namespace GuildMaster
 
             if (merged.mergeCharaType == (int)BattleCharaType.Player)
             {
-                PartySetting.S_BattleParty partySetting = PartySettingManager.Instance.s_battleParty.Find(p => p.partyCharaId == (int)merged.mergeCharaId);
-                BattleSetting.D_NowCharaStatus FIX_nowstatus = BattleSettingManager.Instance.GetNowCharaStatus(partySetting.memberId, partySetting.partyCharaId, (int)merged.mergeCharaType);
+                PartySetting.S_BattleParty partySetting = PartySettingManager.Instance.s_battleParty.Find(p => p.partyCharaId == merged.mergeCharaId);
+                BattleSetting.D_NowCharaStatus FIX_nowstatus = BattleSettingManager.Instance.GetNowCharaStatus(partySetting.memberId, partySetting.partyCharaId, merged.mergeCharaType);
                 _speed = FIX_nowstatus.lowSpdValue;
             }
             else
             {
-                BattleSetting.D_NowCharaStatus FIX_Enemystatus = BattleSettingManager.Instance.GetNowCharaStatus(merged.mergeSetid, (int)merged.mergeCharaId, (int)merged.mergeCharaType);
+                BattleSetting.D_NowCharaStatus FIX_Enemystatus = BattleSettingManager.Instance.GetNowCharaStatus(merged.mergeSetid, merged.mergeCharaId, merged.mergeCharaType);
                 _speed = FIX_Enemystatus.lowSpdValue;
             }
 
-            Actor _actortarget = CharaList.Find(p => p.setid == merged.mergeSetid && p.charatype == (int)merged.mergeCharaType);
+            Actor _actortarget = CharaList.Find(p => p.setid == merged.mergeSetid && p.charatype == merged.mergeCharaType);
             // An Actor with the same setid and type must exist in CharaList.
             _actortarget.spd = _speed;
 

@@ -94,7 +94,7 @@ namespace GuildMaster
             {
                 messagetext.text = string.Empty;
             }
-            LoadDatabase loadDatabase = GameManager.Instance.AdvSystemCore.DatabaseHolder.LoadDataBase as LoadDatabase;
+            LoadDatabase loadDatabase = GameManager.Instance.AdvSystemCore.DatabaseHolder.LoadDataBase;
             Dialog_msg dmsg = loadDatabase.GetDialogMsg("info_backbutton");
             messagetext.text = dmsg.message;
         }

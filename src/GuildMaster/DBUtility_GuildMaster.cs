@@ -150,11 +150,11 @@ namespace GuildMaster
 
                     //pivot は枠の中心のscreen位置
                     int pivot_x = (int)obj.GetComponent<RectTransform>().sizeDelta.x;
-                    pivot_x = (int)(pivot_x / 2);
+                    pivot_x = pivot_x / 2;
 
                     //pivot は枠の中心のscreen位置
                     int pivot_y = (int)obj.GetComponent<RectTransform>().sizeDelta.y;
-                    pivot_y = (int)(pivot_y / 2);
+                    pivot_y = pivot_y / 2;
 
                     // disp_x/disp_y describe the top-left corner, so the centre pivot is shifted
                     // right and down by half the size. For a 200x80 frame at (100, -50), this sets

@@ -77,8 +77,8 @@ namespace GuildMaster
 				component.Initialize(floorNum);
 				double x = 0.0;
 				double y = 0.0;
-				x = (double)DataBaseHolder_GuildMaster.Instance.GetGUigis(name).disp_x;
-				y = (double)DataBaseHolder_GuildMaster.Instance.GetGUigis(name).disp_y;
+				x = DataBaseHolder_GuildMaster.Instance.GetGUigis(name).disp_x;
+				y = DataBaseHolder_GuildMaster.Instance.GetGUigis(name).disp_y;
 				component.SetPosition(x, y);
 				component.SetSize(new Vector2((float)AreaSix, (float)AreaSiy));
 				// Only the first three matches on a floor get a slot. A fourth or later match hits

@@ -109,9 +109,9 @@ namespace CaltaDex.System
                 if (obj.GetComponent<RectTransform>().pivot == new Vector2(0.5f, 0.5f))
                 {
                     int pivot_x = (int)obj.GetComponent<RectTransform>().sizeDelta.x;
-                    pivot_x = (int)(pivot_x / 2);
+                    pivot_x = pivot_x / 2;
                     int pivot_y = (int)obj.GetComponent<RectTransform>().sizeDelta.y;
-                    pivot_y = (int)(pivot_y / 2);
+                    pivot_y = pivot_y / 2;
                     obj.SetPosition(magic.uigisdispX + pivot_x, magic.uigisdispY - pivot_y);
                 }
                 else

@@ -806,13 +806,13 @@ namespace CaltaDex.UI
             }
 
             //描画
-            galleryController[(int)newtabNum].SetActive(true);
-            galleryController[(int)newtabNum].transform.SetSiblingIndex(HierarchyLastIndex);
+            galleryController[newtabNum].SetActive(true);
+            galleryController[newtabNum].transform.SetSiblingIndex(HierarchyLastIndex);
 
             //Rateの設定
             achievementRate.text = Calculation_AchievementRate(
-                        galleryController[(int)newtabNum].GetReleaseCount(),
-                        galleryController[(int)newtabNum].GetTotalCount()).ToString();
+                        galleryController[newtabNum].GetReleaseCount(),
+                        galleryController[newtabNum].GetTotalCount()).ToString();
 
             //背景の変更
             SetBackGround(galleryMode);

@@ -209,10 +209,10 @@ namespace CaltaDex.UI
 
             // =========================================
             // 画像の設定
-            System.DBUtility.GetInstance().UISetupFromDB((ButtonController)scrollTopButton, LastDirectoryName, "adv_backlog_top");
-            System.DBUtility.GetInstance().UISetupFromDB((ButtonController)scrollUpButton, LastDirectoryName, "adv_backlog_up");
-            System.DBUtility.GetInstance().UISetupFromDB((ButtonController)scrollUnderButton, LastDirectoryName, "adv_backlog_bottom");
-            System.DBUtility.GetInstance().UISetupFromDB((ButtonController)scrollDownButton, LastDirectoryName, "adv_backlog_down");
+            System.DBUtility.GetInstance().UISetupFromDB(scrollTopButton, LastDirectoryName, "adv_backlog_top");
+            System.DBUtility.GetInstance().UISetupFromDB(scrollUpButton, LastDirectoryName, "adv_backlog_up");
+            System.DBUtility.GetInstance().UISetupFromDB(scrollUnderButton, LastDirectoryName, "adv_backlog_bottom");
+            System.DBUtility.GetInstance().UISetupFromDB(scrollDownButton, LastDirectoryName, "adv_backlog_down");
 
             // ================================================
             // 一番上へスクロールボタン

@@ -165,7 +165,7 @@ namespace CaltaDex.UI
             Animator waitIconAnimator = transform.Find("WaitAnima").GetComponent<Animator>();
             // Instantiate gives this Animator its own copy of the loaded controller rather than
             // the shared asset.
-            waitIconAnimator.runtimeAnimatorController = Instantiate(Resources.Load<RuntimeAnimatorController>("adv_icon_wait/adv_icon_wait_atlas_1") as RuntimeAnimatorController);
+            waitIconAnimator.runtimeAnimatorController = Instantiate(Resources.Load<RuntimeAnimatorController>("adv_icon_wait/adv_icon_wait_atlas_1"));
             string waitPath = Application.streamingAssetsPath + "/uigis/sys/adv/menu/adv_icon_wait/adv_icon_wait_atlas.png";
             SpriteRenderer waitSprite = transform.Find("WaitAnima").GetComponent<SpriteRenderer>();
             // The atlas is loaded into ResourceManager before a sprite is requested from it on the

@@ -196,7 +196,7 @@ namespace CaltaDex.UI
 				textToggleObj.Text = CaltaDex.System.DBUtility.GetInstance().UISetupFromDB(textToggleObj.Text, "gallery_area_nameplate");
 				textToggleObj.SetColor(nameFontSettingData.fontcolor, nameFontSettingData.fontcolor_off, nameFontSettingData.fontcolor_over, nameFontSettingData.fontcolor_on);
 				textToggleObj.IndexValue = i;
-				this.musicView.RegisterButtonToggleGroup(textToggleObj as ToggleButtonController);
+				this.musicView.RegisterButtonToggleGroup(textToggleObj);
 
 				if(!uiMusicList[i].galleryReadingFlag)
 				{
