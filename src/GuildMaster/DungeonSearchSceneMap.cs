@@ -58,13 +58,11 @@ namespace GuildMaster
 			// ids are handed out in that order.
 			floors = floors.OrderBy(delegate(int value)
 			{
-				int num = value;
-				return (num);
+				return value;
 			}).ToList();
 			ids = ids.OrderBy(delegate(int value)
 			{
-				int num2 = ids.IndexOf(value);
-				return (num2);
+				return ids.IndexOf(value);
 			}).ToList();
 			for (int i = 0; i < dungeon_area_quest_count; i++)
 			{
