@@ -222,44 +222,44 @@ public class BattleReportController : UIBaseObjectController
 
         // Each LevelUpIconN/ef_lvup object holds both the Animator and the SpriteRenderer it
         // drives. Both lists therefore use the same slot index 0..3.
-        var index2 = canvas.transform.Find("LevelUpIcon1/ef_lvup").GetComponent<Animator>();
-        index2.gameObject.SetActive(false);
-        levelUpAnimator.Add(index2);
+        var levelUpAnimator1 = canvas.transform.Find("LevelUpIcon1/ef_lvup").GetComponent<Animator>();
+        levelUpAnimator1.gameObject.SetActive(false);
+        levelUpAnimator.Add(levelUpAnimator1);
 
-        var index3 = canvas.transform.Find("LevelUpIcon1/ef_lvup").GetComponent<SpriteRenderer>();
-        index3.gameObject.SetActive(false);
-        levelUpAnimatorImage.Add(index3);
+        var levelUpAnimatorImage1 = canvas.transform.Find("LevelUpIcon1/ef_lvup").GetComponent<SpriteRenderer>();
+        levelUpAnimatorImage1.gameObject.SetActive(false);
+        levelUpAnimatorImage.Add(levelUpAnimatorImage1);
 
         // One level-up coroutine slot per member, matching the four slots OnDestroy walks.
         levelUpCoroutine.Add(null);
 
-        var index4 = canvas.transform.Find("LevelUpIcon2/ef_lvup").GetComponent<Animator>();
-        index4.gameObject.SetActive(false);
-        levelUpAnimator.Add(index4);
+        var levelUpAnimator2 = canvas.transform.Find("LevelUpIcon2/ef_lvup").GetComponent<Animator>();
+        levelUpAnimator2.gameObject.SetActive(false);
+        levelUpAnimator.Add(levelUpAnimator2);
 
-        var index5 = canvas.transform.Find("LevelUpIcon2/ef_lvup").GetComponent<SpriteRenderer>();
-        index5.gameObject.SetActive(false);
-        levelUpAnimatorImage.Add(index5);
-
-        levelUpCoroutine.Add(null);
-
-        var index6 = canvas.transform.Find("LevelUpIcon3/ef_lvup").GetComponent<Animator>();
-        index6.gameObject.SetActive(false);
-        levelUpAnimator.Add(index6);
-
-        var index7 = canvas.transform.Find("LevelUpIcon3/ef_lvup").GetComponent<SpriteRenderer>();
-        index7.gameObject.SetActive(false);
-        levelUpAnimatorImage.Add(index7);
+        var levelUpAnimatorImage2 = canvas.transform.Find("LevelUpIcon2/ef_lvup").GetComponent<SpriteRenderer>();
+        levelUpAnimatorImage2.gameObject.SetActive(false);
+        levelUpAnimatorImage.Add(levelUpAnimatorImage2);
 
         levelUpCoroutine.Add(null);
 
-        var index8 = canvas.transform.Find("LevelUpIcon4/ef_lvup").GetComponent<Animator>();
-        index8.gameObject.SetActive(false);
-        levelUpAnimator.Add(index8);
+        var levelUpAnimator3 = canvas.transform.Find("LevelUpIcon3/ef_lvup").GetComponent<Animator>();
+        levelUpAnimator3.gameObject.SetActive(false);
+        levelUpAnimator.Add(levelUpAnimator3);
 
-        var index9 = canvas.transform.Find("LevelUpIcon4/ef_lvup").GetComponent<SpriteRenderer>();
-        index9.gameObject.SetActive(false);
-        levelUpAnimatorImage.Add(index9);
+        var levelUpAnimatorImage3 = canvas.transform.Find("LevelUpIcon3/ef_lvup").GetComponent<SpriteRenderer>();
+        levelUpAnimatorImage3.gameObject.SetActive(false);
+        levelUpAnimatorImage.Add(levelUpAnimatorImage3);
+
+        levelUpCoroutine.Add(null);
+
+        var levelUpAnimator4 = canvas.transform.Find("LevelUpIcon4/ef_lvup").GetComponent<Animator>();
+        levelUpAnimator4.gameObject.SetActive(false);
+        levelUpAnimator.Add(levelUpAnimator4);
+
+        var levelUpAnimatorImage4 = canvas.transform.Find("LevelUpIcon4/ef_lvup").GetComponent<SpriteRenderer>();
+        levelUpAnimatorImage4.gameObject.SetActive(false);
+        levelUpAnimatorImage.Add(levelUpAnimatorImage4);
 
         levelUpCoroutine.Add(null);
 

@@ -1890,60 +1890,60 @@ namespace GuildMaster
                 CharaStatus.D_HireCharaData data = CharaStatusManager.Instance.d_hireCharaData[hireChara.Value.hireCharaId];
 
                 //戦闘スキルはファイル名を取る
-                CombatSkill array = DataBaseHolder_GuildMaster.Instance.GetCombatSkill(data.hireCombatSkillId1);
-                if (array != null)
+                CombatSkill combatSkill = DataBaseHolder_GuildMaster.Instance.GetCombatSkill(data.hireCombatSkillId1);
+                if (combatSkill != null)
                 {
-                    fileNameList.Add(path + array.icon_image + @".png");
+                    fileNameList.Add(path + combatSkill.icon_image + @".png");
                 }
 
-                array = DataBaseHolder_GuildMaster.Instance.GetCombatSkill(data.hireCombatSkillId2);
-                if (array != null)
+                combatSkill = DataBaseHolder_GuildMaster.Instance.GetCombatSkill(data.hireCombatSkillId2);
+                if (combatSkill != null)
                 {
-                    fileNameList.Add(path + array.icon_image + @".png");
+                    fileNameList.Add(path + combatSkill.icon_image + @".png");
                 }
 
-                array = DataBaseHolder_GuildMaster.Instance.GetCombatSkill(data.hireCombatSkillId3);
-                if (array != null)
+                combatSkill = DataBaseHolder_GuildMaster.Instance.GetCombatSkill(data.hireCombatSkillId3);
+                if (combatSkill != null)
                 {
-                    fileNameList.Add(path + array.icon_image + @".png");
+                    fileNameList.Add(path + combatSkill.icon_image + @".png");
                 }
 
-                array = DataBaseHolder_GuildMaster.Instance.GetCombatSkill(data.hireCombatSkillId4);
-                if (array != null)
+                combatSkill = DataBaseHolder_GuildMaster.Instance.GetCombatSkill(data.hireCombatSkillId4);
+                if (combatSkill != null)
                 {
-                    fileNameList.Add(path + array.icon_image + @".png");
+                    fileNameList.Add(path + combatSkill.icon_image + @".png");
                 }
 
-                array = DataBaseHolder_GuildMaster.Instance.GetCombatSkill(data.hireCombatSkillId5);
-                if (array != null)
+                combatSkill = DataBaseHolder_GuildMaster.Instance.GetCombatSkill(data.hireCombatSkillId5);
+                if (combatSkill != null)
                 {
-                    fileNameList.Add(path + array.icon_image + @".png");
+                    fileNameList.Add(path + combatSkill.icon_image + @".png");
                 }
 
 
                 //アドベンチャースキルも取る
-                AdvSkill array2 = DataBaseHolder_GuildMaster.Instance.GetAdvSkill(data.hireAdventureSkillId1);
-                if (array2 != null)
+                AdvSkill advSkill = DataBaseHolder_GuildMaster.Instance.GetAdvSkill(data.hireAdventureSkillId1);
+                if (advSkill != null)
                 {
-                    fileNameList.Add(path + array2.icon_image + @".png");
+                    fileNameList.Add(path + advSkill.icon_image + @".png");
                 }
 
-                array2 = DataBaseHolder_GuildMaster.Instance.GetAdvSkill(data.hireAdventureSkillId2);
-                if (array2 != null)
+                advSkill = DataBaseHolder_GuildMaster.Instance.GetAdvSkill(data.hireAdventureSkillId2);
+                if (advSkill != null)
                 {
-                    fileNameList.Add(path + array2.icon_image + @".png");
+                    fileNameList.Add(path + advSkill.icon_image + @".png");
                 }
 
-                array2 = DataBaseHolder_GuildMaster.Instance.GetAdvSkill(data.hireAdventureSkillId3);
-                if (array2 != null)
+                advSkill = DataBaseHolder_GuildMaster.Instance.GetAdvSkill(data.hireAdventureSkillId3);
+                if (advSkill != null)
                 {
-                    fileNameList.Add(path + array2.icon_image + @".png");
+                    fileNameList.Add(path + advSkill.icon_image + @".png");
                 }
 
-                array2 = DataBaseHolder_GuildMaster.Instance.GetAdvSkill(data.hireAdventureSkillId4);
-                if (array2 != null)
+                advSkill = DataBaseHolder_GuildMaster.Instance.GetAdvSkill(data.hireAdventureSkillId4);
+                if (advSkill != null)
                 {
-                    fileNameList.Add(path + array2.icon_image + @".png");
+                    fileNameList.Add(path + advSkill.icon_image + @".png");
                 }
             }
 
@@ -1992,60 +1992,60 @@ namespace GuildMaster
                 CharaStatus.D_HireCharaData data = CharaStatusManager.Instance.d_hireCharaData[hireChara.Value.hireCharaId];
 
                 //戦闘スキルはファイル名を取る
-                CombatSkill array = DataBaseHolder_GuildMaster.Instance.GetCombatSkill(data.hireCombatSkillId1);
-                if (array != null)
+                CombatSkill combatSkill = DataBaseHolder_GuildMaster.Instance.GetCombatSkill(data.hireCombatSkillId1);
+                if (combatSkill != null)
                 {
-                    fileNameList.Add(path + array.icon_image_small + @".png");
+                    fileNameList.Add(path + combatSkill.icon_image_small + @".png");
                 }
 
-                array = DataBaseHolder_GuildMaster.Instance.GetCombatSkill(data.hireCombatSkillId2);
-                if (array != null)
+                combatSkill = DataBaseHolder_GuildMaster.Instance.GetCombatSkill(data.hireCombatSkillId2);
+                if (combatSkill != null)
                 {
-                    fileNameList.Add(path + array.icon_image_small + @".png");
+                    fileNameList.Add(path + combatSkill.icon_image_small + @".png");
                 }
 
-                array = DataBaseHolder_GuildMaster.Instance.GetCombatSkill(data.hireCombatSkillId3);
-                if (array != null)
+                combatSkill = DataBaseHolder_GuildMaster.Instance.GetCombatSkill(data.hireCombatSkillId3);
+                if (combatSkill != null)
                 {
-                    fileNameList.Add(path + array.icon_image_small + @".png");
+                    fileNameList.Add(path + combatSkill.icon_image_small + @".png");
                 }
 
-                array = DataBaseHolder_GuildMaster.Instance.GetCombatSkill(data.hireCombatSkillId4);
-                if (array != null)
+                combatSkill = DataBaseHolder_GuildMaster.Instance.GetCombatSkill(data.hireCombatSkillId4);
+                if (combatSkill != null)
                 {
-                    fileNameList.Add(path + array.icon_image_small + @".png");
+                    fileNameList.Add(path + combatSkill.icon_image_small + @".png");
                 }
 
-                array = DataBaseHolder_GuildMaster.Instance.GetCombatSkill(data.hireCombatSkillId5);
-                if (array != null)
+                combatSkill = DataBaseHolder_GuildMaster.Instance.GetCombatSkill(data.hireCombatSkillId5);
+                if (combatSkill != null)
                 {
-                    fileNameList.Add(path + array.icon_image_small + @".png");
+                    fileNameList.Add(path + combatSkill.icon_image_small + @".png");
                 }
 
 
                 //アドベンチャースキルも取る
-                AdvSkill array2 = DataBaseHolder_GuildMaster.Instance.GetAdvSkill(data.hireAdventureSkillId1);
-                if (array2 != null)
+                AdvSkill advSkill = DataBaseHolder_GuildMaster.Instance.GetAdvSkill(data.hireAdventureSkillId1);
+                if (advSkill != null)
                 {
-                    fileNameList.Add(path + array2.icon_image_small + @".png");
+                    fileNameList.Add(path + advSkill.icon_image_small + @".png");
                 }
 
-                array2 = DataBaseHolder_GuildMaster.Instance.GetAdvSkill(data.hireAdventureSkillId2);
-                if (array2 != null)
+                advSkill = DataBaseHolder_GuildMaster.Instance.GetAdvSkill(data.hireAdventureSkillId2);
+                if (advSkill != null)
                 {
-                    fileNameList.Add(path + array2.icon_image_small + @".png");
+                    fileNameList.Add(path + advSkill.icon_image_small + @".png");
                 }
 
-                array2 = DataBaseHolder_GuildMaster.Instance.GetAdvSkill(data.hireAdventureSkillId3);
-                if (array2 != null)
+                advSkill = DataBaseHolder_GuildMaster.Instance.GetAdvSkill(data.hireAdventureSkillId3);
+                if (advSkill != null)
                 {
-                    fileNameList.Add(path + array2.icon_image_small + @".png");
+                    fileNameList.Add(path + advSkill.icon_image_small + @".png");
                 }
 
-                array2 = DataBaseHolder_GuildMaster.Instance.GetAdvSkill(data.hireAdventureSkillId4);
-                if (array2 != null)
+                advSkill = DataBaseHolder_GuildMaster.Instance.GetAdvSkill(data.hireAdventureSkillId4);
+                if (advSkill != null)
                 {
-                    fileNameList.Add(path + array2.icon_image_small + @".png");
+                    fileNameList.Add(path + advSkill.icon_image_small + @".png");
                 }
             }
 
