@@ -875,10 +875,10 @@ namespace GuildMaster
 								
 								// 道具欄
 								var cnt = BattleSettingManager.Instance.s_backpackList.Count;
-								// Capacity is read from structure status slot 6. Going over it
+								// Capacity is read from the backpack facility's status. Going over it
 								// opens the backpack scene and keeps isStop set until that scene
 								// reports closing through isBackpackDisplay.
-								var max = GuildStatusManager.Instance.s_structureStatus[6].structActualValue;
+								var max = GuildStatusManager.Instance.s_structureStatus[(int)UpdateValue.GUILD_STRUCTURE.backpack].structActualValue;
 
 								if (cnt > max)
 								{
@@ -906,7 +906,7 @@ namespace GuildMaster
 							
 							// 道具欄
 							var cnt = BattleSettingManager.Instance.s_backpackList.Count;
-							var max = GuildStatusManager.Instance.s_structureStatus[6].structActualValue;
+							var max = GuildStatusManager.Instance.s_structureStatus[(int)UpdateValue.GUILD_STRUCTURE.backpack].structActualValue;
 
 							if (cnt > max)
 							{

@@ -403,7 +403,7 @@ namespace CaltaDex.UI
                 case 0://セーブ
                     {
                         // Selecting the tab that is already shown does nothing.
-                        if ((int)pageType == 0)
+                        if (pageType == PageType.Save)
                             return;
 
                         pageType = PageType.Save;

@@ -449,7 +449,7 @@ namespace CaltaDex.UI {
 
                     // loadSceneType picks the scene: 0 is adventure, 1 is guild, 2 is dungeon. Any
                     // other value restores data but sets no scene.
-                    if (packData.saveListManager.loadSceneType == 0)
+                    if (packData.saveListManager.loadSceneType == BattleSceneManager.BATTLE_SCENE_TYPE.STORY)
                     {
                         // ロード前データの破棄
                         GameManager.Instance.AdvSystemCore.ResetCommndClassList(packData);
@@ -482,7 +482,7 @@ namespace CaltaDex.UI {
                             SingletonMonoBehaviour<SceneManager>.Instance.SetScene(new GuildSceneController(), SceneManager.FadeType.Black);
                         }
                         else
-                        if (packData.saveListManager.loadSceneType == 2)
+                        if (packData.saveListManager.loadSceneType == BattleSceneManager.BATTLE_SCENE_TYPE.DUNGEON)
                         {
                             // ロード前データの破棄
                             GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager.ResetSaveData(packData);
