@@ -74,7 +74,7 @@ namespace GuildMaster
             for (int i = 0; i < transform.childCount; i++)
             {
                 // uiList index i is meant to match the UIImageType value i. SetParam relies on
-                // this when it uses index 0x1b.
+                // this when it uses adv_exp_slash.
                 this.uiList.Add(base.FindChild(transform.gameObject, Enum.GetName(typeof(UIImageType), i)).GetComponent<ImageController>());
                 if (this.uiList[i] != null)
                 {
@@ -96,9 +96,8 @@ namespace GuildMaster
                 // Slot positions come from the database's disp_x and disp_y for each area name.
                 base.FindChild(base.gameObject, equipAreas[k]).GetComponent<UIBaseObjectController>().SetPosition(DataBaseHolder_GuildMaster.Instance.GetGUigis(equipAreas[k]).disp_x, DataBaseHolder_GuildMaster.Instance.GetGUigis(equipAreas[k]).disp_y);
             }
-            // Index 1 is adv_area_member_max and index 0 is adv_area_member_now.
-            this.textmeshList[1].text = GuildStatusManager.Instance.s_guildNowStatus.gildMaxMemberValue.ToString();
-            this.textmeshList[0].text = GuildStatusManager.Instance.s_guildNowStatus.gildNowMemberValue.ToString();
+            this.textmeshList[(int)TextMeshType.adv_area_member_max].text = GuildStatusManager.Instance.s_guildNowStatus.gildMaxMemberValue.ToString();
+            this.textmeshList[(int)TextMeshType.adv_area_member_now].text = GuildStatusManager.Instance.s_guildNowStatus.gildNowMemberValue.ToString();
         }
 
         /// <summary>
@@ -115,16 +114,16 @@ namespace GuildMaster
                 int nowLevel = chara.nowLevel;
                 if (nowLevel < 50)
                 {
-                    // 0x1b is 27, which is adv_exp_slash. It is visible below level 50, matching
+                    // adv_exp_slash is visible below level 50, matching
                     // the exp numbers that AdventurerStatusUI shows only in that range.
-                    if (!this.uiList[0x1b].IsActive())
+                    if (!this.uiList[(int)UIImageType.adv_exp_slash].IsActive())
                     {
-                        this.uiList[0x1b].SetActive(true);
+                        this.uiList[(int)UIImageType.adv_exp_slash].SetActive(true);
                     }
                 }
-                else if (this.uiList[0x1b].IsActive())
+                else if (this.uiList[(int)UIImageType.adv_exp_slash].IsActive())
                 {
-                    this.uiList[0x1b].SetActive(false);
+                    this.uiList[(int)UIImageType.adv_exp_slash].SetActive(false);
                 }
                 CharaStatus.S_EquipItem equipItem = CharaStatusManager.Instance.s_equipItem[key];
                 // An equip value of 0 means the slot is empty.

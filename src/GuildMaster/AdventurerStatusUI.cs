@@ -50,14 +50,13 @@ namespace GuildMaster
             if (CharaStatusManager.Instance.s_memberCharaDic.ContainsKey(key))
             {
                 int nowLevel = CharaStatusManager.Instance.s_memberCharaDic[key].nowLevel;
-                this.textmeshList[0].text = DataBaseHolder_GuildMaster.Instance.GetCharactor(charaid).name;
-                // 0x12 is 18, which is adv_area_level_now.
-                this.textmeshList[0x12].text = nowLevel.ToString();
+                this.textmeshList[(int)TextMeshType.adv_area_charaname].text = DataBaseHolder_GuildMaster.Instance.GetCharactor(charaid).name;
+                this.textmeshList[(int)TextMeshType.adv_area_level_now].text = nowLevel.ToString();
                 // Maximum is the base value plus the extra value. For example, 100 + 20 gives 120.
                 int maxHp = CharaStatusManager.Instance.s_memberCharaDic[key].nowHpValue + CharaStatusManager.Instance.s_statusChangeValueDic[key].extHpValue;
-                this.textmeshList[2].text = maxHp.ToString();
+                this.textmeshList[(int)TextMeshType.adv_area_hp_max].text = maxHp.ToString();
                 int maxSp = CharaStatusManager.Instance.s_memberCharaDic[key].nowSpValue + CharaStatusManager.Instance.s_statusChangeValueDic[key].extSpValue;
-                this.textmeshList[4].text = maxSp.ToString();
+                this.textmeshList[(int)TextMeshType.adv_area_sp_max].text = maxSp.ToString();
                 // Current is the maximum minus damage, clamped to 0..max. For example, 120 - 150
                 // gives -30, shown as 0. Negative damage is capped at max.
                 int nowHp = maxHp - CharaStatusManager.Instance.s_damageStatus[key].damageHpValue;
@@ -78,8 +77,8 @@ namespace GuildMaster
                 {
                     nowSp = 0;
                 }
-                this.textmeshList[1].text = nowHp.ToString();
-                this.textmeshList[3].text = nowSp.ToString();
+                this.textmeshList[(int)TextMeshType.adv_area_hp_now].text = nowHp.ToString();
+                this.textmeshList[(int)TextMeshType.adv_area_sp_now].text = nowSp.ToString();
                 CharaStatus.S_StatusChangeValue changeValue = CharaStatusManager.Instance.s_statusChangeValueDic[key];
                 int atk = changeValue.extAtkValue;
                 int def = changeValue.extDefValue;
@@ -193,17 +192,17 @@ namespace GuildMaster
                 {
                     dark = 0;
                 }
-                this.textmeshList[5].text = atk.ToString();
-                this.textmeshList[6].text = def.ToString();
-                this.textmeshList[7].text = spd.ToString();
-                this.textmeshList[8].text = res.ToString();
-                this.textmeshList[9].text = prs.ToString();
-                this.textmeshList[10].text = mrs.ToString();
-                this.textmeshList[11].text = fire.ToString();
-                this.textmeshList[12].text = water.ToString();
-                this.textmeshList[13].text = thunder.ToString();
-                this.textmeshList[14].text = light.ToString();
-                this.textmeshList[15].text = dark.ToString();
+                this.textmeshList[(int)TextMeshType.adv_area_atk_max].text = atk.ToString();
+                this.textmeshList[(int)TextMeshType.adv_area_def_max].text = def.ToString();
+                this.textmeshList[(int)TextMeshType.adv_area_spd_max].text = spd.ToString();
+                this.textmeshList[(int)TextMeshType.adv_area_res_max].text = res.ToString();
+                this.textmeshList[(int)TextMeshType.adv_area_prs_max].text = prs.ToString();
+                this.textmeshList[(int)TextMeshType.adv_area_mrs_max].text = mrs.ToString();
+                this.textmeshList[(int)TextMeshType.adv_area_fire_max].text = fire.ToString();
+                this.textmeshList[(int)TextMeshType.adv_area_water_max].text = water.ToString();
+                this.textmeshList[(int)TextMeshType.adv_area_thunder_max].text = thunder.ToString();
+                this.textmeshList[(int)TextMeshType.adv_area_light_max].text = light.ToString();
+                this.textmeshList[(int)TextMeshType.adv_area_dark_max].text = dark.ToString();
                 G_FontSetting gFontSetting = DataBaseHolder_GuildMaster.Instance.GetGFontSetting("adv02_area_level_now");
                 // Below level 50 the level uses fontcolor and shows exp now and next. From 50 up
                 // it uses fontcolor_off and the exp fields are blank.
@@ -211,18 +210,17 @@ namespace GuildMaster
                 {
                     Color color;
                     ColorUtility.TryParseHtmlString(gFontSetting.fontcolor, out color);
-                    this.textmeshList[0x12].color = color;
-                    // 0x10 is 16 (adv_area_exp_now) and 0x11 is 17 (adv_area_exp_max).
-                    this.textmeshList[0x10].text = CharaStatusManager.Instance.s_memberCharaDic[key].nowExpValue.ToString();
-                    this.textmeshList[0x11].text = CharaStatusManager.Instance.s_memberCharaDic[key].nextExpValue.ToString();
+                    this.textmeshList[(int)TextMeshType.adv_area_level_now].color = color;
+                    this.textmeshList[(int)TextMeshType.adv_area_exp_now].text = CharaStatusManager.Instance.s_memberCharaDic[key].nowExpValue.ToString();
+                    this.textmeshList[(int)TextMeshType.adv_area_exp_max].text = CharaStatusManager.Instance.s_memberCharaDic[key].nextExpValue.ToString();
                 }
                 else
                 {
                     Color colorOff;
                     ColorUtility.TryParseHtmlString(gFontSetting.fontcolor_off, out colorOff);
-                    this.textmeshList[0x12].color = colorOff;
-                    this.textmeshList[0x10].text = string.Empty;
-                    this.textmeshList[0x11].text = string.Empty;
+                    this.textmeshList[(int)TextMeshType.adv_area_level_now].color = colorOff;
+                    this.textmeshList[(int)TextMeshType.adv_area_exp_now].text = string.Empty;
+                    this.textmeshList[(int)TextMeshType.adv_area_exp_max].text = string.Empty;
                 }
                 // Combat skill icons are appended to whatever is already under adv_area_combskill,
                 // so ItemOnExit has to clear them between hovers.

@@ -73,16 +73,15 @@ namespace GuildMaster
         public override void Initialize(DetailWindowParam param)
         {
             windowType = WindowType.ParamShow; 
-            // Index 1 is area_info_icon. Indices 3, 4 and 5 are infoicon1 to infoicon3, and the
-            // third is always hidden here.
-            uiimageList[1].ChangeSprite(param.info_icon_image);//アイコン画像の変更
-            uiimageList[3].ChangeSprite(param.infoIcon1_image);//アイコン画像の変更
-            uiimageList[4].ChangeSprite(param.infoIcon2_image);//アイコン画像の変更
-            textmeshList[0].text = param.showName;//施設詳細だから、施設名称を出す
-            uiimageList[5].SetActive(false);
+            // The third info icon is always hidden here.
+            uiimageList[(int)UIImageType.adv02_area_info_icon].ChangeSprite(param.info_icon_image);//アイコン画像の変更
+            uiimageList[(int)UIImageType.adv02_area_infoicon1].ChangeSprite(param.infoIcon1_image);//アイコン画像の変更
+            uiimageList[(int)UIImageType.adv02_area_infoicon2].ChangeSprite(param.infoIcon2_image);//アイコン画像の変更
+            textmeshList[(int)TextMeshType.adv02_area_info_name].text = param.showName;//施設詳細だから、施設名称を出す
+            uiimageList[(int)UIImageType.adv02_area_infoicon3].SetActive(false);
             //施設詳細の力を持たせるやつでメンバーの時はこれつかえない
-            textmeshList[7].gameObject.SetActive(false);
-            textmeshList[10].gameObject.SetActive(false);
+            textmeshList[(int)TextMeshType.adv02_area_info_required3].gameObject.SetActive(false);
+            textmeshList[(int)TextMeshType.adv02_area_info_all3].gameObject.SetActive(false);
 
             // The order matches TextMeshType: name, four detail texts, three required values, then
             // three pay values. The count, 11, must stay equal to the text count.
