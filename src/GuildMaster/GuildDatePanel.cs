@@ -93,9 +93,9 @@ namespace GuildMaster
                 buttonList[i].onUp.AddListener(() => { NormalButtonClick(upSe); });
             }
                
-                // Button 0 is gild_btn_nextweek. This listener is added on top of the click sound
+                // This listener is added on top of the click sound
                 // registered in the loop.
-                buttonList[0].onUp.AddListener(() => { ShowDialogNextWkkeMessage(); });
+                buttonList[(int)ButtonType.gild_btn_nextweek].onUp.AddListener(() => { ShowDialogNextWkkeMessage(); });
 
 
             var trans3 = FindChild(gameObject, "Text");

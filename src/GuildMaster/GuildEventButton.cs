@@ -121,15 +121,15 @@ namespace GuildMaster
             if (m_guildEventChara.ContainsKey(gildEventList[0].Value.sortCharaId))
             {
                 // Slot 0 is shown without the dispatch and dismissal check that slots 1 to 4 make.
-                buttonList[0].SetupComponent("chara/" + GuildStatusManager.Instance.s_guildEventChara[gildEventList[0].Value.sortCharaId].eventCharaIcon);
+                buttonList[(int)ButtonType.gild_area_eventchara1].SetupComponent("chara/" + GuildStatusManager.Instance.s_guildEventChara[gildEventList[0].Value.sortCharaId].eventCharaIcon);
                 // Clears every earlier onUp listener, including the click sound from Initialize,
                 // so repeated ParamSet calls do not stack handlers.
-                buttonList[0].onUp.RemoveAllListeners();
-                buttonList[0].onUp.AddListener(() =>
+                buttonList[(int)ButtonType.gild_area_eventchara1].onUp.RemoveAllListeners();
+                buttonList[(int)ButtonType.gild_area_eventchara1].onUp.AddListener(() =>
                 {
                     ClickCharaIcon(obj, gildEventList[0].Value.sortCharaId);
                 });
-                buttonList[0].SetActive(true);
+                buttonList[(int)ButtonType.gild_area_eventchara1].SetActive(true);
 
                 // For slot 0, the story button shows when a script file is set and eventDispFlag
                 // is 1. A flag other than 1 or an empty script file hides it.
@@ -137,10 +137,10 @@ namespace GuildMaster
                 {
                     if (m_guildEventChara[gildEventList[0].Value.sortCharaId].eventDispFlag == 1)
                     {
-                        buttonList[5].SetActive(true);
-                        buttonList[5].onUp.RemoveAllListeners();
+                        buttonList[(int)ButtonType.gild_area_eventblowoff1].SetActive(true);
+                        buttonList[(int)ButtonType.gild_area_eventblowoff1].onUp.RemoveAllListeners();
 
-                        buttonList[5].onUp.AddListener(() =>
+                        buttonList[(int)ButtonType.gild_area_eventblowoff1].onUp.AddListener(() =>
                         {
                             if (onceFlag)
                             {
@@ -167,7 +167,7 @@ namespace GuildMaster
                     }
                     else
                     {
-                        buttonList[5].SetActive(false);
+                        buttonList[(int)ButtonType.gild_area_eventblowoff1].SetActive(false);
                     }
                 }
                 else
@@ -177,8 +177,8 @@ namespace GuildMaster
             }
             else
             {
-                buttonList[0].SetActive(false);
-                buttonList[5].SetActive(false);
+                buttonList[(int)ButtonType.gild_area_eventchara1].SetActive(false);
+                buttonList[(int)ButtonType.gild_area_eventblowoff1].SetActive(false);
             }
             //========================
 
@@ -195,23 +195,23 @@ namespace GuildMaster
                 // dismissed. Otherwise both buttons of the slot are hidden.
                 if (isdispatch == 0 && isdismis == 0)
                 {
-                    buttonList[1].SetupComponent("chara/" + GuildStatusManager.Instance.s_guildEventChara[gildEventList[1].Value.sortCharaId].eventCharaIcon);
-                    buttonList[1].onUp.RemoveAllListeners();
-                    buttonList[1].onUp.AddListener(() =>
+                    buttonList[(int)ButtonType.gild_area_eventchara2].SetupComponent("chara/" + GuildStatusManager.Instance.s_guildEventChara[gildEventList[1].Value.sortCharaId].eventCharaIcon);
+                    buttonList[(int)ButtonType.gild_area_eventchara2].onUp.RemoveAllListeners();
+                    buttonList[(int)ButtonType.gild_area_eventchara2].onUp.AddListener(() =>
                     {
                         ClickCharaIcon(obj, gildEventList[1].Value.sortCharaId);
                     });
-                    buttonList[1].SetActive(true);
+                    buttonList[(int)ButtonType.gild_area_eventchara2].SetActive(true);
                     // For slots 1 to 4, an empty script file hides the story button, while an
                     // eventDispFlag other than 1 leaves it as it was.
                     if (m_guildEventChara[gildEventList[1].Value.sortCharaId].eventScriptFile != string.Empty)
                     {
                         if (m_guildEventChara[gildEventList[1].Value.sortCharaId].eventDispFlag == 1)
                         {
-                            buttonList[6].SetActive(true);
-                            buttonList[6].onUp.RemoveAllListeners();
+                            buttonList[(int)ButtonType.gild_area_eventblowoff2].SetActive(true);
+                            buttonList[(int)ButtonType.gild_area_eventblowoff2].onUp.RemoveAllListeners();
 
-                            buttonList[6].onUp.AddListener(() =>
+                            buttonList[(int)ButtonType.gild_area_eventblowoff2].onUp.AddListener(() =>
                             {
                                 if (onceFlag)
                                 {
@@ -232,47 +232,47 @@ namespace GuildMaster
                     }
                     else
                     {
-                        buttonList[6].SetActive(false);
+                        buttonList[(int)ButtonType.gild_area_eventblowoff2].SetActive(false);
                     }
                 }
                 else
                 {
-                    buttonList[1].SetActive(false);
-                    buttonList[6].SetActive(false);
+                    buttonList[(int)ButtonType.gild_area_eventchara2].SetActive(false);
+                    buttonList[(int)ButtonType.gild_area_eventblowoff2].SetActive(false);
                 }
             }
             else
             {
-                buttonList[1].SetActive(false);
-                buttonList[6].SetActive(false);
+                buttonList[(int)ButtonType.gild_area_eventchara2].SetActive(false);
+                buttonList[(int)ButtonType.gild_area_eventblowoff2].SetActive(false);
             }
             //============================
 
             //===EventChara3Ver===
             if (m_guildEventChara.ContainsKey(gildEventList[2].Value.sortCharaId))
             {
-                // Same rules as slot 1, for icon 2 and story button 7.
+                // Same rules as slot 1, for gild_area_eventchara3 and gild_area_eventblowoff3.
                 var tem = gildEventList[2].Value;
                 string tempstr = tem.sortMemberId.ToString() + tem.sortCharaId.ToString();
                 int isdispatch = CharaStatusManager.Instance.s_memberCharaDic[tempstr].isDispatch;
                 int isdismis = CharaStatusManager.Instance.s_memberCharaDic[tempstr].dismissFlag;
                 if (isdispatch == 0 && isdismis == 0)
                 {
-                    buttonList[2].SetupComponent("chara/" + GuildStatusManager.Instance.s_guildEventChara[gildEventList[2].Value.sortCharaId].eventCharaIcon);
-                    buttonList[2].onUp.RemoveAllListeners();
-                    buttonList[2].onUp.AddListener(() =>
+                    buttonList[(int)ButtonType.gild_area_eventchara3].SetupComponent("chara/" + GuildStatusManager.Instance.s_guildEventChara[gildEventList[2].Value.sortCharaId].eventCharaIcon);
+                    buttonList[(int)ButtonType.gild_area_eventchara3].onUp.RemoveAllListeners();
+                    buttonList[(int)ButtonType.gild_area_eventchara3].onUp.AddListener(() =>
                     {
                         ClickCharaIcon(obj, gildEventList[2].Value.sortCharaId);
                     });
-                    buttonList[2].SetActive(true);
+                    buttonList[(int)ButtonType.gild_area_eventchara3].SetActive(true);
                     if (m_guildEventChara[gildEventList[2].Value.sortCharaId].eventScriptFile != string.Empty)
                     {
                         if (m_guildEventChara[gildEventList[2].Value.sortCharaId].eventDispFlag == 1)
                         {
-                            buttonList[7].SetActive(true);
-                            buttonList[7].onUp.RemoveAllListeners();
+                            buttonList[(int)ButtonType.gild_area_eventblowoff3].SetActive(true);
+                            buttonList[(int)ButtonType.gild_area_eventblowoff3].onUp.RemoveAllListeners();
 
-                            buttonList[7].onUp.AddListener(() =>
+                            buttonList[(int)ButtonType.gild_area_eventblowoff3].onUp.AddListener(() =>
                             {
                                 if (onceFlag)
                                 {
@@ -293,49 +293,49 @@ namespace GuildMaster
                     }
                     else
                     {
-                        buttonList[7].SetActive(false);
+                        buttonList[(int)ButtonType.gild_area_eventblowoff3].SetActive(false);
                     }
                 }
                 else
                 {
-                    buttonList[2].SetActive(false);
-                    buttonList[7].SetActive(false);
+                    buttonList[(int)ButtonType.gild_area_eventchara3].SetActive(false);
+                    buttonList[(int)ButtonType.gild_area_eventblowoff3].SetActive(false);
                 }
             }
             else
             {
-                buttonList[2].SetActive(false);
-                buttonList[7].SetActive(false);
+                buttonList[(int)ButtonType.gild_area_eventchara3].SetActive(false);
+                buttonList[(int)ButtonType.gild_area_eventblowoff3].SetActive(false);
             }
             //============================
 
             //===EventChara4Ver===
             if (m_guildEventChara.ContainsKey(gildEventList[3].Value.sortCharaId))
             {
-                // Same rules as slot 1, for icon 3 and story button 8.
+                // Same rules as slot 1, for gild_area_eventchara4 and gild_area_eventblowoff4.
                 var tem = gildEventList[3].Value;
                 string tempstr = tem.sortMemberId.ToString() + tem.sortCharaId.ToString();
                 int isdispatch = CharaStatusManager.Instance.s_memberCharaDic[tempstr].isDispatch;
                 int isdismis = CharaStatusManager.Instance.s_memberCharaDic[tempstr].dismissFlag;
                 if (isdispatch == 0 && isdismis == 0)
                 {
-                    buttonList[3].SetupComponent("chara/" + GuildStatusManager.Instance.s_guildEventChara[gildEventList[3].Value.sortCharaId].eventCharaIcon);
-                    buttonList[3].onUp.RemoveAllListeners();
-                    buttonList[3].onUp.AddListener(() =>
+                    buttonList[(int)ButtonType.gild_area_eventchara4].SetupComponent("chara/" + GuildStatusManager.Instance.s_guildEventChara[gildEventList[3].Value.sortCharaId].eventCharaIcon);
+                    buttonList[(int)ButtonType.gild_area_eventchara4].onUp.RemoveAllListeners();
+                    buttonList[(int)ButtonType.gild_area_eventchara4].onUp.AddListener(() =>
                     {
                         ClickCharaIcon(obj, gildEventList[3].Value.sortCharaId);
                     });
-                    buttonList[3].SetActive(true);
+                    buttonList[(int)ButtonType.gild_area_eventchara4].SetActive(true);
 
 
                     if (m_guildEventChara[gildEventList[3].Value.sortCharaId].eventScriptFile != string.Empty)
                     {
                         if (m_guildEventChara[gildEventList[3].Value.sortCharaId].eventDispFlag == 1)
                         {
-                            buttonList[8].SetActive(true);
-                            buttonList[8].onUp.RemoveAllListeners();
+                            buttonList[(int)ButtonType.gild_area_eventblowoff4].SetActive(true);
+                            buttonList[(int)ButtonType.gild_area_eventblowoff4].onUp.RemoveAllListeners();
 
-                            buttonList[8].onUp.AddListener(() =>
+                            buttonList[(int)ButtonType.gild_area_eventblowoff4].onUp.AddListener(() =>
                             {
                                 if (onceFlag)
                                 {
@@ -356,26 +356,26 @@ namespace GuildMaster
                     }
                     else
                     {
-                        buttonList[8].SetActive(false);
+                        buttonList[(int)ButtonType.gild_area_eventblowoff4].SetActive(false);
                     }
                 }
                 else
                 {
-                    buttonList[3].SetActive(false);
-                    buttonList[8].SetActive(false);
+                    buttonList[(int)ButtonType.gild_area_eventchara4].SetActive(false);
+                    buttonList[(int)ButtonType.gild_area_eventblowoff4].SetActive(false);
                 }
             }
             else
             {
-                buttonList[3].SetActive(false);
-                buttonList[8].SetActive(false);
+                buttonList[(int)ButtonType.gild_area_eventchara4].SetActive(false);
+                buttonList[(int)ButtonType.gild_area_eventblowoff4].SetActive(false);
             }
             //============================
 
             //===EventChara5Ver===
             if (m_guildEventChara.ContainsKey(gildEventList[4].Value.sortCharaId))
             {
-                // Same rules as slot 1, for icon 4 and story button 9.
+                // Same rules as slot 1, for gild_area_eventchara5 and gild_area_eventblowoff5.
                 var tem = gildEventList[4].Value;
                 string tempstr = tem.sortMemberId.ToString() + tem.sortCharaId.ToString();
                 int isdispatch = CharaStatusManager.Instance.s_memberCharaDic[tempstr].isDispatch;
@@ -383,21 +383,21 @@ namespace GuildMaster
                 if (isdispatch == 0 && isdismis == 0)
                 {
 
-                    buttonList[4].SetupComponent("chara/" + GuildStatusManager.Instance.s_guildEventChara[gildEventList[4].Value.sortCharaId].eventCharaIcon);
-                    buttonList[4].onUp.RemoveAllListeners();
-                    buttonList[4].onUp.AddListener(() =>
+                    buttonList[(int)ButtonType.gild_area_eventchara5].SetupComponent("chara/" + GuildStatusManager.Instance.s_guildEventChara[gildEventList[4].Value.sortCharaId].eventCharaIcon);
+                    buttonList[(int)ButtonType.gild_area_eventchara5].onUp.RemoveAllListeners();
+                    buttonList[(int)ButtonType.gild_area_eventchara5].onUp.AddListener(() =>
                     {
                         ClickCharaIcon(obj, gildEventList[4].Value.sortCharaId);
                     });
-                    buttonList[4].SetActive(true);
+                    buttonList[(int)ButtonType.gild_area_eventchara5].SetActive(true);
                     if (m_guildEventChara[gildEventList[4].Value.sortCharaId].eventScriptFile != string.Empty)
                     {
                         if (m_guildEventChara[gildEventList[4].Value.sortCharaId].eventDispFlag == 1)
                         {
-                            buttonList[9].SetActive(true);
-                            buttonList[9].onUp.RemoveAllListeners();
+                            buttonList[(int)ButtonType.gild_area_eventblowoff5].SetActive(true);
+                            buttonList[(int)ButtonType.gild_area_eventblowoff5].onUp.RemoveAllListeners();
 
-                            buttonList[9].onUp.AddListener(() =>
+                            buttonList[(int)ButtonType.gild_area_eventblowoff5].onUp.AddListener(() =>
                             {
                                 if (onceFlag)
                                 {
@@ -418,19 +418,19 @@ namespace GuildMaster
                     }
                     else
                     {
-                        buttonList[9].SetActive(false);
+                        buttonList[(int)ButtonType.gild_area_eventblowoff5].SetActive(false);
                     }
                 }
                 else
                 {
-                    buttonList[4].SetActive(false);
-                    buttonList[9].SetActive(false);
+                    buttonList[(int)ButtonType.gild_area_eventchara5].SetActive(false);
+                    buttonList[(int)ButtonType.gild_area_eventblowoff5].SetActive(false);
                 }
             }
             else
             {
-                buttonList[4].SetActive(false);
-                buttonList[9].SetActive(false);
+                buttonList[(int)ButtonType.gild_area_eventchara5].SetActive(false);
+                buttonList[(int)ButtonType.gild_area_eventblowoff5].SetActive(false);
             }
             //============================
         }
@@ -484,8 +484,8 @@ namespace GuildMaster
                 // Either flag at 1 hides both the icon and its story button.
                 if (isdispatch == 1 ||isdismis == 1)
                 {
-                    buttonList[1].SetActive(false);
-                    buttonList[6].SetActive(false);
+                    buttonList[(int)ButtonType.gild_area_eventchara2].SetActive(false);
+                    buttonList[(int)ButtonType.gild_area_eventblowoff2].SetActive(false);
                 }
 
             }
@@ -498,8 +498,8 @@ namespace GuildMaster
                 int isdismis = CharaStatusManager.Instance.s_memberCharaDic[tempstr].dismissFlag;
                 if (isdispatch == 1 ||isdismis == 1)
                 {
-                    buttonList[2].SetActive(false);
-                    buttonList[7].SetActive(false);
+                    buttonList[(int)ButtonType.gild_area_eventchara3].SetActive(false);
+                    buttonList[(int)ButtonType.gild_area_eventblowoff3].SetActive(false);
                 }
 
             }
@@ -512,8 +512,8 @@ namespace GuildMaster
                 int isdismis = CharaStatusManager.Instance.s_memberCharaDic[tempstr].dismissFlag;
                 if (isdispatch == 1 ||isdismis == 1)
                 {
-                    buttonList[3].SetActive(false);
-                    buttonList[8].SetActive(false);
+                    buttonList[(int)ButtonType.gild_area_eventchara4].SetActive(false);
+                    buttonList[(int)ButtonType.gild_area_eventblowoff4].SetActive(false);
                 }
             }
 
@@ -525,8 +525,8 @@ namespace GuildMaster
                 int isdismis = CharaStatusManager.Instance.s_memberCharaDic[tempstr].dismissFlag;
                 if (isdispatch == 1 || isdismis == 1)
                 {
-                    buttonList[4].SetActive(false);
-                    buttonList[9].SetActive(false);
+                    buttonList[(int)ButtonType.gild_area_eventchara5].SetActive(false);
+                    buttonList[(int)ButtonType.gild_area_eventblowoff5].SetActive(false);
                 }
             }
 

@@ -89,12 +89,12 @@ namespace GuildMaster
         {
             // This needs at least six text children, and it needs all six resource keys in
             // s_guildResourceItem. A missing key throws on the dictionary lookup.
-            textmeshList[0].text = GuildStatusManager.Instance.s_guildResourceItem["R_金"].resouceValue.ToString();
-            textmeshList[1].text = GuildStatusManager.Instance.s_guildResourceItem["R_鉱石"].resouceValue.ToString();
-            textmeshList[2].text = GuildStatusManager.Instance.s_guildResourceItem["R_マナ"].resouceValue.ToString();
-            textmeshList[3].text = GuildStatusManager.Instance.s_guildResourceItem["R_資材"].resouceValue.ToString();
-            textmeshList[4].text = GuildStatusManager.Instance.s_guildResourceItem["R_布"].resouceValue.ToString();
-            textmeshList[5].text = GuildStatusManager.Instance.s_guildResourceItem["R_石材"].resouceValue.ToString();
+            textmeshList[(int)TextMeshType.gild_area_money].text = GuildStatusManager.Instance.s_guildResourceItem["R_金"].resouceValue.ToString();
+            textmeshList[(int)TextMeshType.gild_area_resource1].text = GuildStatusManager.Instance.s_guildResourceItem["R_鉱石"].resouceValue.ToString();
+            textmeshList[(int)TextMeshType.gild_area_resource2].text = GuildStatusManager.Instance.s_guildResourceItem["R_マナ"].resouceValue.ToString();
+            textmeshList[(int)TextMeshType.gild_area_resource3].text = GuildStatusManager.Instance.s_guildResourceItem["R_資材"].resouceValue.ToString();
+            textmeshList[(int)TextMeshType.gild_area_resource4].text = GuildStatusManager.Instance.s_guildResourceItem["R_布"].resouceValue.ToString();
+            textmeshList[(int)TextMeshType.gild_area_resource5].text = GuildStatusManager.Instance.s_guildResourceItem["R_石材"].resouceValue.ToString();
         }
     }
 }

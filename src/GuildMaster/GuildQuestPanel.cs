@@ -184,11 +184,11 @@ namespace GuildMaster
                 {
                     uiList[i].SetActive(true);
                 }
-                // uiList[0] (the top background) is moved to the row of the first order. With 3
+                // The top background is moved to the row of the first order. With 3
                 // orders and areaheight 40 it goes to y 80.
                 float areaHeight = DataBaseHolder_GuildMaster.Instance.GetGUigis("gild_area_quest_order").areaheight;
                 Vector3 footPos = new Vector3(0,areaHeight* (orderQuest.Count-1));
-                uiList[0].SetPosition(footPos);
+                uiList[(int)UIImageType.gild_quest_top_bg].SetPosition(footPos);
             }
             else
             {

@@ -103,9 +103,8 @@ namespace GuildMaster
 			for ( int i = 0; i < uiList.Count; i++ )
 			{
 				string directory = LastDirectory;
-				// Index 1 is the shop's new-item badge, and its image comes from common/ instead
-				// of gild/.
-				if ( i == 1 )
+				// The shop's new-item badge takes its image from common/ instead of gild/.
+				if ( i == (int)UIImageType.glid_area_shop_added )
 				{
 					directory = "common/";
 				}
@@ -113,13 +112,13 @@ namespace GuildMaster
 			}
 
 			// クリックボタン
-			buttonList[0].onUp.AddListener(CharacterButton_Click);
-			buttonList[1].onUp.AddListener(PartyButton_Click);
-			buttonList[2].onUp.AddListener(ItemButton_Click);
-			buttonList[3].onUp.AddListener(ShopButton_Click);
-			buttonList[4].onUp.AddListener(QuestButton_Click);
-            buttonList[5].onUp.AddListener(SideQuestButton_Click);
-			buttonList[6].onUp.AddListener(() =>
+			buttonList[(int)ButtonType.gild_btn_character].onUp.AddListener(CharacterButton_Click);
+			buttonList[(int)ButtonType.gild_btn_party].onUp.AddListener(PartyButton_Click);
+			buttonList[(int)ButtonType.gild_btn_item].onUp.AddListener(ItemButton_Click);
+			buttonList[(int)ButtonType.gild_btn_shop].onUp.AddListener(ShopButton_Click);
+			buttonList[(int)ButtonType.gild_btn_quest].onUp.AddListener(QuestButton_Click);
+            buttonList[(int)ButtonType.gild_btn_sidequest].onUp.AddListener(SideQuestButton_Click);
+			buttonList[(int)ButtonType.gild_btn_dungeon].onUp.AddListener(() =>
 			{
 
                 string b = string.Empty;
@@ -217,7 +216,7 @@ namespace GuildMaster
 
 
         /// <summary>
-        /// This relies on uiList index 1 being the badge, so Initialize must run first.
+        /// This relies on uiList holding the badge, so Initialize must run first.
         /// </summary>
         public void SetActiveNewAddItemIcon(bool flag)
         {
