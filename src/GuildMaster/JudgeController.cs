@@ -25,9 +25,8 @@ namespace GuildMaster
         }
 
         /// <summary>
-        /// Same index mapping as the images. Initialize wires buttonList[0] to Judge_Action and
-        /// buttonList[1] to Judge_AfterAction, so judge_btn_go must stay first and judge_btn_ok
-        /// second.
+        /// Same index mapping as the images. Initialize wires judge_btn_go to Judge_Action and
+        /// judge_btn_ok to Judge_AfterAction.
         /// </summary>
         private enum ButtonType
         {
@@ -96,18 +95,18 @@ namespace GuildMaster
             this.detailWindow.Initialize();
             this.detailWindow.SetPosition(new UnityEngine.Vector3((float)DataBaseHolder_GuildMaster.Instance.GetGUigis("moredetail_area_item3").disp_x, (float)DataBaseHolder_GuildMaster.Instance.GetGUigis("moredetail_area_item3").disp_y));
 
-            this.buttonList[0].onUp.AddListener(this.Judge_Action);
-            this.buttonList[1].onUp.AddListener(this.Judge_AfterAction);
+            this.buttonList[(int)ButtonType.judge_btn_go].onUp.AddListener(this.Judge_Action);
+            this.buttonList[(int)ButtonType.judge_btn_ok].onUp.AddListener(this.Judge_AfterAction);
 
             // Only one button is shown at a time. With items in the backpack the player must press
             // go first, which swaps it for ok. With an empty backpack, ok is shown straight away.
             if (BattleSettingManager.Instance.s_backpackList.Count > 0)
             {
-                this.buttonList[1].SetActive(false);
+                this.buttonList[(int)ButtonType.judge_btn_ok].SetActive(false);
             }
             else
             {
-                this.buttonList[0].SetActive(false);
+                this.buttonList[(int)ButtonType.judge_btn_go].SetActive(false);
             }
 
             // Listeners go on every slot in the view, including slots past the backpack count.
@@ -500,8 +499,8 @@ namespace GuildMaster
             // items are revealed.
             this.isJudge = true;
 
-            this.buttonList[0].SetActive(false);
-            this.buttonList[1].SetActive(true);
+            this.buttonList[(int)ButtonType.judge_btn_go].SetActive(false);
+            this.buttonList[(int)ButtonType.judge_btn_ok].SetActive(true);
 
             // "judgment" falls back to the system SE lookup if no layout entry has that name.
             this.NormalButtonClick("judgment");

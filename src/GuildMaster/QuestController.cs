@@ -91,7 +91,7 @@ namespace GuildMaster
             for (int i = 0; i < buttonChildCount; i++)
             {
                 // Same rule as the image list: ButtonType order fixes the buttonList indexes, and
-                // OnDown relies on index 0 being quest_btn_order.
+                // OnDown relies on this for quest_btn_order.
                 buttonList.Add(FindChild(buttonCount_ParentType.gameObject, (ButtonType.GetName(typeof(ButtonType), i))).GetComponent<ButtonController>());
 
                 DBUtility_GuildMaster.Instance.UISetupFromDB(buttonList[i], directory, (ButtonType.GetName(typeof(ButtonType), i)));
@@ -149,8 +149,8 @@ namespace GuildMaster
             // No spacing between grid cells.
             scrollView.SetParam(areaWidth, new Vector2(space, space));
 
-            DBUtility_GuildMaster.Instance.UISetupFromDB(scrollView.ButtonList[0], "common/", "quest_bar_up");
-            DBUtility_GuildMaster.Instance.UISetupFromDB(scrollView.ButtonList[1], "common/", "quest_bar_down");
+            DBUtility_GuildMaster.Instance.UISetupFromDB(scrollView.ButtonList[(int)ScrollViewController.ButtonType.SCROLL_UP], "common/", "quest_bar_up");
+            DBUtility_GuildMaster.Instance.UISetupFromDB(scrollView.ButtonList[(int)ScrollViewController.ButtonType.SCROLL_DOWN], "common/", "quest_bar_down");
 
             scrollView.GetComponentInChildren<ScrollbarController>().SetPosition(DataBaseHolder_GuildMaster.Instance.GetGUigis("quest_area_scroll").disp_x, DataBaseHolder_GuildMaster.Instance.GetGUigis("quest_area_scroll").disp_y);
             scrollView.GetViewPort().SetPosition(DataBaseHolder_GuildMaster.Instance.GetGUigis(scrollNameStr).disp_x, DataBaseHolder_GuildMaster.Instance.GetGUigis(scrollNameStr).disp_y);
@@ -161,22 +161,22 @@ namespace GuildMaster
             List<KeyValuePair<int, QuestSaveData.S_QuestSet>> dictionary = QuestManager.Instance.s_questSet.ToList();
             radioButton = scrollView.GetContent().GetComponent<RadioButtonController>();
 
-            scrollView.ButtonList[0].onEnter.AddListener(() =>
+            scrollView.ButtonList[(int)ScrollViewController.ButtonType.SCROLL_UP].onEnter.AddListener(() =>
             {
                 NormalButtonSelect("quest_bar_up");
             });
 
-            scrollView.ButtonList[0].onUp.AddListener(() =>
+            scrollView.ButtonList[(int)ScrollViewController.ButtonType.SCROLL_UP].onUp.AddListener(() =>
             {
                 NormalButtonClick("quest_bar_up");
             });
 
-            scrollView.ButtonList[1].onEnter.AddListener(() =>
+            scrollView.ButtonList[(int)ScrollViewController.ButtonType.SCROLL_DOWN].onEnter.AddListener(() =>
             {
                 NormalButtonSelect("quest_bar_down");
             });
 
-            scrollView.ButtonList[1].onUp.AddListener(() =>
+            scrollView.ButtonList[(int)ScrollViewController.ButtonType.SCROLL_DOWN].onUp.AddListener(() =>
             {
                 NormalButtonClick("quest_bar_down");
             });
@@ -430,11 +430,11 @@ namespace GuildMaster
                 }
             }
 
-            // An ordered quest is selected as well, and the order button (index 0) is disabled.
+            // An ordered quest is selected as well, and the order button is disabled.
             if (QuestManager.Instance.s_questOrder.ContainsKey(questid))
             {
                 LoadSceneParam.Instance.selectQuestNumber = questid;
-                buttonList[0].SetInteractive(false);
+                buttonList[(int)ButtonType.quest_btn_order].SetInteractive(false);
             }
         }
 

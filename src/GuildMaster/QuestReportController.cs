@@ -82,9 +82,8 @@ namespace GuildMaster
                     NormalButtonClick(upSe);
                 });
             }
-            // Index 0 is goalquest_btn_ok. This handler is added after that button's click-sound
-            // listener.
-            buttonList[0].onUp.AddListener(OkButton_Click);
+            // This handler is added after goalquest_btn_ok's click-sound listener.
+            buttonList[(int)ButtonType.goalquest_btn_ok].onUp.AddListener(OkButton_Click);
 
             //シーンのリスト化
             Transform textChild = FindChild(gameObject, "Canvas/Text");
@@ -178,8 +177,8 @@ namespace GuildMaster
         //金銭をセット
         void SetParam()
         {
-            // Slot 0 shows the money currently held, before this report's rewards are paid.
-            textmeshList[0].text = GuildStatusManager.Instance.s_guildResourceItem["R_金"].resouceValue.ToString();
+            // The money currently held, before this report's rewards are paid.
+            textmeshList[(int)TextMeshType.goalquest_area_money].text = GuildStatusManager.Instance.s_guildResourceItem["R_金"].resouceValue.ToString();
 
             // Quests missing from d_questList add 0. For example, rewards of 300 and 500 show as
             // 800.
@@ -192,7 +191,7 @@ namespace GuildMaster
                 }
             }
 
-            textmeshList[1].text = sumQuestReward.ToString();
+            textmeshList[(int)TextMeshType.goalquest_area_money_count].text = sumQuestReward.ToString();
         }
 
         //シーンの更新処理

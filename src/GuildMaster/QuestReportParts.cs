@@ -82,11 +82,11 @@ namespace GuildMaster
         {
             // questid must be a key in d_questList, or this indexer throws. The text slots follow
             // the TextMeshType order.
-            textmeshList[0].text = QuestManager.Instance.d_questList[questid].questShowName;
-            textmeshList[1].text = QuestManager.Instance.d_questList[questid].questInfoText;
-            textmeshList[2].text = QuestManager.Instance.d_questList[questid].questFloorText;
-            textmeshList[3].text = QuestManager.Instance.d_questList[questid].questGoalText;
-            textmeshList[4].text = QuestManager.Instance.d_questList[questid].questRewardValue.ToString();
+            textmeshList[(int)TextMeshType.goalquest_area_info_name].text = QuestManager.Instance.d_questList[questid].questShowName;
+            textmeshList[(int)TextMeshType.goalquest_area_description].text = QuestManager.Instance.d_questList[questid].questInfoText;
+            textmeshList[(int)TextMeshType.goalquest_area_info_floor].text = QuestManager.Instance.d_questList[questid].questFloorText;
+            textmeshList[(int)TextMeshType.goalquest_area_info_require].text = QuestManager.Instance.d_questList[questid].questGoalText;
+            textmeshList[(int)TextMeshType.goalquest_area_reward].text = QuestManager.Instance.d_questList[questid].questRewardValue.ToString();
 
 
             string iconStr1 = QuestManager.Instance.d_questList[questid].questIconImage1;
@@ -94,12 +94,11 @@ namespace GuildMaster
             string iconStr3 = QuestManager.Instance.d_questList[questid].questIconImage3;
             string iconStr4 = QuestManager.Instance.d_questList[questid].questIconImage4;
 
-            // Indices 2 to 5 are goalquest_area_info_icon01 to icon04 in UIImageType order. Each
-            // icon name is a sprite path under "common/".
-            uiList[2].ChangeSprite("common/" + iconStr1);
-            uiList[3].ChangeSprite("common/" + iconStr2);
-            uiList[4].ChangeSprite("common/" + iconStr3);
-            uiList[5].ChangeSprite("common/" + iconStr4);
+            // Each icon name is a sprite path under "common/".
+            uiList[(int)UIImageType.goalquest_area_info_icon01].ChangeSprite("common/" + iconStr1);
+            uiList[(int)UIImageType.goalquest_area_info_icon02].ChangeSprite("common/" + iconStr2);
+            uiList[(int)UIImageType.goalquest_area_info_icon03].ChangeSprite("common/" + iconStr3);
+            uiList[(int)UIImageType.goalquest_area_info_icon04].ChangeSprite("common/" + iconStr4);
 
         }
     }

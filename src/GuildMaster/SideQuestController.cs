@@ -140,9 +140,9 @@ namespace GuildMaster
                 this.buttonList[i].onUp.AddListener(() => NormalButtonClick(se));
             }
             // Fixed handlers rely on buttonList following ButtonType order.
-            this.buttonList[0].onUp.AddListener(OrderButton_Click);
-            this.buttonList[1].onUp.AddListener(ScrollTopButton_Click);
-            this.buttonList[2].onUp.AddListener(ScrollBottomButton_Click);
+            this.buttonList[(int)ButtonType.sidequest_btn_order].onUp.AddListener(OrderButton_Click);
+            this.buttonList[(int)ButtonType.sidequest_scroll_top].onUp.AddListener(ScrollTopButton_Click);
+            this.buttonList[(int)ButtonType.sidequest_scroll_bottom].onUp.AddListener(ScrollBottomButton_Click);
 
             // テキストコントローラ一括取得
             this.FindChild(this.gameObject, "Canvas/Text").GetComponentsInChildren<TMPro.TextMeshProUGUI>(textmeshList);
@@ -171,8 +171,8 @@ namespace GuildMaster
             int pd = 0;
             scrollView.SetParam(WindowUisAmount, new Vector2(pd, pd));
 
-            DBUtility_GuildMaster.Instance.UISetupFromDB(scrollView.ButtonList[0], "common/", "sidequest_bar_up");
-            DBUtility_GuildMaster.Instance.UISetupFromDB(scrollView.ButtonList[1], "common/", "sidequest_bar_down");
+            DBUtility_GuildMaster.Instance.UISetupFromDB(scrollView.ButtonList[(int)CaltaDex.UI.ScrollViewController.ButtonType.SCROLL_UP], "common/", "sidequest_bar_up");
+            DBUtility_GuildMaster.Instance.UISetupFromDB(scrollView.ButtonList[(int)CaltaDex.UI.ScrollViewController.ButtonType.SCROLL_DOWN], "common/", "sidequest_bar_down");
 
             // スクロールバーの位置調整
             scrollView.GetComponentInChildren<CaltaDex.UI.ScrollbarController>().SetPosition(DataBaseHolder_GuildMaster.Instance.GetGUigis(("quest_area_scroll")).disp_x,
@@ -189,10 +189,10 @@ namespace GuildMaster
 
             //ボタンイベント追加
             scrollView.ScrollbarController.onEnter.AddListener(() => { if (scrollView.ScrollbarController.DragFlag == false) { NormalButtonSelect("shop_bar_nob"); } });
-            scrollView.ButtonList[0].onEnter.AddListener(() => NormalButtonSelect("shop_bar_up"));
-            scrollView.ButtonList[0].onUp.AddListener(() => NormalButtonClick("shop_bar_up"));
-            scrollView.ButtonList[1].onEnter.AddListener(() => NormalButtonSelect("shop_bar_down"));
-            scrollView.ButtonList[1].onUp.AddListener(() => NormalButtonClick("shop_bar_down"));
+            scrollView.ButtonList[(int)CaltaDex.UI.ScrollViewController.ButtonType.SCROLL_UP].onEnter.AddListener(() => NormalButtonSelect("shop_bar_up"));
+            scrollView.ButtonList[(int)CaltaDex.UI.ScrollViewController.ButtonType.SCROLL_UP].onUp.AddListener(() => NormalButtonClick("shop_bar_up"));
+            scrollView.ButtonList[(int)CaltaDex.UI.ScrollViewController.ButtonType.SCROLL_DOWN].onEnter.AddListener(() => NormalButtonSelect("shop_bar_down"));
+            scrollView.ButtonList[(int)CaltaDex.UI.ScrollViewController.ButtonType.SCROLL_DOWN].onUp.AddListener(() => NormalButtonClick("shop_bar_down"));
 
 
             //nコテンツレンダリング
@@ -310,7 +310,7 @@ namespace GuildMaster
             // not drawn.
             if (!QuestManager.Instance.s_sideQuestSet.ContainsKey(questid))
             {
-                this.buttonList[0].SetInteractive(false);
+                this.buttonList[(int)ButtonType.sidequest_btn_order].SetInteractive(false);
                 return;
             }
 
@@ -326,13 +326,13 @@ namespace GuildMaster
             {
                 i.text = string.Empty;
             }
-            if (this.uiimageList[6] != null)
+            if (this.uiimageList[(int)UIImageType.sidequest_area_info_icon01] != null)
             {
-                this.uiimageList[6].SetActive(false);
+                this.uiimageList[(int)UIImageType.sidequest_area_info_icon01].SetActive(false);
             }
-            if (this.uiimageList[7] != null)
+            if (this.uiimageList[(int)UIImageType.sidequest_area_info_icon03] != null)
             {
-                this.uiimageList[7].SetActive(false);
+                this.uiimageList[(int)UIImageType.sidequest_area_info_icon03].SetActive(false);
             }
             if (!QuestManager.Instance.s_sideQuestSet.ContainsKey(LoadSceneParam.Instance.selectSideQuestNumber))
             {
@@ -349,16 +349,16 @@ namespace GuildMaster
                 // until then beside the new ones.
                 Destroy(child.gameObject);
             }
-            this.textmeshList[1].text = QuestManager.Instance.d_sideQuestList[questid].sideQuestShowName;
-            this.textmeshList[0].text = QuestManager.Instance.d_sideQuestList[questid].sideQuestText;
-            this.textmeshList[2].text = QuestManager.Instance.d_sideQuestList[questid].sideQuestRewardValue.ToString();
+            this.textmeshList[(int)TextType.sidequest_area_info_name].text = QuestManager.Instance.d_sideQuestList[questid].sideQuestShowName;
+            this.textmeshList[(int)TextType.sidequest_area_description].text = QuestManager.Instance.d_sideQuestList[questid].sideQuestText;
+            this.textmeshList[(int)TextType.sidequest_area_reward].text = QuestManager.Instance.d_sideQuestList[questid].sideQuestRewardValue.ToString();
 
             string icon1 = QuestManager.Instance.d_sideQuestList[questid].sideQuestIconImage1;
             string icon2 = QuestManager.Instance.d_sideQuestList[questid].sideQuestIconImage2;
-            this.uiimageList[6].ChangeSprite("common/" + icon1);
-            this.uiimageList[7].ChangeSprite("common/" + icon2);
-            this.uiimageList[6].SetActive(true);
-            this.uiimageList[7].SetActive(true);
+            this.uiimageList[(int)UIImageType.sidequest_area_info_icon01].ChangeSprite("common/" + icon1);
+            this.uiimageList[(int)UIImageType.sidequest_area_info_icon03].ChangeSprite("common/" + icon2);
+            this.uiimageList[(int)UIImageType.sidequest_area_info_icon01].SetActive(true);
+            this.uiimageList[(int)UIImageType.sidequest_area_info_icon03].SetActive(true);
 
             string skill1 = QuestManager.Instance.d_sideQuestList[questid].sideQuestSkill1Icon;
             string skill2 = QuestManager.Instance.d_sideQuestList[questid].sideQuestSkill2Icon;
@@ -384,7 +384,7 @@ namespace GuildMaster
             int flag = QuestManager.Instance.s_sideQuestSet[questid].sideQuestClearFlag;
             if (flag == 1)
             {
-                this.buttonList[0].SetInteractive(false);
+                this.buttonList[(int)ButtonType.sidequest_btn_order].SetInteractive(false);
             }
             else
             {
@@ -394,7 +394,7 @@ namespace GuildMaster
                 int maxdispatchparty = GuildStatusManager.Instance.s_guildNowStatus.gildSideQuestValue;
                 if (dispatchpartyNow < maxdispatchparty)
                 {
-                    this.buttonList[0].SetInteractive(true);
+                    this.buttonList[(int)ButtonType.sidequest_btn_order].SetInteractive(true);
                 }
             }
         }
@@ -405,7 +405,7 @@ namespace GuildMaster
         public void UpdateScene()
         {
             // With no quest selected, the button is disabled again every frame.
-            if (this.radioButton.GetActiveToggleIndex() == -1) { this.buttonList[0].SetInteractive(false); }
+            if (this.radioButton.GetActiveToggleIndex() == -1) { this.buttonList[(int)ButtonType.sidequest_btn_order].SetInteractive(false); }
             else
             {
                 int dispatchpartyNow = QuestManager.Instance.s_sideQuestOrder.Count;
@@ -414,7 +414,7 @@ namespace GuildMaster
                 bool cleared = QuestManager.Instance.s_sideQuestSet.ContainsKey(selected) && QuestManager.Instance.s_sideQuestSet[selected].sideQuestClearFlag == 1;
                 if (dispatchpartyNow < maxdispatchparty && !cleared)
                 {
-                    this.buttonList[0].SetInteractive(true);
+                    this.buttonList[(int)ButtonType.sidequest_btn_order].SetInteractive(true);
                 }
             }
 

@@ -112,7 +112,7 @@ namespace GuildMaster
 			Transform transform = FindChild(gameObject, "Canvas/Image");
 			// Children are named by enum ordinal, not by their own names. So the hierarchy must
 			// have exactly as many children as UIImageType has members, and the indexes used later
-			// (2, 4, 9–16) follow the enum order.
+			// follow the enum order.
 			for (int i = 0; i < transform.childCount; i++)
 			{
 				uiList.Add(FindChild(transform.gameObject, Enum.GetName(typeof(UIImageType), i)).GetComponent<ImageController>());
@@ -137,7 +137,7 @@ namespace GuildMaster
 				});
 			}
 			// The OK handler is added after the generic click-sound listener of the same button.
-			buttonList[0].onUp.AddListener(OkButton_Click);
+			buttonList[(int)ButtonType.sidequestreport_btn_ok].onUp.AddListener(OkButton_Click);
 			Transform transform3 = FindChild(gameObject, "Canvas/Text");
 			// The indexes follow TextMeshType: 0 is the quest name, 1–4 are the exp lines per
 			// slot, and 5–10 are money, wood, cloth, stone, ore and quartz.
@@ -338,7 +338,7 @@ namespace GuildMaster
 			// Integer percentage. For example, 30 * 100 / 100 gives 30. A nextExpValue of 0 would
 			// divide by zero.
 			int enRouteValue = nowExpValue * 100 / nextExpValue;
-			sliderList[0].SetValue(enRouteValue);
+			sliderList[(int)SliderType.sidequestreport_bg_bar1].SetValue(enRouteValue);
 			int sliderValue = 0;
 			int stopSliderValue = 0;
 			bool stopFlag = false;
@@ -382,7 +382,7 @@ namespace GuildMaster
 					// for members already at level 50 or higher.
 					if (levelValue == 50)
 					{
-						sliderList[0].SetValue(0);
+						sliderList[(int)SliderType.sidequestreport_bg_bar1].SetValue(0);
 						break;
 					}
 					expKey = growType + levelValue;
@@ -429,7 +429,7 @@ namespace GuildMaster
 						sliderValue = stopSliderValue;
 					}
 				}
-				sliderList[0].SetValue(sliderValue);
+				sliderList[(int)SliderType.sidequestreport_bg_bar1].SetValue(sliderValue);
 				yield return new WaitForEndOfFrame();
 				if (stopSliderValue == sliderValue && stopFlag)
 				{
@@ -441,7 +441,7 @@ namespace GuildMaster
 			{
 				sliderValue = 0;
 			}
-			sliderList[0].SetValue(sliderValue);
+			sliderList[(int)SliderType.sidequestreport_bg_bar1].SetValue(sliderValue);
 			yield return null;
 		}
 
@@ -473,7 +473,7 @@ namespace GuildMaster
 			int totalExpValue = totalExp - differenceValue + nowExpValue;
 			int overValue = nowExpValue + totalExp;
 			int enRouteValue = nowExpValue * 100 / nextExpValue;
-			sliderList[1].SetValue(enRouteValue);
+			sliderList[(int)SliderType.sidequestreport_bg_bar2].SetValue(enRouteValue);
 			int sliderValue = 0;
 			int stopSliderValue = 0;
 			bool stopFlag = false;
@@ -507,7 +507,7 @@ namespace GuildMaster
 					levelValue++;
 					if (levelValue == 50)
 					{
-						sliderList[1].SetValue(0);
+						sliderList[(int)SliderType.sidequestreport_bg_bar2].SetValue(0);
 						break;
 					}
 					expKey = growType + levelValue;
@@ -547,7 +547,7 @@ namespace GuildMaster
 						sliderValue = stopSliderValue;
 					}
 				}
-				sliderList[1].SetValue(sliderValue);
+				sliderList[(int)SliderType.sidequestreport_bg_bar2].SetValue(sliderValue);
 				yield return new WaitForEndOfFrame();
 				if (stopSliderValue <= sliderValue && stopFlag)
 				{
@@ -558,7 +558,7 @@ namespace GuildMaster
 			{
 				sliderValue = 0;
 			}
-			sliderList[1].SetValue(sliderValue);
+			sliderList[(int)SliderType.sidequestreport_bg_bar2].SetValue(sliderValue);
 			yield return null;
 		}
 
@@ -590,7 +590,7 @@ namespace GuildMaster
 			int totalExpValue = totalExp - differenceValue + nowExpValue;
 			int overValue = nowExpValue + totalExp;
 			int enRouteValue = nowExpValue * 100 / nextExpValue;
-			sliderList[2].SetValue(enRouteValue);
+			sliderList[(int)SliderType.sidequestreport_bg_bar3].SetValue(enRouteValue);
 			int sliderValue = 0;
 			int stopSliderValue = 0;
 			bool stopFlag = false;
@@ -624,7 +624,7 @@ namespace GuildMaster
 					levelValue++;
 					if (levelValue == 50)
 					{
-						sliderList[2].SetValue(0);
+						sliderList[(int)SliderType.sidequestreport_bg_bar3].SetValue(0);
 						break;
 					}
 					expKey = growType + levelValue;
@@ -664,7 +664,7 @@ namespace GuildMaster
 						sliderValue = stopSliderValue;
 					}
 				}
-				sliderList[2].SetValue(sliderValue);
+				sliderList[(int)SliderType.sidequestreport_bg_bar3].SetValue(sliderValue);
 				yield return new WaitForEndOfFrame();
 				if (stopSliderValue <= sliderValue && stopFlag)
 				{
@@ -675,7 +675,7 @@ namespace GuildMaster
 			{
 				sliderValue = 0;
 			}
-			sliderList[2].SetValue(sliderValue);
+			sliderList[(int)SliderType.sidequestreport_bg_bar3].SetValue(sliderValue);
 			yield return null;
 		}
 
@@ -707,7 +707,7 @@ namespace GuildMaster
 			int totalExpValue = totalExp - differenceValue + nowExpValue;
 			int overValue = nowExpValue + totalExp;
 			int enRouteValue = nowExpValue * 100 / nextExpValue;
-			sliderList[3].SetValue(enRouteValue);
+			sliderList[(int)SliderType.sidequestreport_bg_bar4].SetValue(enRouteValue);
 			int sliderValue = 0;
 			int stopSliderValue = 0;
 			bool stopFlag = false;
@@ -741,7 +741,7 @@ namespace GuildMaster
 					levelValue++;
 					if (levelValue == 50)
 					{
-						sliderList[3].SetValue(0);
+						sliderList[(int)SliderType.sidequestreport_bg_bar4].SetValue(0);
 						break;
 					}
 					expKey = growType + levelValue;
@@ -781,7 +781,7 @@ namespace GuildMaster
 						sliderValue = stopSliderValue;
 					}
 				}
-				sliderList[3].SetValue(sliderValue);
+				sliderList[(int)SliderType.sidequestreport_bg_bar4].SetValue(sliderValue);
 				yield return new WaitForEndOfFrame();
 				if (stopSliderValue <= sliderValue && stopFlag)
 				{
@@ -792,7 +792,7 @@ namespace GuildMaster
 			{
 				sliderValue = 0;
 			}
-			sliderList[3].SetValue(sliderValue);
+			sliderList[(int)SliderType.sidequestreport_bg_bar4].SetValue(sliderValue);
 			yield return null;
 		}
 
@@ -836,23 +836,22 @@ namespace GuildMaster
 			}
 			// Every occupied slot shows the same gain unless that member is at level 50 or higher.
 			string text = "+" + QuestManager.Instance.d_sideQuestReport[id].reportSideQuestExpValue + "exp";
-			textmeshList[0].text = QuestManager.Instance.d_sideQuestReport[id].reportSideQuestShowName.ToString();
-			textmeshList[9].text = QuestManager.Instance.d_sideQuestReport[id].reportSideQuestOreValue.ToString();
-			textmeshList[10].text = QuestManager.Instance.d_sideQuestReport[id].reportSideQuestQuartzValue.ToString();
-			textmeshList[8].text = QuestManager.Instance.d_sideQuestReport[id].reportSideQuestStoneValue.ToString();
-			textmeshList[6].text = QuestManager.Instance.d_sideQuestReport[id].reportSideQuestWoodValue.ToString();
-			textmeshList[7].text = QuestManager.Instance.d_sideQuestReport[id].reportSideQuestClothValue.ToString();
-			textmeshList[5].text = QuestManager.Instance.d_sideQuestReport[id].reportSideQuestMoneyValue.ToString();
-			// uiList indexes follow UIImageType: 2 is the info icon, 4 the success stamp, 9–12 the
-			// portraits and 13–16 the item icons. Slot 16 shows the added item.
-			uiList[2].ChangeSprite("common/" + QuestManager.Instance.d_sideQuestReport[id].reportSideQuestIconImage1);
-			uiList[13].ChangeSprite("icon/" + QuestManager.Instance.d_sideQuestReport[id].reportSideQuestItem1Icon);
-			uiList[14].ChangeSprite("icon/" + QuestManager.Instance.d_sideQuestReport[id].reportSideQuestItem2Icon);
-			uiList[15].ChangeSprite("icon/" + QuestManager.Instance.d_sideQuestReport[id].reportSideQuestItem3Icon);
-			uiList[16].ChangeSprite("icon/" + QuestManager.Instance.d_sideQuestReport[id].reportSideQuestAddItemIcon);
+			textmeshList[(int)TextMeshType.sidequestreport_area_order_name].text = QuestManager.Instance.d_sideQuestReport[id].reportSideQuestShowName.ToString();
+			textmeshList[(int)TextMeshType.sidequestreport_area_ore].text = QuestManager.Instance.d_sideQuestReport[id].reportSideQuestOreValue.ToString();
+			textmeshList[(int)TextMeshType.sidequestreport_area_quartz].text = QuestManager.Instance.d_sideQuestReport[id].reportSideQuestQuartzValue.ToString();
+			textmeshList[(int)TextMeshType.sidequestreport_area_stone].text = QuestManager.Instance.d_sideQuestReport[id].reportSideQuestStoneValue.ToString();
+			textmeshList[(int)TextMeshType.sidequestreport_area_wood].text = QuestManager.Instance.d_sideQuestReport[id].reportSideQuestWoodValue.ToString();
+			textmeshList[(int)TextMeshType.sidequestreport_area_cloth].text = QuestManager.Instance.d_sideQuestReport[id].reportSideQuestClothValue.ToString();
+			textmeshList[(int)TextMeshType.sidequestreport_area_money].text = QuestManager.Instance.d_sideQuestReport[id].reportSideQuestMoneyValue.ToString();
+			// The fourth item icon shows the added item.
+			uiList[(int)UIImageType.sidequestreport_area_info_icon01].ChangeSprite("common/" + QuestManager.Instance.d_sideQuestReport[id].reportSideQuestIconImage1);
+			uiList[(int)UIImageType.sidequestreport_area_item1].ChangeSprite("icon/" + QuestManager.Instance.d_sideQuestReport[id].reportSideQuestItem1Icon);
+			uiList[(int)UIImageType.sidequestreport_area_item2].ChangeSprite("icon/" + QuestManager.Instance.d_sideQuestReport[id].reportSideQuestItem2Icon);
+			uiList[(int)UIImageType.sidequestreport_area_item3].ChangeSprite("icon/" + QuestManager.Instance.d_sideQuestReport[id].reportSideQuestItem3Icon);
+			uiList[(int)UIImageType.sidequestreport_area_item4].ChangeSprite("icon/" + QuestManager.Instance.d_sideQuestReport[id].reportSideQuestAddItemIcon);
 			if (isChara[0])
 			{
-				sliderList[0].SetActive(true);
+				sliderList[(int)SliderType.sidequestreport_bg_bar1].SetActive(true);
 				// The status key is the member id and the chara id joined as text. For example,
 				// member 3 and chara 12 give "312". The key must exist in s_memberCharaDic.
 				string key = PartySettingManager.Instance.s_currentSideQuest[id].member01Id.ToString() + PartySettingManager.Instance.s_currentSideQuest[id].dispathCharaId01.ToString();
@@ -869,7 +868,7 @@ namespace GuildMaster
 				}
 				string icon_party_big = DataBaseHolder_GuildMaster.Instance.GetCharactorImageDataRelation(PartySettingManager.Instance.s_currentSideQuest[id].dispathCharaId01).icon_party_big;
 				// The portrait comes either from the packed gameui.bin or from a loose PNG under
-				// StreamingAssets. It is loaded into the resource manager before uiList[9]
+				// StreamingAssets. It is loaded into the resource manager before sidequestreport_area_pset1
 				// switches to it.
 				if (mgr.CheckGameUigisSpriteBinFile())
 				{
@@ -885,26 +884,26 @@ namespace GuildMaster
 					string texturePath = Application.streamingAssetsPath + "/gameui/chara/" + icon_party_big + ".png";
 					mgr.Load(texturePath, -10);
 				}
-				uiList[9].ChangeSprite("chara/" + icon_party_big);
+				uiList[(int)UIImageType.sidequestreport_area_pset1].ChangeSprite("chara/" + icon_party_big);
 				if (nowLevel < 50)
 				{
-					textmeshList[1].text = text;
+					textmeshList[(int)TextMeshType.sidequestreport_area_exp1].text = text;
 				}
 				else
 				{
-					textmeshList[1].text = "+0exp";
+					textmeshList[(int)TextMeshType.sidequestreport_area_exp1].text = "+0exp";
 				}
 			}
 			else
 			{
 				// An empty slot hides its bar and clears its portrait and exp text.
-				sliderList[0].SetActive(false);
-				uiList[9].ChangeSprite(string.Empty);
-				textmeshList[1].text = string.Empty;
+				sliderList[(int)SliderType.sidequestreport_bg_bar1].SetActive(false);
+				uiList[(int)UIImageType.sidequestreport_area_pset1].ChangeSprite(string.Empty);
+				textmeshList[(int)TextMeshType.sidequestreport_area_exp1].text = string.Empty;
 			}
 			if (isChara[1])
 			{
-				sliderList[1].SetActive(true);
+				sliderList[(int)SliderType.sidequestreport_bg_bar2].SetActive(true);
 				string key2 = PartySettingManager.Instance.s_currentSideQuest[id].member02Id.ToString() + PartySettingManager.Instance.s_currentSideQuest[id].dispathCharaId02.ToString();
 				int nowLevel2 = CharaStatusManager.Instance.s_memberCharaDic[key2].nowLevel;
 				CharaStatus.S_MemberChara s_MemberChara2 = CharaStatusManager.Instance.s_memberCharaDic[key2];
@@ -930,25 +929,25 @@ namespace GuildMaster
 					string texturePath2 = Application.streamingAssetsPath + "/gameui/chara/" + icon_party_big2 + ".png";
 					mgr.Load(texturePath2, -10);
 				}
-				uiList[10].ChangeSprite("chara/" + icon_party_big2);
+				uiList[(int)UIImageType.sidequestreport_area_pset2].ChangeSprite("chara/" + icon_party_big2);
 				if (nowLevel2 < 50)
 				{
-					textmeshList[2].text = text;
+					textmeshList[(int)TextMeshType.sidequestreport_area_exp2].text = text;
 				}
 				else
 				{
-					textmeshList[2].text = "+0exp";
+					textmeshList[(int)TextMeshType.sidequestreport_area_exp2].text = "+0exp";
 				}
 			}
 			else
 			{
-				sliderList[1].SetActive(false);
-				uiList[10].ChangeSprite(string.Empty);
-				textmeshList[2].text = string.Empty;
+				sliderList[(int)SliderType.sidequestreport_bg_bar2].SetActive(false);
+				uiList[(int)UIImageType.sidequestreport_area_pset2].ChangeSprite(string.Empty);
+				textmeshList[(int)TextMeshType.sidequestreport_area_exp2].text = string.Empty;
 			}
 			if (isChara[2])
 			{
-				sliderList[2].SetActive(true);
+				sliderList[(int)SliderType.sidequestreport_bg_bar3].SetActive(true);
 				string key3 = PartySettingManager.Instance.s_currentSideQuest[id].member03Id.ToString() + PartySettingManager.Instance.s_currentSideQuest[id].dispathCharaId03.ToString();
 				int nowLevel3 = CharaStatusManager.Instance.s_memberCharaDic[key3].nowLevel;
 				CharaStatus.S_MemberChara s_MemberChara3 = CharaStatusManager.Instance.s_memberCharaDic[key3];
@@ -974,25 +973,25 @@ namespace GuildMaster
 					string texturePath3 = Application.streamingAssetsPath + "/gameui/chara/" + icon_party_big3 + ".png";
 					mgr.Load(texturePath3, -10);
 				}
-				uiList[11].ChangeSprite("chara/" + icon_party_big3);
+				uiList[(int)UIImageType.sidequestreport_area_pset3].ChangeSprite("chara/" + icon_party_big3);
 				if (nowLevel3 < 50)
 				{
-					textmeshList[3].text = text;
+					textmeshList[(int)TextMeshType.sidequestreport_area_exp3].text = text;
 				}
 				else
 				{
-					textmeshList[3].text = "+0exp";
+					textmeshList[(int)TextMeshType.sidequestreport_area_exp3].text = "+0exp";
 				}
 			}
 			else
 			{
-				sliderList[2].SetActive(false);
-				uiList[11].ChangeSprite(string.Empty);
-				textmeshList[3].text = string.Empty;
+				sliderList[(int)SliderType.sidequestreport_bg_bar3].SetActive(false);
+				uiList[(int)UIImageType.sidequestreport_area_pset3].ChangeSprite(string.Empty);
+				textmeshList[(int)TextMeshType.sidequestreport_area_exp3].text = string.Empty;
 			}
 			if (isChara[3])
 			{
-				sliderList[3].SetActive(true);
+				sliderList[(int)SliderType.sidequestreport_bg_bar4].SetActive(true);
 				string key4 = PartySettingManager.Instance.s_currentSideQuest[id].member04Id.ToString() + PartySettingManager.Instance.s_currentSideQuest[id].dispathCharaId04.ToString();
 				int nowLevel4 = CharaStatusManager.Instance.s_memberCharaDic[key4].nowLevel;
 				CharaStatus.S_MemberChara s_MemberChara4 = CharaStatusManager.Instance.s_memberCharaDic[key4];
@@ -1018,31 +1017,31 @@ namespace GuildMaster
 					string texturePath4 = Application.streamingAssetsPath + "/gameui/chara/" + icon_party_big4 + ".png";
 					mgr.Load(texturePath4, -10);
 				}
-				uiList[12].ChangeSprite("chara/" + icon_party_big4);
+				uiList[(int)UIImageType.sidequestreport_area_pset4].ChangeSprite("chara/" + icon_party_big4);
 				if (nowLevel4 < 50)
 				{
-					textmeshList[4].text = text;
+					textmeshList[(int)TextMeshType.sidequestreport_area_exp4].text = text;
 				}
 				else
 				{
-					textmeshList[4].text = "+0exp";
+					textmeshList[(int)TextMeshType.sidequestreport_area_exp4].text = "+0exp";
 				}
 			}
 			else
 			{
-				sliderList[3].SetActive(false);
-				uiList[12].ChangeSprite(string.Empty);
-				textmeshList[4].text = string.Empty;
+				sliderList[(int)SliderType.sidequestreport_bg_bar4].SetActive(false);
+				uiList[(int)UIImageType.sidequestreport_area_pset4].ChangeSprite(string.Empty);
+				textmeshList[(int)TextMeshType.sidequestreport_area_exp4].text = string.Empty;
 			}
 			// Flag 1 shows the great-success stamp and 0 the normal one. Any other value keeps the
 			// stamp from the previous report.
 			if (QuestManager.Instance.d_sideQuestReport[id].reportSideQuestAddSkillFlag == 1)
 			{
-				uiList[4].ChangeSprite("quest/greatsuccess");
+				uiList[(int)UIImageType.sidequestreport_area_success].ChangeSprite("quest/greatsuccess");
 			}
 			else if (QuestManager.Instance.d_sideQuestReport[id].reportSideQuestAddSkillFlag == 0)
 			{
-				uiList[4].ChangeSprite("quest/success");
+				uiList[(int)UIImageType.sidequestreport_area_success].ChangeSprite("quest/success");
 			}
 			QuestManager.Instance.ReportScreenDisplay(QuestManager.Instance.d_sideQuestReport[id]);
 			// Raised last, so OkButton_Click sees how many reports have already been shown.
