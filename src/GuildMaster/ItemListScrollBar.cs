@@ -86,8 +86,8 @@ namespace GuildMaster
             var iconW = DataBaseHolder_GuildMaster.Instance.GetGUigis("itemlist_area_item_thum").initial_value;
             itemlistScrollView.SetParam(intialScrollViewValue, new Vector2(iconW, iconW));
 
-            DBUtility_GuildMaster.Instance.UISetupFromDB(itemlistScrollView.ButtonList[0], "common/", "itemlist_bar_up");
-            DBUtility_GuildMaster.Instance.UISetupFromDB(itemlistScrollView.ButtonList[1], "common/", "itemlist_bar_down");
+            DBUtility_GuildMaster.Instance.UISetupFromDB(itemlistScrollView.ButtonList[(int)ScrollViewController.ButtonType.SCROLL_UP], "common/", "itemlist_bar_up");
+            DBUtility_GuildMaster.Instance.UISetupFromDB(itemlistScrollView.ButtonList[(int)ScrollViewController.ButtonType.SCROLL_DOWN], "common/", "itemlist_bar_down");
             itemlistScrollView.GetComponentInChildren<ScrollbarController>().SetPosition(DataBaseHolder_GuildMaster.Instance.GetGUigis("itemlist_area_scroll").disp_x, DataBaseHolder_GuildMaster.Instance.GetGUigis("itemlist_area_scroll").disp_y);
             itemlistScrollView.GetViewPort().SetPosition(DataBaseHolder_GuildMaster.Instance.GetGUigis("itemlist_area_list_view").disp_x, DataBaseHolder_GuildMaster.Instance.GetGUigis("itemlist_area_list_view").disp_y);
 

@@ -116,23 +116,23 @@ namespace GuildMaster
             // name needs a matching bottom name.
             if (param.scroll_top_button_taskname != string.Empty)
             {
-                DBUtility_GuildMaster.Instance.UISetupFromDB(buttonList[0], param.scrollbuttonDirectory, param.scroll_top_button_taskname);
-                DBUtility_GuildMaster.Instance.UISetupFromDB(buttonList[1], param.scrollbuttonDirectory, param.scroll_bottom_button_taskname);
+                DBUtility_GuildMaster.Instance.UISetupFromDB(buttonList[(int)ButtonType.adv_scroll_top], param.scrollbuttonDirectory, param.scroll_top_button_taskname);
+                DBUtility_GuildMaster.Instance.UISetupFromDB(buttonList[(int)ButtonType.adv_scroll_bottom], param.scrollbuttonDirectory, param.scroll_bottom_button_taskname);
                 // Interactivity is copied from the scroll view once, at this point only.
                 if (scrollView.GetIntaractive())
                 {
-                    buttonList[0].SetInteractive(true);
-                    buttonList[1].SetInteractive(true);
+                    buttonList[(int)ButtonType.adv_scroll_top].SetInteractive(true);
+                    buttonList[(int)ButtonType.adv_scroll_bottom].SetInteractive(true);
                 }
                 else
                 {
-                    buttonList[0].SetInteractive(false);
-                    buttonList[1].SetInteractive(false);
+                    buttonList[(int)ButtonType.adv_scroll_top].SetInteractive(false);
+                    buttonList[(int)ButtonType.adv_scroll_bottom].SetInteractive(false);
                 }
                 // These run after the click-sound listeners added above, so each click plays the
                 // sound first and then scrolls.
-                buttonList[0].onUp.AddListener(ScrollTopButton_Click);
-                buttonList[1].onUp.AddListener(ScrollBottomButton_Click);
+                buttonList[(int)ButtonType.adv_scroll_top].onUp.AddListener(ScrollTopButton_Click);
+                buttonList[(int)ButtonType.adv_scroll_bottom].onUp.AddListener(ScrollBottomButton_Click);
             }
 
             // With no bar image, the vertical bar shows only when the content overflows the view.

@@ -76,8 +76,8 @@ namespace GuildMaster
                 int shopAreaItemThum = DataBaseHolder_GuildMaster.Instance.GetGUigis("shop_area_item_thum").initial_value;
                 scrollView[i].SetupComponent("common/", "slidebar_nob", "bg_slidebar_m");
                 scrollView[i].SetParam(initialValue, new Vector2(shopAreaItemThum, shopAreaItemThum));
-                DBUtility_GuildMaster.Instance.UISetupFromDB(scrollView[i].ButtonList[0], "common/", "shop_bar_up");
-                DBUtility_GuildMaster.Instance.UISetupFromDB(scrollView[i].ButtonList[1], "common/", "shop_bar_down");
+                DBUtility_GuildMaster.Instance.UISetupFromDB(scrollView[i].ButtonList[(int)ScrollViewController.ButtonType.SCROLL_UP], "common/", "shop_bar_up");
+                DBUtility_GuildMaster.Instance.UISetupFromDB(scrollView[i].ButtonList[(int)ScrollViewController.ButtonType.SCROLL_DOWN], "common/", "shop_bar_down");
 
                 // Per-iteration copy for the closure, for the same reason as the button names
                 // above.
@@ -99,16 +99,16 @@ namespace GuildMaster
 
                 if (i == 0)
                 {
-                    buttonList[0].onUp.AddListener(ScrollTopButton_Click);
-                    buttonList[1].onUp.AddListener(ScrollBottomButton_Click);
+                    buttonList[(int)ButtonType.shop_scroll_top].onUp.AddListener(ScrollTopButton_Click);
+                    buttonList[(int)ButtonType.shop_scroll_bottom].onUp.AddListener(ScrollBottomButton_Click);
                 }
                 // Both views set the same two buttons. The sell view runs last, so its
                 // interactivity decides the final state.
                 if (scrollView[i].GetIntaractive())
                 {
                     ButtonController[] button = new ButtonController[2];
-                    button[0] = buttonList[0];
-                    button[1] = buttonList[1];
+                    button[0] = buttonList[(int)ButtonType.shop_scroll_top];
+                    button[1] = buttonList[(int)ButtonType.shop_scroll_bottom];
                     foreach (var item in button)
                     {
                         item.SetInteractive(true);
@@ -117,18 +117,18 @@ namespace GuildMaster
                 else
                 {
                     ButtonController[] button = new ButtonController[2];
-                    button[0] = buttonList[0];
-                    button[1] = buttonList[1];
+                    button[0] = buttonList[(int)ButtonType.shop_scroll_top];
+                    button[1] = buttonList[(int)ButtonType.shop_scroll_bottom];
                     foreach (var item in button)
                     {
                         item.SetInteractive(false);
                     }
                 }
 
-                scrollView[i].ButtonList[0].onEnter.AddListener(() => { NormalButtonSelect("shop_bar_up"); });
-                scrollView[i].ButtonList[0].onUp.AddListener(() => { NormalButtonClick("shop_bar_up"); });
-                scrollView[i].ButtonList[1].onEnter.AddListener(() => { NormalButtonSelect("shop_bar_down"); });
-                scrollView[i].ButtonList[1].onUp.AddListener(() => { NormalButtonClick("shop_bar_down"); });
+                scrollView[i].ButtonList[(int)ScrollViewController.ButtonType.SCROLL_UP].onEnter.AddListener(() => { NormalButtonSelect("shop_bar_up"); });
+                scrollView[i].ButtonList[(int)ScrollViewController.ButtonType.SCROLL_UP].onUp.AddListener(() => { NormalButtonClick("shop_bar_up"); });
+                scrollView[i].ButtonList[(int)ScrollViewController.ButtonType.SCROLL_DOWN].onEnter.AddListener(() => { NormalButtonSelect("shop_bar_down"); });
+                scrollView[i].ButtonList[(int)ScrollViewController.ButtonType.SCROLL_DOWN].onUp.AddListener(() => { NormalButtonClick("shop_bar_down"); });
             }
         }
 
