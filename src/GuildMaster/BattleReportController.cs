@@ -144,12 +144,11 @@ public class BattleReportController : UIBaseObjectController
             blackPanel.Add(FindChild(blackRoot.gameObject, "battlereport_area_pset" + (i + 1) + "_black").GetComponent<ImageController>());
         }
 
-        // uiList[3..6] are battlereport_area_pset1..4, so each black panel sits exactly over its
-        // portrait.
-        blackPanel[0].SetPosition(uiList[3].GetPosition());
-        blackPanel[1].SetPosition(uiList[4].GetPosition());
-        blackPanel[2].SetPosition(uiList[5].GetPosition());
-        blackPanel[3].SetPosition(uiList[6].GetPosition());
+        // Each black panel sits exactly over its portrait.
+        blackPanel[0].SetPosition(uiList[(int)UIImageType.battlereport_area_pset1].GetPosition());
+        blackPanel[1].SetPosition(uiList[(int)UIImageType.battlereport_area_pset2].GetPosition());
+        blackPanel[2].SetPosition(uiList[(int)UIImageType.battlereport_area_pset3].GetPosition());
+        blackPanel[3].SetPosition(uiList[(int)UIImageType.battlereport_area_pset4].GetPosition());
 
         blackPanel[0].SetSize(DataBaseHolder_GuildMaster.Instance.GetGUigis("battlereport_area_pset1").areawidth, DataBaseHolder_GuildMaster.Instance.GetGUigis("battlereport_area_pset1").areaheight);
         blackPanel[1].SetSize(DataBaseHolder_GuildMaster.Instance.GetGUigis("battlereport_area_pset2").areawidth, DataBaseHolder_GuildMaster.Instance.GetGUigis("battlereport_area_pset2").areaheight);
@@ -177,10 +176,10 @@ public class BattleReportController : UIBaseObjectController
         }
         // Added after the click-sound listener, so the sound is set up before the scene change
         // starts. The button starts disabled until the bars finish.
-        buttonList[0].onUp.AddListener(OkButton_Click);
+        buttonList[(int)ButtonType.battlereport_btn_ok].onUp.AddListener(OkButton_Click);
 
         //初期は押せない
-        buttonList[0].SetInteractive(false);
+        buttonList[(int)ButtonType.battlereport_btn_ok].SetInteractive(false);
 
         var textRoot = FindChild(gameObject, "Canvas/Text").transform;
         for (int i = 0; i < textRoot.childCount; i++)
@@ -266,20 +265,20 @@ public class BattleReportController : UIBaseObjectController
         var levelUpIndex1 = (int)UIImageType.battlereport_area_levelup1;
         var levelUpName1 = typeof(UIImageType).GetEnumName(levelUpIndex1);
         var levelUpUigis1 = DataBaseHolder_GuildMaster.Instance.GetGUigis(levelUpName1);
-        uiList[7].SetSize(new Vector2(levelUpUigis1.areawidth, levelUpUigis1.areaheight));
+        uiList[(int)UIImageType.battlereport_area_levelup1].SetSize(new Vector2(levelUpUigis1.areawidth, levelUpUigis1.areaheight));
         var levelUpIndex2 = (int)UIImageType.battlereport_area_levelup1;
         var levelUpName2 = typeof(UIImageType).GetEnumName(levelUpIndex2);
         var levelUpUigis2 = DataBaseHolder_GuildMaster.Instance.GetGUigis(levelUpName2);
-        uiList[8].SetSize(new Vector2(levelUpUigis2.areawidth, levelUpUigis2.areaheight));
+        uiList[(int)UIImageType.battlereport_area_levelup2].SetSize(new Vector2(levelUpUigis2.areawidth, levelUpUigis2.areaheight));
 
         var levelUpIndex3 = (int)UIImageType.battlereport_area_levelup1;
         var levelUpName3 = typeof(UIImageType).GetEnumName(levelUpIndex3);
         var levelUpUigis3 = DataBaseHolder_GuildMaster.Instance.GetGUigis(levelUpName3);
-        uiList[9].SetSize(new Vector2(levelUpUigis3.areawidth, levelUpUigis3.areaheight));
+        uiList[(int)UIImageType.battlereport_area_levelup3].SetSize(new Vector2(levelUpUigis3.areawidth, levelUpUigis3.areaheight));
         var levelUpIndex4 = (int)UIImageType.battlereport_area_levelup1;
         var levelUpName4 = typeof(UIImageType).GetEnumName(levelUpIndex4);
         var levelUpUigis4 = DataBaseHolder_GuildMaster.Instance.GetGUigis(levelUpName4);
-        uiList[10].SetSize(new Vector2(levelUpUigis4.areawidth, levelUpUigis4.areaheight));
+        uiList[(int)UIImageType.battlereport_area_levelup4].SetSize(new Vector2(levelUpUigis4.areawidth, levelUpUigis4.areaheight));
 
         // Shuffled so the voice picked below varies between reports.
         List<DungeonSaveData.T_ResultVoice> rmvoices = DungeonManager.Instance.t_resultVoice.OrderBy((x) => System.Guid.NewGuid()).ToList();
@@ -444,7 +443,7 @@ public class BattleReportController : UIBaseObjectController
 			if (totalExp <= upExp) {
 				break;
 			}
-			sliderList[0].SetValue(gauge);
+			sliderList[(int)SliderType.battlereport_bg_bar1].SetValue(gauge);
 			// One step per frame keeps the fill visible as an animation.
 			yield return new WaitForEndOfFrame();
 		}
@@ -523,7 +522,7 @@ public class BattleReportController : UIBaseObjectController
 			if (totalExp <= upExp) {
 				break;
 			}
-			sliderList[1].SetValue(gauge);
+			sliderList[(int)SliderType.battlereport_bg_bar2].SetValue(gauge);
 			yield return new WaitForEndOfFrame();
 		}
 		isEnd02 = true;
@@ -601,7 +600,7 @@ public class BattleReportController : UIBaseObjectController
 			if (totalExp <= upExp) {
 				break;
 			}
-			sliderList[2].SetValue(gauge);
+			sliderList[(int)SliderType.battlereport_bg_bar3].SetValue(gauge);
 			yield return new WaitForEndOfFrame();
 		}
 		isEnd03 = true;
@@ -680,7 +679,7 @@ public class BattleReportController : UIBaseObjectController
 			if (totalExp <= upExp) {
 				break;
 			}
-			sliderList[3].SetValue(gauge);
+			sliderList[(int)SliderType.battlereport_bg_bar4].SetValue(gauge);
 			yield return new WaitForEndOfFrame();
 		}
 		isEnd04 = true;
@@ -982,7 +981,7 @@ public class BattleReportController : UIBaseObjectController
         yield return new WaitUntil(() => isEnd01 && isEnd02 && isEnd03 && isEnd04);
         // The short pause keeps OK from enabling in the same moment the last bar stops.
         yield return new WaitForSeconds(0.1f);
-         buttonList[0].SetInteractive(true);
+         buttonList[(int)ButtonType.battlereport_btn_ok].SetInteractive(true);
         yield return null;
     }
     /// <summary>
@@ -990,7 +989,7 @@ public class BattleReportController : UIBaseObjectController
     /// </summary>
     public void UpdateScene() {
         if (Input.GetMouseButtonDown(0)) {
-           buttonList[0].SetInteractive(true);
+           buttonList[(int)ButtonType.battlereport_btn_ok].SetInteractive(true);
         }
     }
 

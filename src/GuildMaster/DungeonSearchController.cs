@@ -124,9 +124,8 @@ namespace GuildMaster
 						NormalButtonClick(upSe);
 					});
 			}
-			// Index 0 is dungeon_btn_party, the first ButtonType member; this handler is added
-			// after its click-sound handler.
-			buttonList[0].onUp.AddListener(
+			// This handler is added after dungeon_btn_party's click-sound handler.
+			buttonList[(int)ButtonType.dungeon_btn_party].onUp.AddListener(
 				() =>
 				{
 					if (StatusManager.isNotUserAction)
@@ -142,7 +141,7 @@ namespace GuildMaster
 			dungeonInfoArea.Initialize();
 			// マップエリア
 			dungeonSearchSceneMap = FindChild(this.gameObject, "Canvas/DungeonSearchSceneMap").GetComponent<DungeonSearchSceneMap>();
-			dungeonSearchSceneMap.Initialize(dungeonInfoArea, commonUI.GetBackButton(), buttonList[0]);
+			dungeonSearchSceneMap.Initialize(dungeonInfoArea, commonUI.GetBackButton(), buttonList[(int)ButtonType.dungeon_btn_party]);
 			// 冒険者選択エリア
 			dungeonDispatchMemberArea = FindChild(this.gameObject, "Canvas/DungeonDispatchMemberArea").GetComponent<DungeonDispatchMemberArea>();
 			dungeonDispatchMemberArea.Initialize();

@@ -115,7 +115,7 @@ namespace GuildMaster
             }
 
             // 先頭アイコンの初期化
-            this.uiList[2].SetActive(false);
+            this.uiList[(int)UIImageType.battle_area_enemy1_target].SetActive(false);
 
             // ステータスアイコン
             this.status = FindChild(gameObject, "battle_area_enemy1_status");
@@ -159,13 +159,13 @@ namespace GuildMaster
             var sliderType = System.Enum.GetName(typeof(SliderType), 0);
 
             this.sliderList.Add(FindChild(slider.gameObject, sliderType).GetComponent<SliderController>());
-            this.sliderList[0].SetupComponent(string.Empty);
+            this.sliderList[(int)SliderType.battle_area_enemy1_hpgage].SetupComponent(string.Empty);
             var guigis      = DataBaseHolder_GuildMaster.Instance.GetGUigis(sliderType);
             var x = guigis.disp_x;
             var y = guigis.disp_y;
-            this.sliderList[0].SetPosition(x, y);
+            this.sliderList[(int)SliderType.battle_area_enemy1_hpgage].SetPosition(x, y);
             // Hiding the handle area leaves the slider as a display-only HP gauge.
-            FindChild(this.sliderList[0].gameObject, "Slider/Handle Slide Area").gameObject.SetActive(false);
+            FindChild(this.sliderList[(int)SliderType.battle_area_enemy1_hpgage].gameObject, "Slider/Handle Slide Area").gameObject.SetActive(false);
 
             // 画像をセットアップ
             var bgName  = System.Enum.GetName(typeof(SliderType), 0);
@@ -178,26 +178,26 @@ namespace GuildMaster
             // スプライトをセット
             var spriteManager = GameObject.Find("ResourceManager").GetComponent<ResourceManager>();
 
-            this.sliderList[0].transform.Find("Slider/Background").GetComponent<Image>().sprite = spriteManager.GetSprite(directory + backgroundName);
-            this.sliderList[0].transform.Find("Slider/Fill Area/Fill").GetComponent<Image>().sprite = spriteManager.GetSprite(directory + fillName);
+            this.sliderList[(int)SliderType.battle_area_enemy1_hpgage].transform.Find("Slider/Background").GetComponent<Image>().sprite = spriteManager.GetSprite(directory + backgroundName);
+            this.sliderList[(int)SliderType.battle_area_enemy1_hpgage].transform.Find("Slider/Fill Area/Fill").GetComponent<Image>().sprite = spriteManager.GetSprite(directory + fillName);
 
             // The gauge starts empty. Update sets the real ratio once a current status exists.
-            this.sliderList[0].SetValue(0);
-            this.sliderList[0].SliderComponent.GetComponent<RectTransform>().sizeDelta = new Vector2(DataBaseHolder_GuildMaster.Instance.GetGUigis(bgName).areawidth
+            this.sliderList[(int)SliderType.battle_area_enemy1_hpgage].SetValue(0);
+            this.sliderList[(int)SliderType.battle_area_enemy1_hpgage].SliderComponent.GetComponent<RectTransform>().sizeDelta = new Vector2(DataBaseHolder_GuildMaster.Instance.GetGUigis(bgName).areawidth
                                                                                                              , DataBaseHolder_GuildMaster.Instance.GetGUigis(bgName).areaheight);
 
             //------------------------
             // 透明にする
             //------------------------
-            var alpha       = uiList[3].GetComponent<ImageController>().ImageComponent;
-            var textcolor   = textmeshList[2].color;
+            var alpha       = uiList[(int)UIImageType.battle_bg_enemydamage1].GetComponent<ImageController>().ImageComponent;
+            var textcolor   = textmeshList[(int)TextMeshType.battle_area_enemydamage1].color;
 
             // The damage background and number start fully transparent, and the damage and heal
             // coroutines fade them in.
             alpha.color = new Color(alpha.color.r, alpha.color.g, alpha.color.b, 0);
             textcolor   = new Color(textcolor.r, textcolor.g, textcolor.b, 0);
             // Color is a struct, so the changed copy must be written back for the text to change.
-            textmeshList[2].color = textcolor;
+            textmeshList[(int)TextMeshType.battle_area_enemydamage1].color = textcolor;
             // キャラクターIDからパラメータをセットする
             SetParam(charaid);
         }
@@ -305,8 +305,7 @@ namespace GuildMaster
         // ターゲットアイコンの表示制御
         public void SetActive_TargetIcon( bool flag ) 
         {
-            // Index 2 is battle_area_enemy1_target in UIImageType.
-            this.uiList[2].SetActive(flag);
+            this.uiList[(int)UIImageType.battle_area_enemy1_target].SetActive(flag);
         }
         // パラメータをセットする
         private void SetParam( int _charaid )

@@ -84,7 +84,7 @@ namespace GuildMaster
             }
 
             // 先頭アイコンの初期化
-            this.uiList[1].SetActive(false);
+            this.uiList[(int)UIImageType.battle_area_party1_target].SetActive(false);
 
             // テキスト
             var text = FindChild( gameObject, "Text" );
@@ -199,8 +199,7 @@ namespace GuildMaster
         /// <param name="flag">true 表示 false 非表示</param>
         public void SetActive_TargetIcon( bool flag ) 
         {
-            // Index 1 is battle_area_party1_target in UIImageType.
-            this.uiList[1].SetActive(flag);
+            this.uiList[(int)UIImageType.battle_area_party1_target].SetActive(flag);
         }
 
         /// <summary>

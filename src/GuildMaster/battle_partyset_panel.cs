@@ -223,7 +223,7 @@ namespace GuildMaster
             // The button container stays active but cannot be clicked, while every other part of
             // the panel is hidden.
             button.gameObject.SetActive(true);
-            buttonList[0].SetInteractive(false);
+            buttonList[(int)ButtonType.battle_btn_partyset1].SetInteractive(false);
             image.gameObject.SetActive(false);
             slider.gameObject.SetActive(false);
             text.gameObject.SetActive(false);
@@ -252,9 +252,8 @@ namespace GuildMaster
                 string url = Application.streamingAssetsPath + "/gameui/chara/" + imageName + ".png";
                 rm.Load(url, -10);
             }
-            // Index 4 is the portrait image (UIImageType battle_area_partyset1_image). The sprite
-            // is loaded above before it is assigned here.
-            uiList[4].ChangeSprite("chara/" + imageName);
+            // The portrait sprite is loaded above before it is assigned here.
+            uiList[(int)UIImageType.battle_area_partyset1_image].ChangeSprite("chara/" + imageName);
         }
 
         public void SetParam(int _charaid)
@@ -284,11 +283,11 @@ namespace GuildMaster
             BattleSetting.D_NowCharaStatus d_nowCharaStatus = BattleSettingManager.Instance.GetNowCharaStatus(memberId, charaid, 0);
             BattleSetting.D_SetCharaStatus d_characollect = BattleSettingManager.Instance.GetSetCharaStatus(memberId, charaid, 0);
 
-            textmeshList[0].text = d_nowCharaStatus.nowHpValue.ToString();
-            textmeshList[2].text = d_nowCharaStatus.nowSpValue.ToString();
-            textmeshList[1].text = d_characollect.maxHpValue.ToString();
-            textmeshList[3].text = d_characollect.maxSpValue.ToString();
-            textmeshList[4].text = CharaStatusManager.Instance.d_hireCharaData[charaid].hireCharaName;
+            textmeshList[(int)TextMeshType.battle_area_partyset1_hpnow].text = d_nowCharaStatus.nowHpValue.ToString();
+            textmeshList[(int)TextMeshType.battle_area_partyset1_spnow].text = d_nowCharaStatus.nowSpValue.ToString();
+            textmeshList[(int)TextMeshType.battle_area_partyset1_hpmax].text = d_characollect.maxHpValue.ToString();
+            textmeshList[(int)TextMeshType.battle_area_partyset1_spmax].text = d_characollect.maxSpValue.ToString();
+            textmeshList[(int)TextMeshType.battle_area_partyset1_name].text = CharaStatusManager.Instance.d_hireCharaData[charaid].hireCharaName;
 
             // GagePercent turns now/max into an integer, and that integer is set directly as the
             // slider value.
