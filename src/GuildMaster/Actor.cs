@@ -93,7 +93,7 @@ namespace GuildMaster
 			isDead = true;
 
 			string voiceName = string.Empty;
-			if( charatype == 0 )
+			if( charatype == (int)BattleCharaType.Player )
 			{
 				// 撃破音
 				voiceName = BattleSettingManager.Instance.t_losevoice.Find( ( BattleSetting.T_LoseVoice p ) => p.memberCharaId == charaid ).loseVoice;

@@ -110,12 +110,12 @@ namespace GuildMaster
                 // Stays -1 when mergeCharaType is neither 0 (party, member id from the battle
                 // party) nor 1 (enemy, set id).
                 int _partyMemberId = -1;
-                if (_mergedGroup.mergeCharaType == 0)
+                if (_mergedGroup.mergeCharaType == (int)BattleCharaType.Player)
                 {
                     PartySetting.S_BattleParty _battleParty = PartySettingManager.Instance.s_battleParty.Find(p => p.partyCharaId == _mergedGroup.mergeCharaId);
                     _partyMemberId = _battleParty.memberId;
                 }
-                else if (_mergedGroup.mergeCharaType == 1)
+                else if (_mergedGroup.mergeCharaType == (int)BattleCharaType.Enemy)
                 {
                     _partyMemberId = _mergedGroup.mergeSetid;
                 }
@@ -156,7 +156,7 @@ namespace GuildMaster
             foreach (var savedata in DungeonManager.Instance.s_statusControl)
             {
                 DungeonSaveData.S_StatusControl _status = savedata.Value;
-                Actor _chara = BattleManager.Instance.CharaList.Find(p => p.charaid == _status.memberCharaId && p.charatype == 0);
+                Actor _chara = BattleManager.Instance.CharaList.Find(p => p.charaid == _status.memberCharaId && p.charatype == (int)BattleCharaType.Player);
 
                 // conditionStatus 1 marks a fallen member: it stays in CharaList but is flagged
                 // dead and hidden, and its panel is dimmed to 0.6.
@@ -385,7 +385,7 @@ namespace GuildMaster
 
             foreach (var _battleAct in BattleSettingManager.Instance.d_battleAction)
             {
-                if (_battleAct.actCharaType != 0) continue;
+                if (_battleAct.actCharaType != (int)BattleCharaType.Player) continue;
                 // actSetId is 1-based and must fall in 1 to 9; only party actions (type 0) open a
                 // slot.
                 BattleManager.Instance.battle_area_party_List[_battleAct.actSetId - 1].Initialize(_battleAct.actCharaId, _battleAct.actSetId);
@@ -485,7 +485,7 @@ namespace GuildMaster
             //キャラ非表示
             foreach (var chara in BattleManager.Instance.CharaList)
             {
-                if (chara.charatype == 0 && !chara.isDead)
+                if (chara.charatype == (int)BattleCharaType.Player && !chara.isDead)
                 {
                     chara.FadeOut();
                 }
@@ -526,7 +526,7 @@ namespace GuildMaster
             // The skill hits every living enemy.
             foreach (var chara in BattleManager.Instance.CharaList)
             {
-                if (chara.charatype == 1 && !chara.isDead)
+                if (chara.charatype == (int)BattleCharaType.Enemy && !chara.isDead)
                 {
                     targetList.Add(chara);
                 }
@@ -766,7 +766,7 @@ namespace GuildMaster
             //キャラ表示
             foreach (Actor chara in BattleManager.Instance.CharaList)
             {
-                if (chara.charatype == 0 && !chara.isDead)
+                if (chara.charatype == (int)BattleCharaType.Player && !chara.isDead)
                 {
                     chara.FadeIn();
                 }
@@ -886,9 +886,9 @@ namespace GuildMaster
                             {
                                 //死んだ後回復効果は関係なくnowHpValueが減るからここで判定入れる
                                 //敵は死亡が表示されて消えるから弾かれて通らないのでプレイヤーキャラだけ引っかかる
-                                if (t.charatype == 0 && !t.isDead)
+                                if (t.charatype == (int)BattleCharaType.Player && !t.isDead)
                                 {
-                                    BattleSetting.D_NowCharaStatus _nowStatus = BattleSettingManager.Instance.GetNowCharaStatus(t.memberid, t.charaid, 0);
+                                    BattleSetting.D_NowCharaStatus _nowStatus = BattleSettingManager.Instance.GetNowCharaStatus(t.memberid, t.charaid, (int)BattleCharaType.Player);
 
                                     //パーティにいるかわからない&
                                     //パーティにいて一番目の前衛だ重なって表示されるから一番手前持ってくる
@@ -930,14 +930,14 @@ namespace GuildMaster
                                         _nowStatus.nowHpValue = 0;
                                     }
                                 }
-                                else if (t.charatype == 1 && !t.isDead)
+                                else if (t.charatype == (int)BattleCharaType.Enemy && !t.isDead)
                                 {
                                     // Enemy slots are matched by setid against the actor's
                                     // memberid, which for enemies is their set id from Start.
                                     battle_area_enemy _battleEnemyBone = BattleManager.Instance.battle_area_enemy_List.Find(p => p.setid == t.memberid);
 
                                     //パーティにいるかわからない
-                                    BattleSetting.D_NowCharaStatus _nowStatus = BattleSettingManager.Instance.GetNowCharaStatus(t.memberid, t.charaid, 1);
+                                    BattleSetting.D_NowCharaStatus _nowStatus = BattleSettingManager.Instance.GetNowCharaStatus(t.memberid, t.charaid, (int)BattleCharaType.Enemy);
 
                                     //現在の仕様では、ターゲット数分エフェクト発生
                                     //例：ターゲット（味方、３体味方いる）=ターゲット３つ選ぶことができる攻撃、攻撃対象数３

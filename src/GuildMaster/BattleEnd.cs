@@ -68,14 +68,14 @@ namespace GuildMaster
                 // Status 1 records the full max HP as HP damage and no SP damage.
                 if (DungeonManager.Instance.s_statusControl[charaInfo.partyId.ToString() + keyName].conditionStatus == 1)
                 {
-                    hp = BattleSettingManager.Instance.GetSetCharaStatus(charaInfo.memberId, charaInfo.partyCharaId, 0).maxHpValue;
+                    hp = BattleSettingManager.Instance.GetSetCharaStatus(charaInfo.memberId, charaInfo.partyCharaId, (int)BattleCharaType.Player).maxHpValue;
                     sp = 0;
                 }
                 else
                 {
                     // Damage is max minus current. For example, max HP 120 and now 85 gives 35.
-                    hp = BattleSettingManager.Instance.GetSetCharaStatus(charaInfo.memberId, charaInfo.partyCharaId, 0).maxHpValue - BattleSettingManager.Instance.GetNowCharaStatus(charaInfo.memberId, charaInfo.partyCharaId, 0).nowHpValue;
-                    sp = BattleSettingManager.Instance.GetSetCharaStatus(charaInfo.memberId, charaInfo.partyCharaId, 0).maxSpValue - BattleSettingManager.Instance.GetNowCharaStatus(charaInfo.memberId, charaInfo.partyCharaId, 0).nowSpValue;
+                    hp = BattleSettingManager.Instance.GetSetCharaStatus(charaInfo.memberId, charaInfo.partyCharaId, (int)BattleCharaType.Player).maxHpValue - BattleSettingManager.Instance.GetNowCharaStatus(charaInfo.memberId, charaInfo.partyCharaId, (int)BattleCharaType.Player).nowHpValue;
+                    sp = BattleSettingManager.Instance.GetSetCharaStatus(charaInfo.memberId, charaInfo.partyCharaId, (int)BattleCharaType.Player).maxSpValue - BattleSettingManager.Instance.GetNowCharaStatus(charaInfo.memberId, charaInfo.partyCharaId, (int)BattleCharaType.Player).nowSpValue;
                 }
 
                 // An existing entry is overwritten, not added to.

@@ -222,7 +222,7 @@ namespace GuildMaster
                 string _charaName = string.Empty;
                 // For actCharaType 0, the name comes from the hired character data by
                 // memberCharaId. For other types it comes from the monster table, matched by id.
-                if (Values.actCharaType == 0)
+                if (Values.actCharaType == (int)BattleCharaType.Player)
                 {
                     _charaName = "・" + CharaStatusManager.Instance.d_hireCharaData[Values.memberCharaId].hireCharaName;
                 }
@@ -247,7 +247,7 @@ namespace GuildMaster
             foreach (BattleSetting.D_MergedGroupSet Values in BattleSettingManager.Instance.d_mergedGroupSet)
             {
                 string _charaName = string.Empty;
-                if (Values.mergeCharaType == 0)
+                if (Values.mergeCharaType == (int)BattleCharaType.Player)
                 {
                     _charaName = "・" + CharaStatusManager.Instance.d_hireCharaData[Values.mergeCharaId].hireCharaName;
                 }
@@ -258,7 +258,7 @@ namespace GuildMaster
                 bLog.text += _charaName + "\n";
 
                 List<BattleSetting.D_AbnormalStatus> _abnormalList = new List<BattleSetting.D_AbnormalStatus>();
-                if (Values.mergeCharaType == 0)
+                if (Values.mergeCharaType == (int)BattleCharaType.Player)
                 {
                     // Party entries are matched by chara id, and enemy entries by setid.
                     _abnormalList = BattleSettingManager.Instance.d_abnormalStatus.FindAll(p => p.memberCharaId == Values.mergeCharaId && p.actCharaType == Values.mergeCharaType);
@@ -273,7 +273,7 @@ namespace GuildMaster
                 }
 
                 List<BattleSetting.D_EnchantStatus> _enchantList = new List<BattleSetting.D_EnchantStatus>();
-                if (Values.mergeCharaType == 0)
+                if (Values.mergeCharaType == (int)BattleCharaType.Player)
                 {
                     _enchantList = BattleSettingManager.Instance.d_enchantStatus.FindAll(p => p.memberCharaId == Values.mergeCharaId && p.actCharaType == Values.mergeCharaType);
                 }
@@ -574,7 +574,7 @@ namespace GuildMaster
             // gives true. Any charatype other than 0 or 1 gives false.
             bool _result = false;
 
-            if (_charatype == 0)
+            if (_charatype == (int)BattleCharaType.Player)
             {
                 List<BattleSetting.D_EnchantStatus> _enchantList = BattleSettingManager.Instance.d_enchantStatus.FindAll(
                     p => p.memberCharaId == _id && p.actCharaType == _charatype && p.effectName == "付与");
@@ -597,7 +597,7 @@ namespace GuildMaster
                     }
                 }
             }
-            else if(_charatype == 1)
+            else if(_charatype == (int)BattleCharaType.Enemy)
             {
                 List<BattleSetting.D_EnchantStatus> _enchantList = BattleSettingManager.Instance.d_enchantStatus.FindAll(
                     p => p.memberId == _id && p.actCharaType == _charatype);
@@ -642,7 +642,7 @@ namespace GuildMaster
         /// </summary>
         public void AbnormalIconDelete(int _memberid, int _charaid, int _charatype)
         {
-            if (_charatype == 0)
+            if (_charatype == (int)BattleCharaType.Player)
             {
                 // FindAll returns a separate list, so removing entries from d_abnormalStatus
                 // inside the loop does not disturb the enumeration.
@@ -657,7 +657,7 @@ namespace GuildMaster
                     BattleSettingManager.Instance.d_abnormalStatus.Remove(Effect);
                 }
             }
-            else if (_charatype == 1)
+            else if (_charatype == (int)BattleCharaType.Enemy)
             {
                 List<BattleSetting.D_AbnormalStatus> _deletList = BattleSettingManager.Instance.d_abnormalStatus.FindAll(
                 p => p.memberId == _memberid && p.actCharaType == _charatype);
@@ -676,7 +676,7 @@ namespace GuildMaster
         /// </summary>
         public void EnchantIconDelete(int _memberid, int _charaid, int _charatype)
         {
-            if (_charatype == 0)
+            if (_charatype == (int)BattleCharaType.Player)
             {
                 List<BattleSetting.D_EnchantStatus> _deletList = BattleSettingManager.Instance.d_enchantStatus.FindAll(
                     p => p.memberCharaId == _charaid && p.actCharaType == _charatype);
@@ -687,7 +687,7 @@ namespace GuildMaster
                     BattleSettingManager.Instance.d_enchantStatus.Remove(Effect);
                 }
             }
-            else if (_charatype == 1)
+            else if (_charatype == (int)BattleCharaType.Enemy)
             {
                 List<BattleSetting.D_EnchantStatus> _deletList = BattleSettingManager.Instance.d_enchantStatus.FindAll(
                 p => p.memberId == _memberid && p.actCharaType == _charatype);
@@ -710,7 +710,7 @@ namespace GuildMaster
             int _damage = 0;
 
             //キャラタイプ判定
-            if (commandset.actCharaType == 0)
+            if (commandset.actCharaType == (int)BattleCharaType.Player)
             {
             }
 
@@ -743,7 +743,7 @@ namespace GuildMaster
             int _id = -1;
 
             //キャラタイプ判定
-            if (commandset.actCharaType == 0)
+            if (commandset.actCharaType == (int)BattleCharaType.Player)
             {
                 //ステータステーブル呼び出し（エンビーがいた場合の特殊対応）
                 if (commandset.memberCharaId == 2)
@@ -762,7 +762,7 @@ namespace GuildMaster
                     _id = battleparty.memberId;
                 }
             }
-            else if (commandset.actCharaType == 1)
+            else if (commandset.actCharaType == (int)BattleCharaType.Enemy)
             {
                 _id = commandset.memberId;
             }
@@ -789,7 +789,7 @@ namespace GuildMaster
                 battleactionstatus.conditionStatus = (int)BattleEabled.Disabled;
                 battleactionstatus_target.conditionStatus = (int)BattleEabled.Disabled;
 
-                if (nowstatus_target.actCharaType == 0)
+                if (nowstatus_target.actCharaType == (int)BattleCharaType.Player)
                 {
                     BattleSetting.D_PartyGroupSet _partygroupSet = BattleSettingManager.Instance.GetPartyGroup(target.setid);
                     _partygroupSet.memberConditionStatus = (int)BattleEabled.Disabled;
@@ -800,7 +800,7 @@ namespace GuildMaster
                     // For example, 1, 2 and 15 give "1215".
                     DungeonManager.Instance.s_statusControl[battleparty.partyId.ToString() + battleparty.memberId.ToString() + battleparty.partyCharaId.ToString()].conditionStatus = (int)BattleEabled.Disabled;
                 }
-                else if (nowstatus_target.actCharaType == 1)
+                else if (nowstatus_target.actCharaType == (int)BattleCharaType.Enemy)
                 {
                     BattleSetting.D_EnemyGroupSet _enemyGroup = BattleSettingManager.Instance.GetEnemyGroup(target.setid);
                     _enemyGroup.enemyConditionStatus = (int)BattleEabled.Disabled;
@@ -820,7 +820,7 @@ namespace GuildMaster
 
                     foreach (BattleSetting.D_EnchantStatus enc in BattleSettingManager.Instance.d_enchantStatus)
                     {
-                        if (enc.actCharaType == 0)
+                        if (enc.actCharaType == (int)BattleCharaType.Player)
                         {
                             // Party enchant entries are matched by their memberId against the
                             // target's memberid. Enemy entries are matched by their memberId
@@ -830,7 +830,7 @@ namespace GuildMaster
                                 enc.damageFlag = (int)DamageEnabled.Enabled;
                             }
                         }
-                        else if (enc.actCharaType == 1)
+                        else if (enc.actCharaType == (int)BattleCharaType.Enemy)
                         {
                             if (enc.memberId == target.setid && enc.actCharaType == target.charatype)
                             {
@@ -1075,7 +1075,7 @@ namespace GuildMaster
                     Chara.DeadAction();
                     BattleManager.Instance.EnchantIconDelete(Chara.memberid, Chara.charaid, Chara.charatype);
                     BattleManager.Instance.AbnormalIconDelete(Chara.memberid, Chara.charaid, Chara.charatype);
-                    if (Chara.charatype == 0)
+                    if (Chara.charatype == (int)BattleCharaType.Player)
                     {
                         battle_area_party_member deadtarget = battle_area_party_List.Find(p => p.setid == Chara.setid);
                         battle_partyset_panel panel = partyset_panel.Find(p => p.charaid == Chara.charaid);
@@ -1085,7 +1085,7 @@ namespace GuildMaster
                         panel.status.gameObject.SetActive(false);
                         panel.ailment.gameObject.SetActive(false);
                     }
-                    else if (Chara.charatype == 1)
+                    else if (Chara.charatype == (int)BattleCharaType.Enemy)
                     {
                         battle_area_enemy deadtarget = battle_area_enemy_List.Find(p => p.setid == Chara.setid);
                         deadtarget.isDead = true;
@@ -1237,7 +1237,7 @@ namespace GuildMaster
                 foreach (BattleSetting.D_PartyGroupSet _group in BattleSettingManager.Instance.d_partyGroupSet)
                 {
                     PartySetting.S_BattleParty partySetting = PartySettingManager.Instance.s_battleParty.Find(p => p.partyCharaId == _group.memberCharaId);
-                    BattleSetting.D_NowCharaStatus FIX_nowstatus = BattleSettingManager.Instance.GetNowCharaStatus(partySetting.memberId, partySetting.partyCharaId, 0);
+                    BattleSetting.D_NowCharaStatus FIX_nowstatus = BattleSettingManager.Instance.GetNowCharaStatus(partySetting.memberId, partySetting.partyCharaId, (int)BattleCharaType.Player);
                     if (_group.memberConditionStatus != (int)BattleEabled.Disabled)
                     {
                         _result = false;

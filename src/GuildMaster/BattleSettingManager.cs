@@ -256,7 +256,7 @@ namespace GuildMaster {
             string skillMotion = string.Empty;
             // An actCharaType of 0 takes skill voices from the character image data. Any other
             // value takes them from the monster sound data.
-            if(_actCharaType == 0){
+            if(_actCharaType == (int)BattleCharaType.Player){
                 // プレイヤー
                 ImageGroup charaImage = DataBaseHolder_GuildMaster.Instance.GetCharactorImageDataRelation(_memberCharaId);
                 // Players have voices for skill indexes 0 to 4 and monsters for 0 to 3. Any other

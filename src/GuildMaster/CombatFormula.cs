@@ -23,7 +23,7 @@ namespace GuildMaster
             // support character, who is not in the party, keeps the member id of its command)
             // and the enemy set id for enemies.
             int id = commandset.memberId;
-            if (commandset.actCharaType == 0)
+            if (commandset.actCharaType == (int)BattleCharaType.Player)
             {
                 PartySetting.S_BattleParty party = PartySettingManager.Instance.s_battleParty.Find(p => p.partyCharaId == commandset.memberCharaId);
                 if (party != null)

@@ -118,7 +118,7 @@ namespace GuildMaster
 																			v.mergeCharaType,
 																			v.mergeConditionStatus);
 						}
-						else if (v.mergeCharaType == 1)
+						else if (v.mergeCharaType == (int)BattleCharaType.Enemy)
 						{
 							BattleManager.Instance.remainEnemyCount++;
 						}
@@ -539,7 +539,7 @@ namespace GuildMaster
 		{
 			if(skillid != -1)
 			{
-				if (actCharaType == 0)
+				if (actCharaType == (int)BattleCharaType.Player)
 				{
 					int skillLevel = -1;
 
@@ -588,7 +588,7 @@ namespace GuildMaster
 																string.Empty,
 																skillIndex);
 				}
-				else if(actCharaType == 1)
+				else if(actCharaType == (int)BattleCharaType.Enemy)
 				{
 					//EnemyAIを実行。関数を呼び出すと設定される
 					BattleSetting.D_EnemyGroupSet enemy = BattleSettingManager.Instance.d_enemyGroupSet[nowSelectIndex];

@@ -643,11 +643,11 @@ namespace GuildMaster
             // neither list.
             foreach (var p in BattleSettingManager.Instance.d_mergedGroupSet)
             {
-                if (p.mergeCharaType == 0)
+                if (p.mergeCharaType == (int)BattleCharaType.Player)
                 {
                     enemyside.Add(p.mergeSetid);
                 }
-                else if (p.mergeCharaType == 1)
+                else if (p.mergeCharaType == (int)BattleCharaType.Enemy)
                 {
                     playerside.Add(p.mergeSetid);
                 }
@@ -661,7 +661,7 @@ namespace GuildMaster
                 //actionを起こしたキャラクターの味方陣営と一致するみならたす指定
                 foreach (var p in playerside)
                 {
-                    BattleSetting.D_MergedGroupSet find = BattleSettingManager.Instance.d_mergedGroupSet.Find(e => e.mergeSetid == p && e.mergeCharaType == 1);
+                    BattleSetting.D_MergedGroupSet find = BattleSettingManager.Instance.d_mergedGroupSet.Find(e => e.mergeSetid == p && e.mergeCharaType == (int)BattleCharaType.Enemy);
                     decideList.Add(find.mergeSetid);
 
                 }

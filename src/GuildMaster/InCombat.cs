@@ -75,7 +75,7 @@ namespace GuildMaster {
                     // conditionStatus 2 is set by EnchantStatus for sleep, petrify and paralysis.
                     // The actor shows one notice per 付与 entry and then loses the turn.
                     List<BattleSetting.D_EnchantStatus> enchant = new List<BattleSetting.D_EnchantStatus>();
-                    if (a.actCharaType == 0) {
+                    if (a.actCharaType == (int)BattleCharaType.Player) {
                         // キャラの場合
                         charaname = CharaStatusManager.Instance.d_hireCharaData[a.actCharaId].hireCharaName;
                         enchant = BattleSettingManager.Instance.d_enchantStatus.FindAll(
@@ -84,7 +84,7 @@ namespace GuildMaster {
                                 }
                             );
 
-                    } else if (a.actCharaType == 1) {
+                    } else if (a.actCharaType == (int)BattleCharaType.Enemy) {
                         // 敵の場合
                         charaname = DataBaseHolder_GuildMaster.Instance.GetMonster().Find(delegate (Monster p) {
                             return p.id == a.actCharaId;
@@ -194,19 +194,19 @@ namespace GuildMaster {
                     if (commandset.actionRange == 3 && commandset.actionTarget > 0) {
                         Actor _target = null;
 
-                        if (commandset.actCharaType == 0) {
+                        if (commandset.actCharaType == (int)BattleCharaType.Player) {
                             var unit = BattleSettingManager.Instance.GetPartyGroup(commandset.actionTarget);
                             _target = SingletonMonoBehaviour<BattleManager>.Instance.CharaList.Find(
                                         delegate (Actor pa) {
-                                            return pa.setid == unit.memberSetId && pa.charatype == 0;
+                                            return pa.setid == unit.memberSetId && pa.charatype == (int)BattleCharaType.Player;
                                         }
                                     );
 
-                        } else if (commandset.actCharaType == 1) {
+                        } else if (commandset.actCharaType == (int)BattleCharaType.Enemy) {
                             var unit = BattleSettingManager.Instance.GetEnemyGroup(commandset.actionTarget);
                             _target = SingletonMonoBehaviour<BattleManager>.Instance.CharaList.Find(
                                         delegate (Actor pa) {
-                                            return pa.setid == unit.enemySetId && pa.charatype == 1;
+                                            return pa.setid == unit.enemySetId && pa.charatype == (int)BattleCharaType.Enemy;
                                         }
                                     );
                         }
@@ -217,12 +217,12 @@ namespace GuildMaster {
                         } else {
                             string efName = string.Empty;
 
-                            if (commandset.actCharaType == 0) {
+                            if (commandset.actCharaType == (int)BattleCharaType.Player) {
                                 // 再度抽選
                                 var combat2 = BattleSettingManager.Instance.GetSkillSetList(a.actCharaId, commandset.skillId);
                                 efName = combat2[0].effName;
 
-                            } else if (commandset.actCharaType == 1) {
+                            } else if (commandset.actCharaType == (int)BattleCharaType.Enemy) {
                                 var combatEnemy2 = BattleSettingManager.Instance.t_enemySkillSet
                                                         .Find(delegate (BattleSetting.T_EnemySkillSet p) {
                                                             return p.enemySetId == commandset.memberId && p.combatSkillId == commandset.skillId;
@@ -242,10 +242,10 @@ namespace GuildMaster {
                                 foreach (var now in nowCharaList) {
                                     if (now.actCharaType != commandset.actCharaType) { continue; }
 
-                                    if (now.actCharaType == 0) {
+                                    if (now.actCharaType == (int)BattleCharaType.Player) {
                                         var target = SingletonMonoBehaviour<BattleManager>.Instance.CharaList.Find(
                                             delegate (Actor p) {
-                                                return p.charaid == now.memberCharaId && !p.isDead && p.charatype == 0;
+                                                return p.charaid == now.memberCharaId && !p.isDead && p.charatype == (int)BattleCharaType.Player;
                                             }
                                         );
                                         if (target != null) {
@@ -253,10 +253,10 @@ namespace GuildMaster {
                                             break;
                                         }
 
-                                    } else if (now.actCharaType == 1) {
+                                    } else if (now.actCharaType == (int)BattleCharaType.Enemy) {
                                         var target = SingletonMonoBehaviour<BattleManager>.Instance.CharaList.Find(
                                             delegate (Actor p) {
-                                                return p.setid == now.memberId && !p.isDead && p.charatype == 1;
+                                                return p.setid == now.memberId && !p.isDead && p.charatype == (int)BattleCharaType.Enemy;
                                             }
                                         );
                                         if (target != null) {
@@ -283,7 +283,7 @@ namespace GuildMaster {
                                 // whichever side the actor is on. The integer Random.Range
                                 // excludes the upper bound, so r runs from 0 to Count - 1.
                                 foreach (var _chara in SingletonMonoBehaviour<BattleManager>.Instance.CharaList) {
-                                    if (_chara.charatype == 0 && !_chara.isDead) {
+                                    if (_chara.charatype == (int)BattleCharaType.Player && !_chara.isDead) {
                                         _party.Add(_chara);
                                     }
                                 }
@@ -323,12 +323,12 @@ namespace GuildMaster {
                         // 全敵体
                         foreach (var _chara in SingletonMonoBehaviour<BattleManager>.Instance.CharaList) {
                             // Targets all living actors of the opposite side.
-                            if (commandset.actCharaType == 0) {
-                                if (_chara.charatype == 1 && !_chara.isDead) {
+                            if (commandset.actCharaType == (int)BattleCharaType.Player) {
+                                if (_chara.charatype == (int)BattleCharaType.Enemy && !_chara.isDead) {
                                     targetList.Add(_chara);
                                 }
-                            } else if (commandset.actCharaType == 1) {
-                                if (_chara.charatype == 0 && !_chara.isDead) {
+                            } else if (commandset.actCharaType == (int)BattleCharaType.Enemy) {
+                                if (_chara.charatype == (int)BattleCharaType.Player && !_chara.isDead) {
                                     targetList.Add(_chara);
                                 }
                             }
@@ -338,12 +338,12 @@ namespace GuildMaster {
                         // 全方位
                         foreach (var _chara in SingletonMonoBehaviour<BattleManager>.Instance.CharaList) {
                             // Targets all living actors of the actor's own side.
-                            if (commandset.actCharaType == 0) {
-                                if (_chara.charatype == 0 && !_chara.isDead) {
+                            if (commandset.actCharaType == (int)BattleCharaType.Player) {
+                                if (_chara.charatype == (int)BattleCharaType.Player && !_chara.isDead) {
                                     targetList.Add(_chara);
                                 }
-                            } else if (commandset.actCharaType == 1) {
-                                if (_chara.charatype == 1 && !_chara.isDead) {
+                            } else if (commandset.actCharaType == (int)BattleCharaType.Enemy) {
+                                if (_chara.charatype == (int)BattleCharaType.Enemy && !_chara.isDead) {
                                     targetList.Add(_chara);
                                 }
 
@@ -376,7 +376,7 @@ namespace GuildMaster {
 
                 // The per-effect lists below are filled in skill-row order, so index j into them
                 // points at the same row as combat[j] or combatEnemy[j].
-                if (a.actCharaType == 0) {
+                if (a.actCharaType == (int)BattleCharaType.Player) {
                     // 行動がキャラクターの場合
                     combat = BattleSettingManager.Instance.GetSkillSetList(a.actCharaId, skillid);
                     // The skill name and SP cost come from the first row. Enemies spend no SP.
@@ -394,7 +394,7 @@ namespace GuildMaster {
                         effPower.Add(c.effPower);
                         effElement.Add(c.effElement);
                     }
-                } else if (a.actCharaType == 1) {
+                } else if (a.actCharaType == (int)BattleCharaType.Enemy) {
                     // 行動が敵キャラクターの場合
                     combatEnemy = BattleSettingManager.Instance.t_enemySkillSet.FindAll(
                                 delegate (BattleSetting.T_EnemySkillSet p) {
@@ -429,7 +429,7 @@ namespace GuildMaster {
                 List<string> filename = new List<string>();
                 // Only non-empty names are collected, so these lists can be shorter than the
                 // effect lists. The coroutine pads hiteffect to the damage count.
-                if (a.actCharaType == 0) {
+                if (a.actCharaType == (int)BattleCharaType.Player) {
                     for (int id = 0; id < combat.Count; id++) {
                         if (combat[id].effHitEffect != string.Empty) {
                             hiteffect.Add(combat[id].effHitEffect);
@@ -440,7 +440,7 @@ namespace GuildMaster {
                         }
                     }
 
-                } else if (a.actCharaType == 1) {
+                } else if (a.actCharaType == (int)BattleCharaType.Enemy) {
                     for (int id = 0; id < combatEnemy.Count; id++) {
                         if (combatEnemy[id].effHitEffect != string.Empty) {
                             hiteffect.Add(combatEnemy[id].effHitEffect);
@@ -582,14 +582,14 @@ namespace GuildMaster {
                             }
 
                         } else if (effName[j] == "弱体化" || effName[j] == "強化") {
-                            if (commandset.actCharaType == 0) {
+                            if (commandset.actCharaType == (int)BattleCharaType.Player) {
                                 isBuffDebuffSuccess.Add(Buff_DebuffCalc(commandset, combat[j], effAccrate[j], effVariable[j], effPower[j], effName[j], effTurn[j], t));
                                 // Icons are shown only for successful rolls.
                                 if (isBuffDebuffSuccess[isBuffDebuffSuccess.Count - 1]) {
                                     AbnormalState(effName[j], effVariable[j], t);
                                 }
 
-                            } else if (commandset.actCharaType == 1) {
+                            } else if (commandset.actCharaType == (int)BattleCharaType.Enemy) {
                                 isBuffDebuffSuccess.Add(Buff_DebuffCalc_Enemy(commandset, combatEnemy[j], effAccrate[j], effVariable[j], effPower[j], effName[j], effTurn[j], t));
                                 if (isBuffDebuffSuccess[isBuffDebuffSuccess.Count - 1]) {
                                     AbnormalState(effName[j], effVariable[j], t);
@@ -597,7 +597,7 @@ namespace GuildMaster {
                             }
 
                         } else if (effName[j] == "付与" || effName[j] == "付帯") {
-                            if (commandset.actCharaType == 0) {
+                            if (commandset.actCharaType == (int)BattleCharaType.Player) {
                                 // 付与
                                 isBuffDebuffSuccess.Add(EnchantCalc(commandset, effAccrate[j], effVariable[j], t));
 
@@ -607,7 +607,7 @@ namespace GuildMaster {
                                     EnchantStatus(combat[j], effName[j], effVariable[j], effTime[j], effHitEffect[j], effTurn[j], t);
                                 }
 
-                            } else if (commandset.actCharaType == 1) {
+                            } else if (commandset.actCharaType == (int)BattleCharaType.Enemy) {
                                 isBuffDebuffSuccess.Add(EnchantCalc(commandset, effAccrate[j], effVariable[j], t));
 
                                 if (isBuffDebuffSuccess[isBuffDebuffSuccess.Count - 1]) {
@@ -744,13 +744,13 @@ namespace GuildMaster {
         private bool CheckCutin(BattleSetting.D_CommandSet commandset) {
             BattleSetting.T_SkillSetList skillSet = null;
 
-            if (commandset.actCharaType == 0) {
+            if (commandset.actCharaType == (int)BattleCharaType.Player) {
                 // キャラの場合
                 skillSet = BattleSettingManager.Instance.t_skillSet.Find(delegate (BattleSetting.T_SkillSetList p) {
                     return p.combatSkillId == commandset.skillId && p.memberCharaId == commandset.memberCharaId;
                 });
 
-            } else if (commandset.actCharaType == 1) {
+            } else if (commandset.actCharaType == (int)BattleCharaType.Enemy) {
                 skillSet = BattleSettingManager.Instance.t_skillSet.Find(delegate (BattleSetting.T_SkillSetList p) {
                     return p.combatSkillId == commandset.skillId && p.memberId == commandset.memberId;
                 });
@@ -784,15 +784,15 @@ namespace GuildMaster {
 
             string name = string.Empty;
 
-            if (_c.charatype == 0) {
+            if (_c.charatype == (int)BattleCharaType.Player) {
                 // メンバーの場合
                 name = CharaStatusManager.Instance.d_hireCharaData[id].hireCharaName;
 
                 // SP表示をはがす
-                var nowmember = BattleSettingManager.Instance.GetNowCharaStatus(_c.memberid, _c.charaid, 0);
+                var nowmember = BattleSettingManager.Instance.GetNowCharaStatus(_c.memberid, _c.charaid, (int)BattleCharaType.Player);
                 nowmember.nowSpValue -= _expendSp;
 
-            } else if (_c.charatype == 1) {
+            } else if (_c.charatype == (int)BattleCharaType.Enemy) {
                 // 敵の場合
                 name = DataBaseHolder_GuildMaster.Instance.GetMonster().Find(delegate (Monster p) {
                     return p.id == _c.charaid;
@@ -883,8 +883,8 @@ namespace GuildMaster {
                                 }
 
                                 if (!damageFlag) {
-                                    if (t.charatype == 0 && !t.isDead) {
-                                        var _status = BattleSettingManager.Instance.GetNowCharaStatus(t.memberid, t.charaid, 0);
+                                    if (t.charatype == (int)BattleCharaType.Player && !t.isDead) {
+                                        var _status = BattleSettingManager.Instance.GetNowCharaStatus(t.memberid, t.charaid, (int)BattleCharaType.Player);
 
                                         var _party = SingletonMonoBehaviour<BattleManager>.Instance.battle_area_party_List.Find(
                                                             delegate (battle_area_party_member p) {
@@ -920,14 +920,14 @@ namespace GuildMaster {
                                         }
 
 
-                                    } else if (t.charatype == 1 && !t.isDead) {
+                                    } else if (t.charatype == (int)BattleCharaType.Enemy && !t.isDead) {
                                         var enemy = SingletonMonoBehaviour<BattleManager>.Instance.battle_area_enemy_List.Find(
                                                             delegate (battle_area_enemy p) {
                                                                 return p.setid == t.memberid;
                                                             }
                                                         );
 
-                                        var _status = BattleSettingManager.Instance.GetNowCharaStatus(t.memberid, t.charaid, 1);
+                                        var _status = BattleSettingManager.Instance.GetNowCharaStatus(t.memberid, t.charaid, (int)BattleCharaType.Enemy);
 
                                         if (effTime > 1) {
                                             if (isHeal) {
@@ -1077,16 +1077,16 @@ namespace GuildMaster {
 
                 // The actor's status key comes from the battle party for party members and from
                 // the enemy group set for enemies.
-                if (commandset.actCharaType == 0) {
+                if (commandset.actCharaType == (int)BattleCharaType.Player) {
                     id = PartySettingManager.Instance.s_battleParty.Find(
                                                 delegate (PartySetting.S_BattleParty p) {
                                                     return p.partyCharaId == commandset.memberCharaId;
                                                 }).memberId;
 
-                } else if (commandset.actCharaType == 1) {
+                } else if (commandset.actCharaType == (int)BattleCharaType.Enemy) {
                     id = BattleSettingManager.Instance.d_enemyGroupSet.Find(
                                                 delegate (BattleSetting.D_EnemyGroupSet p) {
-                                                    return p.enemySetId == commandset.memberId && p.actCharaType == 1;
+                                                    return p.enemySetId == commandset.memberId && p.actCharaType == (int)BattleCharaType.Enemy;
                                                 }).enemySetId;
 
                 }
@@ -1220,7 +1220,7 @@ namespace GuildMaster {
 
             var aliment = DataBaseHolder_GuildMaster.Instance.GetStatusAilment(effName + effVariable);
 
-            if (target.charatype == 0) {
+            if (target.charatype == (int)BattleCharaType.Player) {
                 var party = SingletonMonoBehaviour<BattleManager>.Instance.partyset_panel.Find(
                             delegate (battle_partyset_panel p) {
                                 return p.charaid == target.charaid;
@@ -1274,7 +1274,7 @@ namespace GuildMaster {
             battle_partyset_panel partyPanel = null;
 
             // アイコンをだす
-            if (target.charatype == 0) {
+            if (target.charatype == (int)BattleCharaType.Player) {
                 partyPanel = SingletonMonoBehaviour<BattleManager>.Instance.partyset_panel.Find(
                                 delegate (battle_partyset_panel p) {
                                     return p.charaid == target.charaid;
@@ -1286,7 +1286,7 @@ namespace GuildMaster {
                 });
 
 
-            } else if (target.charatype == 1) {
+            } else if (target.charatype == (int)BattleCharaType.Enemy) {
                 var enemy = this.battle_area_enemy.Find(
                             delegate (battle_area_enemy p) {
                                 return p.charaid == target.charaid && p.setid == target.setid;
@@ -1311,7 +1311,7 @@ namespace GuildMaster {
                 if (battleAction.conditionStatus != 1) {
                     battleAction.conditionStatus = 2;
 
-                    if (target.charatype == 0) {
+                    if (target.charatype == (int)BattleCharaType.Player) {
                         var unitset = BattleSettingManager.Instance.GetPartyGroup(target.setid);
                         unitset.memberConditionStatus = 2;
                         mergedSet.mergeConditionStatus = 2;
@@ -1319,7 +1319,7 @@ namespace GuildMaster {
                         // EnchantRemove restores the default colour.
                         partyPanel.DeadPanelColor(1f);
 
-                    } else if (target.charatype == 1) {
+                    } else if (target.charatype == (int)BattleCharaType.Enemy) {
                         var unitset = BattleSettingManager.Instance.GetEnemyGroup(target.setid);
                         unitset.enemyConditionStatus = 2;
                         mergedSet.mergeConditionStatus = 2;
@@ -1376,7 +1376,7 @@ namespace GuildMaster {
                 // removed entry, poison included.
                 battleAction.conditionStatus = 0;
 
-                if (rem.actCharaType == 0) {
+                if (rem.actCharaType == (int)BattleCharaType.Player) {
                     var partyPanel = SingletonMonoBehaviour<BattleManager>.Instance.partyset_panel.Find(
                                 delegate (battle_partyset_panel p) {
                                     return p.charaid == rem.memberCharaId;
@@ -1397,7 +1397,7 @@ namespace GuildMaster {
                     }
 
 
-                } else if (rem.actCharaType == 1) {
+                } else if (rem.actCharaType == (int)BattleCharaType.Enemy) {
                     var enemyPanel = SingletonMonoBehaviour<BattleManager>.Instance.battle_area_enemy_List.Find(
                                 delegate (battle_area_enemy p) {
                                     return p.setid == rem.memberId;
@@ -1533,7 +1533,7 @@ namespace GuildMaster {
             battle_partyset_panel partyPanel = null;
 
             // アイコンをだす
-            if (target.charatype == 0) {
+            if (target.charatype == (int)BattleCharaType.Player) {
                 partyPanel = SingletonMonoBehaviour<BattleManager>.Instance.partyset_panel.Find(
                                 delegate (battle_partyset_panel p) {
                                     return p.charaid == target.charaid;
@@ -1544,7 +1544,7 @@ namespace GuildMaster {
                 });
 
 
-            } else if (target.charatype == 1) {
+            } else if (target.charatype == (int)BattleCharaType.Enemy) {
                 var enemy = this.battle_area_enemy.Find(
                             delegate (battle_area_enemy p) {
                                 return p.charaid == target.charaid && p.setid == target.setid;
@@ -1566,13 +1566,13 @@ namespace GuildMaster {
                 if (battleAction.conditionStatus != 1) {
                     battleAction.conditionStatus = 2;
 
-                    if (target.charatype == 0) {
+                    if (target.charatype == (int)BattleCharaType.Player) {
                         var unitset = BattleSettingManager.Instance.GetPartyGroup(target.setid);
                         unitset.memberConditionStatus = 2;
                         mergedSet.mergeConditionStatus = 2;
                         partyPanel.DeadPanelColor(1f);
 
-                    } else if (target.charatype == 1) {
+                    } else if (target.charatype == (int)BattleCharaType.Enemy) {
                         var unitset = BattleSettingManager.Instance.GetEnemyGroup(target.setid);
                         unitset.enemyConditionStatus = 2;
                         mergedSet.mergeConditionStatus = 2;

@@ -282,7 +282,7 @@ namespace GuildMaster
 
                 // Type 0 is a party member, matched by memberCharaId; other types are enemies,
                 // matched by memberId (the set id).
-                if (r.actCharaType == 0)
+                if (r.actCharaType == (int)BattleCharaType.Player)
                 {
                     BattleSetting.D_BattleAction bf = BattleSettingManager.Instance.d_battleAction.Find(p => (p.actCharaId == r.memberCharaId && p.actCharaType == r.actCharaType));
 
@@ -335,7 +335,7 @@ namespace GuildMaster
                 //d_abnormalStatus から削除
                 BattleSettingManager.Instance.d_abnormalStatus.Remove(a);
 
-                if (a.actCharaType == 0) //パーティキャラのアイコン削除
+                if (a.actCharaType == (int)BattleCharaType.Player) //パーティキャラのアイコン削除
                 {
                     // The icon stays while another entry with the same effectName, type and
                     // memberId is still active.
@@ -427,11 +427,11 @@ namespace GuildMaster
             {
                 Actor a = null;
                 // 0 is a party member found by memberid, 1 is an enemy found by setid.
-                if(enchant.actCharaType == 0)
+                if(enchant.actCharaType == (int)BattleCharaType.Player)
                 {
                     a  = BattleManager.Instance.CharaList.Find(p => (p.memberid == enchant.memberId && p.charatype == enchant.actCharaType));
                 }
-                else if(enchant.actCharaType == 1)
+                else if(enchant.actCharaType == (int)BattleCharaType.Enemy)
                 {
                     a = BattleManager.Instance.CharaList.Find(p => (p.setid == enchant.memberId && p.charatype == enchant.actCharaType));
                 }
@@ -448,13 +448,13 @@ namespace GuildMaster
                 int val = (int)Mathf.Round(n.nowHpValue * (enchant.damageRateValue * 0.01f));
                 n.nowHpValue -= val;
 
-                if (enchant.actCharaType == 0)
+                if (enchant.actCharaType == (int)BattleCharaType.Player)
                 {
                     battle_area_party_member bap = BattleManager.Instance.battle_area_party_List.Find(p => (p.charaid == enchant.memberCharaId));
                     bap.ShowDamageLog(val, 0.3f, 1.0f);
                     
                 }
-                else if(enchant.actCharaType == 1)
+                else if(enchant.actCharaType == (int)BattleCharaType.Enemy)
                 {
                     battle_area_enemy be = BattleManager.Instance.battle_area_enemy_List.Find(p => (p.setid == enchant.memberId));
                     be.ShowDamageLog(val, 0.3f, 1.0f);

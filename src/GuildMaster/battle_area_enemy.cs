@@ -212,7 +212,7 @@ namespace GuildMaster
             {
                 // Type 1 is the same value SetParam matches for enemies. When no status is
                 // returned, the gauge keeps its last value.
-                var                     charaStatus      = BattleSettingManager.Instance.GetNowCharaStatus(setid, charaid, 1);      // 現在のステータス
+                var                     charaStatus      = BattleSettingManager.Instance.GetNowCharaStatus(setid, charaid, (int)BattleCharaType.Enemy);      // 現在のステータス
                 if(charaStatus != null)
                 {
                     var     monsterData = DataBaseHolder_GuildMaster.Instance.GetMonster().Find(p => p.id == this.charaid);
@@ -325,7 +325,7 @@ namespace GuildMaster
             foreach (var battleAction in BattleSettingManager.Instance.d_battleAction)
             {
                 // 行動の待機中にセットする
-                if ((battleAction.actCharaId == _charaid) && (battleAction.actCharaType == 1) && (battleAction.actSetId == this.setid))
+                if ((battleAction.actCharaId == _charaid) && (battleAction.actCharaType == (int)BattleCharaType.Enemy) && (battleAction.actSetId == this.setid))
                 {
                     this.textmeshList[(int)TextMeshType.battle_area_enemy1_number].text = battleAction.actNumber.ToString();
                     break;

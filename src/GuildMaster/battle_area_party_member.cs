@@ -303,7 +303,7 @@ namespace GuildMaster
             foreach (var battleAction in BattleSettingManager.Instance.d_battleAction)
             {
                 // 行動の待機中にセットする
-                if ( ( battleAction.actCharaId == _charaid) && (battleAction.actCharaType == 0))
+                if ( ( battleAction.actCharaId == _charaid) && (battleAction.actCharaType == (int)BattleCharaType.Player))
                 {
                     this.textmeshList[(int)TextMeshType.battle_area_party1_number].text = battleAction.actNumber.ToString();
                     break;

@@ -280,8 +280,8 @@ namespace GuildMaster
             }
 
             //現在のキャラのステータスを取得
-            BattleSetting.D_NowCharaStatus d_nowCharaStatus = BattleSettingManager.Instance.GetNowCharaStatus(memberId, charaid, 0);
-            BattleSetting.D_SetCharaStatus d_characollect = BattleSettingManager.Instance.GetSetCharaStatus(memberId, charaid, 0);
+            BattleSetting.D_NowCharaStatus d_nowCharaStatus = BattleSettingManager.Instance.GetNowCharaStatus(memberId, charaid, (int)BattleCharaType.Player);
+            BattleSetting.D_SetCharaStatus d_characollect = BattleSettingManager.Instance.GetSetCharaStatus(memberId, charaid, (int)BattleCharaType.Player);
 
             textmeshList[(int)TextMeshType.battle_area_partyset1_hpnow].text = d_nowCharaStatus.nowHpValue.ToString();
             textmeshList[(int)TextMeshType.battle_area_partyset1_spnow].text = d_nowCharaStatus.nowSpValue.ToString();
