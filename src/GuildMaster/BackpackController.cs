@@ -365,9 +365,9 @@ namespace GuildMaster
             int ownedItemNum = BattleSettingManager.Instance.s_backpackList.Count;              // 現在の所有数
             int max = GuildStatusManager.Instance.s_structureStatus[(int)UpdateValue.GUILD_STRUCTURE.backpack].structActualValue;        // ギルド施設から見た最大数
 
-            // Font setting index 0 is backpack_area_nowvalue. Its fontcolor_on marks overflow. For
+            // The fontcolor_on of backpack_area_nowvalue marks overflow. For
             // example, 12 items with capacity 10 shows "12" in fontcolor_on next to "10".
-            G_FontSetting fontSet = DataBaseHolder_GuildMaster.Instance.GetGFontSetting(((TextMeshType)0).ToString());
+            G_FontSetting fontSet = DataBaseHolder_GuildMaster.Instance.GetGFontSetting(TextMeshType.backpack_area_nowvalue.ToString());
 
             Color color;
             if (ownedItemNum > max)

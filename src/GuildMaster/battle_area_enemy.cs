@@ -156,7 +156,7 @@ namespace GuildMaster
 
             // スライダー
             var slider = FindChild(gameObject, "Slider");
-            var sliderType = System.Enum.GetName(typeof(SliderType), 0);
+            var sliderType = System.Enum.GetName(typeof(SliderType), (int)SliderType.battle_area_enemy1_hpgage);
 
             this.sliderList.Add(FindChild(slider.gameObject, sliderType).GetComponent<SliderController>());
             this.sliderList[(int)SliderType.battle_area_enemy1_hpgage].SetupComponent(string.Empty);
@@ -168,7 +168,7 @@ namespace GuildMaster
             FindChild(this.sliderList[(int)SliderType.battle_area_enemy1_hpgage].gameObject, "Slider/Handle Slide Area").gameObject.SetActive(false);
 
             // 画像をセットアップ
-            var bgName  = System.Enum.GetName(typeof(SliderType), 0);
+            var bgName  = System.Enum.GetName(typeof(SliderType), (int)SliderType.battle_area_enemy1_hpgage);
             var damageDirecyory = "battle_bg_enemydamage1";
             // The gauge background uses the damage-background sprite, and the fill uses the hpgage
             // entry's sprite.
