@@ -533,8 +533,8 @@ namespace GuildMaster
 				research_questorderList[i].SetActive(true);
 				research_questorderList[i].Initialize(detailWindow, questOrderList[i].Value.questId);
 				// Slots stack 41 units apart: slot 0 at 0, slot 1 at -41, slot 2 at -82.
-				int to41 = 41;
-				int move = to41 * i;
+				int slotSpacing = 41;
+				int move = slotSpacing * i;
 				research_questorderList[i].SetPosition(new Vector3(0, -move, 0));
 			}
 			int questStrCash = 0;
