@@ -76,6 +76,11 @@ namespace Game.Tests
                 string name = CharaStatusManager.Instance.d_hireCharaData[PartySettingManager.Instance.s_battleParty[0].partyCharaId].hireCharaName;
                 Assert.Equal(name, run.Text("MapResearchController/Canvas/research_partyset1_panel/Text/research_area_partyset1_name"));
                 Assert.Equal(5 * 30, RouteSearch.Instance.fieldDataList.Count);
+
+                // The first panel's button opens that member's detail.
+                Assert.True(run.Do("click MapResearchController/Canvas/research_partyset1_panel/Button/research_btn_partyset1"));
+                run.Frames(2);
+                Assert.Equal(name, run.Text("MapResearchController/Canvas_Character/Research_character/Text/research02_area_charaname"));
             }
         }
 
