@@ -1,4 +1,3 @@
-using System.IO;
 using CaltaDex;
 using CaltaDex.AdvSystem;
 using CaltaDex.UI;
@@ -21,23 +20,6 @@ namespace Game.Tests
             string before = run.Message();
             Assert.True(run.Do("click " + ClickPath));
             run.WaitFor(() => run.Find(GameRun.MessagePath) == null || run.Message() != before || run.Find("Canvas/SelectObject") != null, 5f);
-        }
-
-        /// <summary>Writes a scenario file for one test; Dispose deletes it.</summary>
-        private sealed class Script : System.IDisposable
-        {
-            private readonly string path;
-
-            public Script(string name, params string[] lines)
-            {
-                path = Path.Combine(Application.streamingAssetsPath, "scripts", name + ".snr");
-                File.WriteAllText(path, string.Join("\n", lines));
-            }
-
-            public void Dispose()
-            {
-                File.Delete(path);
-            }
         }
 
         [Fact]

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using CaltaDex.UI;
 using GuildMaster;
@@ -41,8 +40,7 @@ namespace Game.Tests
         {
             // The checker reads every scenario file on the first start; this one is there only
             // for the test.
-            string script = Path.Combine(Application.streamingAssetsPath, "scripts", "zz_debugcheck.snr");
-            File.WriteAllText(script, string.Join("\n",
+            using (new Script("zz_debugcheck",
                 "// One error of each kind, for the script checker.",
                 ":@dbg_start",
                 "LOCAL $dbg_arr[2]",
@@ -54,64 +52,49 @@ namespace Game.Tests
                 "\\endtext",
                 "else {",
                 "}",
-                "\\RETURN"));
-            try
+                "\\RETURN"))
+            using (var run = GameRun.ToTitle())
             {
-                using (var run = GameRun.ToTitle())
-                {
-                    run.Do("key F3");
-                    run.Wait(0.5f);
-                    string text = run.Find("Canvas/DebugSceneController/ErrorText").GetComponent<TextMeshProUGUI>().text;
-                    string[] lines = text.Split('\n').Where(l => l.Contains("zz_debugcheck.snr")).ToArray();
+                run.Do("key F3");
+                run.Wait(0.5f);
+                string text = run.Find("Canvas/DebugSceneController/ErrorText").GetComponent<TextMeshProUGUI>().text;
+                string[] lines = text.Split('\n').Where(l => l.Contains("zz_debugcheck.snr")).ToArray();
 
-                    Assert.StartsWith("エラーリストの表示", text);
-                    // Variables: index 2 of a two-element array, not index 1.
-                    Assert.Contains(lines, l => l.StartsWith("配列外にアクセスしました($dbg_arr[2] ") && l.EndsWith("行数:5"));
-                    Assert.DoesNotContain(lines, l => l.Contains("$dbg_arr[1]"));
-                    // Labels: an unknown jump target, a local label twice.
-                    Assert.Contains(lines, l => l.StartsWith("\\GO 指定されたラベルがありません( dbg_nowhere )6行"));
-                    Assert.Contains(lines, l => l.StartsWith("ローカルラベルが重複しています( @dbg_start )7行"));
-                    // Names: a command that is neither built in nor a macro.
-                    Assert.Contains(lines, l => l.StartsWith("命令文error\u3000：命令の登録がありません\\DBG_UNKNOWN(1) 8行"));
-                    // Dialogue and control: \endtext with no \text, else with no if.
-                    Assert.Contains(lines, l => l.StartsWith("命令文error\u3000：\\textがありません9行"));
-                    Assert.Contains(lines, l => l.StartsWith("else構文エラー: 対応するifがありません\u300010行"));
-                    Assert.Equal(6, lines.Length);
+                Assert.StartsWith("エラーリストの表示", text);
+                // Variables: index 2 of a two-element array, not index 1.
+                Assert.Contains(lines, l => l.StartsWith("配列外にアクセスしました($dbg_arr[2] ") && l.EndsWith("行数:5"));
+                Assert.DoesNotContain(lines, l => l.Contains("$dbg_arr[1]"));
+                // Labels: an unknown jump target, a local label twice.
+                Assert.Contains(lines, l => l.StartsWith("\\GO 指定されたラベルがありません( dbg_nowhere )6行"));
+                Assert.Contains(lines, l => l.StartsWith("ローカルラベルが重複しています( @dbg_start )7行"));
+                // Names: a command that is neither built in nor a macro.
+                Assert.Contains(lines, l => l.StartsWith("命令文error\u3000：命令の登録がありません\\DBG_UNKNOWN(1) 8行"));
+                // Dialogue and control: \endtext with no \text, else with no if.
+                Assert.Contains(lines, l => l.StartsWith("命令文error\u3000：\\textがありません9行"));
+                Assert.Contains(lines, l => l.StartsWith("else構文エラー: 対応するifがありません\u300010行"));
+                Assert.Equal(6, lines.Length);
 
-                    run.Do("click Canvas/DebugSceneController/BackButton");
-                    Assert.Null(run.Find("Canvas/DebugSceneController"));
-                }
-            }
-            finally
-            {
-                File.Delete(script);
+                run.Do("click Canvas/DebugSceneController/BackButton");
+                Assert.Null(run.Find("Canvas/DebugSceneController"));
             }
         }
 
         [Fact]
         public void TheScriptCheckGoesOnPastLinesItCannotSplit()
         {
-            string script = Path.Combine(Application.streamingAssetsPath, "scripts", "zz_debugcheck2.snr");
-            File.WriteAllText(script, string.Join("\n",
+            using (new Script("zz_debugcheck2",
                 ":@dbg2_start",
                 "LOCAL $dbg2_arr[2]",
                 "$dbg2_x = $dbg2_arr[1]",
                 "EXTERN INGAME $dbg2_in =",
                 "EXTERN PERMAN $dbg2_pm =",
                 "\\GOSUB",
-                "\\GO(dbg2_nowhere)"));
-            try
+                "\\GO(dbg2_nowhere)"))
+            using (var run = GameRun.ToTitle())
             {
-                using (var run = GameRun.ToTitle())
-                {
-                    // Each line above stopped the check of the file; the last one is still reported.
-                    Assert.Contains(run.Find<ScriptErrorManager>().returnErrorList().Keys,
-                        l => l.StartsWith("\\GO 指定されたラベルがありません( dbg2_nowhere )7行"));
-                }
-            }
-            finally
-            {
-                File.Delete(script);
+                // Each line above stopped the check of the file; the last one is still reported.
+                Assert.Contains(run.Find<ScriptErrorManager>().returnErrorList().Keys,
+                    l => l.StartsWith("\\GO 指定されたラベルがありません( dbg2_nowhere )7行"));
             }
         }
     }

@@ -552,4 +552,21 @@ namespace Game.Tests
             }
         }
     }
+
+    /// <summary>Writes a scenario file for one test; Dispose deletes it.</summary>
+    internal sealed class Script : System.IDisposable
+    {
+        private readonly string path;
+
+        public Script(string name, params string[] lines)
+        {
+            path = Path.Combine(Application.streamingAssetsPath, "scripts", name + ".snr");
+            File.WriteAllText(path, string.Join("\n", lines));
+        }
+
+        public void Dispose()
+        {
+            File.Delete(path);
+        }
+    }
 }

@@ -313,36 +313,19 @@ namespace Game.Tests
 
                 GuildStatusManager.Instance.s_guildResourceItem["R_金"].resouceValue = 999500;
                 GuildStatusManager.Instance.s_guildResourceItem["R_鉱石"].resouceValue = 995;
+                // 80 + 50 + 80 = 210: level 2 costs 100, level 3 would cost 300 (gd_gildlevel).
+                var guild = GuildStatusManager.Instance.s_guildNowStatus;
+                guild.gildNowFameValue = 80;
                 quests.SetQuestReportResourceItem();
+                Assert.Equal(2, guild.gildLevel);
+                Assert.Equal(110, guild.gildNowFameValue);
+                Assert.Equal(300, guild.gildNextFameValue);
                 Assert.Equal(999999, GameRun.Resource("R_金"));
                 Assert.Equal(999, GameRun.Resource("R_鉱石"));
                 Assert.Equal(20, GameRun.Resource("R_石材"));
                 Assert.Equal(1, HeldCount(31));
                 Assert.Equal(1, HeldCount(33));
                 Assert.Equal(0, quests.t_questReportResource.reportQuestMoneyValue);
-            }
-        }
-
-        [Fact]
-        public void QuestFameRaisesTheGuildByEachLevelsOwnThreshold()
-        {
-            using (var run = GameRun.ToHub())
-            {
-                var quests = QuestManager.Instance;
-                var guild = GuildStatusManager.Instance.s_guildNowStatus;
-                quests.SetQuestOrder(201);
-                quests.SetQuestOrder(202);
-                GlobalManager.Instance.UpdateIngame("$flg_quest201_clear", "1");
-                GlobalManager.Instance.UpdateIngame("$flg_quest202_clear", "1");
-                quests.SetQuestClear();
-                quests.ClearQuestTemporarilySaved(201);
-                quests.ClearQuestTemporarilySaved(202);
-                // 80 + 50 + 80 = 210: level 2 costs 100, level 3 would cost 300 (gd_gildlevel).
-                guild.gildNowFameValue = 80;
-                quests.SetQuestReportResourceItem();
-                Assert.Equal(2, guild.gildLevel);
-                Assert.Equal(110, guild.gildNowFameValue);
-                Assert.Equal(300, guild.gildNextFameValue);
             }
         }
 
