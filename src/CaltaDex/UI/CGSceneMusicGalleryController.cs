@@ -888,10 +888,11 @@ namespace CaltaDex.UI
             //アドレスを取る用にキャラ番号を生成
             float characterNumber = galleryController[(int)mode].CurrentPage + 1;
             //指定したアドレスを取る
-            string nameImage = "gallery_tip_visual" + characterNumber;
-            // Keys use the 1-based number, e.g. CurrentPage 2 gives "gallery_tip2_visual3". A
-            // whole float prints without decimals.
-            string image = "gallery_tip2_visual" + characterNumber;
+            string modeName = mode == GalleryMode.Event ? "event" : "visual";
+            string nameImage = "gallery_tip_" + modeName + characterNumber;
+            // Keys use the mode and the 1-based number, e.g. CurrentPage 2 on Visual gives
+            // "gallery_tip2_visual3". A whole float prints without decimals.
+            string image = "gallery_tip2_" + modeName + characterNumber;
             // The keys are remembered even when the portrait below turns out to be hidden.
             sceneCharaNameImage[mode] = nameImage;
             sceneCharaImage[mode] = image;
