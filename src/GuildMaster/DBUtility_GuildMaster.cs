@@ -87,14 +87,14 @@ namespace GuildMaster
                     }
                     //文字サイズ
                     obj.fontSize = magic2.fontsize;
+                    //表示位置設定
+                    obj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((float)magic.disp_x, (float)magic.disp_y);
                     //文字色
                     Color _color;
                     if (ColorUtility.TryParseHtmlString(magic2.fontcolor, out _color))
                     {
-                        // Position and colour are applied together, and only when fontcolor parses
-                        // as an HTML colour such as "#FF8800". Otherwise both keep the values
-                        // already on the object.
-                        obj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((float)magic.disp_x, (float)magic.disp_y);
+                        // The colour is applied only when fontcolor parses as an HTML colour such
+                        // as "#FF8800". Otherwise it keeps the value already on the object.
                         obj.color = _color;
                     }
                     //文字間隔

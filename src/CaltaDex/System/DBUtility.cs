@@ -71,10 +71,10 @@ namespace CaltaDex.System
                         obj.fontMaterial = material;
                     }
                     obj.fontSize = magic2.fontsize;
+                    obj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(magic.uigisdispX, magic.uigisdispY);
                     Color _color;
                     if (ColorUtility.TryParseHtmlString(magic2.fontcolor, out _color))
                     {
-                        obj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(magic.uigisdispX, magic.uigisdispY);
                         obj.color = _color;
                     }
                     obj.characterSpacing = magic2.space_char;
