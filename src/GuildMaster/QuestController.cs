@@ -440,13 +440,12 @@ namespace GuildMaster
 
         private void OnEnter(int questid)
         {
-            // Empty cells hover silently but still go through SetParam.
+            // Empty cells hover silently and leave the details as they are.
             if (questid!=-1)
             {
                 NormalButtonSelect("quest_btn_order_onmouse");
+                SetParam(questid);
             }
-
-            SetParam(questid);
         }
 
         private void OnExit()

@@ -207,6 +207,8 @@ namespace Game.Tests
                 // A press anywhere on a quest cell picks it, so the pointer comes in with the scroll bar.
                 run.Do("drag " + Board + "quest_area_order_list/Scrollbar " + Board + "quest_area_order_list/Viewport/Content/parts[1]");
                 run.Do("click " + Board + "Button/quest_scroll_top");
+                // Cell 4, past the four quests, is empty.
+                run.Do("drag " + Board + "quest_area_order_list/Scrollbar " + Board + "quest_area_order_list/Viewport/Content/parts[4]");
                 Assert.DoesNotContain("failed", run.Output.ToString().Substring(at));
             }
         }
