@@ -249,8 +249,8 @@ namespace GuildMaster
             initialValue = gUigis.initial_value;
             maxValue = gUigis.max_value;
             contentNum = initialValue * maxValue;
-            // The number of items the filter removed, for example 12 registered with 4 matching
-            // gives 8. Padding counts up from this value.
+            // The number of items the filter keeps: refinedItemList holds the ones it hides, so 12
+            // registered with 8 hidden gives 4. Padding counts up from this value.
             int needContentNum = defaultItemList.Count - refinedItemList.Count;
 
             if (groupId == (int)ButtonType.shop_btn_sort_all)
@@ -276,7 +276,7 @@ namespace GuildMaster
                     }
                 }
                 // Adds empty slots until the counter reaches contentNum, growing in steps of
-                // initial_value when the counter already exceeds it. With 20 slots and 8 removed,
+                // initial_value when the counter already exceeds it. With 20 slots and 8 kept,
                 // 12 empty slots are added. initial_value must be positive.
                 while (true)
                 {
@@ -324,7 +324,7 @@ namespace GuildMaster
                         }
                     }
                 }
-                // Same padding as in the "all" branch, counting up from the number of removed
+                // Same padding as in the "all" branch, counting up from the number of kept
                 // items.
                 while (true)
                 {
