@@ -460,13 +460,13 @@ namespace GuildMaster
 
             // 現在雇えるかどうかを確認する
             int possibleCount = GuildStatusManager.Instance.s_guildNowStatus.gildMaxMemberValue;
-            // Only members with dismissFlag 0 count. The hire goes ahead while that count is not
-            // above gildMaxMemberValue.
+            // Only members with dismissFlag 0 count. The hire goes ahead while that count is
+            // below gildMaxMemberValue.
             List<KeyValuePair<string, CharaStatus.S_MemberChara>> nowMemberInTheGuild = s_memberCharaDic.ToList().FindAll(x => x.Value.dismissFlag == 0);
             int nowMemberCount = nowMemberInTheGuild.Count;
 
             // 雇用可能人数を超えている場合は雇用をキャンセルする
-            if (possibleCount < nowMemberCount)
+            if (possibleCount <= nowMemberCount)
             {
                 return;
             }
@@ -1720,19 +1720,19 @@ namespace GuildMaster
                         if (hire_.Value.hireCharaId == hire.id)
                         {
                             // キャラ情報を取ってくる
-                            int hireHpValue = hire_.Value.hireHpValue;
-                            int hireSpValue = hire_.Value.hireSpValue;
-                            int hireAtkValue = hire_.Value.hireAtkValue;
-                            int hireDefValue = hire_.Value.hireDefValue;
-                            int hireSpdValue = hire_.Value.hireSpdValue;
-
-                            // Each stat below is placed on the line from the stored hire value up
-                            // to the character's maximum at level 50: max - (50 - level) * (max -
-                            // stored) / 49, with integer division. Example: max 300, stored 100,
-                            // level 10 gives 300 - 40 * 200 / 49 = 300 - 163 = 137. Level 50
-                            // returns the maximum. A stored value above the maximum makes the
-                            // result exceed it, and the checks below cut it back.
                             Charactor charaObj = DataBaseHolder_GuildMaster.Instance.GetCharactor(hire_.Value.hireCharaId);
+                            int hireHpValue = charaObj.hp_ini;
+                            int hireSpValue = charaObj.sp_ini;
+                            int hireAtkValue = charaObj.atk_ini;
+                            int hireDefValue = charaObj.def_ini;
+                            int hireSpdValue = charaObj.spd_ini;
+
+                            // Each stat below is placed on the line from the level 1 value up to
+                            // the character's maximum at level 50: max - (50 - level) * (max -
+                            // ini) / 49, with integer division. Example: max 300, ini 100,
+                            // level 10 gives 300 - 40 * 200 / 49 = 300 - 163 = 137. Level 50
+                            // returns the maximum. An ini value above the maximum makes the
+                            // result exceed it, and the checks below cut it back.
 
                             // ステータスを計算して再格納する
                             hireHpValue = charaObj.hp_max - (50 - hire.hirelevel) * (charaObj.hp_max - hireHpValue) / 49;
@@ -1763,8 +1763,8 @@ namespace GuildMaster
                                 hireSpdValue = charaObj.spd_max;
                             }
 
-                            // The results go back into the same d_hireCharaData entry the stored
-                            // values were read from, so any later call starts from these numbers.
+                            // The results go into the d_hireCharaData entry; a later listing
+                            // computes them again from the level 1 values.
                             d_hireCharaData[hire.id].hireHpValue = hireHpValue;
                             d_hireCharaData[hire.id].hireSpValue = hireSpValue;
                             d_hireCharaData[hire.id].hireAtkValue = hireAtkValue;

@@ -80,6 +80,11 @@ namespace Game.Tests
                 Assert.Contains("chara/icon_chara_select_alan", tree.Substring(0, tree.IndexOf("employ_scroll2")));
                 Assert.DoesNotContain("chara/icon_chara_select_alan", tree.Substring(tree.IndexOf("employ_scroll2")));
                 Assert.Contains("\"400\"", run.Tree(Employ + "IconUI/Text"));
+
+                // A full guild takes no one more, as its greyed hire button shows.
+                GuildStatusManager.Instance.s_guildNowStatus.gildMaxMemberValue = 1;
+                CharaStatusManager.Instance.ClickCharaHireButton(CharaStatusManager.Instance.s_hireCharaDic.Values.First(h => h.hireCharaId == 3));
+                Assert.Single(CharaStatusManager.Instance.s_memberCharaDic);
             }
         }
 
@@ -293,6 +298,10 @@ namespace Game.Tests
                 OpenHire(run);
                 // Borg (list slot 1): a mace (atk 8, def 1), chain mail (def 10) and a ring.
                 var borg = CharaStatusManager.Instance.d_hireCharaData[4];
+                // Listed again, as each month's first week does, he keeps his values.
+                int hp = borg.hireHpValue;
+                CharaStatusManager.Instance.SetHireChara();
+                Assert.Equal(hp, borg.hireHpValue);
                 string atk = (borg.hireAtkValue + 8).ToString(), def = (borg.hireDefValue + 11).ToString();
                 // Pointing at the thumbnail fills the list's status panel.
                 run.Do("click " + Thumb("employ_scroll2", 1).Replace("item_image_onmouse", "item_thum_bg"));
